@@ -1,0 +1,83 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using AForge.Imaging.Filters;
+
+partial class simple_edit
+{
+	void lbr_extract_channel_Click(object who,EventArgs e)
+	{
+        try
+        {
+            if (this.Text == "Rectangular Selection")
+            {
+                ImageTab active_tab = (ImageTab)tab_control.SelectedTab;
+
+                active_tab.pc.Invalidate();
+
+                Image img1 = active_tab.pc.Image;
+
+                Image img2 = rct_selection.selected_image();
+
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += klp_lbr_extract_channel_rect_CheckedChanged;
+                previewForm.button1.Click += klp_lbr_extract_channel_btn_Click;
+
+                Image imaee = img2;
+
+                TexturedFilter filt = new TexturedFilter(new LabyrinthTexture(), new ExtractChannel());
+                Bitmap outlineImage = filt.Apply(reform_24bppRgb(imaee));
+                Bitmap image = output(active_tab.pc.Image, outlineImage);
+                Image imaage = reform_24bppRgb(image);
+                previewForm.picture1.Image = pic_size_small(imaage);
+                previewForm.Show();
+            }
+
+
+            if (this.Text == "Free Form Selection")
+            {
+                ImageTab active_tab = (ImageTab)tab_control.SelectedTab;
+                active_tab.pc.Invalidate();
+
+                Image img1 = active_tab.pc.Image;
+
+                free_selection.GetSelectedAreaImage(free_selection.Image,
+                                         Color.Transparent, free_selection.points);
+
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += klp_lbr_extract_channel_free_CheckedChanged;
+                previewForm.button1.Click += klp_lbr_extract_channel_btn_Click;
+
+                Bitmap newimage = reform_24bppRgb(active_tab.pc.Image);
+
+                TexturedFilter filt = new TexturedFilter(new LabyrinthTexture(), new ExtractChannel());
+
+                Bitmap outlineImage = filt.Apply(reform_24bppRgb(newimage));
+                Bitmap auByteMaskImage = free_selection.GetSelectedAreaImage(outlineImage,
+                                         Color.Transparent, free_selection.points);
+
+                Bitmap image = output_free(newimage, auByteMaskImage);
+                previewForm.picture1.Image = pic_size_small(image);
+                previewForm.Show();
+            }
+
+            if (this.Text == "Cursor")
+            {
+                ImageTab active_tab = (ImageTab)tab_control.SelectedTab;
+                active_tab.pc.Invalidate();
+                Bitmap img1 = reform_24bppRgb(active_tab.pc.Image);
+                TexturedFilter filt = new TexturedFilter(new LabyrinthTexture(), new ExtractChannel());
+                active_tab.pc.Image = filt.Apply(img1);
+            }
+            
+
+        }
+        catch (Exception)
+        {
+            MessageBox.Show("No Region Selected");
+        }
+       
+	}
+}

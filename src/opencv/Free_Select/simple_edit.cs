@@ -1,0 +1,603 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using AForge.Imaging;
+using AForge.Imaging.Filters;
+
+partial class simple_edit : Form
+{
+    private void simple_skltn_Click(Object who, EventArgs e)
+    {
+        try
+        {
+            if (this.Text == "Rectangular Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image picimage = tabpage.pc.Image;
+                System.Drawing.Image image;
+                image = rct_selection.selected_image();
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_skltn_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(klp_simple_skltn_btn_Click);
+                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                Bitmap b = reform_24bppRgb(bmp);
+
+                SimpleSkeletonization ss = new SimpleSkeletonization();
+                Bitmap sts = ss.Apply(b);
+                Bitmap output_img = output(tabpage.pc.Image, sts);
+                System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewForm.Show();
+
+            }
+            if (this.Text == "Free Form Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image pimage = tabpage.pc.Image;
+                Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_skltn_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(klp_simple_skltn_btn_Click);
+                Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
+                SimpleSkeletonization ss = new SimpleSkeletonization();
+                Bitmap sts = ss.Apply(reform_24bppRgb(bm));
+                Bitmap sr = free_selection.GetSelectedAreaImage(sts, Color.Transparent, free_selection.points);
+                Bitmap op = output_free(bm, sr);
+                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+                previewForm.Show();
+            }
+            if (this.Text == "Cursor")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+                SimpleSkeletonization ss = new SimpleSkeletonization();
+                tabpage.pc.Image = ss.Apply(bmpo);
+            }
+        }
+        catch (Exception )
+        {
+            MessageBox.Show("No Region Selected");
+        }
+    }
+
+    private void klp_simple_skltn_free_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+            SimpleSkeletonization ss = new SimpleSkeletonization();
+            Bitmap sts = ss.Apply(reform_24bppRgb(bmpo));
+            Bitmap sr = free_selection.GetSelectedAreaImage(sts, Color.Transparent, free_selection.points);
+            Bitmap op = output_free(bmpo, sr);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+        if (previewForm.checkbox1.CheckState == CheckState.Checked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+            SimpleSkeletonization ss = new SimpleSkeletonization();
+            Bitmap sts = ss.Apply(reform_24bppRgb(tabpage.pc.Image));
+
+            Bitmap op = output_free(sts, img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+    }
+
+    private void klp_simple_skltn_rect_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            Bitmap sb = rect_checkchange();
+            SimpleSkeletonization ss = new SimpleSkeletonization();
+            Bitmap tb = ss.Apply(sb);
+            Bitmap output_img = output(tabpage.pc.Image, tb);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+        if (previewForm.checkbox1.CheckState == CheckState.Checked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            System.Drawing.Image pimage = tabpage.pc.Image;
+            System.Drawing.Image image;
+            image = rct_selection.selected_image();
+            System.Drawing.Image bmpo = image;
+            Bitmap b = reform_24bppRgb(bmpo);
+            SimpleSkeletonization ss = new SimpleSkeletonization();
+            Bitmap sts = ss.Apply(b);
+            Bitmap output_img = output(sts, tabpage.pc.Image);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+    }
+    private void klp_simple_skltn_btn_Click(Object who, EventArgs e)
+    {
+        ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+        tabpage.pc.Image = previewForm.picture1.Image;
+        previewForm.button1.FindForm().Close();
+        previewForm.FindForm().Close();
+
+    }
+
+    private void channel_filtering_Click(Object who, EventArgs e)
+    {
+
+    }
+
+    private void color_filtering_Click(Object who, EventArgs e)
+    {
+    }
+    //bottom hat filtering
+
+    private void bottom_hat_filtering_Click(Object who, EventArgs e)
+    {
+        try
+        {
+            if (this.Text == "Rectangular Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image picimage = tabpage.pc.Image;
+                System.Drawing.Image image;
+                image = rct_selection.selected_image();
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bottom_hat_filtering_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(klp_bottom_hat_filtering_btn_Click);
+
+                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                Bitmap b = reform_24bppRgb(bmp);
+
+                BottomHat bh = new BottomHat();
+                Bitmap filtered = bh.Apply(b);
+
+                Bitmap output_img = output(tabpage.pc.Image, filtered);
+                System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewForm.Show();
+
+            }
+            if (this.Text == "Free Form Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image pimage = tabpage.pc.Image;
+                Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bottom_hat_filtering_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(klp_bottom_hat_filtering_btn_Click);
+                Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
+                BottomHat bh = new BottomHat();
+                Bitmap output = bh.Apply(reform_24bppRgb(bm));
+                Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
+                Bitmap op = output_free(bm, sr);
+                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+                previewForm.Show();
+            }
+
+            if (this.Text == "Cursor")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+                BottomHat bh = new BottomHat();
+                tabpage.pc.Image = bh.Apply(bmpo);
+            }
+
+        }
+        catch (Exception)
+        {
+            MessageBox.Show("No Region Selected");
+        }
+    }
+
+    private void klp_bottom_hat_filtering_free_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+            BottomHat bh = new BottomHat();
+            Bitmap output = bh.Apply(reform_24bppRgb(bmpo));
+            Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
+            Bitmap op = output_free(bmpo, sr);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+        if (previewForm.checkbox1.CheckState == CheckState.Checked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+            BottomHat bh = new BottomHat();
+            Bitmap output = bh.Apply(reform_24bppRgb(tabpage.pc.Image));
+
+            Bitmap op = output_free(output, img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+    }
+
+    private void klp_bottom_hat_filtering_rect_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            Bitmap sb = rect_checkchange();
+            BottomHat bh = new BottomHat();
+            Bitmap filtered = bh.Apply(sb);
+            Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+        if (previewForm.checkbox1.CheckState == CheckState.Checked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            System.Drawing.Image pimage = tabpage.pc.Image;
+            System.Drawing.Image image;
+            image = rct_selection.selected_image();
+            System.Drawing.Image bmpo = image;
+            Bitmap b = reform_24bppRgb(bmpo);
+            BottomHat bh = new BottomHat();
+            Bitmap filtered = bh.Apply(b);
+            Bitmap output_img = output(filtered, tabpage.pc.Image);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+    }
+
+    private void klp_bottom_hat_filtering_btn_Click(Object who, EventArgs e)
+    {
+        ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+        tabpage.pc.Image = previewForm.picture1.Image;
+        previewForm.button1.FindForm().Close();
+        previewForm.FindForm().Close();
+
+    }
+
+    // blur filter
+    private void blur_Click(Object who, EventArgs e)
+    {
+        try
+        {
+            if (this.Text == "Rectangular Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image picimage = tabpage.pc.Image;
+                System.Drawing.Image image;
+                image = rct_selection.selected_image();
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_blur_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(klp_blur_btn_Click);
+
+                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                Bitmap b = reform_24bppRgb(bmp);
+
+                Blur bh = new Blur();
+                Bitmap filtered = bh.Apply(b);
+
+                Bitmap output_img = output(tabpage.pc.Image, filtered);
+                System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewForm.Show();
+
+            }
+            if (this.Text == "Free Form Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image pimage = tabpage.pc.Image;
+                Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+                previewForm = new PreviewForm();
+                previewForm.ShowInTaskbar = false;
+                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_blur_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(klp_blur_btn_Click);
+                Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
+                Blur bh = new Blur();
+                Bitmap output = bh.Apply(reform_24bppRgb(bm));
+                Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
+                Bitmap op = output_free(bm, sr);
+                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+                previewForm.Show();
+            }
+            if (this.Text == "Cursor")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+                Blur bh = new Blur();
+                tabpage.pc.Image = bh.Apply(bmpo);
+            }
+        }
+        catch (Exception )
+        {
+            MessageBox.Show("No Region Selected");
+        }
+    }
+
+    private void klp_blur_free_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+            Blur bh = new Blur();
+            Bitmap output = bh.Apply(reform_24bppRgb(bmpo));
+            Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
+            Bitmap op = output_free(bmpo, sr);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+        if (previewForm.checkbox1.CheckState == CheckState.Checked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+            Blur bh = new Blur();
+            Bitmap output = bh.Apply(reform_24bppRgb(tabpage.pc.Image));
+
+            Bitmap op = output_free(output, img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+    }
+
+    private void klp_blur_rect_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            Bitmap sb = rect_checkchange();
+            Blur bh = new Blur();
+            Bitmap filtered = bh.Apply(sb);
+            Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+        if (previewForm.checkbox1.CheckState == CheckState.Checked)
+        {
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            System.Drawing.Image pimage = tabpage.pc.Image;
+            System.Drawing.Image image;
+            image = rct_selection.selected_image();
+            System.Drawing.Image bmpo = image;
+            Bitmap b = reform_24bppRgb(bmpo);
+            Blur bh = new Blur();
+            Bitmap filtered = bh.Apply(b);
+            Bitmap output_img = output(filtered, tabpage.pc.Image);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+    }
+
+    private void klp_blur_btn_Click(Object who, EventArgs e)
+    {
+        ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+        tabpage.pc.Image = previewForm.picture1.Image;
+        previewForm.button1.FindForm().Close();
+        previewForm.FindForm().Close();
+
+    }
+
+    // blur filter end
+    //gausian_blur filter
+
+    private void gausian_blur_Click(Object who, EventArgs e)
+    {
+        try
+        {
+            if (this.Text == "Rectangular Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image picimage = tabpage.pc.Image;
+                System.Drawing.Image image;
+                image = rct_selection.selected_image();
+                previewDialog = new SelectionOptionsForm(100, 1);
+                previewDialog.ShowInTaskbar = false;
+                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_gausian_blur_rect_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(klp_gausian_blur_btn_Click);
+                previewDialog.trackbar.ValueChanged += new EventHandler(klp_gausian_blur_rect_ValueChanged);
+
+                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                Bitmap b = reform_24bppRgb(bmp);
+
+                GaussianBlur gb = new GaussianBlur(0.1, 1);
+                Bitmap filtered = gb.Apply(b);
+
+                Bitmap output_img = output(tabpage.pc.Image, filtered);
+                System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+                previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewDialog.ShowDialog();
+
+            }
+            if (this.Text == "Free Form Selection")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                System.Drawing.Image pimage = tabpage.pc.Image;
+                Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+                previewDialog = new SelectionOptionsForm(100, 1);
+                previewDialog.ShowInTaskbar = false;
+                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_gausian_blur_free_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(klp_gausian_blur_btn_Click);
+                previewDialog.trackbar.ValueChanged += new EventHandler(klp_gausian_blur_free_ValueChanged);
+                Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
+                GaussianBlur gb = new GaussianBlur(0.1, 1);
+                Bitmap output = gb.Apply(reform_24bppRgb(bm));
+                Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
+                Bitmap op = output_free(bm, sr);
+                previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+                previewDialog.ShowDialog();
+            }
+            if (this.Text == "Cursor")
+            {
+                ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+                tabpage.pc.Invalidate();
+                Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+                HistogramEqualization he = new HistogramEqualization();
+                tabpage.pc.Image = he.Apply(bmpo);
+            }
+        }
+        catch (Exception )
+        {
+            MessageBox.Show("No Region Selected");
+        }
+    }
+
+    private void klp_gausian_blur_free_ValueChanged(Object who, EventArgs e)
+    {
+
+        if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
+        {
+
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap output = gb.Apply(reform_24bppRgb(bmpo));
+            Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
+            Bitmap op = output_free(bmpo, sr);
+
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+        if (previewDialog.checkbox.CheckState == CheckState.Checked)
+        {
+
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap output = gb.Apply(reform_24bppRgb(tabpage.pc.Image));
+            Bitmap op = output_free(output, img);
+
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+
+    }
+
+    private void klp_gausian_blur_free_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
+        {
+
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
+
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap output = gb.Apply(reform_24bppRgb(bmpo));
+            Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
+            Bitmap op = output_free(bmpo, sr);
+
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+        if (previewDialog.checkbox.CheckState == CheckState.Checked)
+        {
+
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            tabpage.pc.Invalidate();
+            Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap output = gb.Apply(reform_24bppRgb(tabpage.pc.Image));
+            Bitmap op = output_free(output, img);
+
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+        }
+
+    }
+
+    private void klp_gausian_blur_rect_ValueChanged(Object who, EventArgs e)
+    {
+        if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
+        {
+
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            Bitmap sb = rect_checkchange();
+
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap filtered = gb.Apply(sb);
+            Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+        if (previewDialog.checkbox.CheckState == CheckState.Checked)
+        {
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            System.Drawing.Image pimage = tabpage.pc.Image;
+            System.Drawing.Image image;
+            image = rct_selection.selected_image();
+            System.Drawing.Image bmpo = image;
+            Bitmap b = reform_24bppRgb(bmpo);
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap filtered = gb.Apply(b);
+            Bitmap output_img = output(filtered, tabpage.pc.Image);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+    }
+
+    private void klp_gausian_blur_rect_CheckedChanged(Object who, EventArgs e)
+    {
+        if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
+        {
+
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            Bitmap sb = rect_checkchange();
+
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap filtered = gb.Apply(sb);
+            Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+        if (previewDialog.checkbox.CheckState == CheckState.Checked)
+        {
+            double radius = System.Convert.ToDouble(previewDialog.trackbar.Value);
+            ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+            System.Drawing.Image pimage = tabpage.pc.Image;
+            System.Drawing.Image image;
+            image = rct_selection.selected_image();
+            System.Drawing.Image bmpo = image;
+            Bitmap b = reform_24bppRgb(bmpo);
+            GaussianBlur gb = new GaussianBlur((radius / 10), (int)(radius / 10));
+
+            Bitmap filtered = gb.Apply(b);
+            Bitmap output_img = output(filtered, tabpage.pc.Image);
+            System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
+            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+        }
+    }
+
+    private void klp_gausian_blur_btn_Click(Object who, EventArgs e)
+    {
+        ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
+        tabpage.pc.Image = previewDialog.picture.Image;
+        previewDialog.button.FindForm().Close();
+    }
+    // gausian_blur filters end
+}

@@ -154,7 +154,7 @@ partial class simple_edit : Form {
 
 					Image bmp_2n = rct_selection.selected_image();
 
-					previewForm = new FillOptionsForm(100, 1);
+					previewForm = new PreviewForm(100, 1);
 					previewForm.ShowInTaskbar = false;
 
 					previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bayer_dithering_rect_CheckedChanged);
@@ -190,7 +190,7 @@ partial class simple_edit : Form {
 
 				Bitmap bmp_fr = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
-				previewForm = new FillOptionsForm(100, 1);
+				previewForm = new PreviewForm(100, 1);
 				previewForm.ShowInTaskbar = false;
 
 				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bayer_dithering_free_CheckedChanged);
@@ -457,7 +457,7 @@ partial class simple_edit : Form {
 
 				Image bmp_2n = rct_selection.selected_image();
 
-				previewForm = new FillOptionsForm(100, 1);
+				previewForm = new PreviewForm(100, 1);
 				previewForm.ShowInTaskbar = false;
 
 				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_burkes_dithering_rect_CheckedChanged);
@@ -493,7 +493,7 @@ partial class simple_edit : Form {
 
 				Bitmap bmp_fr = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
-				previewForm = new FillOptionsForm(100, 1);
+				previewForm = new PreviewForm(100, 1);
 				previewForm.ShowInTaskbar = false;
 
 				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_burkes_dithering_free_CheckedChanged);

@@ -9,9 +9,6 @@ using Microsoft.Win32;
 partial class simple_edit : Form
 {
      
-    TabControl tab_control;
-    rect_select rct_selection;//The Object Of The Rectangular Selection Class
-    free_select free_selection;//The Object Of The Free Selection Class
     //This Function Implements The Free Selection On A Image
          
     public Bitmap output_free(Image f_image, Image s_image)

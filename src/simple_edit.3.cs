@@ -63,7 +63,7 @@ partial class simple_edit : Form
                 t.Picture.Invalidate();
                 Image im2qw = t.Picture.Image;
                 Image x = rct_selection.selected_image();
-                previewForm = new FillOptionsForm(50, -50);
+                previewForm = new PreviewForm(50, -50);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_adaptive_smoothing_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_adaptive_smoothing_btn_Click);
@@ -84,7 +84,7 @@ partial class simple_edit : Form
                 t.Picture.Invalidate();
                 Image imasd = t.Picture.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-                previewForm = new FillOptionsForm(50, -50);
+                previewForm = new PreviewForm(50, -50);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_adaptive_smoothing_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_adaptive_smoothing_btn_Click);
@@ -242,7 +242,7 @@ partial class simple_edit : Form
                 t.Picture.Invalidate();
                 Image im2qw = t.Picture.Image;
                 Image x = rct_selection.selected_image();
-                previewForm = new FillOptionsForm(500, -500);
+                previewForm = new PreviewForm(500, -500);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_additive_noise_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_additive_noise_btn_Click);
@@ -265,7 +265,7 @@ partial class simple_edit : Form
                 t.Picture.Invalidate();
                 Image imasd = t.Picture.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-                previewForm = new FillOptionsForm(500, -500);
+                previewForm = new PreviewForm(500, -500);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_additive_noise_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_additive_noise_btn_Click);
@@ -449,7 +449,7 @@ partial class simple_edit : Form
                 t.Picture.Invalidate();
                 Image im2qw = t.Picture.Image;
                 Image x = rct_selection.selected_image();
-                previewForm = new FillOptionsForm(500, 1);
+                previewForm = new PreviewForm(500, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_salt_pepper_noise_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_salt_pepper_noise_btn_Click);
@@ -470,7 +470,7 @@ partial class simple_edit : Form
                 t.Picture.Invalidate();
                 Image imasd = t.Picture.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-                previewForm = new FillOptionsForm(500,1);
+                previewForm = new PreviewForm(500,1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_salt_pepper_noise_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_salt_pepper_noise_btn_Click);

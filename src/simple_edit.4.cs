@@ -12,10 +12,6 @@ using Image = System.Drawing.Image;
 
 partial class simple_edit : Form
 {
-    private PreviewForm previewForm;
-    private TabControl tab_control;
-    private rect_select rct_selection;
-    private free_select free_selection;
 
     void klp_burkes_dithering_rect_CheckedChanged(Object who, EventArgs e)
     {

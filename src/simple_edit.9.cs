@@ -10,10 +10,6 @@ using AForge.Imaging.Textures;
 using AForge.Math;
 
 partial class simple_edit : System.Windows.Forms.Form {
-	private PreviewForm previewForm;
-	private TabControl tab_control;
-	private rect_select rct_selection;
-	private free_select free_selection;
 
 	void ttl_brightness_Click(object who, EventArgs e)
 	{

@@ -5,10 +5,6 @@ using System.Windows.Forms;
 
 internal partial class simple_edit : Form
 {
-    private PreviewForm previewForm;
-    private TabControl tab_control;
-    private rect_select rct_selection;
-    private free_select free_selection;
     private void klp_mbl_color_remapping_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)

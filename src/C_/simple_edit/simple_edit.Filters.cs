@@ -130,7 +130,7 @@ internal partial class simple_edit : Form
                 ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
                 page.Picture.Invalidate();
                 Image selected = rct_selection.selected_image();
-                previewForm = new FillOptionsForm(100, 1);
+                previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mean_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_mean_btn_Click);
@@ -150,7 +150,7 @@ internal partial class simple_edit : Form
                 ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
                 page.Picture.Invalidate();
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-                previewForm = new FillOptionsForm(100, 1);
+                previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mean_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_mean_btn_Click);
@@ -315,7 +315,7 @@ internal partial class simple_edit : Form
                 ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
                 page.Picture.Invalidate();
                 Image selected = rct_selection.selected_image();
-                previewForm = new FillOptionsForm(100, 1);
+                previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_median_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_median_btn_Click);
@@ -333,7 +333,7 @@ internal partial class simple_edit : Form
                 ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
                 page.Picture.Invalidate();
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-                previewForm = new FillOptionsForm(100, 1);
+                previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_median_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_median_btn_Click);
@@ -486,7 +486,7 @@ internal partial class simple_edit : Form
                 ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
                 page.Picture.Invalidate();
                 Image selected = rct_selection.selected_image();
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mirror_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_mirror_btn_Click);
@@ -503,7 +503,7 @@ internal partial class simple_edit : Form
                 ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
                 page.Picture.Invalidate();
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mirror_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_mirror_btn_Click);

@@ -11,10 +11,6 @@ using AForge.Imaging;
 
 
 internal partial class simple_edit : System.Windows.Forms.Form {
-    private PreviewForm previewForm;
-    private TabControl tab_control;
-    private rect_select rct_selection;
-    private free_select free_selection;
  
     private void klp_stucki_dithering_free_ValueChanged(object who, EventArgs e)
     {

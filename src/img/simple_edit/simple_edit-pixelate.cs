@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using AForge.Imaging.Filters;
+using AForge.Imaging.Textures;
 partial class simple_edit
 {
 	void klp_lbr_pixelate_free_CheckedChanged(object who,EventArgs e)

@@ -12,11 +12,6 @@ using AForge.Imaging.Formats;
 
 partial class simple_edit : Form
 {
-	private SelectionOptionsForm previewDialog;
-	private PreviewForm previewForm;
-	private TabControl tab_control; 
-	private rect_select rct_selection; 
-	private free_select free_selection; 
 
 	private void klp_ttl_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
     {

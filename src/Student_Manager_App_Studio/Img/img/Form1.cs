@@ -14,8 +14,6 @@ using Microsoft.Win32;
 /// <summary>
 /// The Namespace IMG.
 /// </summary>
-namespace img
-{
     /// <summary>
     /// The simple edit class.
     /// </summary>
@@ -1239,4 +1237,3 @@ namespace img
             #endregion
         }
     }
-}

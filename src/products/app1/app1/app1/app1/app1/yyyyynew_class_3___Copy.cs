@@ -80,7 +80,7 @@ internal partial class simple_edit : Form
                 ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
                 cs.Picture.Invalidate();
                 Image img1 = rct_selection.selected_image();
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_historigrame_rect_CheckedChanged);
                 previewForm.button1.Click += new System.EventHandler(this.klp_lbr_historigrame_btn_Click);
@@ -101,7 +101,7 @@ internal partial class simple_edit : Form
                 cs.Picture.Invalidate();
                 Bitmap bm_image = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_historigrame_free_CheckedChanged);
                 previewForm.button1.Click += new System.EventHandler(this.klp_lbr_historigrame_btn_Click);
@@ -195,7 +195,7 @@ internal partial class simple_edit : Form
                 ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
                 cs.Picture.Invalidate();
                 Image img1 = rct_selection.selected_image();
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_saturation_rect_CheckedChanged);
                 previewForm.button1.Click += new System.EventHandler(this.klp_lbr_saturation_btn_Click);
@@ -219,7 +219,7 @@ internal partial class simple_edit : Form
                 cs.Picture.Invalidate();
                 Bitmap bm_image = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_saturation_free_CheckedChanged);
                 previewForm.button1.Click += new System.EventHandler(this.klp_lbr_saturation_btn_Click);
@@ -315,7 +315,7 @@ internal partial class simple_edit : Form
                 ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
                 cs.Picture.Invalidate();
                 Image img1 = rct_selection.selected_image();
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_postarization_rect_CheckedChanged);
                 previewForm.button1.Click += new System.EventHandler(this.klp_cld_postarization_btn_Click);
@@ -336,7 +336,7 @@ internal partial class simple_edit : Form
                 cs.Picture.Invalidate();
                 Bitmap bm_image = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
-                previewForm = new FillOptionsForm();
+                previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_postarization_free_CheckedChanged);
                 previewForm.button1.Click += new System.EventHandler(this.klp_lbr_postarization_btn_Click);

@@ -2,14 +2,14 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
  
-class FillOptionsForm : Form
+class PreviewForm : Form
 {
     SelectionOptionsForm ob;//Object Of SelectionOptionsForm
     Label preview;//To Be Put On Preview
     Label fill;//To Be Put On Checkbox
          
     //Constructor For Setting In The Labels Without Any Parameters
-    public FillOptionsForm()
+    public PreviewForm()
     {        
         WindowState = FormWindowState.Maximized;         
         Opacity = 0.7;         
@@ -42,7 +42,7 @@ class FillOptionsForm : Form
         ob.Controls.Add(fill);//Adding Label To Form SelectionOptionsForm 
     }
              
-    public FillOptionsForm(int max, int min)//Constructor For Sepia And Gaussian Blur      
+    public PreviewForm(int max, int min)//Constructor For Sepia And Gaussian Blur      
     {         
         WindowState = FormWindowState.Maximized;         
         Opacity = 0.7;         

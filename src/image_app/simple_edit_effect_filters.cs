@@ -386,8 +386,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += klp_cld_gaussian_blur_rect_CheckedChanged;
-                previewDialog.button.Click += klp_cld_gaussian_blur_btn_Click;
+                previewDialog.checkbox.CheckedChanged += klp_wd_gaussian_blur_rect_CheckedChanged;
+                previewDialog.button.Click += klp_wd_gaussian_blur_btn_Click;
                 Image img2 = rect_img;
                 Image input_img = img2;
                 Bitmap image_0 = reform_24bppRgb(input_img);
@@ -412,8 +412,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += klp_cld_gaussian_blur_free_CheckedChanged;
-                    previewDialog.button.Click += klp_cld_gaussian_blur_btn_Click;
+                    previewDialog.checkbox.CheckedChanged += klp_wd_gaussian_blur_free_CheckedChanged;
+                    previewDialog.button.Click += klp_wd_gaussian_blur_btn_Click;
                     Bitmap reform_img_1 = reform_24bppRgb(tab.Picture.Image);
                     GaussianBlur filter = new GaussianBlur(0.5);
                     var filter1 = new TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), filter);

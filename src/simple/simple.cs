@@ -64,8 +64,8 @@ partial class simple_edit:Form
 		private void btn_Click( object who, EventArgs e )
 		{
 			File.Copy("C:\\hello.bmp", "C:\\" + name1.InputText.Text + ".bmp");
-			name1.Close();
 			name1.FormClosed += new FormClosedEventHandler(name1_FormClosed);
+			name1.Close();
 		}
 		
 		private void name1_FormClosed(object who, FormClosedEventArgs e)
@@ -158,7 +158,7 @@ partial class simple_edit:Form
 		        	case 0 : 
                     		  open_file_dialogue();																	
 			        		  break;
-			        case 1 :  MessageBox.Show("Save");																						              				
+			        case 1 :  f_save_Click(who, e);																						              				
 			        		  break;			
 			        case 3 : 
 			        		  refresh();					
@@ -800,7 +800,13 @@ partial class simple_edit:Form
 		
 		private void rotate_Click( object who, EventArgs e )
 		{
+			ImageTab pic_view = (ImageTab) tab_control.SelectedTab;
+			Bitmap bb = new Bitmap(pic_view.pc.Image);
+			bb.RotateFlip(RotateFlipType.Rotate90FlipNone);
+			pic_view.pc.Size = bb.Size;
+			pic_view.pnl.Size = bb.Size;
 			
+			pic_view.pc.Image = bb;
 		}
 		
 		private void close1_Click(object who, EventArgs e)

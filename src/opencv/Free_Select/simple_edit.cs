@@ -129,11 +129,94 @@ partial class simple_edit : Form
 
     private void channel_filtering_Click(Object who, EventArgs e)
     {
+        frm_channel_filtering = new Form();
+        frm_channel_filtering.Size = new Size(500, 300);
 
+        pic2_channel_filtering = new PictureBox();
+        pic2_channel_filtering.Size = new Size(300, 200);
+        pic2_channel_filtering.Location = new Point(250, 10);
+        pic2_channel_filtering.BackColor = Color.Gray;
+        pic2_channel_filtering.Image = p_resize();
+        pic2_channel_filtering.Parent = frm_channel_filtering;
+
+        //Upper Ends Of The Red, Green And Blue Ranges
+        tb1_channel_filtering = filtering_trackbar(frm_channel_filtering, 10, tb_channel_filtering_ValueChanged);
+        tb2_channel_filtering = filtering_trackbar(frm_channel_filtering, 60, tb_channel_filtering_ValueChanged);
+        tb3_channel_filtering = filtering_trackbar(frm_channel_filtering, 110, tb_channel_filtering_ValueChanged);
+
+        btn_scnd_frm_done_channel_filtering = new Button();
+        btn_scnd_frm_done_channel_filtering.Location = new Point(10, 170);
+        btn_scnd_frm_done_channel_filtering.Text = "Done";
+        btn_scnd_frm_done_channel_filtering.Click += new EventHandler(btn_scnd_frm_done_channel_filtering_Click);
+        btn_scnd_frm_done_channel_filtering.Parent = frm_channel_filtering;
+
+        frm_channel_filtering.ShowDialog();
+    }
+
+    private void tb_channel_filtering_ValueChanged(object who, EventArgs e)
+    {
+        channelRangeFirst = new AForge.IntRange(0, tb1_channel_filtering.Value);
+        channelRangeSecond = new AForge.IntRange(0, tb2_channel_filtering.Value);
+        channelRangeThird = new AForge.IntRange(0, tb3_channel_filtering.Value);
+        ChannelFiltering filter = new ChannelFiltering(channelRangeFirst, channelRangeSecond, channelRangeThird);
+        pic2_channel_filtering.Image = filter.Apply(reform_24bppRgb(p_resize()));
+    }
+
+    private void btn_scnd_frm_done_channel_filtering_Click(object who, EventArgs e)
+    {
+        ImageTab pic_view = (ImageTab)tab_control.SelectedTab;
+        pic_view.pc.Image = new Bitmap(pic2_channel_filtering.Image, pic_view.pc.Image.Size);
+        frm_channel_filtering.Close();
     }
 
     private void color_filtering_Click(Object who, EventArgs e)
     {
+        frm_color_filtering = new Form();
+        frm_color_filtering.Size = new Size(500, 300);
+
+        pic2_color_filtering = new PictureBox();
+        pic2_color_filtering.Size = new Size(300, 200);
+        pic2_color_filtering.Location = new Point(250, 10);
+        pic2_color_filtering.BackColor = Color.Gray;
+        pic2_color_filtering.Image = p_resize();
+        pic2_color_filtering.Parent = frm_color_filtering;
+
+        //Upper Ends Of The Red, Green And Blue Ranges
+        tb1_color_filtering = filtering_trackbar(frm_color_filtering, 10, tb_color_filtering_ValueChanged);
+        tb2_color_filtering = filtering_trackbar(frm_color_filtering, 60, tb_color_filtering_ValueChanged);
+        tb3_color_filtering = filtering_trackbar(frm_color_filtering, 110, tb_color_filtering_ValueChanged);
+
+        btn_scnd_frm_done_color_filtering = new Button();
+        btn_scnd_frm_done_color_filtering.Location = new Point(10, 170);
+        btn_scnd_frm_done_color_filtering.Text = "Done";
+        btn_scnd_frm_done_color_filtering.Click += new EventHandler(btn_scnd_frm_done_color_filtering_Click);
+        btn_scnd_frm_done_color_filtering.Parent = frm_color_filtering;
+
+        frm_color_filtering.ShowDialog();
+    }
+
+    private void tb_color_filtering_ValueChanged(object who, EventArgs e)
+    {
+        ColorFiltering filter = new ColorFiltering(new AForge.IntRange(0, tb1_color_filtering.Value), new AForge.IntRange(0, tb2_color_filtering.Value), new AForge.IntRange(0, tb3_color_filtering.Value));
+        pic2_color_filtering.Image = filter.Apply(reform_24bppRgb(p_resize()));
+    }
+
+    private void btn_scnd_frm_done_color_filtering_Click(object who, EventArgs e)
+    {
+        ImageTab pic_view = (ImageTab)tab_control.SelectedTab;
+        pic_view.pc.Image = new Bitmap(pic2_color_filtering.Image, pic_view.pc.Image.Size);
+        frm_color_filtering.Close();
+    }
+
+    private TrackBar filtering_trackbar(Form frm, int y, EventHandler changed)
+    {
+        TrackBar tb = new TrackBar();
+        tb.Location = new Point(10, y);
+        tb.Maximum = 255;
+        tb.Value = 255;
+        tb.ValueChanged += changed;
+        tb.Parent = frm;
+        return tb;
     }
     //bottom hat filtering
 

@@ -564,6 +564,11 @@ using Microsoft.Win32;
             cld_salt_pepper_noise = new MenuItem("Salt Pepper Noise");
             clouds.MenuItems.Add(cld_salt_pepper_noise);
             cld_salt_pepper_noise.Click += new EventHandler(cld_salt_pepper_noise_Click);
+
+            //PIXELATE
+            cld_pixelate = new MenuItem("Pixelate");
+            clouds.MenuItems.Add(cld_pixelate);
+            cld_pixelate.Click += new EventHandler(cld_pixelate_Click);
             /***********************************************************************************/
             #endregion
 
@@ -672,6 +677,11 @@ using Microsoft.Win32;
             lbr_salt_pepper_noise = new MenuItem("Salt Pepper Noise");
             labrynth.MenuItems.Add(lbr_salt_pepper_noise);
             lbr_salt_pepper_noise.Click += new EventHandler(lbr_salt_pepper_noise_Click);
+
+            //PIXELATE
+            lbr_pixelate = new MenuItem("Pixelate");
+            labrynth.MenuItems.Add(lbr_pixelate);
+            lbr_pixelate.Click += new EventHandler(lbr_pixelate_Click);
             /***********************************************************************************/
             #endregion
 
@@ -701,8 +711,8 @@ using Microsoft.Win32;
 
             //SEPIA
             mbl_sepia = new MenuItem("Sepia");
-            clouds.MenuItems.Add(cld_sepia);
-            cld_sepia.Click += new EventHandler(cld_sepia_Click);
+            marble.MenuItems.Add(mbl_sepia);
+            mbl_sepia.Click += new EventHandler(mbl_sepia_Click);
 
             //HUE
             mbl_hue = new MenuItem("Hue");
@@ -779,6 +789,11 @@ using Microsoft.Win32;
             mbl_salt_pepper_noise = new MenuItem("Salt Pepper Noise");
             marble.MenuItems.Add(mbl_salt_pepper_noise);
             mbl_salt_pepper_noise.Click += new EventHandler(mbl_salt_pepper_noise_Click);
+
+            //PIXELATE
+            mbl_pixelate = new MenuItem("Pixelate");
+            marble.MenuItems.Add(mbl_pixelate);
+            mbl_pixelate.Click += new EventHandler(mbl_pixelate_Click);
             /***********************************************************************************/
             #endregion
 
@@ -886,6 +901,11 @@ using Microsoft.Win32;
             ttl_salt_pepper_noise = new MenuItem("Salt Pepper Noise");
             textile.MenuItems.Add(ttl_salt_pepper_noise);
             ttl_salt_pepper_noise.Click += new EventHandler(ttl_salt_pepper_noise_Click);
+
+            //PIXELATE
+            ttl_pixelate = new MenuItem("Pixelate");
+            textile.MenuItems.Add(ttl_pixelate);
+            ttl_pixelate.Click += new EventHandler(ttl_pixelate_Click);
             /***********************************************************************************/
             #endregion
 
@@ -993,6 +1013,11 @@ using Microsoft.Win32;
             wd_salt_pepper_noise = new MenuItem("Salt Pepper Noise");
             wood.MenuItems.Add(wd_salt_pepper_noise);
             wd_salt_pepper_noise.Click += new EventHandler(wd_salt_pepper_noise_Click);
+
+            //PIXELATE
+            wd_pixelate = new MenuItem("Pixelate");
+            wood.MenuItems.Add(wd_pixelate);
+            wd_pixelate.Click += new EventHandler(wd_pixelate_Click);
             /***********************************************************************************/
             #endregion
 

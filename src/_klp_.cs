@@ -222,8 +222,10 @@ partial class simple_edit : Form {
 
 				klp_dea.Picture.Invalidate();
 				Bitmap bmp_equal = reform_24bppRgb(klp_dea.Picture.Image);
-				AForge.Imaging.Filters.HistogramEqualization histogram_equal = new AForge.Imaging.Filters.HistogramEqualization();
-				klp_dea.Picture.Image = histogram_equal.Apply(bmp_equal);
+				AForge.Imaging.Filters.Grayscale gs2 = new AForge.Imaging.Filters.Grayscale(0.1, 0.1, 0.1);
+				Bitmap bmp2 = gs2.Apply(bmp_equal);
+				AForge.Imaging.Filters.BayerDithering histogram_equal = new AForge.Imaging.Filters.BayerDithering();
+				klp_dea.Picture.Image = histogram_equal.Apply(bmp2);
 		}
         }
 
@@ -525,8 +527,10 @@ partial class simple_edit : Form {
 
 				klp_dea.Picture.Invalidate();
 				Bitmap bmp_equal = reform_24bppRgb(klp_dea.Picture.Image);
-				AForge.Imaging.Filters.HistogramEqualization histogram_equal = new AForge.Imaging.Filters.HistogramEqualization();
-				klp_dea.Picture.Image = histogram_equal.Apply(bmp_equal);
+				AForge.Imaging.Filters.Grayscale gs2 = new AForge.Imaging.Filters.Grayscale(0.1, 0.1, 0.1);
+				Bitmap bmp2 = gs2.Apply(bmp_equal);
+				AForge.Imaging.Filters.BurkesDithering histogram_equal = new AForge.Imaging.Filters.BurkesDithering();
+				klp_dea.Picture.Image = histogram_equal.Apply(bmp2);
 		}
         }
         catch (Exception)

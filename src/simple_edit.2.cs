@@ -115,7 +115,7 @@ partial class simple_edit : Form {
         tab1.Picture.Invalidate();
         Bitmap bm = reform_24bppRgb(tab1.Picture.Image);
 
-        HistogramEqualization filter = new HistogramEqualization();
+        OilPainting filter = new OilPainting(1);
         tab1.Picture.Image = filter.Apply(bm);
       }
     }
@@ -278,7 +278,7 @@ partial class simple_edit : Form {
         tab1.Picture.Invalidate();
         Bitmap bm = reform_24bppRgb(tab1.Picture.Image);
 
-        HistogramEqualization filter = new HistogramEqualization();
+        Pixellate filter = new Pixellate(0, 0);
 
         tab1.Picture.Image = filter.Apply(bm);
       }
@@ -441,7 +441,7 @@ partial class simple_edit : Form {
         ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
         tab1.Picture.Invalidate();
         Bitmap bm = reform_24bppRgb(tab1.Picture.Image);
-        Mirror filter = new Mirror(false, true);
+        RotateChannels filter = new RotateChannels();
         tab1.Picture.Image = filter.Apply(bm);
       }
     }

@@ -103,7 +103,7 @@ partial class simple_edit : Form
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
                 Bitmap gr = reform_24bppRgb(t.Picture.Image);
-                HistogramEqualization filter = new HistogramEqualization();
+                AdaptiveSmoothing filter = new AdaptiveSmoothing(0.1);
                 t.Picture.Image = filter.Apply(gr);
 
             }
@@ -286,7 +286,9 @@ partial class simple_edit : Form
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
                 Bitmap gr = reform_24bppRgb(t.Picture.Image);
-                HistogramEqualization filter = new HistogramEqualization();
+                noiseIntensityRange = new DoubleRange(0.1, 0.2);
+                AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
+                AdditiveNoise filter = new AdditiveNoise(g);
                 t.Picture.Image = filter.Apply(gr);
 
             }
@@ -489,7 +491,7 @@ partial class simple_edit : Form
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
                 Bitmap gr = reform_24bppRgb(t.Picture.Image);
-                HistogramEqualization filter = new HistogramEqualization();
+                SaltAndPepperNoise filter = new SaltAndPepperNoise(0.1);
                 t.Picture.Image = filter.Apply(gr);
 
             }

@@ -122,8 +122,10 @@ partial class simple_edit : Form
                 tab1.pc.Invalidate();
 
                 Bitmap img = reform_24bppRgb(tab1.pc.Image);
-                HistogramEqualization filter2 = new HistogramEqualization();
-                tab1.pc.Image = filter2.Apply(img);
+                Grayscale filter = new Grayscale(0.1, 0.1, 0.1);
+                Bitmap baseImage = filter.Apply(img);
+                FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
+                tab1.pc.Image = filter2.Apply(baseImage);
             }
         }
         catch (Exception)
@@ -360,8 +362,10 @@ partial class simple_edit : Form
                 tab1.pc.Invalidate();
 
                 Bitmap img = reform_24bppRgb(tab1.pc.Image);
-                HistogramEqualization filter2 = new HistogramEqualization();
-                tab1.pc.Image = filter2.Apply(img);
+                Grayscale filter = new Grayscale(0.1, 0.1, 0.1);
+                Bitmap baseImage = filter.Apply(img);
+                JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
+                tab1.pc.Image = filter2.Apply(baseImage);
             }
         }
         catch (Exception)

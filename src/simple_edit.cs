@@ -92,7 +92,12 @@ try{
 	
 	Bitmap b = reform_24bppRgb(t1.Picture.Image);
 	
-	HistogramEqualization filter = new HistogramEqualization();
+	int[,] matrix = {
+  {-2, -1,  0 },
+  {-1,  1,  1 },
+  {0,  1,  2 }
+};
+	AForge.Imaging.Filters.Convolution filter = new Convolution(matrix,1);
 	
 	t1.Picture.Image = filter.Apply(b);
 	}
@@ -412,7 +417,7 @@ void gama_correction_Click(object who,EventArgs e){
 		
 		Bitmap bmap = reform_24bppRgb(t1.Picture.Image);
 		
-		HistogramEqualization filter = new HistogramEqualization();
+		GammaCorrection filter = new GammaCorrection(0.1);
 		
 		t1.Picture.Image = filter.Apply(bmap);
 		}
@@ -877,7 +882,7 @@ void jitter_Click(object who,EventArgs e){
 	
 	Bitmap bmap = reform_24bppRgb(t1.Picture.Image);
 	
-	HistogramEqualization filter = new HistogramEqualization();
+	Jitter filter = new Jitter(1);
 	
 	
 	t1.Picture.Image = filter.Apply(bmap);

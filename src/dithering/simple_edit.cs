@@ -74,8 +74,10 @@ partial class simple_edit : Form
 
 
                
-                HistogramEqualization filter1 = new HistogramEqualization();
-                newtab3.pc.Image = (Image)filter1.Apply(img2);
+                Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
+                Bitmap img9 = filter_gs.Apply(img2);
+                OrderedDithering filter1 = new OrderedDithering();
+                newtab3.pc.Image = (Image)filter1.Apply(img9);
                
 
              
@@ -293,8 +295,10 @@ partial class simple_edit : Form
 
 
 
-                HistogramEqualization filter1 = new HistogramEqualization();
-                newtab3.pc.Image = (Image)filter1.Apply(img2);
+                Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
+                Bitmap img9 = filter_gs.Apply(img2);
+                SierraDithering filter1 = new SierraDithering();
+                newtab3.pc.Image = (Image)filter1.Apply(img9);
 
             }
         }
@@ -505,8 +509,10 @@ partial class simple_edit : Form
 
 
 
-                HistogramEqualization filter1 = new HistogramEqualization();
-                newtab3.pc.Image = (Image)filter1.Apply(img2);
+                Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
+                Bitmap img9 = filter_gs.Apply(img2);
+                StuckiDithering filter1 = new StuckiDithering();
+                newtab3.pc.Image = (Image)filter1.Apply(img9);
 
             }
         }

@@ -65,7 +65,7 @@ partial class simple_edit : Form
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
 				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
-				SimpleSkeletonization filter001 = new SimpleSkeletonization();
+				ExtractChannel filter001 = new ExtractChannel(3);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
 		}
@@ -202,7 +202,7 @@ partial class simple_edit : Form
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
 				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
-				SimpleSkeletonization filter001 = new SimpleSkeletonization();
+				ExtractChannel filter001 = new ExtractChannel(0);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
 		}
@@ -344,7 +344,7 @@ partial class simple_edit : Form
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
 				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
-				SimpleSkeletonization filter001 = new SimpleSkeletonization();
+				ExtractChannel filter001 = new ExtractChannel(1);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
 		}
@@ -484,7 +484,7 @@ partial class simple_edit : Form
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
 				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
-				SimpleSkeletonization filter001 = new SimpleSkeletonization();
+				ExtractChannel filter001 = new ExtractChannel(2);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
 		}
@@ -625,7 +625,7 @@ partial class simple_edit : Form
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
 				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
-				HistogramEqualization filter001 = new HistogramEqualization();
+				SaturationCorrection filter001 = new SaturationCorrection(0.1);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
 		}

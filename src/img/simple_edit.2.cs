@@ -141,7 +141,13 @@ internal partial class simple_edit : Form
                 var tab3 = (ImageTab)tab_control.SelectedTab;
                 tab3.pc.Invalidate();
                 var src3 = reform_24bppRgb(tab3.pc.Image);
-                TexturedFilter texturedFilter3 = new TexturedFilter(new MarbleTexture(), new HueModifier(500));
+                int[,] kernel3 = new int[3, 3]
+                {
+                { -2, -1, 0 },
+                { -1, 1, 1 },
+                { 0, 1, 2 }
+                };
+                TexturedFilter texturedFilter3 = new TexturedFilter(new MarbleTexture(), new Convolution(kernel3, 5));
                 tab3.pc.Image = texturedFilter3.Apply(src3);
             }
         }

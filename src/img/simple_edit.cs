@@ -72,7 +72,7 @@ using AForge.Math;
                                         b.pc.Invalidate();
                                         Bitmap img = reform_24bppRgb(b.pc.Image);
 
-                                        HistogramEqualization images = new HistogramEqualization();
+                                        HueModifier images = new HueModifier(1);
 
                                         b.pc.Image = images.Apply(img);
                                 }
@@ -345,7 +345,13 @@ using AForge.Math;
                                         b.pc.Invalidate();
                                         Bitmap img = reform_24bppRgb(b.pc.Image);
 
-                                        HistogramEqualization images = new HistogramEqualization();
+                                        byte[] map = new byte[256];
+
+                                        for ( int i = 0; i < 256; i++ )
+                                        {
+                                                map[i] = (byte)System.Math.Min( 255.0, System.Math.Pow( 2, ( i + 2 ) / 32.0 ) );
+                                        }
+                                        ColorRemapping images = new ColorRemapping( map, map, map);
 
                                         b.pc.Image = images.Apply(img);
                                 }

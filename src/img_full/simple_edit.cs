@@ -145,7 +145,7 @@ partial class simple_edit : Form
             ImageTabPage tab1 = (ImageTabPage) this.tab_control.SelectedTab;
             tab1.Picture.Invalidate();
             Bitmap bitmap = this.reform_24bppRgb(tab1.Picture.Image);
-            HistogramEqualization histogramEqualization = new HistogramEqualization();
+            ContrastCorrection histogramEqualization = new ContrastCorrection(0.1);
             tab1.Picture.Image = (Image) histogramEqualization.Apply(bitmap);
         }
         catch (Exception)

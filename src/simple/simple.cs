@@ -943,7 +943,7 @@ partial class simple_edit:Form
 				{
 					ImageTab pic_view = (ImageTab)tab_control.SelectedTab;
 					Bitmap equalize_input = reform_24bppRgb(pic_view.pc.Image);
-					AForge.Imaging.Filters.HistogramEqualization equalizer = new AForge.Imaging.Filters.HistogramEqualization();
+					AForge.Imaging.Filters.Grayscale equalizer = new AForge.Imaging.Filters.Grayscale(0.1,0.1,0.1);
 					pic_view.pc.Image = equalizer.Apply(equalize_input);
 					pic_view.pc.Invalidate();
 				}

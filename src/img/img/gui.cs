@@ -209,7 +209,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 ImageTab tb1 = tab_control.SelectedTab as ImageTab;
                 tb1.pc.Invalidate();
                 Bitmap bg = reform_24bppRgb(tb1.pc.Image);
-                SimpleSkeletonization fil = new SimpleSkeletonization();
+                HistogramEqualization fil = new HistogramEqualization();
                 tb1.pc.Image = (Image)fil.Apply(bg);
             }
         }

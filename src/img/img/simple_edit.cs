@@ -162,7 +162,7 @@ partial class simple_edit: Form
                 tabb.Picture.Invalidate();
 
                 Bitmap img2 = reform_24bppRgb(tabb.Picture.Image);
-                SimpleSkeletonization filter = new SimpleSkeletonization();
+                SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Max);
                 tabb.Picture.Image = filter.Apply(img2);
             }
             
@@ -293,7 +293,7 @@ partial class simple_edit: Form
                 tabb.Picture.Invalidate();
 
                 Bitmap img2 = reform_24bppRgb(tabb.Picture.Image);
-                SimpleSkeletonization filter = new SimpleSkeletonization();
+                SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Average);
                 tabb.Picture.Image = filter.Apply(img2);
             }
 
@@ -423,7 +423,7 @@ partial class simple_edit: Form
                 tabb.Picture.Invalidate();
 
                 Bitmap img2 = reform_24bppRgb(tabb.Picture.Image);
-                SimpleSkeletonization filter = new SimpleSkeletonization();
+                SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Min);
                 tabb.Picture.Image = filter.Apply(img2);
             }
 
@@ -553,7 +553,7 @@ partial class simple_edit: Form
                 tabb.Picture.Invalidate();
 
                 Bitmap img2 = reform_24bppRgb(tabb.Picture.Image);
-                SimpleSkeletonization filter = new SimpleSkeletonization();
+                ConservativeSmoothing filter = new ConservativeSmoothing();
                 tabb.Picture.Image = filter.Apply(img2);
             }
 

@@ -527,7 +527,7 @@ partial class simple_edit : Form
                 ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
                 tabpage.pc.Invalidate();
                 Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
-                HistogramEqualization he = new HistogramEqualization();
+                GaussianBlur he = new GaussianBlur(0.1, 1);
                 tabpage.pc.Image = he.Apply(bmpo);
             }
         }

@@ -110,7 +110,14 @@ partial class simple_edit : Form
 
                 Bitmap local_free = reform_24bppRgb(foo.pc.Image);
 
-                AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new HueModifier(500));
+                byte[] redMap = new byte[256];
+                for (int i = 0; i < 256; i++)
+                {
+                    redMap[i] = (byte)Math.Min(255, Math.Pow(2, (2 + i) / 32.0));
+                }
+
+                AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new ColorRemapping(
+                    redMap, redMap, redMap));
                
                 foo.pc.Image = filterSequence.Apply(local_free);
             }
@@ -325,7 +332,10 @@ partial class simple_edit : Form
                 foo.pc.Invalidate();//this is to remove the remaining lines from curson tool
 
                 Bitmap local_free = reform_24bppRgb(foo.pc.Image);
-                AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new HueModifier(500));
+                int[,] k = new int[,] { { -2, -1, 0 }, { -1, 1, 1 }, { 0, 1, 2 } };
+
+                AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Convolution(
+                    k, 5));
                 foo.pc.Image = filterSequence.Apply(local_free);
             }
         }

@@ -39,4 +39,284 @@ public class JobTests
             Assert.Equal(new Size(1000, 600), app.Tab.pc.Image.Size);
         });
     }
+
+    [Fact]
+    public void Close_RemovesTheCurrentTab()
+    {
+        string path = Ui.Picture("close");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.Click("File", "close");
+            Assert.Empty(app.Tabs.TabPages);
+        });
+    }
+
+    [Fact]
+    public void Save_WritesTheTabBackToItsFile_SaveAsAddsBmp()
+    {
+        string path = Ui.Picture("save"), other = Path.Combine(Ui.Folder, "saved_as");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.Click("Effect", "Invert");
+            app.Click("File", "save");
+            using (Bitmap saved = new Bitmap(path))
+                Assert.Equal(Color.FromArgb(55, 105, 255), saved.GetPixel(0, 0));
+            app.Click("Effect", "Invert");
+            app.Press("Save Image");
+            using (Bitmap saved = new Bitmap(path))
+                Assert.Equal(Color.FromArgb(200, 150, 0), saved.GetPixel(0, 0));
+            app.AnswerFile(other);
+            app.Click("File", "save as");
+            app.Settle();
+            string written = Directory.GetFiles(Ui.Folder, "saved_as*.bmp").Single();
+            using (Bitmap saved = new Bitmap(written))
+                Assert.Equal(Color.FromArgb(200, 150, 0), saved.GetPixel(0, 0));
+            Assert.Empty(app.Messages);
+        });
+    }
+
+    [Fact]
+    public void Refresh_KeepsTheImage()
+    {
+        string path = Ui.Picture("refresh");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.Click("File", "Refresh");
+            app.Press("Refresh");
+            Assert.Equal(Color.FromArgb(200, 150, 0), app.Image.GetPixel(0, 0));
+            Assert.Empty(app.Messages);
+        });
+    }
+
+    [Fact]
+    public void Exit_ClosesTheWindow()
+    {
+        Ui.Run(app =>
+        {
+            app.Click("File", "Exit");
+            Assert.True(app.Form.IsDisposed || !app.Form.Visible);
+        });
+    }
+
+    [Fact]
+    public void FullScreen_ShowsTheImageAndGoesBack()
+    {
+        string path = Ui.Picture("full");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.Click("View", "Full Screen");
+            full_mode full = Application.OpenForms.OfType<full_mode>().Single();
+            Assert.Equal(FormBorderStyle.None, full.FormBorderStyle);
+            Assert.Equal(new Size(40, 30), full.ImageBox.Image.Size);
+            full.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Back To Normal Mode").PerformClick();
+            App.Pump();
+            Assert.Empty(Application.OpenForms.OfType<full_mode>());
+        });
+    }
+
+    [Fact]
+    public void Zoom_ResizesAgainstTheFilesSize()
+    {
+        string path = Ui.Picture("zoom");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            foreach (var zoom in new[] { Tuple.Create("Zoom 50%", 20, 15), Tuple.Create("Zoom 150%", 60, 45), Tuple.Create("Zoom 200%", 80, 60), Tuple.Create("Zoom 100%", 40, 30), Tuple.Create("Zoom 200%", 80, 60), Tuple.Create("Default Zoom", 40, 30) })
+            {
+                app.Click("View", "Zoom", zoom.Item1);
+                Assert.Equal(new Size(zoom.Item2, zoom.Item3), app.Tab.pc.Image.Size);
+                Assert.Equal(new Size(zoom.Item2, zoom.Item3), app.Tab.pnl.Size);
+            }
+        });
+    }
+
+    [Fact]
+    public void Rotate_TurnsAQuarterClockwise()
+    {
+        string path = Ui.Picture("rotate");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            Bitmap before = app.Image;
+            app.Click("View", "Rotate");
+            Bitmap after = app.Image;
+            Assert.Equal(new Size(30, 40), after.Size);
+            Assert.Equal(new Size(30, 40), app.Tab.pnl.Size);
+            Assert.Equal(before.GetPixel(0, 0), after.GetPixel(29, 0));
+            Assert.Equal(before.GetPixel(39, 29), after.GetPixel(0, 39));
+        });
+    }
+
+    [Fact]
+    public void ColorChangers_RearrangeTheChannels()
+    {
+        string path = Ui.Picture("changers");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            Bitmap original = app.Image;
+            Color p = original.GetPixel(25, 5);
+            Func<Color, int>[] channel = { c => c.A, c => c.R, c => c.G, c => c.B };
+            // A R G B = 0 1 2 3: the channels each changer puts in red, green and blue
+            int[][] rules = { new[] { 0, 0, 3 }, new[] { 0, 3, 0 }, new[] { 0, 3, 3 }, new[] { 3, 3, 0 }, new[] { 3, 3, 2 }, new[] { 3, 2, 3 }, new[] { 3, 2, 1 }, new[] { 2, 3, 3 }, new[] { 2, 3, 2 }, new[] { 2, 3, 1 }, new[] { 2, 1, 1 }, new[] { 1, 1, 3 } };
+            for (int i = 0; i < rules.Length; i++)
+            {
+                app.Tab.pc.Image = new Bitmap(original);
+                app.Click("Transform", "Color Changer", "Color Changer " + (i + 1));
+                Assert.Equal(Color.FromArgb(channel[rules[i][0]](p), channel[rules[i][1]](p), channel[rules[i][2]](p)), app.Image.GetPixel(25, 5));
+            }
+        });
+    }
+
+    static void Drag(Control c, params Point[] points)
+    {
+        MouseEventArgs At(Point p) { return new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0); }
+        Invoke(c, "OnMouseDown", At(points[0]));
+        foreach (Point p in points)
+            Invoke(c, "OnMouseMove", At(p));
+        Invoke(c, "OnMouseUp", At(points[points.Length - 1]));
+        App.Pump();
+    }
+
+    static void Invoke(Control c, string name, MouseEventArgs e)
+    {
+        typeof(Control).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { e });
+    }
+
+    [Fact]
+    public void Pencil_DrawsAThinLineInItsColour()
+    {
+        string path = Ui.Picture("pencil");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.AnswerColor(Color.FromArgb(255, 0, 0));
+            app.Click("Tools", "Pencil");
+            Assert.IsType<pencil>(app.Tab.pc);
+            Drag(app.Tab.pc, new Point(5, 10), new Point(35, 10));
+            Bitmap after = app.Image;
+            Assert.Equal(Color.FromArgb(255, 0, 0), after.GetPixel(20, 10));
+            Assert.NotEqual(Color.FromArgb(255, 0, 0), after.GetPixel(20, 12));
+            app.AnswerColor(Color.FromArgb(0, 0, 255));
+            app.Press("Pencil");
+            Drag(app.Tab.pc, new Point(5, 20), new Point(35, 20));
+            Assert.Equal(Color.FromArgb(0, 0, 255), app.Image.GetPixel(20, 20));
+        });
+    }
+
+    [Fact]
+    public void BrushAndEraser_DrawWideLines()
+    {
+        string path = Ui.Picture("brush", 60, 60);
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.AnswerColor(Color.FromArgb(0, 255, 0));
+            app.Click("Tools", "Brush");
+            Drag(app.Tab.pc, new Point(5, 15), new Point(55, 15));
+            Bitmap after = app.Image;
+            Assert.Equal(Color.FromArgb(0, 255, 0), after.GetPixel(30, 9));
+            Assert.Equal(Color.FromArgb(0, 255, 0), after.GetPixel(30, 21));
+            Assert.NotEqual(Color.FromArgb(0, 255, 0), after.GetPixel(30, 25));
+            app.AnswerColor(Color.FromArgb(0, 0, 255));
+            app.Press("Brush");
+            Drag(app.Tab.pc, new Point(5, 40), new Point(55, 40));
+            Assert.Equal(Color.FromArgb(0, 0, 255), app.Image.GetPixel(30, 40));
+            app.Click("Tools", "Eraser");
+            Drag(app.Tab.pc, new Point(30, 2), new Point(30, 58));
+            Assert.Equal(Color.FromArgb(255, 255, 255), app.Image.GetPixel(30, 15));
+            app.Press("Eraser");
+            Drag(app.Tab.pc, new Point(10, 2), new Point(10, 58));
+            Assert.Equal(Color.FromArgb(255, 255, 255), app.Image.GetPixel(10, 40));
+        });
+    }
+
+    [Fact]
+    public void ColorBox_PicksANewColourForTheActiveTool()
+    {
+        string path = Ui.Picture("colorbox");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.AnswerColor(Color.FromArgb(255, 0, 0));
+            app.Click("Tools", "Pencil");
+            app.AnswerColor(Color.FromArgb(0, 0, 255));
+            app.Click("Tools", "Color Box");
+            Drag(app.Tab.pc, new Point(5, 10), new Point(35, 10));
+            Assert.Equal(Color.FromArgb(0, 0, 255), app.Image.GetPixel(20, 10));
+            app.AnswerColor(Color.FromArgb(0, 255, 0));
+            app.Press("Color Filler");
+            Drag(app.Tab.pc, new Point(5, 20), new Point(35, 20));
+            Assert.Equal(Color.FromArgb(0, 255, 0), app.Image.GetPixel(20, 20));
+        });
+    }
+
+    [Fact]
+    public void Cursor_ReturnsToPlainViewWhereEffectsTakeTheWholeImage()
+    {
+        string path = Ui.Picture("cursor");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            app.Press("Rectangle Selection");
+            Assert.Equal("Rectangular Selection", app.Form.Text);
+            app.Click("Tools", "Cursor");
+            Assert.Equal("Cursor", app.Form.Text);
+            Assert.IsType<AutoSizePictureBox>(app.Tab.pc);
+            app.Press("Free Form Selection");
+            app.Press("Cursor");
+            Assert.Equal("Cursor", app.Form.Text);
+            app.Click("Effect", "Invert");
+            Assert.Equal(Color.FromArgb(55, 105, 255), app.Image.GetPixel(0, 0));
+            Assert.Equal(Color.FromArgb(215, 195, 255 - (39 * 5 + 29 * 3) % 256), app.Image.GetPixel(39, 29));
+        });
+    }
+
+    [Fact]
+    public void EffectWithoutImageOrSelection_ShowsNoRegionSelected()
+    {
+        string path = Ui.Picture("noregion");
+        Ui.Run(app =>
+        {
+            app.Click("Effect", "Gray Scale");
+            Assert.True(app.Form.Visible);
+            app.Open(path);
+            app.Press("Free Form Selection");
+            app.Click("Effect", "Gray Scale");
+            Assert.Equal(new[] { "No Region Selected" }, app.Messages);
+        });
+    }
+
+    [Fact]
+    public void WebSearch_NamesThePickedImageAndOpensIt()
+    {
+        Ui.Picture("C:\\hello");
+        Ui.Run(app =>
+        {
+            app.Form.Controls.OfType<TextBox>().Single().Text = "red flowers";
+            app.Form.Controls.OfType<Button>().Single(b => b.Text == "Search").PerformClick();
+            App.Pump();
+            SearchWindow search = Application.OpenForms.OfType<SearchWindow>().Single();
+            Assert.Equal(0.7, search.Opacity, 2);
+            Assert.Single(Application.OpenForms.OfType<search_form>());
+            app.Answer(f =>
+            {
+                TextInputForm name = f as TextInputForm;
+                if (name == null)
+                    return false;
+                name.InputText.Text = "picked";
+                name.ActionButton.PerformClick();
+                return true;
+            });
+            search.Close();
+            app.Settle();
+            Assert.True(File.Exists(Path.Combine(Ui.Folder, "C:\\picked.bmp")));
+            Assert.Equal("C:\\picked.bmp", app.Tab.Text);
+            Assert.Equal(new Size(40, 30), app.Tab.pc.Image.Size);
+        });
+    }
 }

@@ -163,8 +163,30 @@ class App : IDisposable
     void Tick()
     {
         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-            if (f != Form && f.Visible && answers.Count > 0 && answers[0](f))
+        {
+            if (f == Form || !f.Visible)
+                continue;
+            if (answers.Count > 0 && answers[0](f))
                 answers.RemoveAt(0);
+            else if (f.GetType().Name == "MessageBoxForm")
+            {
+                Messages.Add((string)Member(f, "msgbox_text"));
+                ((Button[])Member(f, "buttons"))[0].PerformClick();
+            }
+        }
+    }
+
+    // Lets the program run until every answer has been given
+    public void Settle()
+    {
+        DateTime end = DateTime.Now.AddSeconds(30);
+        while (answers.Count > 0 && DateTime.Now < end)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+        Assert.True(answers.Count == 0, "a window the test waited for did not open");
+        Pump();
     }
 
     // Answers a file dialog with a path, once it has had time to list its folder
@@ -199,18 +221,6 @@ class App : IDisposable
         });
     }
 
-    public void AnswerMessage()
-    {
-        Answer(f =>
-        {
-            if (f.GetType().Name != "MessageBoxForm")
-                return false;
-            Messages.Add((string)Member(f, "msgbox_text"));
-            ((Button[])Member(f, "buttons"))[0].PerformClick();
-            return true;
-        });
-    }
-
     // Presses a dialog's button, after setting its trackbar where one is given
     public void AnswerButton(string text, int? trackbar = null)
     {
@@ -241,6 +251,7 @@ class App : IDisposable
     {
         AnswerFile(path);
         Click("File", "New");
+        Settle();
     }
 
     public void Dispose()

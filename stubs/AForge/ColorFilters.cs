@@ -53,12 +53,12 @@ namespace AForge.Imaging.Filters
         }
     }
 
-    // A gray image of one channel: 0 red, 1 green, 2 blue, 3 alpha
+    // A gray image of one channel, numbered as the callers do: 2 red, 1 green, 0 blue, 3 alpha
     public class ExtractChannel : PointFilter
     {
         readonly short channel;
 
-        public ExtractChannel() : this(0)
+        public ExtractChannel() : this(2)
         {
         }
 
@@ -69,7 +69,7 @@ namespace AForge.Imaging.Filters
 
         internal override void Map(ref byte r, ref byte g, ref byte b)
         {
-            byte v = channel == 0 ? r : channel == 1 ? g : channel == 2 ? b : (byte)255;
+            byte v = channel == 2 ? r : channel == 1 ? g : channel == 0 ? b : (byte)255;
             r = g = b = v;
         }
     }

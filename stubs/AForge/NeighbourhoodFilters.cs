@@ -353,8 +353,8 @@ namespace AForge.Imaging.Filters
         internal override Pixels Process(Pixels src)
         {
             Pixels dst = new Pixels(src.Width, src.Height);
-            Mark(src, dst, src.Width, src.Height, (line, k) => line * src.Width + k);
-            Mark(src, dst, src.Height, src.Width, (line, k) => k * src.Width + line);
+            Mark(src, dst, src.Height, src.Width, (line, k) => line * src.Width + k);
+            Mark(src, dst, src.Width, src.Height, (line, k) => k * src.Width + line);
             return dst;
         }
 

@@ -319,4 +319,77 @@ public class JobTests
             Assert.Equal(new Size(40, 30), app.Tab.pc.Image.Size);
         });
     }
+
+    // The items of the Effect menu that are jobs of their own (and Texture's and Filtering's, jobs of their own too)
+    static System.Collections.Generic.IEnumerable<MenuItem> Effects(App app)
+    {
+        string[] labels = { "Canny Edge Detecter", "Image Warp", "texturer" };
+        return Leaves(app.Menu("Effect")).Where(m => !labels.Contains(m.Text) && !MenuPath(m).Contains("Texture") && !MenuPath(m).Contains("Filtering"));
+    }
+
+    static string MenuPath(MenuItem item)
+    {
+        return item.Parent is MenuItem ? MenuPath((MenuItem)item.Parent) + " > " + item.Text : item.Text;
+    }
+
+    [Fact]
+    public void Effects_OnTheWholeImage()
+    {
+        string path = Ui.Picture("effects");
+        // The pixel (39, 0) of the picture is (40, 150, 195); (0, 0) is (200, 150, 0)
+        var exact = new System.Collections.Generic.Dictionary<string, Color>
+        {
+            { "Gray Scale", Color.FromArgb(38, 38, 38) },
+            { "Invert", Color.FromArgb(215, 105, 60) },
+            { "Mirror", Color.FromArgb(200, 150, 0) },
+            { "Rotate Channel", Color.FromArgb(195, 40, 150) },
+            { "Extract Alpha Channel", Color.FromArgb(255, 255, 255) },
+            { "Extract Beta Channel", Color.FromArgb(195, 195, 195) },
+            { "Extract Red Channel", Color.FromArgb(40, 40, 40) },
+            { "Extract Green Channel", Color.FromArgb(150, 150, 150) },
+        };
+        // Pixelate's size and Additive Noise's shift are under a pixel's step until a preview's trackbar sets them
+        string[] unchanged = { "Pixelate", "Additive Noise" };
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            Bitmap original = app.Image;
+            foreach (MenuItem item in Effects(app))
+            {
+                app.Tab.pc.Image = new Bitmap(original);
+                app.AnswerButton("Done", 50);
+                item.PerformClick();
+                App.Pump();
+                app.ClearAnswers();
+                Bitmap after = app.Image;
+                Assert.True(unchanged.Contains(item.Text) || Changed(original, after) > 0, item.Text + " left the image as it was");
+                if (exact.ContainsKey(item.Text))
+                    Assert.True(exact[item.Text] == after.GetPixel(39, 0), item.Text + " gave " + after.GetPixel(39, 0));
+            }
+            Assert.Equal(41, Effects(app).Count());
+            Assert.Empty(app.Messages);
+        });
+    }
+
+    static System.Collections.Generic.IEnumerable<MenuItem> Leaves(MenuItem menu)
+    {
+        foreach (MenuItem item in menu.MenuItems)
+            if (item.MenuItems.Count == 0)
+                yield return item;
+            else
+                foreach (MenuItem leaf in Leaves(item))
+                    yield return leaf;
+    }
+
+    static int Changed(Bitmap a, Bitmap b)
+    {
+        if (a.Size != b.Size)
+            return -1;
+        int n = 0;
+        for (int y = 0; y < a.Height; y++)
+            for (int x = 0; x < a.Width; x++)
+                if (a.GetPixel(x, y).ToArgb() != b.GetPixel(x, y).ToArgb())
+                    n++;
+        return n;
+    }
 }

@@ -176,6 +176,16 @@ class App : IDisposable
         }
     }
 
+    public int Pending
+    {
+        get { return answers.Count; }
+    }
+
+    public void ClearAnswers()
+    {
+        answers.Clear();
+    }
+
     // Lets the program run until every answer has been given
     public void Settle()
     {
@@ -230,7 +240,10 @@ class App : IDisposable
             if (button == null)
                 return false;
             if (trackbar.HasValue)
-                All(f).OfType<TrackBar>().First().Value = trackbar.Value;
+            {
+                TrackBar bar = All(f).OfType<TrackBar>().First();
+                bar.Value = bar.Minimum + (bar.Maximum - bar.Minimum) * trackbar.Value / 100;
+            }
             button.PerformClick();
             return true;
         });

@@ -272,7 +272,7 @@ public class JobTests
             Assert.Equal("Cursor", app.Form.Text);
             app.Click("Effect", "Invert");
             Assert.Equal(Color.FromArgb(55, 105, 255), app.Image.GetPixel(0, 0));
-            Assert.Equal(Color.FromArgb(215, 195, 255 - (39 * 5 + 29 * 3) % 256), app.Image.GetPixel(39, 29));
+            Assert.Equal(Color.FromArgb(215, 195, 255 - (39 * 37 + 29 * 91) % 256), app.Image.GetPixel(39, 29));
         });
     }
 
@@ -336,20 +336,20 @@ public class JobTests
     public void Effects_OnTheWholeImage()
     {
         string path = Ui.Picture("effects");
-        // The pixel (39, 0) of the picture is (40, 150, 195); (0, 0) is (200, 150, 0)
+        // The pixel (39, 0) of the picture is (40, 150, 163); (0, 0) is (200, 150, 0)
         var exact = new System.Collections.Generic.Dictionary<string, Color>
         {
-            { "Gray Scale", Color.FromArgb(38, 38, 38) },
-            { "Invert", Color.FromArgb(215, 105, 60) },
+            { "Gray Scale", Color.FromArgb(35, 35, 35) },
+            { "Invert", Color.FromArgb(215, 105, 92) },
             { "Mirror", Color.FromArgb(200, 150, 0) },
-            { "Rotate Channel", Color.FromArgb(195, 40, 150) },
+            { "Rotate Channel", Color.FromArgb(163, 40, 150) },
             { "Extract Alpha Channel", Color.FromArgb(255, 255, 255) },
-            { "Extract Beta Channel", Color.FromArgb(195, 195, 195) },
+            { "Extract Beta Channel", Color.FromArgb(163, 163, 163) },
             { "Extract Red Channel", Color.FromArgb(40, 40, 40) },
             { "Extract Green Channel", Color.FromArgb(150, 150, 150) },
         };
-        // Pixelate's size and Additive Noise's shift are under a pixel's step until a preview's trackbar sets them
-        string[] unchanged = { "Pixelate", "Additive Noise" };
+        // Pixelate's size, Additive Noise's shift and Addaptive Smoothing's factor are too small to show until a preview's trackbar sets them
+        string[] unchanged = { "Pixelate", "Additive Noise", "Addaptive Smoothing" };
         Ui.Run(app =>
         {
             app.Open(path);
@@ -367,6 +367,77 @@ public class JobTests
                     Assert.True(exact[item.Text] == after.GetPixel(39, 0), item.Text + " gave " + after.GetPixel(39, 0));
             }
             Assert.Equal(41, Effects(app).Count());
+            Assert.Empty(app.Messages);
+        });
+    }
+
+    // Applies each effect to the selection through its preview window, and counts the pixels it changed inside and outside
+    static void OnSelection(App app, Bitmap original, System.Collections.Generic.IEnumerable<MenuItem> items, Func<int, int, bool> inside, Action<string, int, int> check, bool fillRemaining = false)
+    {
+        foreach (MenuItem item in items)
+        {
+            app.Tab.pc.Image = new Bitmap(original);
+            app.AnswerButton("Done", 80, fillRemaining);
+            item.PerformClick();
+            app.Settle();
+            Bitmap after = app.Image;
+            int changedInside = 0, changedOutside = 0;
+            for (int y = 0; y < after.Height; y++)
+                for (int x = 0; x < after.Width; x++)
+                    if (after.GetPixel(x, y).ToArgb() != original.GetPixel(x, y).ToArgb())
+                    {
+                        if (inside(x, y))
+                            changedInside++;
+                        else
+                            changedOutside++;
+                    }
+            check(MenuPath(item), changedInside, changedOutside);
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != app.Form).ToList())
+                f.Dispose();
+        }
+    }
+
+    // Brightness has no selection mode: its dialog always takes the whole image
+    static void ChangedOnlyInside(string name, int inside, int outside)
+    {
+        Assert.True(inside > 0, name + " left the selection as it was");
+        Assert.True(outside == 0 || name == "Effect > Brightness", name + " changed " + outside + " pixels outside the selection");
+    }
+
+    [Fact]
+    public void Effects_OnARectangularSelection()
+    {
+        string path = Ui.Picture("rectangle");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            Bitmap original = app.Image;
+            app.Press("Rectangle Selection");
+            Assert.Equal("Rectangular Selection", app.Form.Text);
+            Drag(app.Tab.pc, new Point(10, 5), new Point(20, 12), new Point(30, 20));
+            Func<int, int, bool> inside = (x, y) => x >= 10 && x < 30 && y >= 5 && y < 20;
+            OnSelection(app, original, Effects(app), inside, ChangedOnlyInside);
+            OnSelection(app, original, new[] { app.Menu("Effect", "Invert") }, inside, (name, i, o) =>
+            {
+                Assert.Equal(0, i);
+                Assert.Equal(1200 - 300, o);
+            }, true);
+            Assert.Empty(app.Messages);
+        });
+    }
+
+    [Fact]
+    public void Effects_OnAFreeFormSelection()
+    {
+        string path = Ui.Picture("freeform");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            Bitmap original = app.Image;
+            app.Press("Free Form Selection");
+            Assert.Equal("Free Form Selection", app.Form.Text);
+            Drag(app.Tab.pc, new Point(10, 5), new Point(30, 5), new Point(30, 20), new Point(10, 20), new Point(10, 5));
+            OnSelection(app, original, Effects(app), (x, y) => x >= 9 && x <= 31 && y >= 4 && y <= 21, ChangedOnlyInside);
             Assert.Empty(app.Messages);
         });
     }

@@ -55,7 +55,7 @@ static class Ui
             ExceptionDispatchInfo.Capture(error).Throw();
     }
 
-    // A small picture with a different colour in each quarter, saved as a bmp
+    // A small picture with a different red and green in each quarter and a blue that jumps from pixel to pixel, saved as a bmp
     public static string Picture(string name, int width = 40, int height = 30)
     {
         string path = Path.Combine(Folder, name + ".bmp");
@@ -63,7 +63,7 @@ static class Ui
         {
             for (int y = 0; y < height; y++)
                 for (int x = 0; x < width; x++)
-                    b.SetPixel(x, y, Color.FromArgb(x < width / 2 ? 200 : 40, y < height / 2 ? 150 : 60, (x * 5 + y * 3) % 256));
+                    b.SetPixel(x, y, Color.FromArgb(x < width / 2 ? 200 : 40, y < height / 2 ? 150 : 60, (x * 37 + y * 91) % 256));
             b.Save(path, System.Drawing.Imaging.ImageFormat.Bmp);
         }
         return path;
@@ -160,18 +160,27 @@ class App : IDisposable
         answers.Add(answer);
     }
 
+    readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+
     void Tick()
     {
         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
         {
             if (f == Form || !f.Visible)
                 continue;
+            if (!seen.ContainsKey(f))
+                seen[f] = DateTime.Now;
             if (answers.Count > 0 && answers[0](f))
                 answers.RemoveAt(0);
             else if (f.GetType().Name == "MessageBoxForm")
             {
                 Messages.Add((string)Member(f, "msgbox_text"));
                 ((Button[])Member(f, "buttons"))[0].PerformClick();
+            }
+            else if (f.Modal && DateTime.Now - seen[f] > TimeSpan.FromSeconds(20))
+            {
+                Messages.Add("unanswered " + f.GetType().Name);
+                f.Close();
             }
         }
     }
@@ -231,19 +240,19 @@ class App : IDisposable
         });
     }
 
-    // Presses a dialog's button, after setting its trackbar where one is given
-    public void AnswerButton(string text, int? trackbar = null)
+    // Presses a dialog's button, after setting its trackbar (a percentage of its range) and ticking its checkbox where asked
+    public void AnswerButton(string text, int? trackbar = null, bool tick = false)
     {
         Answer(f =>
         {
             Button button = All(f).OfType<Button>().FirstOrDefault(b => b.Text == text);
             if (button == null)
                 return false;
-            if (trackbar.HasValue)
-            {
-                TrackBar bar = All(f).OfType<TrackBar>().First();
+            TrackBar bar = All(f).OfType<TrackBar>().FirstOrDefault();
+            if (trackbar.HasValue && bar != null)
                 bar.Value = bar.Minimum + (bar.Maximum - bar.Minimum) * trackbar.Value / 100;
-            }
+            if (tick)
+                All(f).OfType<CheckBox>().First().Checked = true;
             button.PerformClick();
             return true;
         });

@@ -170,7 +170,7 @@ partial class simple_edit : Form
 
                 TexturedFilter textured_filters = new TexturedFilter(new LabyrinthTexture(), new SaltAndPepperNoise());
                 Bitmap image_p = textured_filters.Apply(source_resize);
-                Bitmap new_im = output(image_p, tb.Picture.Image);
+                Bitmap new_im = output(tb.Picture.Image, image_p);
 
                 Image done = reform_24bppRgb(new_im);
                 tb.Picture.Image = done;
@@ -187,7 +187,7 @@ partial class simple_edit : Form
                 Bitmap image_free = textured_filters.Apply(reform_24bppRgb(tb.Picture.Image));
 
 
-                Bitmap new_free = output_free(image_free, selected_img);
+                Bitmap new_free = output_free(tb.Picture.Image, free_selection.GetSelectedAreaImage(image_free, Color.Transparent, free_selection.points));
                 tb.Picture.Image = new_free;
 
             }

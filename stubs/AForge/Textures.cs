@@ -81,7 +81,7 @@ namespace AForge.Imaging.Textures
 
         internal override double Value(Noise noise, int x, int y, int width, int height)
         {
-            return 0.5 + noise.Value(x / 40.0, y / 40.0);
+            return 0.5 + 0.5 * noise.Value(x / 40.0, y / 40.0);
         }
     }
 
@@ -92,7 +92,7 @@ namespace AForge.Imaging.Textures
 
         internal override double Value(Noise noise, int x, int y, int width, int height)
         {
-            return 1 - 6 * System.Math.Abs(noise.Value(x / 12.0, y / 12.0));
+            return 1 - 4 * System.Math.Abs(noise.Value(x / 6.0, y / 6.0));
         }
     }
 

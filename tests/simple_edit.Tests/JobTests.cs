@@ -371,13 +371,15 @@ public class JobTests
         });
     }
 
-    // Applies each effect to the selection through its preview window, and counts the pixels it changed inside and outside
+    // Applies each effect to the selection through its preview window (or, in mode Cursor, to the whole image), and counts the pixels it changed inside and outside
     static void OnSelection(App app, Bitmap original, System.Collections.Generic.IEnumerable<MenuItem> items, Func<int, int, bool> inside, Action<string, int, int> check, bool fillRemaining = false)
     {
         foreach (MenuItem item in items)
         {
             app.Tab.pc.Image = new Bitmap(original);
-            app.AnswerButton("Done", 80, fillRemaining);
+            bool preview = app.Form.Text != "Cursor";
+            if (preview)
+                app.AnswerButton("Done", 80, fillRemaining);
             item.PerformClick();
             app.Settle();
             Bitmap after = app.Image;
@@ -438,6 +440,27 @@ public class JobTests
             Assert.Equal("Free Form Selection", app.Form.Text);
             Drag(app.Tab.pc, new Point(10, 5), new Point(30, 5), new Point(30, 20), new Point(10, 20), new Point(10, 5));
             OnSelection(app, original, Effects(app), (x, y) => x >= 9 && x <= 31 && y >= 4 && y <= 21, ChangedOnlyInside);
+            Assert.Empty(app.Messages);
+        });
+    }
+
+    [Fact]
+    public void Textures_InTheThreeModes()
+    {
+        string path = Ui.Picture("textures", 80, 60);
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            Bitmap original = app.Image;
+            MenuItem[] items = Leaves(app.Menu("Effect", "Texture")).ToArray();
+            Assert.Equal(5 * 21, items.Length);
+            OnSelection(app, original, items, (x, y) => true, ChangedOnlyInside);
+            app.Press("Rectangle Selection");
+            Drag(app.Tab.pc, new Point(20, 10), new Point(40, 20), new Point(60, 40));
+            OnSelection(app, original, items, (x, y) => x >= 20 && x < 60 && y >= 10 && y < 40, ChangedOnlyInside);
+            app.Press("Free Form Selection");
+            Drag(app.Tab.pc, new Point(20, 10), new Point(60, 10), new Point(60, 40), new Point(20, 40), new Point(20, 10));
+            OnSelection(app, original, items, (x, y) => x >= 19 && x <= 61 && y >= 9 && y <= 41, ChangedOnlyInside);
             Assert.Empty(app.Messages);
         });
     }

@@ -350,10 +350,13 @@ public class JobTests
         };
         // Pixelate's size, Additive Noise's shift and Addaptive Smoothing's factor are too small to show until a preview's trackbar sets them
         string[] unchanged = { "Pixelate", "Additive Noise", "Addaptive Smoothing" };
+        // The filter of the selection's preview, as it first opens, is the whole image's: Brightness has no selection mode, Jitter and Salt And Pepper Noise are random
+        string[] notLikeSelection = { "Brightness", "Jitter", "Salt And Pepper Noise" };
         Ui.Run(app =>
         {
             app.Open(path);
             Bitmap original = app.Image;
+            var whole = new System.Collections.Generic.Dictionary<MenuItem, Bitmap>();
             foreach (MenuItem item in Effects(app))
             {
                 app.Tab.pc.Image = new Bitmap(original);
@@ -361,28 +364,37 @@ public class JobTests
                 item.PerformClick();
                 App.Pump();
                 app.ClearAnswers();
-                Bitmap after = app.Image;
+                Bitmap after = whole[item] = app.Image;
                 Assert.True(unchanged.Contains(item.Text) || Changed(original, after) > 0, item.Text + " left the image as it was");
                 if (exact.ContainsKey(item.Text))
                     Assert.True(exact[item.Text] == after.GetPixel(39, 0), item.Text + " gave " + after.GetPixel(39, 0));
             }
-            Assert.Equal(41, Effects(app).Count());
+            Assert.Equal(41, whole.Count);
+            app.Press("Rectangle Selection");
+            Drag(app.Tab.pc, new Point(10, 5), new Point(30, 20));
+            OnSelection(app, original, whole.Keys.Where(m => !notLikeSelection.Contains(m.Text)), (x, y) => true, (name, i, o) => { }, false, (item, after) =>
+            {
+                for (int y = 5; y < 20; y++)
+                    for (int x = 10; x < 30; x++)
+                        Assert.True(whole[item].GetPixel(x, y) == after.GetPixel(x, y), item.Text + " on the whole image is not its selection's filter");
+            });
             Assert.Empty(app.Messages);
         });
     }
 
     // Applies each effect to the selection through its preview window (or, in mode Cursor, to the whole image), and counts the pixels it changed inside and outside
-    static void OnSelection(App app, Bitmap original, System.Collections.Generic.IEnumerable<MenuItem> items, Func<int, int, bool> inside, Action<string, int, int> check, bool fillRemaining = false)
+    static void OnSelection(App app, Bitmap original, System.Collections.Generic.IEnumerable<MenuItem> items, Func<int, int, bool> inside, Action<string, int, int> check, bool fillRemaining = false, Action<MenuItem, Bitmap> compare = null)
     {
         foreach (MenuItem item in items)
         {
             app.Tab.pc.Image = new Bitmap(original);
-            bool preview = app.Form.Text != "Cursor";
-            if (preview)
-                app.AnswerButton("Done", 80, fillRemaining);
+            if (app.Form.Text != "Cursor")
+                app.AnswerButton("Done", compare == null ? 80 : (int?)null, fillRemaining);
             item.PerformClick();
             app.Settle();
             Bitmap after = app.Image;
+            if (compare != null)
+                compare(item, after);
             int changedInside = 0, changedOutside = 0;
             for (int y = 0; y < after.Height; y++)
                 for (int x = 0; x < after.Width; x++)
@@ -461,6 +473,33 @@ public class JobTests
             app.Press("Free Form Selection");
             Drag(app.Tab.pc, new Point(20, 10), new Point(60, 10), new Point(60, 40), new Point(20, 40), new Point(20, 10));
             OnSelection(app, original, items, (x, y) => x >= 19 && x <= 61 && y >= 9 && y <= 41, ChangedOnlyInside);
+            Assert.Empty(app.Messages);
+        });
+    }
+
+    [Fact]
+    public void Filtering_ChannelColorAndBottomHat()
+    {
+        string path = Ui.Picture("filtering");
+        Ui.Run(app =>
+        {
+            app.Open(path);
+            Bitmap original = app.Image;
+            // The red range ends at 102: (200, 150, 0) is out of it, (40, 150, 163) in
+            app.AnswerButton("Done", 40);
+            app.Click("Effect", "Filtering", "Channel Filtering");
+            app.Settle();
+            Assert.Equal(Color.FromArgb(0, 150, 0), app.Image.GetPixel(0, 0));
+            Assert.Equal(Color.FromArgb(40, 150, 163), app.Image.GetPixel(39, 0));
+            app.Tab.pc.Image = new Bitmap(original);
+            app.AnswerButton("Done", 40);
+            app.Click("Effect", "Filtering", "Color Filtering");
+            app.Settle();
+            Assert.Equal(Color.FromArgb(0, 0, 0), app.Image.GetPixel(0, 0));
+            Assert.Equal(Color.FromArgb(40, 150, 163), app.Image.GetPixel(39, 0));
+            app.Tab.pc.Image = new Bitmap(original);
+            app.Click("Effect", "Filtering", "Bottom Hat Filtering");
+            Assert.True(Changed(original, app.Image) > 0);
             Assert.Empty(app.Messages);
         });
     }

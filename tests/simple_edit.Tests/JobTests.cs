@@ -473,6 +473,12 @@ public class JobTests
             app.Press("Free Form Selection");
             Drag(app.Tab.pc, new Point(20, 10), new Point(60, 10), new Point(60, 40), new Point(20, 40), new Point(20, 10));
             OnSelection(app, original, items, (x, y) => x >= 19 && x <= 61 && y >= 9 && y <= 41, ChangedOnlyInside);
+            // On gray these change the image, where a hue change would leave it as it is
+            app.Press("Cursor");
+            Bitmap gray = new Bitmap(80, 60);
+            using (Graphics g = Graphics.FromImage(gray))
+                g.Clear(Color.FromArgb(128, 128, 128));
+            OnSelection(app, gray, new[] { app.Menu("Effect", "Texture", "Cloud Based Texture", "Color Remapping"), app.Menu("Effect", "Texture", "Cloud Based Texture", "Convolution"), app.Menu("Effect", "Texture", "Marble Based Texture", "Convolution") }, (x, y) => true, ChangedOnlyInside);
             Assert.Empty(app.Messages);
         });
     }

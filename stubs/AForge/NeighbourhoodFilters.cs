@@ -11,7 +11,7 @@ namespace AForge.Imaging.Filters
         int[,] kernel;
         int divisor;
 
-        public Convolution(int[,] kernel) : this(kernel, 0)
+        public Convolution(int[,] kernel)
         {
             Kernel = kernel;
         }

@@ -269,7 +269,7 @@ namespace AForge.Imaging.Filters
         }
     }
 
-    // Blocks of width x height filled with their average colour
+    // Blocks of width x height, each brought into [2, 32], filled with their average colour
     public class Pixellate : BaseFilter
     {
         readonly int width, height;
@@ -284,8 +284,8 @@ namespace AForge.Imaging.Filters
 
         public Pixellate(int width, int height)
         {
-            this.width = System.Math.Max(1, width);
-            this.height = System.Math.Max(1, height);
+            this.width = System.Math.Min(32, System.Math.Max(2, width));
+            this.height = System.Math.Min(32, System.Math.Max(2, height));
         }
 
         internal override Pixels Process(Pixels src)

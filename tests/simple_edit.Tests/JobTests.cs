@@ -348,8 +348,8 @@ public class JobTests
             { "Extract Red Channel", Color.FromArgb(40, 40, 40) },
             { "Extract Green Channel", Color.FromArgb(150, 150, 150) },
         };
-        // Pixelate's size, Additive Noise's shift and Addaptive Smoothing's factor are too small to show until a preview's trackbar sets them
-        string[] unchanged = { "Pixelate", "Additive Noise", "Addaptive Smoothing" };
+        // Additive Noise's shift and Addaptive Smoothing's factor are too small to show until a preview's trackbar sets them
+        string[] unchanged = { "Additive Noise", "Addaptive Smoothing" };
         // The filter of the selection's preview, as it first opens, is the whole image's: Brightness has no selection mode, Jitter and Salt And Pepper Noise are random
         string[] notLikeSelection = { "Brightness", "Jitter", "Salt And Pepper Noise" };
         Ui.Run(app =>

@@ -136,7 +136,7 @@ partial class simple_edit : Form {
 	{
 		ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
 
-		klp_dea.Picture.Image = previewForm.picture1.Image;
+		klp_dea.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}
@@ -439,7 +439,7 @@ partial class simple_edit : Form {
 	{
 		ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
 
-		klp_dea.Picture.Image = previewForm.picture1.Image;
+		klp_dea.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}

@@ -64,7 +64,7 @@ using MSHTML;
 		private void klp_wd_gaussian_blur_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
-			win.Picture.Image = previewDialog.picture.Image;
+			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
 			previewDialog.button.FindForm().Close();
 		}
 		
@@ -186,7 +186,7 @@ using MSHTML;
 		private void klp_wd_extract_channel_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
-			win.Picture.Image = previewDialog.picture.Image;
+			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
 			previewDialog.button.FindForm().Close();
 		}
         private void wd_historigrame_Click(object who, EventArgs e)
@@ -303,7 +303,7 @@ using MSHTML;
 		private void klp_wd_historigrame_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
-			win.Picture.Image = previewDialog.picture.Image;
+			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
 			previewDialog.button.FindForm().Close();
 		}
 		
@@ -420,7 +420,7 @@ using MSHTML;
 		private void klp_wd_saturation_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
-			win.Picture.Image = previewDialog.picture.Image;
+			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
 			previewDialog.button.FindForm().Close();
 		}
 		 private void wd_postarization_Click(object who, EventArgs e)

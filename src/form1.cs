@@ -61,7 +61,7 @@ partial class simple_edit : Form
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
-		imf.pc.Image = previewForm.picture1.Image;
+		imf.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -245,7 +245,7 @@ partial class simple_edit : Form
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
-		imf.pc.Image = previewForm.picture1.Image;
+		imf.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -429,7 +429,7 @@ partial class simple_edit : Form
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
-		imf.pc.Image = previewForm.picture1.Image;
+		imf.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -613,7 +613,7 @@ partial class simple_edit : Form
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
-		imf.pc.Image = previewForm.picture1.Image;
+		imf.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();

@@ -47,7 +47,7 @@ partial class simple_edit : Form
 	private void klp_mbl_contrast_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
-		current_tab.Picture.Image=previewForm.picture1.Image;
+		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 	}
@@ -201,7 +201,7 @@ partial class simple_edit : Form
 	private void klp_mbl_sharpen_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
-		current_tab.Picture.Image=previewForm.picture1.Image;
+		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 	}
@@ -349,7 +349,7 @@ partial class simple_edit : Form
 	private void klp_mbl_sepia_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
-		current_tab.Picture.Image=previewForm.picture1.Image;
+		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 	}
@@ -495,7 +495,7 @@ partial class simple_edit : Form
 	private void klp_mbl_hue_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
-		current_tab.Picture.Image=previewForm.picture1.Image;
+		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 	}

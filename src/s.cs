@@ -111,7 +111,7 @@ partial class simple_edit : Form
     private void klp_wd_postarization_btn_Click(object who, EventArgs e)
     {
         ImageTabPage df = tab_control.SelectedTab as ImageTabPage;
-        df.Picture.Image = previewDialog.picture.Image;
+        df.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 
@@ -328,7 +328,7 @@ partial class simple_edit : Form
     private void klp_wd_salt_pepper_noise_btn_Click(object who, EventArgs e)
     {
         ImageTabPage df = tab_control.SelectedTab as ImageTabPage;
-        df.Picture.Image = previewDialog.picture.Image;
+        df.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 

@@ -50,6 +50,7 @@ partial class simple_edit : Form
         }
              
         Bitmap b = new Bitmap(img, s);//creating a new bitmap which contains the resized image         
+        b.Tag = img;//keeping the full size image, which Done puts into the tab
         return b;     
     } 
 }

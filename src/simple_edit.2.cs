@@ -57,7 +57,7 @@ partial class simple_edit : Form {
   }
   private void klp_mirror_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
-    tab1.Picture.Image = previewForm.picture1.Image;
+    tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();
     previewForm.FindForm().Close();
   }
@@ -219,7 +219,7 @@ partial class simple_edit : Form {
   }
   private void klp_oil_painting_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
-    tab1.Picture.Image = previewForm.picture1.Image;
+    tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();
     previewForm.FindForm().Close();
   }
@@ -386,7 +386,7 @@ partial class simple_edit : Form {
   }
   private void klp_pixelate_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
-    tab1.Picture.Image = previewForm.picture1.Image;
+    tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();
     previewForm.FindForm().Close();
   }
@@ -496,7 +496,7 @@ partial class simple_edit : Form {
   }
   private void klp_rotate_channel_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
-    tab1.Picture.Image = previewForm.picture1.Image;
+    tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();
     previewForm.FindForm().Close();
   }

@@ -46,7 +46,7 @@ partial class simple_edit : Form
     void klp_conservative_smoothing_btn_Click(object who, EventArgs e)
     {
         ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-        t.Picture.Image = previewForm.picture1.Image;
+        t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -225,7 +225,7 @@ partial class simple_edit : Form
     void klp_adaptive_smoothing_btn_Click(object who, EventArgs e)
     {
         ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-        t.Picture.Image = previewForm.picture1.Image;
+        t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -434,7 +434,7 @@ partial class simple_edit : Form
     void klp_additive_noise_btn_Click(object who, EventArgs e)
     {
         ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-        t.Picture.Image = previewForm.picture1.Image;
+        t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

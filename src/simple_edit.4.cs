@@ -54,7 +54,7 @@ partial class simple_edit : Form
     void klp_burkes_dithering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
-        tab1.pc.Image = previewForm.picture1.Image;
+        tab1.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -295,7 +295,7 @@ partial class simple_edit : Form
     void klp_floyed_steinberg_dithering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
-        tab1.pc.Image = previewForm.picture1.Image;
+        tab1.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -536,7 +536,7 @@ partial class simple_edit : Form
     void klp_jarvis_judic_ninks_dithering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
-        tab1.pc.Image = previewForm.picture1.Image;
+        tab1.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

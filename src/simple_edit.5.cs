@@ -44,7 +44,7 @@ partial class simple_edit : Form
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
-		tab_act.pc.Image = previewForm.picture1.Image;
+		tab_act.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -201,7 +201,7 @@ partial class simple_edit : Form
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
-		tab_act.pc.Image = previewForm.picture1.Image;
+		tab_act.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -360,7 +360,7 @@ partial class simple_edit : Form
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
-		tab_act.pc.Image = previewForm.picture1.Image;
+		tab_act.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -517,7 +517,7 @@ partial class simple_edit : Form
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
-		tab_act.pc.Image = previewForm.picture1.Image;
+		tab_act.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();

@@ -61,7 +61,7 @@ partial class simple_edit:System.Windows.Forms.Form
     private void klp_cld_pixelate_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
-        tb5.pc.Image = previewForm.picture1.Image;
+        tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -222,7 +222,7 @@ partial class simple_edit:System.Windows.Forms.Form
     private void klp_cld_rotate_channel_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
-        tb5.pc.Image = previewForm.picture1.Image;
+        tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -383,7 +383,7 @@ partial class simple_edit:System.Windows.Forms.Form
     private void klp_cld_gaussian_blur_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
-        tb5.pc.Image = previewForm.picture1.Image;
+        tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -544,7 +544,7 @@ partial class simple_edit:System.Windows.Forms.Form
     private void klp_cld_extract_channel_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
-        tb5.pc.Image = previewForm.picture1.Image;
+        tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 

@@ -348,7 +348,7 @@ partial class simple_edit : Form
     {
 
         ImageTabPage tb = (ImageTabPage)tab_control.SelectedTab;
-        tb.Picture.Image = previewForm.picture1.Image;
+        tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
@@ -500,7 +500,7 @@ partial class simple_edit : Form
     {
 
         ImageTabPage tb = (ImageTabPage)tab_control.SelectedTab;
-        tb.Picture.Image = previewForm.picture1.Image;
+        tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();

@@ -157,7 +157,7 @@ partial class simple_edit : Form
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 
-        tabt.Picture.Image = previewForm.picture1.Image;
+        tabt.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -311,7 +311,7 @@ partial class simple_edit : Form
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 
-        tabt.Picture.Image = previewForm.picture1.Image;
+        tabt.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -466,7 +466,7 @@ partial class simple_edit : Form
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 
-        tabt.Picture.Image = previewForm.picture1.Image;
+        tabt.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -617,7 +617,7 @@ partial class simple_edit : Form
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 
-        tabt.Picture.Image = previewForm.picture1.Image;
+        tabt.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 

@@ -151,7 +151,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	void klp_ttl_brightness_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = previewForm.picture1.Image;
+		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -298,7 +298,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	void klp_ttl_contrast_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = previewForm.picture1.Image;
+		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -443,7 +443,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	void klp_ttl_sharpen_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = previewForm.picture1.Image;
+		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -588,7 +588,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	void klp_ttl_sepia_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = previewForm.picture1.Image;
+		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();

@@ -338,7 +338,7 @@ void klp_convolution_rect_CheckedChanged(object who,EventArgs e){
 void klp_convolution_btn_Click(object who,EventArgs e){
 	ImageTabPage t1 = (ImageTabPage)tab_control.SelectedTab;
 	
-	t1.Picture.Image = previewForm.picture1.Image;
+	t1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 	
 	previewForm.button1.FindForm().Close();
 	previewForm.FindForm().Close();
@@ -619,7 +619,7 @@ void klp_gama_correction_rect_CheckedChanged(object who,EventArgs e){
 void klp_gama_correction_btn_Click(object who,EventArgs e){
 	ImageTabPage t1 = (ImageTabPage)tab_control.SelectedTab;
 	
-	t1.Picture.Image = previewForm.picture1.Image;
+	t1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 	
 	previewForm.FindForm().Close();
 }
@@ -803,7 +803,7 @@ void klp_invert_rect_CheckedChanged(object who,EventArgs e){
 void klp_invert_btn_Click(object who,EventArgs e){
 	ImageTabPage t1 = (ImageTabPage)tab_control.SelectedTab;
 	
-	t1.Picture.Image = previewForm.picture1.Image;
+	t1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 	
 	previewForm.button1.FindForm().Close();
 	previewForm.FindForm().Close();

@@ -124,7 +124,7 @@ partial class simple_edit : Form
 
     private void klp_ttl_hue_btn_Click(object who, EventArgs e){
         ImageTab d = (ImageTab)(tab_control.SelectedTab);
-        d.pc.Image = previewForm.picture1.Image;
+        d.pc.Image = (Image)previewForm.picture1.Image.Tag;
         (previewForm.button1.FindForm()).Close();
         (previewForm.FindForm()).Close();
     }
@@ -270,7 +270,7 @@ partial class simple_edit : Form
 
     private void klp_ttl_color_remapping_btn_Click(object who, EventArgs e){
         ImageTab d = (ImageTab)(tab_control.SelectedTab);
-        d.pc.Image = previewForm.picture1.Image;
+        d.pc.Image = (Image)previewForm.picture1.Image.Tag;
         (previewForm.button1.FindForm()).Close();
         (previewForm.FindForm()).Close();
     }
@@ -398,7 +398,7 @@ new Convolution(k, 5));
 
     private void klp_ttl_convolution_btn_Click(object who, EventArgs e){
         ImageTab d = (ImageTab)(tab_control.SelectedTab);
-        d.pc.Image = previewForm.picture1.Image;
+        d.pc.Image = (Image)previewForm.picture1.Image.Tag;
         (previewForm.button1.FindForm()).Close();
         (previewForm.FindForm()).Close();
     }

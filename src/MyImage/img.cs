@@ -82,7 +82,7 @@ partial class simple_edit : System.Windows.Forms.Form
     private void klp_wd_convolution_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
-        pag.Picture.Image = previewDialog.picture.Image;
+        pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 
@@ -234,7 +234,7 @@ partial class simple_edit : System.Windows.Forms.Form
     private void klp_wd_gama_correction_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
-        pag.Picture.Image = previewDialog.picture.Image;
+        pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 
@@ -385,7 +385,7 @@ partial class simple_edit : System.Windows.Forms.Form
     private void klp_wd_invert_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
-        pag.Picture.Image = previewDialog.picture.Image;
+        pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 
@@ -536,7 +536,7 @@ partial class simple_edit : System.Windows.Forms.Form
     private void klp_wd_jitter_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
-        pag.Picture.Image = previewDialog.picture.Image;
+        pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 

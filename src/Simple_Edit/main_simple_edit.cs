@@ -43,7 +43,7 @@ partial class simple_edit : Form
     void klp_lbr_sepia_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
-        t.Picture.Image = previewForm.picture1.Image;
+        t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -162,7 +162,7 @@ partial class simple_edit : Form
     void klp_lbr_hue_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
-        t.Picture.Image = previewForm.picture1.Image;
+        t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -302,7 +302,7 @@ partial class simple_edit : Form
     void klp_lbr_color_remapping_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
-        t.Picture.Image = previewForm.picture1.Image;
+        t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -431,7 +431,7 @@ partial class simple_edit : Form
     void klp_lbr_convolution_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
-        t.Picture.Image = previewForm.picture1.Image;
+        t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

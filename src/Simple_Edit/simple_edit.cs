@@ -55,7 +55,7 @@ partial class simple_edit : Form {
     }
     private void klp_lbr_gama_correction_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
-        page.Picture.Image = previewForm.picture1.Image;
+        page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -155,7 +155,7 @@ partial class simple_edit : Form {
     }
     private void klp_lbr_invert_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
-        page.Picture.Image = previewForm.picture1.Image;
+        page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -259,7 +259,7 @@ partial class simple_edit : Form {
 
     private void klp_lbr_jitter_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
-        page.Picture.Image = previewForm.picture1.Image;
+        page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }   
@@ -362,7 +362,7 @@ partial class simple_edit : Form {
     }
     private void klp_lbr_mirror_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
-        page.Picture.Image = previewForm.picture1.Image;
+        page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -227,7 +227,7 @@ partial class simple_edit : Form
     void klp_ordered_dithering_btn_Click(System.Object who, EventArgs e)
     {
         ImageTab newtab = (ImageTab)tab_control.SelectedTab;
-        newtab.pc.Image = previewForm.picture1.Image;
+        newtab.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -442,7 +442,7 @@ partial class simple_edit : Form
     void klp_seirra_dithering_btn_Click(System.Object who, EventArgs e)
     {
         ImageTab newtab = (ImageTab)tab_control.SelectedTab;
-        newtab.pc.Image = previewForm.picture1.Image;
+        newtab.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -63,7 +63,7 @@ partial class simple_edit : Form
     private void klp_wd_mirror_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
-        tab.Picture.Image = previewDialog.picture.Image;
+        tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 }

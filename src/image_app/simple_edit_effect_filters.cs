@@ -125,7 +125,7 @@ partial class simple_edit : Form
     private void klp_wd_oil_painting_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
-        tab.Picture.Image = previewDialog.picture.Image;
+        tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
     private void wd_pixelate_Click(object who, EventArgs e)
@@ -248,7 +248,7 @@ partial class simple_edit : Form
     private void klp_wd_pixelate_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
-        tab.Picture.Image = previewDialog.picture.Image;
+        tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
     private void wd_rotate_channel_Click(object who, EventArgs e)
@@ -371,7 +371,7 @@ partial class simple_edit : Form
     private void klp_wd_rotate_channel_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
-        tab.Picture.Image = previewDialog.picture.Image;
+        tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
     private void wd_gaussian_blur_Click(object who, EventArgs e)

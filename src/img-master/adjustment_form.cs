@@ -140,7 +140,7 @@ partial class simple_edit : Form
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
-		t.pc.Image = previewForm.picture1.Image;
+		t.pc.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}
@@ -282,7 +282,7 @@ partial class simple_edit : Form
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
-		t.pc.Image = previewForm.picture1.Image;
+		t.pc.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}
@@ -422,7 +422,7 @@ partial class simple_edit : Form
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
-		t.pc.Image = previewForm.picture1.Image;
+		t.pc.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}
@@ -562,7 +562,7 @@ partial class simple_edit : Form
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
-		t.pc.Image = previewForm.picture1.Image;
+		t.pc.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}

@@ -79,7 +79,7 @@ internal partial class simple_edit : Form
     private void klp_mbl_color_remapping_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -236,7 +236,7 @@ internal partial class simple_edit : Form
     private void klp_mbl_convolution_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -353,7 +353,7 @@ internal partial class simple_edit : Form
     private void klp_mbl_gama_correction_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -464,7 +464,7 @@ internal partial class simple_edit : Form
     private void klp_mbl_invert_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -65,7 +65,7 @@ partial class simple_edit : Form
 	void klp_ttl_gama_correction_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
-		t.Picture.Image = previewForm.picture1.Image;
+		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 
 
 
@@ -284,7 +284,7 @@ partial class simple_edit : Form
 	void klp_ttl_invert_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
-		t.Picture.Image = previewForm.picture1.Image;
+		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 
 
 
@@ -505,7 +505,7 @@ partial class simple_edit : Form
 	void klp_ttl_jitter_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
-		t.Picture.Image = previewForm.picture1.Image;
+		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 
 
 
@@ -725,7 +725,7 @@ partial class simple_edit : Form
 	void klp_ttl_mirror_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
-		t.Picture.Image = previewForm.picture1.Image;
+		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 
 
 

@@ -41,7 +41,7 @@ partial class simple_edit : Form
     }
  void klp_wd_sharpen_btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
-            page.Picture.Image = previewDialog.picture.Image ; 
+            page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
             previewDialog.button.FindForm().Close();
     }
   void wd_sepia_Click(Object who,EventArgs e){
@@ -156,7 +156,7 @@ partial class simple_edit : Form
  void klp_wd_sepia_btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
-            page.Picture.Image = previewDialog.picture.Image ; 
+            page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
             previewDialog.button.FindForm().Close();
     }
 
@@ -273,7 +273,7 @@ partial class simple_edit : Form
  void klp_wd_hue_btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
-            page.Picture.Image = previewDialog.picture.Image ; 
+            page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
             previewDialog.button.FindForm().Close();
     }
 
@@ -421,7 +421,7 @@ byte[] pixelValues = new byte[256] ;
  void klp_wd_color_remapping__btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
-            page.Picture.Image = previewDialog.picture.Image ; 
+            page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
             previewDialog.button.FindForm().Close();
     }
 

@@ -258,7 +258,7 @@ using AForge.Math;
                 {
 
                         ImageTab b = (ImageTab)tab_control.SelectedTab;
-                        b.pc.Image = previewForm.picture1.Image;
+                        b.pc.Image = (Image)previewForm.picture1.Image.Tag;
                         previewForm.button1.FindForm().Close();
                         previewForm.FindForm().Close();
                 }
@@ -571,7 +571,7 @@ using AForge.Math;
                 {
 
                         ImageTab b = (ImageTab)tab_control.SelectedTab;
-                        b.pc.Image = previewForm.picture1.Image;
+                        b.pc.Image = (Image)previewForm.picture1.Image.Tag;
                         previewForm.button1.FindForm().Close();
                         previewForm.FindForm().Close();
                 }
@@ -733,7 +733,7 @@ using AForge.Math;
                 {
 
                         ImageTab b = (ImageTab)tab_control.SelectedTab;
-                        b.pc.Image = previewForm.picture1.Image;
+                        b.pc.Image = (Image)previewForm.picture1.Image.Tag;
                         previewForm.button1.FindForm().Close();
                         previewForm.FindForm().Close();
                 }

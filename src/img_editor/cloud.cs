@@ -7,7 +7,7 @@ internal partial class simple_edit : Form
     private void klp_cld_brightness_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
-       current.pc.Image =  previewForm.picture1.Image;
+       current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
        previewForm.button1.FindForm().Close();
        previewForm.FindForm().Close();
      }
@@ -184,7 +184,7 @@ private void cld_contrast_Click(
     private void klp_cld_contrast_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
-       current.pc.Image =  previewForm.picture1.Image;
+       current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
        previewForm.button1.FindForm().Close();
        previewForm.FindForm().Close();
      }
@@ -358,7 +358,7 @@ private void cld_contrast_Click(
     private void klp_cld_sharpen_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
-       current.pc.Image =  previewForm.picture1.Image;
+       current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
        previewForm.button1.FindForm().Close();
        previewForm.FindForm().Close();
      }
@@ -520,7 +520,7 @@ private void cld_contrast_Click(
     private void klp_cld_sepia_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
-       current.pc.Image =  previewForm.picture1.Image;
+       current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
        previewForm.button1.FindForm().Close();
        previewForm.FindForm().Close();
      }
@@ -689,7 +689,7 @@ private void cld_contrast_Click(
     private void klp_cld_hue_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
-       current.pc.Image =  previewForm.picture1.Image;
+       current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
        previewForm.button1.FindForm().Close();
        previewForm.FindForm().Close();
      }

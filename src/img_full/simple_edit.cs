@@ -92,7 +92,7 @@ partial class simple_edit : Form
     private void klp_gray_scale_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
-        tab.Picture.Image = this.previewForm.picture1.Image;
+        tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
         this.previewForm.button1.FindForm().Close();
         this.previewForm.FindForm().Close();
     }
@@ -263,7 +263,7 @@ partial class simple_edit : Form
     private void klp_contrast_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
-        tab.Picture.Image = this.previewForm.picture1.Image;
+        tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
         this.previewForm.button1.FindForm().Close();
         this.previewForm.FindForm().Close();
     }
@@ -375,7 +375,7 @@ partial class simple_edit : Form
     private void klp_sharpen_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
-        tab.Picture.Image = this.previewForm.picture1.Image;
+        tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
         this.previewForm.button1.FindForm().Close();
         this.previewForm.FindForm().Close();
     }
@@ -490,7 +490,7 @@ partial class simple_edit : Form
     private void klp_sepia_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
-        tab.Picture.Image = this.previewForm.picture1.Image;
+        tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
         this.previewForm.button1.FindForm().Close();
         this.previewForm.FindForm().Close();
     }

@@ -162,7 +162,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-        tab.Picture.Image = previewForm.picture1.Image;
+        tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -321,7 +321,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-        tab.Picture.Image = previewForm.picture1.Image;
+        tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -479,7 +479,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-        tab.Picture.Image = previewForm.picture1.Image;
+        tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -637,7 +637,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-        tab.Picture.Image = previewForm.picture1.Image;
+        tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -862,7 +862,7 @@ partial class simple_edit:Form
 		private void btn_scnd_frm_done_bright_Click(object who , EventArgs e)
 		{
 			ImageTab pic_view = (ImageTab)tab_control.SelectedTab;
-			Bitmap bb = new Bitmap(pic2_bright.Image,pic_view.pc.Image.Size);
+			Bitmap bb = new BrightnessCorrection(Math.Round(tb_bright.Value / 10.0) / 20).Apply(reform_24bppRgb(pic_view.pc.Image));
 			pic_view.pc.Image = bb;
 			btn_scnd_frm_done_bright.FindForm().Close();
 		}

@@ -116,7 +116,7 @@ internal partial class simple_edit : Form
     private void klp_jitter_btn_Click(object who, EventArgs e)
     {
         ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
-        page.Picture.Image = previewForm.picture1.Image;
+        page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -301,7 +301,7 @@ internal partial class simple_edit : Form
     private void klp_mean_btn_Click(object who, EventArgs e)
     {
         ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
-        page.Picture.Image = previewForm.picture1.Image;
+        page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -472,7 +472,7 @@ internal partial class simple_edit : Form
     private void klp_median_btn_Click(object who, EventArgs e)
     {
         ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
-        page.Picture.Image = previewForm.picture1.Image;
+        page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

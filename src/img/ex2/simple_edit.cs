@@ -34,7 +34,7 @@ partial class simple_edit : Form
     private void klp_ttl_oil_painting_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
-        tb.Picture.Image = previewForm.picture1.Image;
+        tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -151,7 +151,7 @@ partial class simple_edit : Form
     private void klp_ttl_pixelate_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
-        tb.Picture.Image = previewForm.picture1.Image;
+        tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -270,7 +270,7 @@ partial class simple_edit : Form
     private void klp_ttl_rotate_channel_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
-        tb.Picture.Image = previewForm.picture1.Image;
+        tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -391,7 +391,7 @@ partial class simple_edit : Form
     private void klp_ttl_gaussian_blur_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
-        tb.Picture.Image = previewForm.picture1.Image;
+        tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

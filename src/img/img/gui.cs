@@ -158,7 +158,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
     private void klp_stucki_dithering_btn_Click(object who, EventArgs e)
     {
         ImageTab tb3 = tab_control.SelectedTab as ImageTab;
-        tb3.pc.Image = previewForm.picture1.Image;
+        tb3.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -279,7 +279,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
     private void klp_historigrame_equilization_btn_Click(object who, EventArgs e)
     {
         ImageTab tb3 = tab_control.SelectedTab as ImageTab;
-        tb3.pc.Image = previewForm.picture1.Image;
+        tb3.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -400,7 +400,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
     private void klp_cld_gray_scale_btn_Click(object who, EventArgs e)
     {
         ImageTab tb3 = tab_control.SelectedTab as ImageTab;
-        tb3.pc.Image = previewForm.picture1.Image;
+        tb3.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -106,7 +106,7 @@ partial class simple_edit: Form
     void klp_saturation_correction_btn_Click(object who, EventArgs e) 
     {
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
-        tabb.Picture.Image = previewDialog.picture.Image;
+        tabb.Picture.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 
@@ -236,7 +236,7 @@ partial class simple_edit: Form
     {
         
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
-        tabb.Picture.Image = previewForm.picture1.Image;
+        tabb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -366,7 +366,7 @@ partial class simple_edit: Form
     {
 
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
-        tabb.Picture.Image = previewForm.picture1.Image;
+        tabb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -496,7 +496,7 @@ partial class simple_edit: Form
     {
 
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
-        tabb.Picture.Image = previewForm.picture1.Image;
+        tabb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -66,7 +66,7 @@ partial class simple_edit
     void klp_lbr_rotate_channel_btn_Click(object who, EventArgs e)
     {
         ImageTab active_tab = (ImageTab)tab_control.SelectedTab;
-        active_tab.pc.Image = previewForm.picture1.Image;
+        active_tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -121,7 +121,7 @@ partial class simple_edit : Form
     private void klp_simple_skltn_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
-        tabpage.pc.Image = previewForm.picture1.Image;
+        tabpage.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -340,7 +340,7 @@ partial class simple_edit : Form
     private void klp_bottom_hat_filtering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
-        tabpage.pc.Image = previewForm.picture1.Image;
+        tabpage.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -465,7 +465,7 @@ partial class simple_edit : Form
     private void klp_blur_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
-        tabpage.pc.Image = previewForm.picture1.Image;
+        tabpage.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -679,7 +679,7 @@ partial class simple_edit : Form
     private void klp_gausian_blur_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
-        tabpage.pc.Image = previewDialog.picture.Image;
+        tabpage.pc.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
     // gausian_blur filters end

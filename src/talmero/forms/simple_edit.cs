@@ -36,7 +36,7 @@ partial class simple_edit : Form
     private void klp_ttl_extract_channel_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
-        tab_Active.Picture.Image = previewForm.picture1.Image;
+        tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -144,7 +144,7 @@ partial class simple_edit : Form
     private void klp_ttl_historigrame_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
-        tab_Active.Picture.Image = previewForm.picture1.Image;
+        tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -257,7 +257,7 @@ partial class simple_edit : Form
     private void klp_ttl_saturation_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
-        tab_Active.Picture.Image = previewForm.picture1.Image;
+        tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -371,7 +371,7 @@ partial class simple_edit : Form
     private void klp_ttl_postarization_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
-        tab_Active.Picture.Image = previewForm.picture1.Image;
+        tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -42,7 +42,7 @@ partial class simple_edit : Form
     private void klp_ttl_salt_pepper_noise_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab; 
-        tb.pc.Image = previewForm.picture1.Image; 
+        tb.pc.Image = (Image)previewForm.picture1.Image.Tag; 
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -159,7 +159,7 @@ partial class simple_edit : Form
     private void klp_wd_gray_scale_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab;
-        tb.pc.Image = previewDialog.picture.Image;
+        tb.pc.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 
@@ -277,7 +277,7 @@ partial class simple_edit : Form
     private void klp_wd_brightness_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab;
-        tb.pc.Image = previewDialog.picture.Image;
+        tb.pc.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 
@@ -395,7 +395,7 @@ partial class simple_edit : Form
     private void klp_wd_contrast_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab;
-        tb.pc.Image = previewDialog.picture.Image;
+        tb.pc.Image = (Image)previewDialog.picture.Image.Tag;
         previewDialog.button.FindForm().Close();
     }
 

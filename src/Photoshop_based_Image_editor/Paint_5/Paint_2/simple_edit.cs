@@ -209,7 +209,7 @@ partial class simple_edit : Form
     private void klp_mbl_jitter_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
         
 
@@ -415,7 +415,7 @@ partial class simple_edit : Form
     private void klp_mbl_mirror_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 
 
@@ -627,7 +627,7 @@ partial class simple_edit : Form
     private void klp_mbl_oil_painting_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 
 
@@ -839,7 +839,7 @@ partial class simple_edit : Form
     private void klp_mbl_pixelate_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
-        tab.pc.Image = previewForm.picture1.Image;
+        tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
 
 
 

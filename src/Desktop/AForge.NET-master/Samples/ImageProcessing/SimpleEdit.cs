@@ -47,7 +47,7 @@ internal partial class simple_edit : Form
 	{
 			var tp = (ImageTab)this.tab_control.SelectedTab;
 
-			tp.Picture.Image = (Image)this.previewForm.picture1.Image;
+			tp.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
 			this.previewForm.button1.FindForm().Close();
 			this.previewForm.FindForm().Close();
     }
@@ -199,7 +199,7 @@ internal partial class simple_edit : Form
     {
         var tp = (ImageTab)this.tab_control.SelectedTab;
 
-        tp.Picture.Image = (Image)this.previewForm.picture1.Image;
+        tp.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
         this.previewForm.button1.FindForm().Close();
         this.previewForm.FindForm().Close();
            
@@ -350,7 +350,7 @@ internal partial class simple_edit : Form
     {
         var tp = (ImageTab)this.tab_control.SelectedTab;
 
-        tp.Picture.Image = (Image)this.previewForm.picture1.Image;
+        tp.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
         this.previewForm.button1.FindForm().Close();
         this.previewForm.FindForm().Close();
 
@@ -500,7 +500,7 @@ internal partial class simple_edit : Form
     {
         var tp = (ImageTab)this.tab_control.SelectedTab;
 
-        tp.Picture.Image = (Image)this.previewForm.picture1.Image;
+        tp.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
         this.previewForm.button1.FindForm().Close();
         this.previewForm.FindForm().Close();
 

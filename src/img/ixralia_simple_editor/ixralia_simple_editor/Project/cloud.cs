@@ -242,7 +242,7 @@ partial class simple_edit : Form
     private void klp_cld_color_remapping_btn_Click(object who, EventArgs e)
     {
         ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-        foo.pc.Image = previewForm.picture1.Image;
+        foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -444,7 +444,7 @@ partial class simple_edit : Form
     private void klp_cld_convolution_btn_Click(object who, EventArgs e)
     {
         ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-        foo.pc.Image = previewForm.picture1.Image;
+        foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -625,7 +625,7 @@ partial class simple_edit : Form
     private void klp_cld_gama_correction_btn_Click(object who, EventArgs e)
     {
         ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-        foo.pc.Image = previewForm.picture1.Image;
+        foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

@@ -65,7 +65,7 @@ internal partial class simple_edit : Form
     private void klp_lbr_extract_channel_btn_Click(object who, EventArgs e)
     {
         ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
-        cs.Picture.Image = previewForm.picture1.Image;
+        cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
 
@@ -181,7 +181,7 @@ internal partial class simple_edit : Form
     private void klp_lbr_historigrame_btn_Click(object who, EventArgs e)
     {
         ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
-        cs.Picture.Image = previewForm.picture1.Image;
+        cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -301,7 +301,7 @@ internal partial class simple_edit : Form
     private void klp_lbr_saturation_btn_Click(object who, EventArgs e)
     {
         ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
-        cs.Picture.Image = previewForm.picture1.Image;
+        cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }

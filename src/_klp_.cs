@@ -244,7 +244,7 @@ partial class simple_edit : Form {
 			klp_dea.Picture.Invalidate();
 
 			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -264,7 +264,7 @@ partial class simple_edit : Form {
             klp_dea.Picture.Invalidate();
             Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
             Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -289,7 +289,7 @@ partial class simple_edit : Form {
 			klp_dea.Picture.Invalidate();
 
 			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -309,7 +309,7 @@ partial class simple_edit : Form {
             klp_dea.Picture.Invalidate();
             Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
             Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -331,7 +331,7 @@ partial class simple_edit : Form {
 			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
 			
             Bitmap bmp_fr = rect_checkchange();
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_fr);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -361,7 +361,7 @@ partial class simple_edit : Form {
             Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re = reform_24bppRgb(bmp_fr_rec);
 
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_re);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -389,7 +389,7 @@ partial class simple_edit : Form {
 			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
 			
             Bitmap bmp_fr = rect_checkchange();
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_fr);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -419,7 +419,7 @@ partial class simple_edit : Form {
             Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re = reform_24bppRgb(bmp_fr_rec);
 
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_re);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -549,7 +549,7 @@ partial class simple_edit : Form {
 			klp_dea.Picture.Invalidate();
 
 			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -569,7 +569,7 @@ partial class simple_edit : Form {
             klp_dea.Picture.Invalidate();
             Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
             Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -594,7 +594,7 @@ partial class simple_edit : Form {
 			klp_dea.Picture.Invalidate();
 
 			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -614,7 +614,7 @@ partial class simple_edit : Form {
             klp_dea.Picture.Invalidate();
             Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
             Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -637,7 +637,7 @@ partial class simple_edit : Form {
 			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
 			
 			Bitmap bmp_fr = rect_checkchange();
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_fr);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering(); 
@@ -666,7 +666,7 @@ partial class simple_edit : Form {
 
 			Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re = reform_24bppRgb(bmp_fr_rec);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 10), (klp__1 / 10), (klp__1 / 10));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_re);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();

@@ -644,7 +644,7 @@ partial class simple_edit : Form
 				
 				Bitmap result = reform_24bppRgb(convert);
 				
-				Grayscale filter = new Grayscale(0.2, 0.4, 0.6); 
+				Grayscale filter = new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2); 
 				TexturedFilter texturedfilter = new TexturedFilter(new LabyrinthTexture(),filter);
 				Bitmap filtered = texturedfilter.Apply(result);
 				
@@ -676,7 +676,7 @@ partial class simple_edit : Form
 				
 				Bitmap result = reform_24bppRgb(imf.pc.Image);
 				
-				Grayscale filter = new Grayscale(0.2, 0.4, 0.6); 
+				Grayscale filter = new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2); 
 
 				TexturedFilter texturedfilter = new TexturedFilter(new LabyrinthTexture(),filter);
 				Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(result));
@@ -697,7 +697,7 @@ partial class simple_edit : Form
 			
 				Bitmap result = reform_24bppRgb(imf.pc.Image);
 					
-				Grayscale filter = new Grayscale(0.2, 0.4, 0.6); 
+				Grayscale filter = new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2); 
 				TexturedFilter texturedfilter = new TexturedFilter(new LabyrinthTexture(),filter);
 				imf.pc.Image =  texturedfilter.Apply(result);
 			}	
@@ -718,7 +718,7 @@ partial class simple_edit : Form
 			
 			Bitmap regon = reform_24bppRgb(imf.pc.Image);
 			
-			Grayscale filter = new Grayscale(0.2, 0.4, 0.6); 
+			Grayscale filter = new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2); 
 			TexturedFilter texturedfilter = new TexturedFilter(new LabyrinthTexture(),filter);
 			Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(regon));
 			
@@ -737,7 +737,7 @@ partial class simple_edit : Form
 			
 			Bitmap selected = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 			
-			Grayscale filter = new Grayscale(0.2, 0.4, 0.6); 
+			Grayscale filter = new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2); 
 			
 			TexturedFilter texturedfilter = new TexturedFilter(new LabyrinthTexture(),filter);
 			Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(imf.pc.Image));

@@ -305,7 +305,7 @@ partial class simple_edit : Form
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
             Bitmap imada = reform_24bppRgb(t.Picture.Image);
-            noiseIntensityRange = new DoubleRange(x /10, (int)x/10);
+            noiseIntensityRange = new DoubleRange(x /10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
             Bitmap k = s.Apply(reform_24bppRgb(imada));
@@ -319,7 +319,7 @@ partial class simple_edit : Form
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
             Bitmap u = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-            noiseIntensityRange = new DoubleRange(x / 10, (int)x / 10);
+            noiseIntensityRange = new DoubleRange(x / 10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
             Bitmap m = s.Apply(reform_24bppRgb(t.Picture.Image));
@@ -335,7 +335,7 @@ partial class simple_edit : Form
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
             Bitmap imada = reform_24bppRgb(t.Picture.Image);
-            noiseIntensityRange = new DoubleRange(x / 10, (int)x / 10);
+            noiseIntensityRange = new DoubleRange(x / 10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
             Bitmap k = s.Apply(reform_24bppRgb(imada));
@@ -349,7 +349,7 @@ partial class simple_edit : Form
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
             Bitmap u = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-            noiseIntensityRange = new DoubleRange(x /10, (int)x /10);
+            noiseIntensityRange = new DoubleRange(x /10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
             Bitmap m = s.Apply(reform_24bppRgb(t.Picture.Image));
@@ -365,7 +365,7 @@ partial class simple_edit : Form
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             Bitmap l = rect_checkchange();
 
-            noiseIntensityRange = new DoubleRange(x / 10, (int)x / 10);
+            noiseIntensityRange = new DoubleRange(x / 10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
 
@@ -383,7 +383,7 @@ partial class simple_edit : Form
             Image imm = (xx as Image);
             Bitmap gr = reform_24bppRgb(imm);
 
-            noiseIntensityRange = new DoubleRange(x / 10, (int)x / 10);
+            noiseIntensityRange = new DoubleRange(x / 10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
 
@@ -402,7 +402,7 @@ partial class simple_edit : Form
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             Bitmap l = rect_checkchange();
 
-            noiseIntensityRange = new DoubleRange(x /10, (int)x/10);
+            noiseIntensityRange = new DoubleRange(x /10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
 
@@ -420,7 +420,7 @@ partial class simple_edit : Form
             Image imm = (xx as Image);
             Bitmap gr = reform_24bppRgb(imm);
 
-            noiseIntensityRange = new DoubleRange(x /10 , (int)x/10);
+            noiseIntensityRange = new DoubleRange(x /10 , 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
 

@@ -21,7 +21,7 @@ partial class simple_edit : Form
             ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
             Bitmap rect_image = rect_checkchange();
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(rect_image);
             BurkesDithering filter2 = new BurkesDithering();
             Bitmap burkes_dithering_image = filter2.Apply(baseImage);
@@ -39,7 +39,7 @@ partial class simple_edit : Form
 
             Image img = rct_selection.selected_image();
             Bitmap img2 = reform_24bppRgb(img);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             BurkesDithering filter2 = new BurkesDithering();
@@ -143,7 +143,7 @@ partial class simple_edit : Form
             tab1.pc.Invalidate();
 
             Bitmap fpbt = reform_24bppRgb(tab1.pc.Image);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(fpbt);
 
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
@@ -163,7 +163,7 @@ partial class simple_edit : Form
             Bitmap fpbt = free_selection.GetSelectedAreaImage(tab1.pc.Image, Color.Transparent, free_selection.points);
             Bitmap img2 = reform_24bppRgb(tab1.pc.Image);
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
@@ -183,7 +183,7 @@ partial class simple_edit : Form
             tab1.pc.Invalidate();
 
             Bitmap fpbt = reform_24bppRgb(tab1.pc.Image);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(fpbt);
 
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
@@ -203,7 +203,7 @@ partial class simple_edit : Form
             Bitmap fpbt = free_selection.GetSelectedAreaImage(tab1.pc.Image, Color.Transparent, free_selection.points);
             Bitmap img2 = reform_24bppRgb(tab1.pc.Image);
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
@@ -222,7 +222,7 @@ partial class simple_edit : Form
             ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
             Bitmap rect_image = rect_checkchange();
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(rect_image);
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
             Bitmap floyed_steingberg_dithering_image = filter2.Apply(baseImage);
@@ -240,7 +240,7 @@ partial class simple_edit : Form
 
             Image img = rct_selection.selected_image();
             Bitmap img2 = reform_24bppRgb(img);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
@@ -261,7 +261,7 @@ partial class simple_edit : Form
             ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
             Bitmap rect_image = rect_checkchange();
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(rect_image);
 
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
@@ -280,7 +280,7 @@ partial class simple_edit : Form
 
             Image img = rct_selection.selected_image();
             Bitmap img2 = reform_24bppRgb(img);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             FloydSteinbergDithering filter2 = new FloydSteinbergDithering();
@@ -383,7 +383,7 @@ partial class simple_edit : Form
             tab1.pc.Invalidate();
 
             Bitmap fpbt = reform_24bppRgb(tab1.pc.Image);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(fpbt);
 
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
@@ -403,7 +403,7 @@ partial class simple_edit : Form
             Bitmap fpbt = free_selection.GetSelectedAreaImage(tab1.pc.Image, Color.Transparent, free_selection.points);
             Bitmap img2 = reform_24bppRgb(tab1.pc.Image);
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
@@ -423,7 +423,7 @@ partial class simple_edit : Form
             tab1.pc.Invalidate();
 
             Bitmap fpbt = reform_24bppRgb(tab1.pc.Image);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(fpbt);
 
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
@@ -443,7 +443,7 @@ partial class simple_edit : Form
             Bitmap fpbt = free_selection.GetSelectedAreaImage(tab1.pc.Image, Color.Transparent, free_selection.points);
             Bitmap img2 = reform_24bppRgb(tab1.pc.Image);
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
@@ -462,7 +462,7 @@ partial class simple_edit : Form
             ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
             Bitmap rect_image = rect_checkchange();
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(rect_image);
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
             Bitmap floyed_steingberg_dithering_image = filter2.Apply(baseImage);
@@ -480,7 +480,7 @@ partial class simple_edit : Form
 
             Image img = rct_selection.selected_image();
             Bitmap img2 = reform_24bppRgb(img);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
@@ -501,7 +501,7 @@ partial class simple_edit : Form
             ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
             Bitmap rect_image = rect_checkchange();
 
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(rect_image);
 
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();
@@ -520,7 +520,7 @@ partial class simple_edit : Form
 
             Image img = rct_selection.selected_image();
             Bitmap img2 = reform_24bppRgb(img);
-            Grayscale filter = new Grayscale(brightness / 10, brightness / 10, brightness / 10);
+            Grayscale filter = new Grayscale(brightness / 300, brightness / 300, brightness / 300);
             Bitmap baseImage = filter.Apply(img2);
 
             JarvisJudiceNinkeDithering filter2 = new JarvisJudiceNinkeDithering();

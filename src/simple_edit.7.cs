@@ -173,7 +173,7 @@ partial class simple_edit : Form
                 Bitmap new_im = output(tb.Picture.Image, image_p);
 
                 Image done = reform_24bppRgb(new_im);
-                tb.Picture.Image = done;
+                tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
             }
 
             if (this.Text == "Free Form Selection")
@@ -188,7 +188,7 @@ partial class simple_edit : Form
 
 
                 Bitmap new_free = output_free(tb.Picture.Image, free_selection.GetSelectedAreaImage(image_free, Color.Transparent, free_selection.points));
-                tb.Picture.Image = new_free;
+                tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 
             }
         }
@@ -224,7 +224,7 @@ partial class simple_edit : Form
                 Image source_to_edit = selected_img;
                 Bitmap source_resize = reform_24bppRgb(source_to_edit);
 
-                TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2, 0.4, 0.6));
+                TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 Bitmap image_p = textured_filters.Apply(source_resize);
                 Bitmap new_im = output(tb.Picture.Image, image_p);
 
@@ -247,7 +247,7 @@ partial class simple_edit : Form
 
                 Bitmap source_to_edit = reform_24bppRgb(tb.Picture.Image);
 
-                TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2, 0.4, 0.6));
+                TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 Bitmap image_free = textured_filters.Apply(reform_24bppRgb(source_to_edit));
 
                 Bitmap preview_free_selected_img = free_selection.GetSelectedAreaImage(image_free, Color.Transparent, free_selection.points);
@@ -265,7 +265,7 @@ partial class simple_edit : Form
                 Image fromimage = tb.Picture.Image;
                 Bitmap source_begin = reform_24bppRgb(fromimage);
 
-                TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2, 0.4, 0.6));
+                TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 Bitmap new_im = textured_filters.Apply(source_begin);
 
                 tb.Picture.Image = new_im;
@@ -285,7 +285,7 @@ partial class simple_edit : Form
             tb.Picture.Invalidate();
             Bitmap source_begin = reform_24bppRgb(tb.Picture.Image);
 
-            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap image_free = textured_filters.Apply(reform_24bppRgb(source_begin));
 
             Bitmap preview_free_selected_img = free_selection.GetSelectedAreaImage(image_free, Color.Transparent, free_selection.points);
@@ -299,7 +299,7 @@ partial class simple_edit : Form
             tb.Picture.Invalidate();
             Bitmap selected_img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
-            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap image_free = textured_filters.Apply(reform_24bppRgb(tb.Picture.Image));
 
             Bitmap new_im = output_free(image_free, selected_img);
@@ -317,7 +317,7 @@ partial class simple_edit : Form
 
             Bitmap source_resize = rect_checkchange();
 
-            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap image_p = textured_filters.Apply(source_resize);
             Bitmap new_im = output(tb.Picture.Image, image_p);
 
@@ -334,7 +334,7 @@ partial class simple_edit : Form
             Image source_to_edit = selected_img;
             Bitmap source_resize = reform_24bppRgb(source_to_edit);
 
-            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter textured_filters = new TexturedFilter(new MarbleTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap image_p = textured_filters.Apply(source_resize);
             Bitmap new_im = output(image_p, tb.Picture.Image);
 

@@ -492,7 +492,7 @@ partial class simple_edit : Form
                 Bitmap sourceImage_rct = reform_24bppRgb(sImg);
 
                 TexturedFilter filter_rct = new TexturedFilter(new TextileTexture(),
-                    new Grayscale(0.2, 0.4, 0.6));
+                    new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 Bitmap filteredImage_rct = filter_rct.Apply(sourceImage_rct);
                 Bitmap shanpshot_rct = output(tabt.Picture.Image, filteredImage_rct);
 
@@ -513,7 +513,7 @@ partial class simple_edit : Form
                 Bitmap sourceImage_Free = reform_24bppRgb(tabt.Picture.Image);
 
                 TexturedFilter filter_Free = new TexturedFilter(new TextileTexture(),
-                    new Grayscale(0.2, 0.4, 0.6));
+                    new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 Bitmap filteredImage_Free = filter_Free.Apply(reform_24bppRgb(sourceImage_Free));
                 Bitmap Border_Free = free_selection.GetSelectedAreaImage(filteredImage_Free, Color.Transparent, free_selection.points);
                 Bitmap shanpshot_Free = output_free(sourceImage_Free, Border_Free);
@@ -531,7 +531,7 @@ partial class simple_edit : Form
                 Bitmap bp_fte = reform_24bppRgb(tabt.Picture.Image);
 
                 TexturedFilter filter_fte = new TexturedFilter(new TextileTexture(),
-                 new Grayscale(0.2, 0.4, 0.6));
+                 new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
 
                 tabt.Picture.Image = filter_fte.Apply((bp_fte));
 
@@ -552,7 +552,7 @@ partial class simple_edit : Form
             tabt.Picture.Invalidate();
             Bitmap filter_ready = reform_24bppRgb(tabt.Picture.Image);
             TexturedFilter filter_fte = new TexturedFilter(new TextileTexture(),
-                new Grayscale(0.2, 0.4, 0.6));
+                new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap filteredImage_Free = filter_fte.Apply(reform_24bppRgb(filter_ready));
             Bitmap Border_Free = free_selection.GetSelectedAreaImage(filteredImage_Free, Color.Transparent, free_selection.points);
             Bitmap shanpshot_Free = output_free(filter_ready, Border_Free);
@@ -565,7 +565,7 @@ partial class simple_edit : Form
             Bitmap sImg = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
             TexturedFilter filter_Free = new TexturedFilter(new TextileTexture(),
-                new Grayscale(0.2, 0.4, 0.6));
+                new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap filteredImage_Free = filter_Free.Apply(reform_24bppRgb(tabt.Picture.Image));
             Bitmap shanpshot_Free = output_free(filteredImage_Free, sImg);
 
@@ -583,7 +583,7 @@ partial class simple_edit : Form
             Bitmap sImg = rect_checkchange();
 
             TexturedFilter filter = new TexturedFilter(new TextileTexture(),
-                new Grayscale(0.2, 0.4, 0.6));
+                new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap filteredImage = filter.Apply(sImg);
 
             Bitmap shanpshot = output(tabt.Picture.Image, filteredImage);
@@ -602,7 +602,7 @@ partial class simple_edit : Form
             Bitmap bm = reform_24bppRgb(sImg);
 
             TexturedFilter filter = new TexturedFilter(new TextileTexture(),
-                new Grayscale(0.2, 0.4, 0.6));
+                new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap filteredImage = filter.Apply(bm);
             Bitmap shanpshot = output(filteredImage, tabt.Picture.Image);
 

@@ -114,7 +114,7 @@ partial class simple_edit : Form
             Image img = rct_selection.selected_image();
             Bitmap aa = reform_24bppRgb(img);
 
-            AForge.Imaging.Filters.TexturedFilter tf = new AForge.Imaging.Filters.TexturedFilter(new TextileTexture(), new HueModifier());
+            AForge.Imaging.Filters.TexturedFilter tf = new AForge.Imaging.Filters.TexturedFilter(new TextileTexture(), new HueModifier(500));
             Bitmap a = tf.Apply(aa);
             Bitmap o = output(a, p.pc.Image);
             Image rv = reform_24bppRgb(o);

@@ -149,7 +149,7 @@ partial class simple_edit : Form
             Image A = rct_selection.selected_image();
             Image B = A;
             Bitmap C = reform_24bppRgb(B);
-            TexturedFilter texfil = new TexturedFilter(new LabyrinthTexture(), new HueModifier());
+            TexturedFilter texfil = new TexturedFilter(new LabyrinthTexture(), new HueModifier(500));
             Bitmap D = texfil.Apply(C);
             Bitmap E = output(D, t.Picture.Image);
             Image F = reform_24bppRgb(E);

@@ -102,7 +102,7 @@ partial class simple_edit : Form
             newtab.pc.Invalidate();
             Image img3 = (Image)newtab.pc.Image;
             Bitmap bmp = reform_24bppRgb(img3);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -117,7 +117,7 @@ partial class simple_edit : Form
             newtab.pc.Invalidate();
             Bitmap img5 = (Bitmap)free_selection.GetSelectedAreaImage(newtab.pc.Image, Color.Transparent, free_selection.points);
             Bitmap bmp3 = reform_24bppRgb(newtab.pc.Image);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp3);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -134,7 +134,7 @@ partial class simple_edit : Form
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             newtab.pc.Invalidate();
             Bitmap sb = reform_24bppRgb(newtab.pc.Image);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -149,7 +149,7 @@ partial class simple_edit : Form
             newtab.pc.Invalidate();
             Bitmap img5 = (Bitmap)free_selection.GetSelectedAreaImage(newtab.pc.Image, Color.Transparent, free_selection.points);
             Bitmap bmp3 = reform_24bppRgb(newtab.pc.Image);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp3);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -166,7 +166,7 @@ partial class simple_edit : Form
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             Bitmap sb = rect_checkchange();
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -182,7 +182,7 @@ partial class simple_edit : Form
             Image imgx = (Image)rct_selection.selected_image();
             Image img3 = (Image)imgx;
             Bitmap sb = reform_24bppRgb(img3);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -198,7 +198,7 @@ partial class simple_edit : Form
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             Bitmap sb = rect_checkchange();
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -214,7 +214,7 @@ partial class simple_edit : Form
             Image imgx = (Image)rct_selection.selected_image();
             Image img3 = (Image)imgx;
             Bitmap sb = reform_24bppRgb(img3);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -318,7 +318,7 @@ partial class simple_edit : Form
             newtab.pc.Invalidate();
             Image img3 = (Image)newtab.pc.Image;
             Bitmap bmp = reform_24bppRgb(img3);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -333,7 +333,7 @@ partial class simple_edit : Form
             newtab.pc.Invalidate();
             Bitmap img5 = (Bitmap)free_selection.GetSelectedAreaImage(newtab.pc.Image, Color.Transparent, free_selection.points);
             Bitmap bmp3 = reform_24bppRgb(newtab.pc.Image);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp3);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -350,7 +350,7 @@ partial class simple_edit : Form
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             newtab.pc.Invalidate();
             Bitmap sb = reform_24bppRgb(newtab.pc.Image);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -365,7 +365,7 @@ partial class simple_edit : Form
             newtab.pc.Invalidate();
             Bitmap img5 = (Bitmap)free_selection.GetSelectedAreaImage(newtab.pc.Image, Color.Transparent, free_selection.points);
             Bitmap bmp3 = reform_24bppRgb(newtab.pc.Image);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp3);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -381,7 +381,7 @@ partial class simple_edit : Form
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             Bitmap sb = rect_checkchange();
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -397,7 +397,7 @@ partial class simple_edit : Form
             Image imgx = (Image)rct_selection.selected_image();
             Image img3 = (Image)imgx;
             Bitmap sb = reform_24bppRgb(img3);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -413,7 +413,7 @@ partial class simple_edit : Form
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             Bitmap sb = rect_checkchange();
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
@@ -429,7 +429,7 @@ partial class simple_edit : Form
             Image imgx = (Image)rct_selection.selected_image();
             Image img3 = (Image)imgx;
             Bitmap sb = reform_24bppRgb(img3);
-            Grayscale filter_gs = new Grayscale(i / 10, i / 10, i / 10);
+            Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);

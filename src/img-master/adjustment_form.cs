@@ -28,7 +28,7 @@ partial class simple_edit : Form
 				previewForm.button1.Click += new EventHandler(klp_extract_channel_A_btn_Click);
 
 				Image asds = (Image) m;
-				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+				Bitmap bbb = (Bitmap) reform_32bppArgb((Image) asds);
 				ExtractChannel ee = new ExtractChannel(3);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 				Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
@@ -52,7 +52,7 @@ partial class simple_edit : Form
 
 				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
 				ExtractChannel ee = new ExtractChannel(3);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_32bppArgb((Image)bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
 				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
@@ -64,7 +64,7 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap output0 = (Bitmap)reform_32bppArgb((Image)t.pc.Image);
 				ExtractChannel filter001 = new ExtractChannel(3);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
@@ -84,7 +84,7 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
 				ExtractChannel ee = new ExtractChannel(3);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_32bppArgb((Image)bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
 				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
@@ -96,7 +96,7 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(3);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)(Bitmap)t.pc.Image));
+				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_32bppArgb((Image)(Bitmap)t.pc.Image));
 				Bitmap gg = (Bitmap)output_free((Image)ff, bbb);
 
 				previewForm.picture1.Image = (Image)pic_size_small((Image)gg);
@@ -111,7 +111,7 @@ partial class simple_edit : Form
 			ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 			ImageTab t = (ImageTab) ttabb;
 			Image m = rect_checkchange();
-			Bitmap bbb = (Bitmap) m;
+			Bitmap bbb = reform_32bppArgb(m);
 			ExtractChannel ee = new ExtractChannel(3);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 			Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
@@ -126,7 +126,7 @@ partial class simple_edit : Form
 			Image mask = rct_selection.selected_image();
 
 			Image asds = (Image) mask;
-			Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+			Bitmap bbb = (Bitmap) reform_32bppArgb((Image) asds);
 			ExtractChannel ee = new ExtractChannel(3);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 			Bitmap gg = (Bitmap) output((Image) ff, t.pc.Image);
@@ -639,7 +639,7 @@ partial class simple_edit : Form
 	{
 		if(previewDialog.checkbox.CheckState == CheckState.Unchecked)
 		{
-			double bbb = Convert.ToDouble(previewDialog.trackbar.Value/10);
+			double bbb = Convert.ToDouble(previewDialog.trackbar.Value);
 			ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 			ImageTab t = (ImageTab) ttabb;
 			t.pc.Invalidate();

@@ -677,7 +677,7 @@ private void cld_contrast_Click(
         AForge.Imaging.Filters.TexturedFilter txtfltr = 
             new AForge.Imaging.Filters.TexturedFilter(
                         new AForge.Imaging.Textures.CloudsTexture(),
-                        new HueModifier());
+                        new HueModifier(500));
 
         Bitmap bmp_28 = txtfltr.Apply(bmp_27);
         Bitmap img_39 = output(bmp_28,current.pc.Image);

@@ -17,7 +17,7 @@ partial class simple_edit : Form
             ImageTabPage tab1 = (ImageTabPage) this.tab_control.SelectedTab;
             tab1.Picture.Invalidate();
             Bitmap bitmap1 = this.reform_24bppRgb(tab1.Picture.Image);
-            Grayscale grayscale = new Grayscale(num1 / 10.0, num1 / 10.0, num1 / 10.0);
+            Grayscale grayscale = new Grayscale(num1 / 300.0, num1 / 300.0, num1 / 300.0);
             Bitmap bitmap2 = grayscale.Apply(this.reform_24bppRgb((Image) bitmap1));
             Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage((Image) bitmap2, Color.Transparent, this.free_selection.points);
             Bitmap bitmap3 = this.output_free(bitmap1, selectedAreaImage);
@@ -29,7 +29,7 @@ partial class simple_edit : Form
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         tab.Picture.Invalidate();
         Bitmap selectedAreaImage1 = this.free_selection.GetSelectedAreaImage(tab.Picture.Image, Color.Transparent, this.free_selection.points);
-        Grayscale grayscale1 = new Grayscale(num / 10.0, num / 10.0, num / 10.0);
+        Grayscale grayscale1 = new Grayscale(num / 300.0, num / 300.0, num / 300.0);
         Bitmap image = grayscale1.Apply(this.reform_24bppRgb(tab.Picture.Image));
         Bitmap bitmap = this.output_free(image, selectedAreaImage1);
         this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
@@ -42,7 +42,7 @@ partial class simple_edit : Form
             double num1 = Convert.ToDouble(this.previewForm.trackbar1.Value);
             ImageTabPage tab1 = (ImageTabPage) this.tab_control.SelectedTab;
             Bitmap bitmap1 = this.rect_checkchange();
-            Grayscale grayscale = new Grayscale(num1 / 10.0, num1 / 10.0, num1 / 10.0);
+            Grayscale grayscale = new Grayscale(num1 / 300.0, num1 / 300.0, num1 / 300.0);
             Image image1 = (Image) grayscale.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
             Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
@@ -55,7 +55,7 @@ partial class simple_edit : Form
         Image image3 = tab.Picture.Image;
         Image image4 = (Image) this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
-        Grayscale grayscale1 = new Grayscale(num / 10.0, num / 10.0, num / 10.0);
+        Grayscale grayscale1 = new Grayscale(num / 300.0, num / 300.0, num / 300.0);
         Image image6 = (Image) grayscale1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
         Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);
@@ -69,7 +69,7 @@ partial class simple_edit : Form
             double num1 = Convert.ToDouble(this.previewForm.trackbar1.Value);
             ImageTabPage tab1 = (ImageTabPage) this.tab_control.SelectedTab;
             Bitmap bitmap1 = this.rect_checkchange();
-            Grayscale grayscale = new Grayscale(num1 / 10.0, num1 / 10.0, num1 / 10.0);
+            Grayscale grayscale = new Grayscale(num1 / 300.0, num1 / 300.0, num1 / 300.0);
             Image image1 = (Image) grayscale.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
             Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
@@ -82,7 +82,7 @@ partial class simple_edit : Form
         Image image3 = tab.Picture.Image;
         Image image4 = (Image) this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
-        Grayscale grayscale1 = new Grayscale(num / 10.0, num / 10.0, num / 10.0);
+        Grayscale grayscale1 = new Grayscale(num / 300.0, num / 300.0, num / 300.0);
         Image image6 = (Image) grayscale1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
         Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);

@@ -274,6 +274,8 @@ partial class simple_edit:Form
 				{
 					normal = new AutoSizePictureBox();
 					this.Text = "Cursor";
+					rct_selection = null;//the selections end with their tools
+					free_selection = null;
 				}
 				catch(Exception)
 				{}
@@ -486,6 +488,7 @@ partial class simple_edit:Form
 				{
 					rct_selection = new rect_select();
 					this.Text = "Rectangular Selection";
+					free_selection = null;
 				}catch(Exception){}
 				ImageTab pic_view = (ImageTab) tab_control.SelectedTab;
 				try
@@ -545,6 +548,7 @@ partial class simple_edit:Form
 				{
 					free_selection = new  free_select();
 					this.Text = "Free Form Selection";
+					rct_selection = null;
 				}
 				catch(Exception)
 				{}
@@ -903,7 +907,7 @@ partial class simple_edit:Form
 					
 					Image inputImage = (Image)Selected_image;
 					Bitmap inputImage1 = reform_24bppRgb(inputImage);
-					AForge.Imaging.Filters.Grayscale ggg = new AForge.Imaging.Filters.Grayscale(0.1,0.1,0.1);
+					AForge.Imaging.Filters.Grayscale ggg = new AForge.Imaging.Filters.Grayscale(1 / 3.0,1 / 3.0,1 / 3.0);
 					Bitmap gray_filter_image = ggg.Apply(inputImage1);
 					
 					Bitmap mern = output(pic_view.pc.Image,gray_filter_image);
@@ -929,7 +933,7 @@ partial class simple_edit:Form
 					previewForm.trackbar1.ValueChanged  += new EventHandler(klp_gray_scale_free_ValueChanged);
 		
 					Bitmap nine = reform_24bppRgb(pic_view.pc.Image);
-					AForge.Imaging.Filters.Grayscale gray_scale_free = new AForge.Imaging.Filters.Grayscale(0.1,0.1,0.1);
+					AForge.Imaging.Filters.Grayscale gray_scale_free = new AForge.Imaging.Filters.Grayscale(1 / 3.0,1 / 3.0,1 / 3.0);
 					Bitmap gray_scale_free_image = gray_scale_free.Apply(reform_24bppRgb(nine)); 
 					Bitmap seven  = free_selection.GetSelectedAreaImage(gray_scale_free_image,Color.Transparent,free_selection.points);
 					
@@ -943,7 +947,7 @@ partial class simple_edit:Form
 				{
 					ImageTab pic_view = (ImageTab)tab_control.SelectedTab;
 					Bitmap equalize_input = reform_24bppRgb(pic_view.pc.Image);
-					AForge.Imaging.Filters.Grayscale equalizer = new AForge.Imaging.Filters.Grayscale(0.1,0.1,0.1);
+					AForge.Imaging.Filters.Grayscale equalizer = new AForge.Imaging.Filters.Grayscale(1 / 3.0,1 / 3.0,1 / 3.0);
 					pic_view.pc.Image = equalizer.Apply(equalize_input);
 					pic_view.pc.Invalidate();
 				}
@@ -962,7 +966,7 @@ partial class simple_edit:Form
 				ImageTab pic_view = (ImageTab)tab_control.SelectedTab;
 				pic_view.pc.Invalidate();
 				Bitmap fr = reform_24bppRgb(pic_view.pc.Image);
-				AForge.Imaging.Filters.Grayscale gray_scale_free = new AForge.Imaging.Filters.Grayscale(value / 10.0,value / 10.0,value / 10.0);
+				AForge.Imaging.Filters.Grayscale gray_scale_free = new AForge.Imaging.Filters.Grayscale(value / 300.0,value / 300.0,value / 300.0);
 				Bitmap gray_scale_free_image = gray_scale_free.Apply(reform_24bppRgb(fr)); 
 				
 				Bitmap seven  = free_selection.GetSelectedAreaImage(gray_scale_free_image,Color.Transparent,free_selection.points);
@@ -977,7 +981,7 @@ partial class simple_edit:Form
 				pic_view.pc.Invalidate();
 				
 				Bitmap seven_r  = free_selection.GetSelectedAreaImage(pic_view.pc.Image,Color.Transparent,free_selection.points);
-				AForge.Imaging.Filters.Grayscale gray_scale_free_r = new AForge.Imaging.Filters.Grayscale(value / 10.0,value / 10.0,value / 10.0);
+				AForge.Imaging.Filters.Grayscale gray_scale_free_r = new AForge.Imaging.Filters.Grayscale(value / 300.0,value / 300.0,value / 300.0);
 				Bitmap gray_scale_free_image_r = gray_scale_free_r.Apply(reform_24bppRgb(pic_view.pc.Image)); 
 					
 				Bitmap ten_r = output_free(gray_scale_free_image_r,seven_r);

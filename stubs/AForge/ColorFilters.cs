@@ -1,5 +1,6 @@
 // Stand-in for AForge.NET: colour and tone filters, written from simple_edit's calls.
 using System;
+using System.Drawing;
 
 namespace AForge.Imaging.Filters
 {
@@ -54,7 +55,7 @@ namespace AForge.Imaging.Filters
     }
 
     // A gray image of one channel, numbered as the callers do: 2 red, 1 green, 0 blue, 3 alpha
-    public class ExtractChannel : PointFilter
+    public class ExtractChannel : PointFilter, IFilter
     {
         readonly short channel;
 
@@ -65,6 +66,20 @@ namespace AForge.Imaging.Filters
         public ExtractChannel(short channel)
         {
             this.channel = channel;
+        }
+
+        // Alpha (3) is only in images that have it
+        public new Bitmap Apply(Bitmap image)
+        {
+            if (channel != 3)
+                return base.Apply(image);
+            if (!Image.IsAlphaPixelFormat(image.PixelFormat))
+                throw new ArgumentException("Can not extract alpha channel from an image without one");
+            Pixels p = new Pixels(image.Width, image.Height);
+            for (int y = 0; y < image.Height; y++)
+                for (int x = 0; x < image.Width; x++)
+                    p.R[y * image.Width + x] = p.G[y * image.Width + x] = p.B[y * image.Width + x] = image.GetPixel(x, y).A;
+            return p.ToBitmap();
         }
 
         internal override void Map(ref byte r, ref byte g, ref byte b)

@@ -47,6 +47,9 @@ public class JobTests
         Ui.Run(app =>
         {
             app.Open(path);
+            // Ctrl+C in the search box is the box's copy, not File > close
+            typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(app.Form.Controls.OfType<TextBox>().Single(), new object[] { new Message(), Keys.Control | Keys.C });
+            Assert.Single(app.Tabs.TabPages);
             app.Click("File", "close");
             Assert.Empty(app.Tabs.TabPages);
         });
@@ -335,11 +338,11 @@ public class JobTests
     [Fact]
     public void Effects_OnTheWholeImage()
     {
-        string path = Ui.Picture("effects");
+        string path = Ui.Picture("effects"), large = Ui.Picture("effects_large", 450, 250);
         // The pixel (39, 0) of the picture is (40, 150, 163); (0, 0) is (200, 150, 0)
         var exact = new System.Collections.Generic.Dictionary<string, Color>
         {
-            { "Gray Scale", Color.FromArgb(35, 35, 35) },
+            { "Gray Scale", Color.FromArgb(118, 118, 118) },
             { "Invert", Color.FromArgb(215, 105, 92) },
             { "Mirror", Color.FromArgb(200, 150, 0) },
             { "Rotate Channel", Color.FromArgb(163, 40, 150) },
@@ -370,6 +373,17 @@ public class JobTests
                     Assert.True(exact[item.Text] == after.GetPixel(39, 0), item.Text + " gave " + after.GetPixel(39, 0));
             }
             Assert.Equal(41, whole.Count);
+            // On a picture larger than its preview, Brightness's Done brightens every pixel of the picture itself
+            app.Open(large);
+            Bitmap before = app.Image;
+            app.AnswerButton("Done", 50);
+            app.Click("Effect", "Brightness");
+            app.Settle();
+            Bitmap brighter = app.Image;
+            for (int y = 0; y < 250; y += 7)
+                for (int x = 0; x < 450; x += 7)
+                    Assert.True(brighter.GetPixel(x, y).B >= before.GetPixel(x, y).B, "Brightness darkened " + x + ", " + y);
+            app.Click("File", "close");
             app.Press("Rectangle Selection");
             Drag(app.Tab.pc, new Point(10, 5), new Point(30, 20));
             OnSelection(app, original, whole.Keys.Where(m => !notLikeSelection.Contains(m.Text)), (x, y) => true, (name, i, o) => { }, false, (item, after) =>
@@ -421,7 +435,7 @@ public class JobTests
     [Fact]
     public void Effects_OnARectangularSelection()
     {
-        string path = Ui.Picture("rectangle");
+        string path = Ui.Picture("rectangle"), large = Ui.Picture("rectangle_large", 450, 250);
         Ui.Run(app =>
         {
             app.Open(path);
@@ -436,6 +450,24 @@ public class JobTests
                 Assert.Equal(0, i);
                 Assert.Equal(1200 - 300, o);
             }, true);
+            // Additive Noise's trackbar gives a range of shifts, not one
+            app.Tab.pc.Image = new Bitmap(original);
+            app.AnswerButton("Done", 80);
+            app.Click("Effect", "Noise", "Additive Noise");
+            app.Settle();
+            Bitmap noisy = app.Image;
+            Assert.True(Enumerable.Range(10, 20).Select(x => noisy.GetPixel(x, 10).G - original.GetPixel(x, 10).G).Distinct().Count() > 1);
+            // On a picture larger than the preview, Done puts the whole filtered picture into the tab
+            app.Open(large);
+            Bitmap big = app.Image;
+            app.Press("Rectangle Selection");
+            Drag(app.Tab.pc, new Point(10, 5), new Point(300, 200));
+            app.AnswerButton("Done");
+            app.Click("Effect", "Invert");
+            app.Settle();
+            Assert.Equal(new Size(450, 250), app.Image.Size);
+            Color p = big.GetPixel(299, 199);
+            Assert.Equal(Color.FromArgb(255 - p.R, 255 - p.G, 255 - p.B), app.Image.GetPixel(299, 199));
             Assert.Empty(app.Messages);
         });
     }
@@ -452,6 +484,12 @@ public class JobTests
             Assert.Equal("Free Form Selection", app.Form.Text);
             Drag(app.Tab.pc, new Point(10, 5), new Point(30, 5), new Point(30, 20), new Point(10, 20), new Point(10, 5));
             OnSelection(app, original, Effects(app), (x, y) => x >= 9 && x <= 31 && y >= 4 && y <= 21, ChangedOnlyInside);
+            // A low trackbar value still corrects the saturation
+            app.Tab.pc.Image = new Bitmap(original);
+            app.AnswerButton("Done", 5);
+            app.Click("Effect", "Saturation Correction");
+            app.Settle();
+            Assert.NotEqual(original.GetPixel(20, 12), app.Image.GetPixel(20, 12));
             Assert.Empty(app.Messages);
         });
     }
@@ -468,8 +506,8 @@ public class JobTests
             Assert.Equal(5 * 21, items.Length);
             OnSelection(app, original, items, (x, y) => true, ChangedOnlyInside);
             app.Press("Rectangle Selection");
-            Drag(app.Tab.pc, new Point(20, 10), new Point(40, 20), new Point(60, 40));
-            OnSelection(app, original, items, (x, y) => x >= 20 && x < 60 && y >= 10 && y < 40, ChangedOnlyInside);
+            Drag(app.Tab.pc, new Point(2, 43), new Point(40, 50), new Point(78, 59));
+            OnSelection(app, original, items, (x, y) => x >= 2 && x < 78 && y >= 43 && y < 59, ChangedOnlyInside);
             app.Press("Free Form Selection");
             Drag(app.Tab.pc, new Point(20, 10), new Point(60, 10), new Point(60, 40), new Point(20, 40), new Point(20, 10));
             OnSelection(app, original, items, (x, y) => x >= 19 && x <= 61 && y >= 9 && y <= 41, ChangedOnlyInside);

@@ -20,7 +20,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb = tab_control.SelectedTab as ImageTab;
             tb.pc.Invalidate();
             Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-            Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+            Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme1);
             StuckiDithering deno = new StuckiDithering();
             Bitmap ped1 = (Bitmap)deno.Apply(bmg);
@@ -37,7 +37,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
              Bitmap bmw = free_selection.GetSelectedAreaImage(tb.pc.Image,
              Color.Transparent, free_selection.points);
              Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-             Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+             Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
              Bitmap bmg = gr.Apply(bme1);
              StuckiDithering h = new StuckiDithering();
              Bitmap ad = (Bitmap)h.Apply(bmg);
@@ -55,7 +55,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb = tab_control.SelectedTab as ImageTab;
             tb.pc.Invalidate();
             Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-            Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+            Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme1);
             StuckiDithering deno = new StuckiDithering();
             Bitmap ped1 = (Bitmap)deno.Apply(bmg);
@@ -72,7 +72,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmw = free_selection.GetSelectedAreaImage(tb.pc.Image,
             Color.Transparent, free_selection.points);
             Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-            Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+            Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme1);
             StuckiDithering h = new StuckiDithering();
             Bitmap ad = (Bitmap)h.Apply(bmg);
@@ -88,7 +88,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             double n = System.Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Bitmap bme = rect_checkchange();
-            Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+            Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme);
             StuckiDithering rf = new StuckiDithering();
             Bitmap bj = (Bitmap)rf.Apply(bmg);
@@ -107,7 +107,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             adg1 = rct_selection.selected_image();
             Image adg11 = (Image)adg1;
             Bitmap bme1 = reform_24bppRgb(adg11);
-            Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+            Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme1);
             StuckiDithering rf = new StuckiDithering();
             Bitmap bj = (Bitmap)rf.Apply(bmg);
@@ -126,7 +126,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             double n = System.Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Bitmap bme = rect_checkchange();
-            Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+            Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme);
             StuckiDithering rf = new StuckiDithering();
             Bitmap bj = (Bitmap)rf.Apply(bmg);
@@ -144,7 +144,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             adg1 = rct_selection.selected_image();
             Image adg11 = (Image)adg1;
             Bitmap bme1 = reform_24bppRgb(adg11);
-            Grayscale gr = new Grayscale(n / 10, n / 10, n / 10);
+            Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme1);
             StuckiDithering rf = new StuckiDithering();
             Bitmap bj = (Bitmap)rf.Apply(bmg);
@@ -299,7 +299,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 previewForm.button1.Click += new EventHandler(klp_cld_gray_scale_btn_Click);
                 Image adg11 = (Image)adg1;
                 Bitmap bme = reform_24bppRgb(adg11);
-                TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2, 0.4, 0.6));
+                TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
 
                 Bitmap bj = filter.Apply(bme);
                 Bitmap fmg = output(tb1.pc.Image, bj);
@@ -319,7 +319,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_gray_scale_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(klp_gray_scale_btn_Click);
                 Bitmap fimg = reform_24bppRgb(tb1.pc.Image);
-                TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2, 0.4, 0.6));
+                TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
 
                 Bitmap bj = filter.Apply(reform_24bppRgb(fimg));
                 Bitmap he = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
@@ -332,7 +332,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 ImageTab tb1 = tab_control.SelectedTab as ImageTab;
                 tb1.pc.Invalidate();
                 Bitmap bme = reform_24bppRgb (tb1.pc.Image);
-                TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2, 0.4, 0.6));
+                TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 tb1.pc.Image = (Image)filter.Apply(bme);
             }
         }
@@ -347,7 +347,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb = tab_control.SelectedTab as ImageTab;
             tb.pc.Invalidate();
             Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-            TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = ahs.Apply(reform_24bppRgb(bme1));
             Bitmap bmw = free_selection.GetSelectedAreaImage(bmg, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(bme1, bmw);
@@ -360,7 +360,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             tb.pc.Invalidate();
             Bitmap bmw = free_selection.GetSelectedAreaImage(free_selection.Image,
             Color.Transparent, free_selection.points); 
-            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = filter.Apply(reform_24bppRgb(tb.pc.Image));
             Bitmap ded = output_free(bmg, bmw);
             previewForm.picture1.Image = (Image)(pic_size_small(ded));
@@ -373,7 +373,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Bitmap bme = rect_checkchange();
-            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = filter.Apply(bme);
             Bitmap b1 = output(tb1.pc.Image, bmg);
             Image fur = reform_24bppRgb(b1);
@@ -389,7 +389,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             adg1 = rct_selection.selected_image();
             Image adg = (Image)adg1;
             Bitmap amg = reform_24bppRgb(adg);
-            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = filter.Apply(amg);
             Bitmap b = output(bmg, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);

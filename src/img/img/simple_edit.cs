@@ -11,7 +11,7 @@ partial class simple_edit: Form
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
-            double sat; sat = Convert.ToDouble((previewDialog.trackbar.Value) / 10);
+            double sat; sat = Convert.ToDouble((previewDialog.trackbar.Value));
             ImageTab tabb = (ImageTab)tab_control.SelectedTab;
             tabb.Picture.Invalidate();
 
@@ -74,7 +74,7 @@ partial class simple_edit: Form
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
-            double sat; sat = Convert.ToDouble((previewDialog.trackbar.Value / 10));
+            double sat; sat = Convert.ToDouble((previewDialog.trackbar.Value));
             ImageTab tabb = (ImageTab)tab_control.SelectedTab;
 
             Bitmap img3 = rect_checkchange();
@@ -87,7 +87,7 @@ partial class simple_edit: Form
         }
         if (previewDialog.checkbox.CheckState == CheckState.Checked)
         {
-            double sat; sat = Convert.ToDouble((previewDialog.trackbar.Value / 10));
+            double sat; sat = Convert.ToDouble((previewDialog.trackbar.Value));
             ImageTab tabb = (ImageTab)tab_control.SelectedTab;
             Bitmap img2 = (Bitmap)tabb.Picture.Image;
             Image img3 = rct_selection.selected_image();

@@ -63,7 +63,7 @@ partial class simple_edit : Form
                 previewDialog.button.Click += new EventHandler(klp_wd_gray_scale_btn_Click);
                 Image image3 = image2;
                 Bitmap image4 = reform_24bppRgb(image3);
-                var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2, 0.4, 0.6));
+                var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 Bitmap image5 = filter.Apply(image4);
                 Bitmap image6 = output(tb.pc.Image, image5);
                 Image image7 = reform_24bppRgb(image6);
@@ -87,7 +87,7 @@ partial class simple_edit : Form
                     previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_gray_scale_free_CheckedChanged);
                     previewDialog.button.Click += new EventHandler(klp_wd_gray_scale_btn_Click);
                     Bitmap image3 = reform_24bppRgb(tb.pc.Image);
-                    var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2, 0.4, 0.6));
+                    var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                     Bitmap image4 = filter.Apply(reform_24bppRgb(image3));
                     Bitmap image5 = free_selection.GetSelectedAreaImage(image4, Color.Transparent, free_selection.points);
                     Bitmap image6 = output_free(image3, image5);
@@ -100,7 +100,7 @@ partial class simple_edit : Form
                 ImageTab tb = (ImageTab)tab_control.SelectedTab;
                 tb.pc.Invalidate();
                 Bitmap image1 = reform_24bppRgb(tb.pc.Image);
-                var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2, 0.4, 0.6));
+                var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                 tb.pc.Image = filter.Apply(image1);
             }
         }
@@ -112,7 +112,7 @@ partial class simple_edit : Form
             ImageTab tb = (ImageTab)tab_control.SelectedTab;
             tb.pc.Invalidate();
             Bitmap image1 = reform_24bppRgb(tb.pc.Image);
-            var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2, 0.4, 0.6));
+            var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap image2 = filter.Apply(reform_24bppRgb(image1));
             Bitmap image3 = free_selection.GetSelectedAreaImage(image2, Color.Transparent, free_selection.points);
             Bitmap image4 = output_free(image1, image3);
@@ -122,7 +122,7 @@ partial class simple_edit : Form
         ImageTab tb = (ImageTab)tab_control.SelectedTab;
         tb.pc.Invalidate();
         Bitmap image1 = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-        var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2, 0.4, 0.6));
+        var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
         Bitmap image2 = filter.Apply(reform_24bppRgb(tb.pc.Image));
         Bitmap image3 = output_free(image2, image1);
         previewDialog.picture.Image = pic_size_small(image3);
@@ -135,7 +135,7 @@ partial class simple_edit : Form
         {
             ImageTab tb = (ImageTab)tab_control.SelectedTab;
             Bitmap image1 = rect_checkchange();
-            var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2, 0.4, 0.6));
+            var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap image2 = filter.Apply(image1);
             Bitmap image3 = output(tb.pc.Image, image2);
             Image image4 = reform_24bppRgb(image3);
@@ -148,7 +148,7 @@ partial class simple_edit : Form
             Image image6 = rct_selection.selected_image();
             Image image7 = image6;
             Bitmap image8 = reform_24bppRgb(image7);
-            var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2, 0.4, 0.6));
+            var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap image9 = filter.Apply(image8);
             Bitmap image10 = output(image9, tb.pc.Image);
             Image image11 = reform_24bppRgb(image10);

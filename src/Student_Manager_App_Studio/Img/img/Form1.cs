@@ -249,7 +249,7 @@ using Microsoft.Win32;
             f_close = new MenuItem("close");
             file.MenuItems.Add(f_close);
             f_close.Click += new EventHandler(this.f_close_Click);
-            f_close.Shortcut = Shortcut.CtrlC;
+            f_close.Shortcut = Shortcut.CtrlW;
             f_close.ShowShortcut = true;
 
             //file_save

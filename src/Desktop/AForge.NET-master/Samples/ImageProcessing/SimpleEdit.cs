@@ -13,7 +13,7 @@ internal partial class simple_edit : Form
         {
             var tp = (ImageTab)this.tab_control.SelectedTab;
             Bitmap selected_area_image = rect_checkchange();
-            TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new Grayscale(0.2, 0.4, 0.6));
+            TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap tmpp = filter.Apply(selected_area_image);
 
             Bitmap newsize3 = output(tp.Picture.Image, tmpp);
@@ -32,7 +32,7 @@ internal partial class simple_edit : Form
 
             Image bmp = selected_area_image;
             Bitmap ab = reform_24bppRgb(bmp);
-            TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new Grayscale(0.2, 0.4, 0.6));  
+            TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));  
             Bitmap tmppp = filter.Apply(ab);
 
             Bitmap newsize = output(tmppp, tp.Picture.Image);

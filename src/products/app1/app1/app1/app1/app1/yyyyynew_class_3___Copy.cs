@@ -428,7 +428,7 @@ internal partial class simple_edit : Form
             Bitmap tx = filter.Apply(new_image);
             Bitmap final_image = output(cs.Picture.Image, tx);
             Image im = (Image)reform_24bppRgb(final_image);
-            cs.Picture.Image = im;
+            cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         }
         catch (System.Exception eX)
         {
@@ -437,7 +437,7 @@ internal partial class simple_edit : Form
             Bitmap tx2 = filter.Apply((Bitmap)reform_24bppRgb(img3));
             Bitmap bm_cut_out = free_selection.GetSelectedAreaImage(tx2, Color.Transparent, free_selection.points);
             Bitmap final_image = output_free(img3, bm_cut_out);
-            cs.Picture.Image = final_image;
+            cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         }
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();

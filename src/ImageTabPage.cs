@@ -46,7 +46,7 @@ class ImageTabPage : TabPage
             }             
             catch(Exception er)            
             {                
-                return ImageSource;             
+                return null;             
             }         
         }     
     }     

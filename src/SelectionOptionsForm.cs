@@ -81,10 +81,10 @@ class SelectionOptionsForm : Form
     protected override void OnPaint(PaintEventArgs e)//Painting Our PreviewCanvas     
     {         
         base.OnPaint(e);         
-        Graphics g = this.CreateGraphics();         
+        Graphics g = e.Graphics;         
         Rectangle r = new Rectangle(0, 0, 500, 290);         
-        Brush b = new SolidBrush(Color.Black);         
-        g.FillRectangle(b, r);     
+        using (Brush b = new SolidBrush(Color.Black))         
+            g.FillRectangle(b, r);     
     }
              
     public PictureBox picture     

@@ -51,8 +51,8 @@ class free_select : PictureBox
         if (points != null && points.Count > 1)//If Points Exist And Are 2 Or More         
         {             
             using (Pen pen = new Pen(Color.Black))             
+            using (Graphics g = this.CreateGraphics())//Creating Graphics                                
             {                 
-                Graphics g = this.CreateGraphics();//Creating Graphics                                
                 pen.DashPattern = new float[] { 5.0F, 5.0F };//Making Pen With The Dash Type                  
                 g.DrawLines(Pens.White, points.ToArray());//Drawing Lines For The Points In The List That Are Conossing Now                                 
                 g.DrawLines(pen, points.ToArray());             
@@ -117,8 +117,8 @@ class free_select : PictureBox
         if (points != null && points.Count > 1)//If Points Exist And Are 2 Or More         
         {            
             using (Pen pen = new Pen(Color.Black))            
+            using (Graphics g = this.CreateGraphics())//Creating Graphics                                
             {                 
-                Graphics g = this.CreateGraphics();//Creating Graphics                                
                 pen.DashPattern = new float[] { 5.0F, 5.0F };//Making Pen With The Dash Type                  
                 g.DrawLines(Pens.White, points.ToArray());//Drawing Lines For The Points In The List That Are Conossing Now                                 
                 g.DrawLines(pen, points.ToArray());             

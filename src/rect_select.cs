@@ -53,8 +53,9 @@ class rect_select : PictureBox
         rct.Size = new Size(Math.Abs(start.X - cr.X), Math.Abs(start.Y - cr.Y));//Dragging Selection On The Basis Of Difference
         if (Image != null && rct.Width > 0 && rct.Height > 0)     //Checking For Some Image And Valid Widht & Height Present In The Rectangle            
         {                
-            Graphics g = this.CreateGraphics();//Creating Graphics                
-            g.DrawRectangle(p,rct);//Drawing Rectangle Of Marching Ants On To The Picture Box            
+            rct.Intersect(new Rectangle(Point.Empty, Image.Size));//Keeping The Selection On The Image
+            using (Graphics g = this.CreateGraphics())//Creating Graphics                
+                g.DrawRectangle(p,rct);//Drawing Rectangle Of Marching Ants On To The Picture Box            
         }
         this.Invalidate();
     }
@@ -64,14 +65,16 @@ class rect_select : PictureBox
         base.OnMouseUp(e);                  
         if (Image != null && rct.Width > 0 && rct.Height > 0)//Checking For Some Image And Valid Widht & Height Present In The Rectangle         
         {             
-            Graphics g = this.CreateGraphics();//Creating Graphics             
-            g.DrawRectangle(p, rct);//Drawing Rectangle Of Marching Ants On To The Picture Box             
+            using (Graphics g = this.CreateGraphics())//Creating Graphics             
+                g.DrawRectangle(p, rct);//Drawing Rectangle Of Marching Ants On To The Picture Box             
         }     
     }
              
     protected override void OnPaint(PaintEventArgs pe)     
     {         
         base.OnPaint(pe);     
+        if (Image != null && rct.Width > 0 && rct.Height > 0)//Redrawing The Marching Ants Of The Selection
+            pe.Graphics.DrawRectangle(p, rct);
     }    
              
     //This Function Is To Access The Selected Rectangle     

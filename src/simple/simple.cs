@@ -63,9 +63,16 @@ partial class simple_edit:Form
 		
 		private void btn_Click( object who, EventArgs e )
 		{
-			File.Copy("C:\\hello.bmp", "C:\\" + name1.InputText.Text + ".bmp");
-			name1.FormClosed += new FormClosedEventHandler(name1_FormClosed);
-			name1.Close();
+			try
+			{
+				File.Copy("C:\\hello.bmp", "C:\\" + name1.InputText.Text + ".bmp");
+				name1.FormClosed += new FormClosedEventHandler(name1_FormClosed);
+				name1.Close();
+			}
+			catch ( System.Exception ex  )
+			{
+				MessageBox.Show( ex.Message );
+			}
 		}
 		
 		private void name1_FormClosed(object who, FormClosedEventArgs e)
@@ -100,6 +107,7 @@ partial class simple_edit:Form
 					tab_control.SelectedTab = tb1;
 					normal.Refresh();
 				}
+				original.Dispose();
 			}
 			catch ( System.Exception ex  )
 			{
@@ -236,6 +244,7 @@ partial class simple_edit:Form
 						tab_control.SelectedTab = tb1;
 						normal.Refresh();
 					}
+					original.Dispose();
 					i++;
 				}
 			}
@@ -672,7 +681,7 @@ partial class simple_edit:Form
 				if(saveDialog.ShowDialog() != DialogResult.OK) return;
 				ImageTab save = (ImageTab) tab_control.SelectedTab;
 				Image save_img = save.pc.Image;
-				save_img.Save(saveDialog.FileName + ".bmp");
+				save_img.Save(saveDialog.FileName + ".bmp", ImageFormat.Bmp);
 			}
 			catch( System.Exception ex )
 			{

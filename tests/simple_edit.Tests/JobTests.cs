@@ -76,6 +76,7 @@ public class JobTests
             string written = Directory.GetFiles(Ui.Folder, "saved_as*.bmp").Single();
             using (Bitmap saved = new Bitmap(written))
                 Assert.Equal(Color.FromArgb(200, 150, 0), saved.GetPixel(0, 0));
+            Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(written), 0, 2));
             Assert.Empty(app.Messages);
         });
     }
@@ -320,6 +321,23 @@ public class JobTests
             Assert.True(File.Exists(Path.Combine(Ui.Folder, "C:\\picked.bmp")));
             Assert.Equal("C:\\picked.bmp", app.Tab.Text);
             Assert.Equal(new Size(40, 30), app.Tab.pc.Image.Size);
+            // A name that is taken: the program says so and asks again
+            app.Form.Controls.OfType<Button>().Single(b => b.Text == "Search").PerformClick();
+            App.Pump();
+            foreach (string taken in new[] { "picked", "picked2" })
+                app.Answer(f =>
+                {
+                    TextInputForm name = f as TextInputForm;
+                    if (name == null || taken == "picked2" && app.Messages.Count == 0)
+                        return false;
+                    name.InputText.Text = taken;
+                    name.BeginInvoke((Action)name.ActionButton.PerformClick);
+                    return true;
+                });
+            Application.OpenForms.OfType<SearchWindow>().Single().Close();
+            app.Settle();
+            Assert.Equal("C:\\picked2.bmp", app.Tab.Text);
+            Assert.DoesNotContain("unanswered", app.Messages.Single());
         });
     }
 
@@ -443,6 +461,9 @@ public class JobTests
             app.Press("Rectangle Selection");
             Assert.Equal("Rectangular Selection", app.Form.Text);
             Drag(app.Tab.pc, new Point(10, 5), new Point(20, 12), new Point(30, 20));
+            Bitmap shown = new Bitmap(40, 30);
+            app.Tab.pc.DrawToBitmap(shown, new Rectangle(0, 0, 40, 30));
+            Assert.Equal(Color.FromArgb(255, 255, 255), shown.GetPixel(11, 5));
             Func<int, int, bool> inside = (x, y) => x >= 10 && x < 30 && y >= 5 && y < 20;
             OnSelection(app, original, Effects(app), inside, ChangedOnlyInside);
             OnSelection(app, original, new[] { app.Menu("Effect", "Invert") }, inside, (name, i, o) =>
@@ -457,6 +478,9 @@ public class JobTests
             app.Settle();
             Bitmap noisy = app.Image;
             Assert.True(Enumerable.Range(10, 20).Select(x => noisy.GetPixel(x, 10).G - original.GetPixel(x, 10).G).Distinct().Count() > 1);
+            // Dragged past the picture's corner: the selection ends at its edges
+            Drag(app.Tab.pc, new Point(10, 5), new Point(50, 40));
+            OnSelection(app, original, new[] { app.Menu("Effect", "Invert") }, (x, y) => x >= 10 && y >= 5, ChangedOnlyInside);
             // On a picture larger than the preview, Done puts the whole filtered picture into the tab
             app.Open(large);
             Bitmap big = app.Image;

@@ -50,7 +50,7 @@ class brush :PictureBox
         points.Add(new Point(e.X, e.Y));
         if (points != null && points.Count > 1)
         {
-            Graphics g = this.CreateGraphics();
+            using (Graphics g = this.CreateGraphics())
             using (Pen pen = new Pen(Color.Black))
             {
                 Pen gh = new Pen(j,14);
@@ -65,7 +65,7 @@ class brush :PictureBox
         if (Image != null)
         {
             bm = new Bitmap(Image);
-            Graphics g = Graphics.FromImage(bm);
+            using (Graphics g = Graphics.FromImage(bm))
             if (points != null && points.Count > 1)
             {
                 using (Pen pen = new Pen(Color.Black))

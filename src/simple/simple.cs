@@ -700,7 +700,9 @@ partial class simple_edit:Form
 					if(File.Exists(paas))
 					{
 						Image save_img = save.pc.Image;
-						save_img.Save(paas);
+						ImageFormat format;
+						using (Image file = Image.FromFile(paas)) format = file.RawFormat;//keeping the file's own format
+						save_img.Save(paas, format);
 					}
 				}
 				catch( System.Exception ex )
@@ -727,6 +729,7 @@ partial class simple_edit:Form
 			Image test_image = Image.FromFile(pic_view.Text);
 			Image paas = pic_view.pc.Image;
 			Bitmap bb = new Bitmap(paas, test_image.Size);   
+			test_image.Dispose();//letting go of the file
 			ob.ImageBox.Image = bb;
 			ob.ImageBox.Size = ob.ImageBox.Image.Size;
 			ob.Show();
@@ -738,6 +741,7 @@ partial class simple_edit:Form
 			Image test_image = Image.FromFile(pic_view.Text);
 			Image paas = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width / 2, test_image.Height / 2 );
+			test_image.Dispose();//letting go of the file
 			Bitmap bb = new Bitmap(paas, ss);   
 			pic_view.pc.Size = bb.Size;
 			pic_view.pnl.Size = bb.Size;
@@ -751,6 +755,7 @@ partial class simple_edit:Form
 			Image test_image = Image.FromFile(pic_view.Text);
 			Image paas = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width , test_image.Height );
+			test_image.Dispose();//letting go of the file
 			Bitmap bb = new Bitmap(paas, ss);   
 			pic_view.pc.Size = bb.Size;
 			pic_view.pnl.Size = bb.Size;
@@ -764,6 +769,7 @@ partial class simple_edit:Form
 			Image test_image = Image.FromFile(pic_view.Text);
 			Image paas = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width + test_image.Width / 2, test_image.Height + test_image.Height / 2 );
+			test_image.Dispose();//letting go of the file
 			Bitmap bb = new Bitmap(paas, ss);   
 			
 			pic_view.pc.Size = bb.Size;
@@ -778,6 +784,7 @@ partial class simple_edit:Form
 			Image test_image = Image.FromFile(pic_view.Text);
 			Image paas = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width * 2 , test_image.Height * 2 );
+			test_image.Dispose();//letting go of the file
 			Bitmap bb = new Bitmap(paas, ss);  
 			
 			pic_view.pc.Size = bb.Size;
@@ -809,6 +816,7 @@ partial class simple_edit:Form
 				pic_view.pnl.Size = bb1.Size;
 				pic_view.pc.Image = bb1;
 			}
+			test_image.Dispose();//letting go of the file
 		}
 		
 		private void rotate_Click( object who, EventArgs e )

@@ -66,6 +66,7 @@ public class JobTests
             app.Click("File", "save");
             using (Bitmap saved = new Bitmap(path))
                 Assert.Equal(Color.FromArgb(55, 105, 255), saved.GetPixel(0, 0));
+            Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(path), 0, 2));
             app.Click("Effect", "Invert");
             app.Press("Save Image");
             using (Bitmap saved = new Bitmap(path))

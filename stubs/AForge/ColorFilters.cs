@@ -84,7 +84,7 @@ namespace AForge.Imaging.Filters
 
         internal override void Map(ref byte r, ref byte g, ref byte b)
         {
-            byte v = channel == 2 ? r : channel == 1 ? g : channel == 0 ? b : (byte)255;
+            byte v = channel == 2 ? r : channel == 1 ? g : b;
             r = g = b = v;
         }
     }

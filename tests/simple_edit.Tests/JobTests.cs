@@ -531,6 +531,7 @@ public class JobTests
             Assert.Equal(5 * 21, items.Length);
             OnSelection(app, original, items, (x, y) => true, ChangedOnlyInside);
             app.Press("Rectangle Selection");
+            // Apart from the free-form outline below, so that a rectangle left over from this mode would show there
             Drag(app.Tab.pc, new Point(2, 43), new Point(40, 50), new Point(78, 59));
             OnSelection(app, original, items, (x, y) => x >= 2 && x < 78 && y >= 43 && y < 59, ChangedOnlyInside);
             app.Press("Free Form Selection");

@@ -15,7 +15,7 @@ partial class simple_edit : Form
 {
 
     //conservative smoothing
-    void klp_conservative_smoothing_rect_CheckedChanged(object who, EventArgs e)
+    void conservative_smoothing_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -43,7 +43,7 @@ partial class simple_edit : Form
         }
 
     }
-    void klp_conservative_smoothing_btn_Click(object who, EventArgs e)
+    void conservative_smoothing_btn_Click(object who, EventArgs e)
     {
         ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
         t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -65,9 +65,9 @@ partial class simple_edit : Form
                 Image x = rct_selection.selected_image();
                 previewForm = new PreviewForm(50, -50);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_adaptive_smoothing_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_adaptive_smoothing_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_adaptive_smoothing_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(adaptive_smoothing_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(adaptive_smoothing_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(adaptive_smoothing_rect_ValueChanged);
                 Image im = (x as Image);
                 Bitmap gr = reform_24bppRgb(im);
                 AdaptiveSmoothing s = new AdaptiveSmoothing(0.1);
@@ -86,9 +86,9 @@ partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(50, -50);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_adaptive_smoothing_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_adaptive_smoothing_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_adaptive_smoothing_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(adaptive_smoothing_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(adaptive_smoothing_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(adaptive_smoothing_free_ValueChanged);
                 Bitmap gr = reform_24bppRgb(t.Picture.Image);
                 AdaptiveSmoothing s = new AdaptiveSmoothing(0.1);
                 Bitmap n = s.Apply(reform_24bppRgb(gr));
@@ -111,7 +111,7 @@ partial class simple_edit : Form
         catch (Exception) { MessageBox.Show("No Region Selected"); }
 
     }
-    void klp_adaptive_smoothing_free_ValueChanged(object who, EventArgs e)
+    void adaptive_smoothing_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -138,7 +138,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(out1);
         }
     }
-    void klp_adaptive_smoothing_free_CheckedChanged(object who, EventArgs e)
+    void adaptive_smoothing_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -164,7 +164,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(out1);
         }
     }
-    void klp_adaptive_smoothing_rect_ValueChanged(object who, EventArgs e)
+    void adaptive_smoothing_rect_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -193,7 +193,7 @@ partial class simple_edit : Form
 
         }
     }
-    void klp_adaptive_smoothing_rect_CheckedChanged(object who, EventArgs e)
+    void adaptive_smoothing_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -222,7 +222,7 @@ partial class simple_edit : Form
 
         }
     }
-    void klp_adaptive_smoothing_btn_Click(object who, EventArgs e)
+    void adaptive_smoothing_btn_Click(object who, EventArgs e)
     {
         ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
         t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -244,9 +244,9 @@ partial class simple_edit : Form
                 Image x = rct_selection.selected_image();
                 previewForm = new PreviewForm(500, -500);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_additive_noise_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_additive_noise_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_additive_noise_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(additive_noise_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(additive_noise_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(additive_noise_rect_ValueChanged);
                 Image im = (x as Image);
                 Bitmap gr = reform_24bppRgb(im);
                 noiseIntensityRange = new DoubleRange(0.1, 0.2);
@@ -267,9 +267,9 @@ partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(500, -500);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_additive_noise_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_additive_noise_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_additive_noise_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(additive_noise_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(additive_noise_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(additive_noise_free_ValueChanged);
                 Bitmap gr = reform_24bppRgb(t.Picture.Image);
                 noiseIntensityRange = new DoubleRange(0.1, 0.2);
                 AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
@@ -296,7 +296,7 @@ partial class simple_edit : Form
         catch (Exception) { MessageBox.Show("No Region Selected"); }
 
     }
-    void klp_additive_noise_free_ValueChanged(object who, EventArgs e)
+    void additive_noise_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -327,7 +327,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(out1);
         }
     }
-    void klp_additive_noise_free_CheckedChanged(object who, EventArgs e)
+    void additive_noise_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -357,7 +357,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(out1);
         }
     }
-    void klp_additive_noise_rect_ValueChanged(object who, EventArgs e)
+    void additive_noise_rect_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -394,7 +394,7 @@ partial class simple_edit : Form
 
         }
     }
-    void klp_additive_noise_rect_CheckedChanged(object who, EventArgs e)
+    void additive_noise_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -431,7 +431,7 @@ partial class simple_edit : Form
 
         }
     }
-    void klp_additive_noise_btn_Click(object who, EventArgs e)
+    void additive_noise_btn_Click(object who, EventArgs e)
     {
         ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
         t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -453,9 +453,9 @@ partial class simple_edit : Form
                 Image x = rct_selection.selected_image();
                 previewForm = new PreviewForm(500, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_salt_pepper_noise_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_salt_pepper_noise_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_salt_pepper_noise_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(salt_pepper_noise_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(salt_pepper_noise_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(salt_pepper_noise_rect_ValueChanged);
                 Image im = (x as Image);
                 Bitmap gr = reform_24bppRgb(im);
                 SaltAndPepperNoise s = new SaltAndPepperNoise(0.1);
@@ -474,9 +474,9 @@ partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(500,1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_salt_pepper_noise_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_salt_pepper_noise_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_salt_pepper_noise_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(salt_pepper_noise_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(salt_pepper_noise_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(salt_pepper_noise_free_ValueChanged);
                 Bitmap gr = reform_24bppRgb(t.Picture.Image);
                 SaltAndPepperNoise s = new SaltAndPepperNoise(0.1);
                 Bitmap n = s.Apply(reform_24bppRgb(gr));
@@ -499,7 +499,7 @@ partial class simple_edit : Form
         catch (Exception) { MessageBox.Show("No Region Selected"); }
 
     }
-    void klp_salt_pepper_noise_free_ValueChanged(object who, EventArgs e)
+    void salt_pepper_noise_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

@@ -7,15 +7,15 @@ using Microsoft.Win32;
 
 partial class simple_edit : Form {
 
-	private void klp_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
+	private void salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			klp_dea.Picture.Invalidate();
-			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.SaltAndPepperNoise klp_f1_ = new AForge.Imaging.Filters.SaltAndPepperNoise((klp__1 / 10));
-			Bitmap bm_1n1 = klp_f1_.Apply(reform_24bppRgb(bmp_1));
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.SaltAndPepperNoise filter = new AForge.Imaging.Filters.SaltAndPepperNoise((value / 10));
+			Bitmap bm_1n1 = filter.Apply(reform_24bppRgb(bmp_1));
 
 			Bitmap bmp_fr = free_selection.GetSelectedAreaImage(bm_1n1, Color.Transparent, free_selection.points);
 			Bitmap bmp_f_1 = output_free(bmp_1, bmp_fr);
@@ -24,14 +24,14 @@ partial class simple_edit : Form {
 	
 
 		if (previewForm.checkbox1.CheckState == CheckState.Checked) {
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			klp_dea.Picture.Invalidate();
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 
 			Bitmap bmp_fr = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
-			AForge.Imaging.Filters.SaltAndPepperNoise klp_f1_ = new AForge.Imaging.Filters.SaltAndPepperNoise((klp__1 / 10));
+			AForge.Imaging.Filters.SaltAndPepperNoise filter = new AForge.Imaging.Filters.SaltAndPepperNoise((value / 10));
 
-			Bitmap bm_1n1 = klp_f1_.Apply(reform_24bppRgb(klp_dea.Picture.Image));
+			Bitmap bm_1n1 = filter.Apply(reform_24bppRgb(tab.Picture.Image));
 			Bitmap bmp_f_1 = output_free(bm_1n1, bmp_fr);
 			previewForm.picture1.Image = pic_size_small(bmp_f_1);
 		}
@@ -40,18 +40,18 @@ partial class simple_edit : Form {
 
 
 
-	private void klp_salt_pepper_noise_rect_ValueChanged(object who, EventArgs e)
+	private void salt_pepper_noise_rect_ValueChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
 			Bitmap bmp_fr = rect_checkchange();
 
-			AForge.Imaging.Filters.SaltAndPepperNoise klp_f1_ = new AForge.Imaging.Filters.SaltAndPepperNoise((klp__1 / 10));
+			AForge.Imaging.Filters.SaltAndPepperNoise filter = new AForge.Imaging.Filters.SaltAndPepperNoise((value / 10));
 
-			Bitmap bm_1n1 = klp_f1_.Apply(bmp_fr);
-			Bitmap bmp_f_1 = output(klp_dea.Picture.Image, bm_1n1);
+			Bitmap bm_1n1 = filter.Apply(bmp_fr);
+			Bitmap bmp_f_1 = output(tab.Picture.Image, bm_1n1);
 
 
 
@@ -59,12 +59,12 @@ partial class simple_edit : Form {
 			previewForm.picture1.Image = pic_size_small(bm_1n2);
 		}
 		if (previewForm.checkbox1.CheckState == CheckState.Checked) {
-			double klp__1 =  Convert.ToDouble(previewForm.trackbar1.Value);
+			double value =  Convert.ToDouble(previewForm.trackbar1.Value);
 
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
 
-			Image bmp_fr = klp_dea.Picture.Image;
+			Image bmp_fr = tab.Picture.Image;
 
 
 
@@ -74,8 +74,8 @@ partial class simple_edit : Form {
 
 			Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re44 = reform_24bppRgb(bmp_fr_rec);
-			AForge.Imaging.Filters.SaltAndPepperNoise klp_f1_ = new AForge.Imaging.Filters.SaltAndPepperNoise((klp__1 / 10));
-			Bitmap bm_1n11 = klp_f1_.Apply(bmp_re44);
+			AForge.Imaging.Filters.SaltAndPepperNoise filter = new AForge.Imaging.Filters.SaltAndPepperNoise((value / 10));
+			Bitmap bm_1n11 = filter.Apply(bmp_re44);
 			Bitmap bmp_f_11 = output(bm_1n11, bmp_fr);
 
 			Image bm_111 = reform_24bppRgb(bmp_f_11);
@@ -87,18 +87,18 @@ partial class simple_edit : Form {
 
 
 
-	private void klp_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
+	private void salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
 			Bitmap bmp_fr = rect_checkchange();
 
-			AForge.Imaging.Filters.SaltAndPepperNoise klp_f1_ = new AForge.Imaging.Filters.SaltAndPepperNoise((klp__1 / 10));
-			Bitmap bm_1n1 = klp_f1_.Apply(bmp_fr);
+			AForge.Imaging.Filters.SaltAndPepperNoise filter = new AForge.Imaging.Filters.SaltAndPepperNoise((value / 10));
+			Bitmap bm_1n1 = filter.Apply(bmp_fr);
 
-			Bitmap bmp_f_1 = output(klp_dea.Picture.Image, bm_1n1);
+			Bitmap bmp_f_1 = output(tab.Picture.Image, bm_1n1);
 
 
 
@@ -106,12 +106,12 @@ partial class simple_edit : Form {
 			previewForm.picture1.Image = pic_size_small(bm_1n2);
 		}
 		if (previewForm.checkbox1.CheckState == CheckState.Checked) {
-			double klp__1 =  Convert.ToDouble(previewForm.trackbar1.Value);
+			double value =  Convert.ToDouble(previewForm.trackbar1.Value);
 
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
 
-			Image bmp_fr = klp_dea.Picture.Image;
+			Image bmp_fr = tab.Picture.Image;
 
 
 
@@ -121,8 +121,8 @@ partial class simple_edit : Form {
 
 			Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re44 = reform_24bppRgb(bmp_fr_rec);
-			AForge.Imaging.Filters.SaltAndPepperNoise klp_f1_ = new AForge.Imaging.Filters.SaltAndPepperNoise((klp__1 / 10));
-			Bitmap bm_1n11 = klp_f1_.Apply(bmp_re44);
+			AForge.Imaging.Filters.SaltAndPepperNoise filter = new AForge.Imaging.Filters.SaltAndPepperNoise((value / 10));
+			Bitmap bm_1n11 = filter.Apply(bmp_re44);
 			Bitmap bmp_f_11 = output(bm_1n11, bmp_fr);
 
 			Image bm_111 = reform_24bppRgb(bmp_f_11);
@@ -132,11 +132,11 @@ partial class simple_edit : Form {
 
 
 
-	private void klp_salt_pepper_noise_btn_Click(object who, EventArgs e)
+	private void salt_pepper_noise_btn_Click(object who, EventArgs e)
 	{
-		ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+		ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-		klp_dea.Picture.Image = (Image)previewForm.picture1.Image.Tag;
+		tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}
@@ -148,19 +148,19 @@ partial class simple_edit : Form {
         {
             if (Text == "Rectangular Selection")
 		{
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-					klp_dea.Picture.Invalidate();
+					tab.Picture.Invalidate();
 
 					Image bmp_2n = rct_selection.selected_image();
 
 					previewForm = new PreviewForm(100, 1);
 					previewForm.ShowInTaskbar = false;
 
-					previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bayer_dithering_rect_CheckedChanged);
-					previewForm.button1.Click += new EventHandler(klp_bayer_dithering_btn_Click);
+					previewForm.checkbox1.CheckedChanged += new EventHandler(bayer_dithering_rect_CheckedChanged);
+					previewForm.button1.Click += new EventHandler(bayer_dithering_btn_Click);
 
-					previewForm.trackbar1.ValueChanged += new EventHandler(klp_bayer_dithering_rect_ValueChanged);
+					previewForm.trackbar1.ValueChanged += new EventHandler(bayer_dithering_rect_ValueChanged);
 
 					Image bmp_fr = bmp_2n;
 					Bitmap bmp_rec2 = reform_24bppRgb(bmp_fr);
@@ -172,7 +172,7 @@ partial class simple_edit : Form {
 
 					Bitmap bm_1n1 = bd2.Apply(bmp2);
 
-					Bitmap bmp_f_1 = output(klp_dea.Picture.Image, bm_1n1);
+					Bitmap bmp_f_1 = output(tab.Picture.Image, bm_1n1);
 
 
 					Image bmp_tbp = reform_24bppRgb(bmp_f_1);
@@ -182,9 +182,9 @@ partial class simple_edit : Form {
 		}
 		if (Text == "Free Form Selection")
 		{
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-				klp_dea.Picture.Invalidate();
+				tab.Picture.Invalidate();
 
 
 
@@ -193,13 +193,13 @@ partial class simple_edit : Form {
 				previewForm = new PreviewForm(100, 1);
 				previewForm.ShowInTaskbar = false;
 
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bayer_dithering_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_bayer_dithering_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(bayer_dithering_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(bayer_dithering_btn_Click);
 
-				previewForm.trackbar1.ValueChanged += new EventHandler(klp_bayer_dithering_free_ValueChanged);
+				previewForm.trackbar1.ValueChanged += new EventHandler(bayer_dithering_free_ValueChanged);
 
 
-				Bitmap bmp_rec2 = reform_24bppRgb(klp_dea.Picture.Image);
+				Bitmap bmp_rec2 = reform_24bppRgb(tab.Picture.Image);
 
 				AForge.Imaging.Filters.Grayscale gs2 = new AForge.Imaging.Filters.Grayscale(0.1, 0.1, 0.1);
 				Bitmap bmp2 = gs2.Apply(bmp_rec2);
@@ -209,7 +209,7 @@ partial class simple_edit : Form {
 				Bitmap bm_1n1 = bd2.Apply(bmp2);
 
 				Bitmap bmp_fr2 = free_selection.GetSelectedAreaImage(bm_1n1, Color.Transparent, free_selection.points);
-				Bitmap bmp_f_1 = output_free(klp_dea.Picture.Image, bmp_fr2);
+				Bitmap bmp_f_1 = output_free(tab.Picture.Image, bmp_fr2);
 
 
 				previewForm.picture1.Image = pic_size_small(bmp_f_1);
@@ -218,14 +218,14 @@ partial class simple_edit : Form {
 		}
 		if (Text == "Cursor")
 		{
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-				klp_dea.Picture.Invalidate();
-				Bitmap bmp_equal = reform_24bppRgb(klp_dea.Picture.Image);
+				tab.Picture.Invalidate();
+				Bitmap bmp_equal = reform_24bppRgb(tab.Picture.Image);
 				AForge.Imaging.Filters.Grayscale gs2 = new AForge.Imaging.Filters.Grayscale(0.1, 0.1, 0.1);
 				Bitmap bmp2 = gs2.Apply(bmp_equal);
 				AForge.Imaging.Filters.BayerDithering histogram_equal = new AForge.Imaging.Filters.BayerDithering();
-				klp_dea.Picture.Image = histogram_equal.Apply(bmp2);
+				tab.Picture.Image = histogram_equal.Apply(bmp2);
 		}
         }
 
@@ -235,16 +235,16 @@ partial class simple_edit : Form {
         }
 	}
 
-    private void klp_bayer_dithering_free_ValueChanged(object who, EventArgs e)
+    private void bayer_dithering_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			klp_dea.Picture.Invalidate();
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 
-			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -252,19 +252,19 @@ partial class simple_edit : Form {
 			Bitmap bm_1n1 = bd1.Apply(bmp1);
 
 			Bitmap bmp_fr = free_selection.GetSelectedAreaImage(bm_1n1, Color.Transparent, free_selection.points);
-			Bitmap bmp_f_1 = output_free(klp_dea.Picture.Image, bmp_fr);
+			Bitmap bmp_f_1 = output_free(tab.Picture.Image, bmp_fr);
 
 
 			previewForm.picture1.Image = pic_size_small(bmp_f_1);
 		}
 		if (previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-            klp_dea.Picture.Invalidate();
-            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
-            Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+            tab.Picture.Invalidate();
+            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(tab.Picture.Image, Color.Transparent, free_selection.points);
+            Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -280,16 +280,16 @@ partial class simple_edit : Form {
 
 
 
-    private void klp_bayer_dithering_free_CheckedChanged(object who, EventArgs e)
+    private void bayer_dithering_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			klp_dea.Picture.Invalidate();
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 
-			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -297,19 +297,19 @@ partial class simple_edit : Form {
 			Bitmap bm_1n1 = bd1.Apply(bmp1);
 
 			Bitmap bmp_fr = free_selection.GetSelectedAreaImage(bm_1n1, Color.Transparent, free_selection.points);
-			Bitmap bmp_f_1 = output_free(klp_dea.Picture.Image, bmp_fr);
+			Bitmap bmp_f_1 = output_free(tab.Picture.Image, bmp_fr);
 
 
 			previewForm.picture1.Image = pic_size_small(bmp_f_1);
 		}
 		if (previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-            klp_dea.Picture.Invalidate();
-            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
-            Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+            tab.Picture.Invalidate();
+            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(tab.Picture.Image, Color.Transparent, free_selection.points);
+            Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -323,22 +323,22 @@ partial class simple_edit : Form {
 		}
 	}
 
-	private void klp_bayer_dithering_rect_ValueChanged(object who, EventArgs e)
+	private void bayer_dithering_rect_ValueChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
             Bitmap bmp_fr = rect_checkchange();
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_fr);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
 
 			Bitmap bm_1n1 = bd1.Apply(bmp1);
 
-			Bitmap bmp_f_1 = output(klp_dea.Picture.Image, bm_1n1);
+			Bitmap bmp_f_1 = output(tab.Picture.Image, bm_1n1);
 
 
 			Image bmp_tbp = reform_24bppRgb(bmp_f_1);
@@ -347,9 +347,9 @@ partial class simple_edit : Form {
 
 		if (previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			Image bmp_fr = klp_dea.Picture.Image;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			Image bmp_fr = tab.Picture.Image;
 
 
 
@@ -361,7 +361,7 @@ partial class simple_edit : Form {
             Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re = reform_24bppRgb(bmp_fr_rec);
 
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_re);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -381,22 +381,22 @@ partial class simple_edit : Form {
 
 
 
-	private void klp_bayer_dithering_rect_CheckedChanged(object who, EventArgs e)
+	private void bayer_dithering_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
             Bitmap bmp_fr = rect_checkchange();
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_fr);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
 
 			Bitmap bm_1n1 = bd1.Apply(bmp1);
 
-			Bitmap bmp_f_1 = output(klp_dea.Picture.Image, bm_1n1);
+			Bitmap bmp_f_1 = output(tab.Picture.Image, bm_1n1);
 
 
 			Image bmp_tbp = reform_24bppRgb(bmp_f_1);
@@ -405,9 +405,9 @@ partial class simple_edit : Form {
 
 		if (previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			Image bmp_fr = klp_dea.Picture.Image;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			Image bmp_fr = tab.Picture.Image;
 
 
 
@@ -419,7 +419,7 @@ partial class simple_edit : Form {
             Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re = reform_24bppRgb(bmp_fr_rec);
 
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_re);
 
 			AForge.Imaging.Filters.BayerDithering bd1 = new AForge.Imaging.Filters.BayerDithering();
@@ -435,11 +435,11 @@ partial class simple_edit : Form {
 	}
 
 
-	private void klp_bayer_dithering_btn_Click(object who, EventArgs e)
+	private void bayer_dithering_btn_Click(object who, EventArgs e)
 	{
-		ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+		ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-		klp_dea.Picture.Image = (Image)previewForm.picture1.Image.Tag;
+		tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
 	}
@@ -452,20 +452,20 @@ partial class simple_edit : Form {
 
         if (Text == "Rectangular Selection")
 		{
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
 
-				klp_dea.Picture.Invalidate();
+				tab.Picture.Invalidate();
 
 				Image bmp_2n = rct_selection.selected_image();
 
 				previewForm = new PreviewForm(100, 1);
 				previewForm.ShowInTaskbar = false;
 
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_burkes_dithering_rect_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_burkes_dithering_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(burkes_dithering_rect_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(burkes_dithering_btn_Click);
 
-				previewForm.trackbar1.ValueChanged += new EventHandler(klp_burkes_dithering_rect_ValueChanged);
+				previewForm.trackbar1.ValueChanged += new EventHandler(burkes_dithering_rect_ValueChanged);
 
 				Image bmp_fr = bmp_2n;
 				Bitmap bmp_rec2 = reform_24bppRgb(bmp_fr);
@@ -477,7 +477,7 @@ partial class simple_edit : Form {
 
 				Bitmap bm_1n1 = bd2.Apply(bmp2);
 
-				Bitmap bmp_f_1 = output(klp_dea.Picture.Image, bm_1n1);
+				Bitmap bmp_f_1 = output(tab.Picture.Image, bm_1n1);
 
 
 				Image bmp_tbp = reform_24bppRgb(bmp_f_1);
@@ -487,9 +487,9 @@ partial class simple_edit : Form {
 		}
 		if (Text == "Free Form Selection")
 		{
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-				klp_dea.Picture.Invalidate();
+				tab.Picture.Invalidate();
 
 
 
@@ -498,13 +498,13 @@ partial class simple_edit : Form {
 				previewForm = new PreviewForm(100, 1);
 				previewForm.ShowInTaskbar = false;
 
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_burkes_dithering_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_burkes_dithering_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(burkes_dithering_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(burkes_dithering_btn_Click);
 
-				previewForm.trackbar1.ValueChanged += new EventHandler(klp_burkes_dithering_free_ValueChanged);
+				previewForm.trackbar1.ValueChanged += new EventHandler(burkes_dithering_free_ValueChanged);
 
 
-				Bitmap bmp_rec2 = reform_24bppRgb(klp_dea.Picture.Image);
+				Bitmap bmp_rec2 = reform_24bppRgb(tab.Picture.Image);
 
 				AForge.Imaging.Filters.Grayscale gs2 = new AForge.Imaging.Filters.Grayscale(0.1, 0.1, 0.1);
 				Bitmap bmp2 = gs2.Apply(bmp_rec2);
@@ -514,7 +514,7 @@ partial class simple_edit : Form {
 				Bitmap bm_1n1 = bd2.Apply(bmp2);
 
 				Bitmap bmp_fr2 = free_selection.GetSelectedAreaImage(bm_1n1, Color.Transparent, free_selection.points);
-				Bitmap bmp_f_1 = output_free(klp_dea.Picture.Image, bmp_fr2);
+				Bitmap bmp_f_1 = output_free(tab.Picture.Image, bmp_fr2);
 
 
 				previewForm.picture1.Image = pic_size_small(bmp_f_1);
@@ -523,14 +523,14 @@ partial class simple_edit : Form {
 		}
 		if (Text == "Cursor")
 		{
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
-				klp_dea.Picture.Invalidate();
-				Bitmap bmp_equal = reform_24bppRgb(klp_dea.Picture.Image);
+				tab.Picture.Invalidate();
+				Bitmap bmp_equal = reform_24bppRgb(tab.Picture.Image);
 				AForge.Imaging.Filters.Grayscale gs2 = new AForge.Imaging.Filters.Grayscale(0.1, 0.1, 0.1);
 				Bitmap bmp2 = gs2.Apply(bmp_equal);
 				AForge.Imaging.Filters.BurkesDithering histogram_equal = new AForge.Imaging.Filters.BurkesDithering();
-				klp_dea.Picture.Image = histogram_equal.Apply(bmp2);
+				tab.Picture.Image = histogram_equal.Apply(bmp2);
 		}
         }
         catch (Exception)
@@ -540,16 +540,16 @@ partial class simple_edit : Form {
 	}
 
 
-    private void klp_burkes_dithering_free_ValueChanged(object who, EventArgs e)
+    private void burkes_dithering_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			klp_dea.Picture.Invalidate();
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 
-			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -557,19 +557,19 @@ partial class simple_edit : Form {
 			Bitmap bm_1n1 = bd1.Apply(bmp1);
 
 			Bitmap bmp_fr = free_selection.GetSelectedAreaImage(bm_1n1, Color.Transparent, free_selection.points);
-			Bitmap bmp_f_1 = output_free(klp_dea.Picture.Image, bmp_fr);
+			Bitmap bmp_f_1 = output_free(tab.Picture.Image, bmp_fr);
 
 
 			previewForm.picture1.Image = pic_size_small(bmp_f_1);
 		}
 		if (previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-            klp_dea.Picture.Invalidate();
-            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
-            Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+            tab.Picture.Invalidate();
+            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(tab.Picture.Image, Color.Transparent, free_selection.points);
+            Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -585,16 +585,16 @@ partial class simple_edit : Form {
 
 
 
-    private void klp_burkes_dithering_free_CheckedChanged(object who, EventArgs e)
+    private void burkes_dithering_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			klp_dea.Picture.Invalidate();
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 
-			Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -602,19 +602,19 @@ partial class simple_edit : Form {
 			Bitmap bm_1n1 = bd1.Apply(bmp1);
 
 			Bitmap bmp_fr = free_selection.GetSelectedAreaImage(bm_1n1, Color.Transparent, free_selection.points);
-			Bitmap bmp_f_1 = output_free(klp_dea.Picture.Image, bmp_fr);
+			Bitmap bmp_f_1 = output_free(tab.Picture.Image, bmp_fr);
 
 
 			previewForm.picture1.Image = pic_size_small(bmp_f_1);
 		}
 		if (previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-            klp_dea.Picture.Invalidate();
-            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(klp_dea.Picture.Image, Color.Transparent, free_selection.points);
-            Bitmap bmp_1 = reform_24bppRgb(klp_dea.Picture.Image);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+            tab.Picture.Invalidate();
+            Bitmap bmp_a_lu = free_selection.GetSelectedAreaImage(tab.Picture.Image, Color.Transparent, free_selection.points);
+            Bitmap bmp_1 = reform_24bppRgb(tab.Picture.Image);
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_1);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();
@@ -629,22 +629,22 @@ partial class simple_edit : Form {
 	}
 
 
-	private void klp_burkes_dithering_rect_ValueChanged(object who, EventArgs e)
+	private void burkes_dithering_rect_ValueChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
 			Bitmap bmp_fr = rect_checkchange();
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_fr);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering(); 
 
 			Bitmap bm_1n1 = bd1.Apply(bmp1);
 
-			Bitmap bmp_f_1 = output(klp_dea.Picture.Image, bm_1n1);
+			Bitmap bmp_f_1 = output(tab.Picture.Image, bm_1n1);
 
 
 			Image bmp_tbp = reform_24bppRgb(bmp_f_1);
@@ -653,9 +653,9 @@ partial class simple_edit : Form {
 
 		if (previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
-			double klp__1 = Convert.ToDouble(previewForm.trackbar1.Value);
-			ImageTabPage klp_dea = (ImageTabPage)tab_control.SelectedTab;
-			Image bmp_fr = klp_dea.Picture.Image;
+			double value = Convert.ToDouble(previewForm.trackbar1.Value);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			Image bmp_fr = tab.Picture.Image;
 
 
 
@@ -666,7 +666,7 @@ partial class simple_edit : Form {
 
 			Image bmp_fr_rec = bmp_2n;
 			Bitmap bmp_re = reform_24bppRgb(bmp_fr_rec);
-			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((klp__1 / 300), (klp__1 / 300), (klp__1 / 300));
+			AForge.Imaging.Filters.Grayscale gs1 = new AForge.Imaging.Filters.Grayscale((value / 300), (value / 300), (value / 300));
 			Bitmap bmp1 = gs1.Apply(bmp_re);
 
 			AForge.Imaging.Filters.BurkesDithering bd1 = new AForge.Imaging.Filters.BurkesDithering();

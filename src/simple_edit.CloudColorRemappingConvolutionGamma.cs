@@ -34,8 +34,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_color_remapping_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_color_remapping_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_color_remapping_btn_Click);
 
                 Image inputImage = img;
                 Bitmap bmpin = reform_24bppRgb(inputImage);
@@ -77,8 +77,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_color_remapping_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_color_remapping_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_color_remapping_btn_Click);
 
                 Bitmap local_free = reform_24bppRgb(foo.pc.Image);
                
@@ -125,7 +125,7 @@ partial class simple_edit : Form
         catch (Exception) { MessageBox.Show("No Region Selected"); }
         
     }
-    private void klp_cld_color_remapping_free_CheckedChanged(object who, EventArgs e)
+    private void cld_color_remapping_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
@@ -179,7 +179,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_cld_color_remapping_rect_CheckedChanged(object who, EventArgs e)
+    private void cld_color_remapping_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
@@ -239,7 +239,7 @@ partial class simple_edit : Form
 
 
     }
-    private void klp_cld_color_remapping_btn_Click(object who, EventArgs e)
+    private void cld_color_remapping_btn_Click(object who, EventArgs e)
     {
         ImageTab foo = ((ImageTab)tab_control.SelectedTab);
         foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -270,8 +270,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_convolution_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_convolution_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_convolution_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_convolution_btn_Click);
 
                 Image inputImage = img;
 
@@ -306,8 +306,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_convolution_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_convolution_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_convolution_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_convolution_btn_Click);
 
 
                 Bitmap local_free = reform_24bppRgb(foo.pc.Image);
@@ -343,7 +343,7 @@ partial class simple_edit : Form
         
     }
 
-    private void klp_cld_convolution_free_CheckedChanged(object who, EventArgs e)
+    private void cld_convolution_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
@@ -389,7 +389,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_cld_convolution_rect_CheckedChanged(object who, EventArgs e)
+    private void cld_convolution_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
@@ -441,7 +441,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_cld_convolution_btn_Click(object who, EventArgs e)
+    private void cld_convolution_btn_Click(object who, EventArgs e)
     {
         ImageTab foo = ((ImageTab)tab_control.SelectedTab);
         foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -467,8 +467,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_gama_correction_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_gama_correction_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_gama_correction_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_gama_correction_btn_Click);
 
                 Image inputImage = img;
 
@@ -501,8 +501,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_gama_correction_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_gama_correction_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_gama_correction_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_gama_correction_btn_Click);
 
 
                 Bitmap local_free = reform_24bppRgb(foo.pc.Image);
@@ -534,7 +534,7 @@ partial class simple_edit : Form
         
     }
 
-    private void klp_cld_gama_correction_free_CheckedChanged(object who, EventArgs e)
+    private void cld_gama_correction_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
@@ -575,7 +575,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_cld_gama_correction_rect_CheckedChanged(object who, EventArgs e)
+    private void cld_gama_correction_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
@@ -622,7 +622,7 @@ partial class simple_edit : Form
 
 
     }
-    private void klp_cld_gama_correction_btn_Click(object who, EventArgs e)
+    private void cld_gama_correction_btn_Click(object who, EventArgs e)
     {
         ImageTab foo = ((ImageTab)tab_control.SelectedTab);
         foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -649,8 +649,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_invert_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_invert_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_invert_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_invert_btn_Click);
 
                 Image inputImage = img;
 
@@ -684,8 +684,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_invert_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_invert_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_invert_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_invert_btn_Click);
 
 
                 Bitmap local_free = reform_24bppRgb(foo.pc.Image);
@@ -718,7 +718,7 @@ partial class simple_edit : Form
     }
 
    
-    private void klp_cld_invert_free_CheckedChanged(object who, EventArgs e)
+    private void cld_invert_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {

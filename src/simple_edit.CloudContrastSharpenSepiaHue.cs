@@ -4,7 +4,7 @@ using AForge.Imaging.Filters;
 
 internal partial class simple_edit : Form
 {
-    private void klp_cld_brightness_btn_Click(
+    private void cld_brightness_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
        current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
@@ -25,9 +25,9 @@ private void cld_contrast_Click(
 
           previewForm.checkbox1.CheckedChanged
             += new System.EventHandler
-                    (klp_cld_contrast_rect_CheckedChanged);
+                    (cld_contrast_rect_CheckedChanged);
           previewForm.button1.Click
-            += new System.EventHandler(klp_cld_contrast_btn_Click);
+            += new System.EventHandler(cld_contrast_btn_Click);
 
           Image img_9 = sub;
           Bitmap bmp_9 = reform_24bppRgb(img_9);
@@ -59,9 +59,9 @@ private void cld_contrast_Click(
 
 ;  previewForm.checkbox1.CheckedChanged
       += new System.EventHandler
-                     (klp_cld_contrast_free_CheckedChanged);
+                     (cld_contrast_free_CheckedChanged);
         previewForm.button1.Click
-             += new System.EventHandler(klp_cld_contrast_btn_Click);
+             += new System.EventHandler(cld_contrast_btn_Click);
 
         Bitmap img_000 = reform_24bppRgb(current.pc.Image);
         AForge.Imaging.Filters.TexturedFilter img0 = 
@@ -98,7 +98,7 @@ private void cld_contrast_Click(
        } catch (System.Exception)
         { MessageBox.Show("No Region Selected"); }
     }
-    private void klp_cld_contrast_free_CheckedChanged(
+    private void cld_contrast_free_CheckedChanged(
                            object who, System.EventArgs e)
        { if ((int) previewForm.checkbox1.CheckState == 0)
         { ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -142,7 +142,7 @@ private void cld_contrast_Click(
         previewForm.picture1.Image = pic_size_small(img_3);
      }
     }
-    private void klp_cld_contrast_rect_CheckedChanged(
+    private void cld_contrast_rect_CheckedChanged(
                    object who, System.EventArgs e)
     { if ((int) previewForm.checkbox1.CheckState == 0)
       { ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -181,7 +181,7 @@ private void cld_contrast_Click(
      }
     }
 
-    private void klp_cld_contrast_btn_Click(
+    private void cld_contrast_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
        current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
@@ -201,9 +201,9 @@ private void cld_contrast_Click(
 
             previewForm.checkbox1.CheckedChanged
             += new System.EventHandler
-                    (klp_cld_sharpen_rect_CheckedChanged);
+                    (cld_sharpen_rect_CheckedChanged);
            previewForm.button1.Click
-            += new System.EventHandler(klp_cld_sharpen_btn_Click);
+            += new System.EventHandler(cld_sharpen_btn_Click);
 
           Image img_0 = sub;
           Bitmap bmp_0 = reform_24bppRgb(img_0);
@@ -236,9 +236,9 @@ private void cld_contrast_Click(
 
       previewForm.checkbox1.CheckedChanged 
                     += new System.EventHandler
-                     (klp_cld_sharpen_free_CheckedChanged);
+                     (cld_sharpen_free_CheckedChanged);
      previewForm.button1.Click
-             += new System.EventHandler(klp_cld_sharpen_btn_Click);
+             += new System.EventHandler(cld_sharpen_btn_Click);
 
      Bitmap img_3 = reform_24bppRgb(current.pc.Image);
      AForge.Imaging.Filters.TexturedFilter txtfltr_11 = 
@@ -273,7 +273,7 @@ private void cld_contrast_Click(
        { MessageBox.Show("No Region Selected"); }
 
     }
-   private void klp_cld_sharpen_free_CheckedChanged(
+   private void cld_sharpen_free_CheckedChanged(
                            object who, System.EventArgs e)
        { if ((int) previewForm.checkbox1.CheckState == 0)
         { ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -315,7 +315,7 @@ private void cld_contrast_Click(
         previewForm.picture1.Image = pic_size_small(img_3);
       }
     }
-   private void klp_cld_sharpen_rect_CheckedChanged(
+   private void cld_sharpen_rect_CheckedChanged(
                    object who, System.EventArgs e)
     { if ((int) previewForm.checkbox1.CheckState == 0)
       {ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -355,7 +355,7 @@ private void cld_contrast_Click(
      }
    }
 
-    private void klp_cld_sharpen_btn_Click(
+    private void cld_sharpen_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
        current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
@@ -376,9 +376,9 @@ private void cld_contrast_Click(
 
        previewForm.checkbox1.CheckedChanged
             += new System.EventHandler
-                    (klp_cld_sepia_rect_CheckedChanged);
+                    (cld_sepia_rect_CheckedChanged);
        previewForm.button1.Click
-            += new System.EventHandler(klp_cld_sepia_btn_Click);
+            += new System.EventHandler(cld_sepia_btn_Click);
 
        Image img_11 = sub;
        Bitmap bmp_11 =  reform_24bppRgb(img_11);
@@ -409,9 +409,9 @@ private void cld_contrast_Click(
 
       previewForm.checkbox1.CheckedChanged 
                     += new System.EventHandler
-                     (klp_cld_sepia_free_CheckedChanged);
+                     (cld_sepia_free_CheckedChanged);
       previewForm.button1.Click
-             += new System.EventHandler(klp_cld_sepia_btn_Click);
+             += new System.EventHandler(cld_sepia_btn_Click);
 
       Bitmap img_41 = reform_24bppRgb(current.pc.Image);
       AForge.Imaging.Filters.TexturedFilter txtfltr_11 = 
@@ -442,7 +442,7 @@ private void cld_contrast_Click(
      } catch (System.Exception)
        { MessageBox.Show("No Region Selected"); }
     }
-   private void klp_cld_sepia_free_CheckedChanged(
+   private void cld_sepia_free_CheckedChanged(
                            object who, System.EventArgs e)
        { if ((int) previewForm.checkbox1.CheckState == 0)
         { ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -482,7 +482,7 @@ private void cld_contrast_Click(
         previewForm.picture1.Image = pic_size_small(img_35);
       }
     }
-   private void klp_cld_sepia_rect_CheckedChanged(
+   private void cld_sepia_rect_CheckedChanged(
                    object who, System.EventArgs e)
     { if ((int) previewForm.checkbox1.CheckState == 0)
       {ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -517,7 +517,7 @@ private void cld_contrast_Click(
        previewForm.picture1.Image = pic_size_small(img_48);
      }
    }
-    private void klp_cld_sepia_btn_Click(
+    private void cld_sepia_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
        current.pc.Image =  (Image)previewForm.picture1.Image.Tag;
@@ -539,9 +539,9 @@ private void cld_contrast_Click(
 
           previewForm.checkbox1.CheckedChanged
             += new System.EventHandler
-                    (klp_cld_hue_rect_CheckedChanged);
+                    (cld_hue_rect_CheckedChanged);
           previewForm.button1.Click
-            += new System.EventHandler(klp_cld_hue_btn_Click);
+            += new System.EventHandler(cld_hue_btn_Click);
 
           Image img_20 = sub;
           Bitmap bmp_20 = reform_24bppRgb(img_20);
@@ -570,9 +570,9 @@ private void cld_contrast_Click(
 
 ;  previewForm.checkbox1.CheckedChanged
       += new System.EventHandler
-                     (klp_cld_hue_free_CheckedChanged);
+                     (cld_hue_free_CheckedChanged);
         previewForm.button1.Click
-             += new System.EventHandler(klp_cld_hue_btn_Click);
+             += new System.EventHandler(cld_hue_btn_Click);
 
         Bitmap img_56 = reform_24bppRgb(current.pc.Image);
         AForge.Imaging.Filters.TexturedFilter img6 = 
@@ -607,7 +607,7 @@ private void cld_contrast_Click(
       } catch (System.Exception)
        { MessageBox.Show("No Region Selected"); }
     }
-    private void klp_cld_hue_free_CheckedChanged(
+    private void cld_hue_free_CheckedChanged(
                            object who, System.EventArgs e)
        { if ((int) previewForm.checkbox1.CheckState == 0)
         { ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -647,7 +647,7 @@ private void cld_contrast_Click(
         previewForm.picture1.Image = pic_size_small(img_26);
       }
     }
-    private void klp_cld_hue_rect_CheckedChanged(
+    private void cld_hue_rect_CheckedChanged(
                    object who, System.EventArgs e)
     { if ((int) previewForm.checkbox1.CheckState == 0)
       {ImageTab current = (ImageTab) tab_control.SelectedTab;
@@ -686,7 +686,7 @@ private void cld_contrast_Click(
        previewForm.picture1.Image = pic_size_small(img_40);
      }
     }
-    private void klp_cld_hue_btn_Click(
+    private void cld_hue_btn_Click(
                                   object who, System.EventArgs e)
      { ImageTab current = (ImageTab) tab_control.SelectedTab;
        current.pc.Image =  (Image)previewForm.picture1.Image.Tag;

@@ -8,7 +8,7 @@ partial class simple_edit : Form
 {
 	#region Cloud Invert EventHandling
 	///////////////Cloud Invert
-	private void klp_cld_invert_rect_CheckedChanged(object who, EventArgs e)
+	private void cld_invert_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{
@@ -40,7 +40,7 @@ partial class simple_edit : Form
 
 	}
 
-	private void klp_cld_invert_btn_Click(object who, EventArgs e)
+	private void cld_invert_btn_Click(object who, EventArgs e)
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
@@ -70,9 +70,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_jitter_rect_CheckedChanged);
+					new EventHandler(cld_jitter_rect_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_jitter_btn_Click);
+					new EventHandler(cld_jitter_btn_Click);
 
 				Image tmpimg = my_img;
 				Bitmap clone_bit = reform_24bppRgb(tmpimg);
@@ -100,9 +100,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_jitter_free_CheckedChanged);
+					new EventHandler(cld_jitter_free_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_jitter_btn_Click);
+					new EventHandler(cld_jitter_btn_Click);
 
 
 				Bitmap clone_bit = reform_24bppRgb(tab_act.pc.Image);
@@ -133,7 +133,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_jitter_free_CheckedChanged(object who, EventArgs e)
+	private void cld_jitter_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{
@@ -165,7 +165,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_jitter_rect_CheckedChanged(object who, EventArgs e)
+	private void cld_jitter_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{
@@ -197,7 +197,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_jitter_btn_Click(object who, EventArgs e)
+	private void cld_jitter_btn_Click(object who, EventArgs e)
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
@@ -227,9 +227,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_mirror_rect_CheckedChanged);
+					new EventHandler(cld_mirror_rect_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_mirror_btn_Click);
+					new EventHandler(cld_mirror_btn_Click);
 
 				Image tmpimg = my_img;
 				Bitmap clone_bit = reform_24bppRgb(tmpimg);
@@ -256,9 +256,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_mirror_free_CheckedChanged);
+					new EventHandler(cld_mirror_free_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_mirror_btn_Click);
+					new EventHandler(cld_mirror_btn_Click);
 
 				Bitmap clone_bit = reform_24bppRgb(tab_act.pc.Image);
 
@@ -289,7 +289,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_mirror_free_CheckedChanged(object who, EventArgs e)
+	private void cld_mirror_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{
@@ -324,7 +324,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_mirror_rect_CheckedChanged(object who, EventArgs e)
+	private void cld_mirror_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{
@@ -356,7 +356,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_mirror_btn_Click(object who, EventArgs e)
+	private void cld_mirror_btn_Click(object who, EventArgs e)
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
@@ -386,9 +386,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_oil_painting_rect_CheckedChanged);
+					new EventHandler(cld_oil_painting_rect_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_oil_painting_btn_Click);
+					new EventHandler(cld_oil_painting_btn_Click);
 
 				Image tmpimg = my_img;
 				Bitmap clone_bit = reform_24bppRgb(tmpimg);
@@ -416,9 +416,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_oil_painting_free_CheckedChanged);
+					new EventHandler(cld_oil_painting_free_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_oil_painting_btn_Click);
+					new EventHandler(cld_oil_painting_btn_Click);
 
 				Bitmap clone_bit = reform_24bppRgb(tab_act.pc.Image);
 
@@ -447,7 +447,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_oil_painting_free_CheckedChanged(object who, EventArgs e)
+	private void cld_oil_painting_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{
@@ -481,7 +481,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_oil_painting_rect_CheckedChanged(object who, EventArgs e)
+	private void cld_oil_painting_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{
@@ -513,7 +513,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_oil_painting_btn_Click(object who, EventArgs e)
+	private void cld_oil_painting_btn_Click(object who, EventArgs e)
 	{
 		ImageTab tab_act = (ImageTab)tab_control.SelectedTab;
 
@@ -542,9 +542,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_pixelate_rect_CheckedChanged);
+					new EventHandler(cld_pixelate_rect_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_pixelate_btn_Click);
+					new EventHandler(cld_pixelate_btn_Click);
 
 				Image tmpimg = my_img;
 				Bitmap clone_bit = reform_24bppRgb(tmpimg);
@@ -571,9 +571,9 @@ partial class simple_edit : Form
 
 				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
-					new EventHandler(klp_cld_pixelate_free_CheckedChanged);
+					new EventHandler(cld_pixelate_free_CheckedChanged);
 				previewForm.button1.Click +=
-					new EventHandler(klp_cld_pixelate_btn_Click);
+					new EventHandler(cld_pixelate_btn_Click);
 
 				Bitmap clone_bit = reform_24bppRgb(tab_act.pc.Image);
 
@@ -602,7 +602,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_cld_pixelate_free_CheckedChanged(object who, EventArgs e)
+	private void cld_pixelate_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == 0)
 		{

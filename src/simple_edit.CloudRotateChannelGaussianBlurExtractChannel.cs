@@ -13,7 +13,7 @@ using Image = System.Drawing.Image;
 partial class simple_edit:System.Windows.Forms.Form
 {
 
-    private void klp_cld_pixelate_rect_CheckedChanged(object who,System.EventArgs e)
+    private void cld_pixelate_rect_CheckedChanged(object who,System.EventArgs e)
     {
 
 
@@ -58,7 +58,7 @@ partial class simple_edit:System.Windows.Forms.Form
             }
 
 
-    private void klp_cld_pixelate_btn_Click(object who, System.EventArgs e)
+    private void cld_pixelate_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
         tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -82,8 +82,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
             previewForm = new PreviewForm();
             previewForm.ShowInTaskbar = false;
-            previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_rotate_channel_rect_CheckedChanged);
-            previewForm.button1.Click += new System.EventHandler(klp_cld_rotate_channel_btn_Click);
+            previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_rotate_channel_rect_CheckedChanged);
+            previewForm.button1.Click += new System.EventHandler(cld_rotate_channel_btn_Click);
 
             Image image_ = image;
             Bitmap image_24bppRgb = reform_24bppRgb(image_);
@@ -108,8 +108,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_rotate_channel_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_cld_rotate_channel_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_rotate_channel_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(cld_rotate_channel_btn_Click);
 
                 Bitmap image_24bpprgb = reform_24bppRgb(tb2.pc.Image);
 
@@ -139,7 +139,7 @@ partial class simple_edit:System.Windows.Forms.Form
         }
     }
 
-    private void klp_cld_rotate_channel_free_CheckedChanged(object who, System.EventArgs e)
+    private void cld_rotate_channel_free_CheckedChanged(object who, System.EventArgs e)
     {
         if ( previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -174,7 +174,7 @@ partial class simple_edit:System.Windows.Forms.Form
     }
 
 
-    private void klp_cld_rotate_channel_rect_CheckedChanged(object who, System.EventArgs e)
+    private void cld_rotate_channel_rect_CheckedChanged(object who, System.EventArgs e)
     {
 
 
@@ -219,7 +219,7 @@ partial class simple_edit:System.Windows.Forms.Form
             }
 
 
-    private void klp_cld_rotate_channel_btn_Click(object who, System.EventArgs e)
+    private void cld_rotate_channel_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
         tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -243,8 +243,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
             previewForm = new PreviewForm();
             previewForm.ShowInTaskbar = false;
-            previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_gaussian_blur_rect_CheckedChanged);
-            previewForm.button1.Click += new System.EventHandler(klp_cld_gaussian_blur_btn_Click);
+            previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_gaussian_blur_rect_CheckedChanged);
+            previewForm.button1.Click += new System.EventHandler(cld_gaussian_blur_btn_Click);
 
             Image image_ = image;
             Bitmap image_24bppRgb = reform_24bppRgb(image_);
@@ -269,8 +269,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_gaussian_blur_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_cld_gaussian_blur_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_gaussian_blur_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(cld_gaussian_blur_btn_Click);
 
                 Bitmap image_24bpprgb = reform_24bppRgb(tb2.pc.Image);
 
@@ -300,7 +300,7 @@ partial class simple_edit:System.Windows.Forms.Form
         }
     }
 
-    private void klp_cld_gaussian_blur_free_CheckedChanged(object who, System.EventArgs e)
+    private void cld_gaussian_blur_free_CheckedChanged(object who, System.EventArgs e)
     {
         if ( previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -335,7 +335,7 @@ partial class simple_edit:System.Windows.Forms.Form
     }
 
 
-    private void klp_cld_gaussian_blur_rect_CheckedChanged(object who, System.EventArgs e)
+    private void cld_gaussian_blur_rect_CheckedChanged(object who, System.EventArgs e)
     {
 
 
@@ -380,7 +380,7 @@ partial class simple_edit:System.Windows.Forms.Form
             }
 
 
-    private void klp_cld_gaussian_blur_btn_Click(object who, System.EventArgs e)
+    private void cld_gaussian_blur_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
         tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -404,8 +404,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
             previewForm = new PreviewForm();
             previewForm.ShowInTaskbar = false;
-            previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_extract_channel_rect_CheckedChanged);
-            previewForm.button1.Click += new System.EventHandler(klp_cld_extract_channel_btn_Click);
+            previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_extract_channel_rect_CheckedChanged);
+            previewForm.button1.Click += new System.EventHandler(cld_extract_channel_btn_Click);
 
             Image image_ = image;
             Bitmap image_24bppRgb = reform_24bppRgb(image_);
@@ -430,8 +430,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_extract_channel_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_cld_extract_channel_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_extract_channel_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(cld_extract_channel_btn_Click);
 
                 Bitmap image_24bpprgb = reform_24bppRgb(tb2.pc.Image);
 
@@ -461,7 +461,7 @@ partial class simple_edit:System.Windows.Forms.Form
         }
     }
 
-    private void klp_cld_extract_channel_free_CheckedChanged(object who, System.EventArgs e)
+    private void cld_extract_channel_free_CheckedChanged(object who, System.EventArgs e)
     {
         if ( previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -496,7 +496,7 @@ partial class simple_edit:System.Windows.Forms.Form
     }
 
 
-    private void klp_cld_extract_channel_rect_CheckedChanged(object who, System.EventArgs e)
+    private void cld_extract_channel_rect_CheckedChanged(object who, System.EventArgs e)
     {
 
 
@@ -541,7 +541,7 @@ partial class simple_edit:System.Windows.Forms.Form
             }
 
 
-    private void klp_cld_extract_channel_btn_Click(object who, System.EventArgs e)
+    private void cld_extract_channel_btn_Click(object who, System.EventArgs e)
     {
         ImageTab tb5 = (ImageTab)tab_control.SelectedTab;
         tb5.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -565,8 +565,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
             previewForm = new PreviewForm();
             previewForm.ShowInTaskbar = false;
-            previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_historigrame_rect_CheckedChanged);
-            previewForm.button1.Click += new System.EventHandler(klp_cld_historigrame_btn_Click);
+            previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_historigrame_rect_CheckedChanged);
+            previewForm.button1.Click += new System.EventHandler(cld_historigrame_btn_Click);
 
             Image image_ = image;
             Bitmap image_24bppRgb = reform_24bppRgb(image_);
@@ -591,8 +591,8 @@ partial class simple_edit:System.Windows.Forms.Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_cld_historigrame_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_cld_historigrame_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(cld_historigrame_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(cld_historigrame_btn_Click);
 
                 Bitmap image_24bpprgb = reform_24bppRgb(tb2.pc.Image);
 
@@ -622,7 +622,7 @@ partial class simple_edit:System.Windows.Forms.Form
         }
     }
 
-    private void klp_cld_historigrame_free_CheckedChanged(object who, System.EventArgs e)
+    private void cld_historigrame_free_CheckedChanged(object who, System.EventArgs e)
     {
         if ( previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

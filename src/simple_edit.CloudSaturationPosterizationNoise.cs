@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 partial class simple_edit : Form
 {
-	private void klp_cld_historigrame_rect_CheckedChanged(object who, EventArgs e) 
+	private void cld_historigrame_rect_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -57,7 +57,7 @@ partial class simple_edit : Form
 		
 	}
 	
-	private void klp_cld_historigrame_btn_Click(object who, EventArgs e) 
+	private void cld_historigrame_btn_Click(object who, EventArgs e) 
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
@@ -85,8 +85,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_cld_saturation_rect_CheckedChanged;
-				previewForm.button1.Click += klp_cld_saturation_btn_Click;
+				previewForm.checkbox1.CheckedChanged += cld_saturation_rect_CheckedChanged;
+				previewForm.button1.Click += cld_saturation_btn_Click;
 				
 				Image convert = jk;
 				
@@ -119,8 +119,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_cld_saturation_free_CheckedChanged;
-				previewForm.button1.Click += klp_cld_saturation_btn_Click;
+				previewForm.checkbox1.CheckedChanged += cld_saturation_free_CheckedChanged;
+				previewForm.button1.Click += cld_saturation_btn_Click;
 				
 				Bitmap result = reform_24bppRgb(imf.pc.Image);
 				
@@ -156,7 +156,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_saturation_free_CheckedChanged(object who, EventArgs e) 
+	private void cld_saturation_free_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -197,7 +197,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_saturation_rect_CheckedChanged(object who, EventArgs e) 
+	private void cld_saturation_rect_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -241,7 +241,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_saturation_btn_Click(object who, EventArgs e) 
+	private void cld_saturation_btn_Click(object who, EventArgs e) 
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
@@ -269,8 +269,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_cld_postarization_rect_CheckedChanged;
-				previewForm.button1.Click += klp_cld_postarization_btn_Click;
+				previewForm.checkbox1.CheckedChanged += cld_postarization_rect_CheckedChanged;
+				previewForm.button1.Click += cld_postarization_btn_Click;
 				
 				Image convert = jk;
 				
@@ -303,8 +303,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_cld_postarization_free_CheckedChanged;
-				previewForm.button1.Click += klp_cld_postarization_btn_Click;
+				previewForm.checkbox1.CheckedChanged += cld_postarization_free_CheckedChanged;
+				previewForm.button1.Click += cld_postarization_btn_Click;
 				
 				Bitmap result = reform_24bppRgb(imf.pc.Image);
 				
@@ -340,7 +340,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_postarization_free_CheckedChanged(object who, EventArgs e) 
+	private void cld_postarization_free_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -381,7 +381,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_postarization_rect_CheckedChanged(object who, EventArgs e) 
+	private void cld_postarization_rect_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -425,7 +425,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_postarization_btn_Click(object who, EventArgs e) 
+	private void cld_postarization_btn_Click(object who, EventArgs e) 
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
@@ -453,8 +453,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_cld_salt_pepper_noise_rect_CheckedChanged;
-				previewForm.button1.Click += klp_cld_salt_pepper_noise_btn_Click;
+				previewForm.checkbox1.CheckedChanged += cld_salt_pepper_noise_rect_CheckedChanged;
+				previewForm.button1.Click += cld_salt_pepper_noise_btn_Click;
 				
 				Image convert = jk;
 				
@@ -487,8 +487,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_cld_salt_pepper_noise_free_CheckedChanged;
-				previewForm.button1.Click += klp_cld_salt_pepper_noise_btn_Click;
+				previewForm.checkbox1.CheckedChanged += cld_salt_pepper_noise_free_CheckedChanged;
+				previewForm.button1.Click += cld_salt_pepper_noise_btn_Click;
 				
 				Bitmap result = reform_24bppRgb(imf.pc.Image);
 				
@@ -524,7 +524,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e) 
+	private void cld_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -565,7 +565,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e) 
+	private void cld_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -609,7 +609,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_cld_salt_pepper_noise_btn_Click(object who, EventArgs e) 
+	private void cld_salt_pepper_noise_btn_Click(object who, EventArgs e) 
 	{
 		ImageTab imf = (ImageTab) tab_control.SelectedTab;   // point to currently selected tab
 		
@@ -637,8 +637,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_lbr_gray_scale_rect_CheckedChanged;
-				previewForm.button1.Click += klp_lbr_gray_scale_btn_Click;
+				previewForm.checkbox1.CheckedChanged += lbr_gray_scale_rect_CheckedChanged;
+				previewForm.button1.Click += lbr_gray_scale_btn_Click;
 				
 				Image convert = jk;
 				
@@ -671,8 +671,8 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += klp_lbr_gray_scale_free_CheckedChanged;
-				previewForm.button1.Click += klp_lbr_gray_scale_btn_Click;
+				previewForm.checkbox1.CheckedChanged += lbr_gray_scale_free_CheckedChanged;
+				previewForm.button1.Click += lbr_gray_scale_btn_Click;
 				
 				Bitmap result = reform_24bppRgb(imf.pc.Image);
 				
@@ -708,7 +708,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_lbr_gray_scale_free_CheckedChanged(object who, EventArgs e) 
+	private void lbr_gray_scale_free_CheckedChanged(object who, EventArgs e) 
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{

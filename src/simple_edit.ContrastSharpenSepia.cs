@@ -9,7 +9,7 @@ using AForge.Imaging.Filters;
 
 partial class simple_edit : Form
 {
-    private void klp_gray_scale_free_CheckedChanged (object who, EventArgs e)
+    private void gray_scale_free_CheckedChanged (object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -35,7 +35,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
     }
 
-    private void klp_gray_scale_rect_ValueChanged (object who, EventArgs e)
+    private void gray_scale_rect_ValueChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -62,7 +62,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
     }
 
-    private void klp_gray_scale_rect_CheckedChanged (object who, EventArgs e)
+    private void gray_scale_rect_CheckedChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -89,7 +89,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
     }
 
-    private void klp_gray_scale_btn_Click (object who, EventArgs e)
+    private void gray_scale_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
@@ -109,9 +109,9 @@ partial class simple_edit : Form
                 Image image1 = (Image) this.rct_selection.selected_image();
                 this.previewForm = new PreviewForm(100, 1);
                 this.previewForm.ShowInTaskbar = false;
-                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.klp_contrast_rect_CheckedChanged);
-                this.previewForm.button1.Click += new EventHandler(this.klp_contrast_btn_Click);
-                this.previewForm.trackbar1.ValueChanged += new EventHandler(this.klp_contrast_rect_ValueChanged);
+                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.contrast_rect_CheckedChanged);
+                this.previewForm.button1.Click += new EventHandler(this.contrast_btn_Click);
+                this.previewForm.trackbar1.ValueChanged += new EventHandler(this.contrast_rect_ValueChanged);
                 Image image2 = image1;
                 Bitmap image3 = this.reform_24bppRgb(image2);
                 ContrastCorrection contrastCorrection = new ContrastCorrection(0.1);
@@ -129,9 +129,9 @@ partial class simple_edit : Form
                 this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 this.previewForm = new PreviewForm(100, 1);
                 this.previewForm.ShowInTaskbar = false;
-                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.klp_contrast_free_CheckedChanged);
-                this.previewForm.button1.Click += new EventHandler(this.klp_contrast_btn_Click);
-                this.previewForm.trackbar1.ValueChanged += new EventHandler(this.klp_contrast_free_ValueChanged);
+                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.contrast_free_CheckedChanged);
+                this.previewForm.button1.Click += new EventHandler(this.contrast_btn_Click);
+                this.previewForm.trackbar1.ValueChanged += new EventHandler(this.contrast_free_ValueChanged);
                 Bitmap image1 = this.reform_24bppRgb(tab.Picture.Image);
                 ContrastCorrection contrastCorrection = new ContrastCorrection(0.1);
                 Image image2 = (Image) contrastCorrection.Apply(this.reform_24bppRgb((Image) image1));
@@ -154,7 +154,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_contrast_free_ValueChanged (object who, EventArgs e)
+    private void contrast_free_ValueChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -180,7 +180,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
     }
 
-    private void klp_contrast_free_CheckedChanged (object who, EventArgs e)
+    private void contrast_free_CheckedChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -206,7 +206,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
     }
 
-    private void klp_contrast_rect_ValueChanged (object who, EventArgs e)
+    private void contrast_rect_ValueChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -233,7 +233,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
     }
 
-    private void klp_contrast_rect_CheckedChanged (object who, EventArgs e)
+    private void contrast_rect_CheckedChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -260,7 +260,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
     }
 
-    private void klp_contrast_btn_Click (object who, EventArgs e)
+    private void contrast_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
@@ -280,8 +280,8 @@ partial class simple_edit : Form
                 Image image1 = (Image) this.rct_selection.selected_image();
                 this.previewForm = new PreviewForm();
                 this.previewForm.ShowInTaskbar = false;
-                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.klp_sharpen_rect_CheckedChanged);
-                this.previewForm.button1.Click += new EventHandler(this.klp_sharpen_btn_Click);
+                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.sharpen_rect_CheckedChanged);
+                this.previewForm.button1.Click += new EventHandler(this.sharpen_btn_Click);
                 Image image2 = image1;
                 Bitmap image3 = this.reform_24bppRgb(image2);
                 Sharpen sharpen = new Sharpen();
@@ -299,8 +299,8 @@ partial class simple_edit : Form
                 this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 this.previewForm = new PreviewForm();
                 this.previewForm.ShowInTaskbar = false;
-                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.klp_sharpen_free_CheckedChanged);
-                this.previewForm.button1.Click += new EventHandler(this.klp_sharpen_btn_Click);
+                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.sharpen_free_CheckedChanged);
+                this.previewForm.button1.Click += new EventHandler(this.sharpen_btn_Click);
                 Bitmap image1 = this.reform_24bppRgb(tab.Picture.Image);
                 Sharpen sharpen = new Sharpen();
                 Bitmap image2 = sharpen.Apply(this.reform_24bppRgb((Image) image1));
@@ -323,7 +323,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_sharpen_free_CheckedChanged (object who, EventArgs e)
+    private void sharpen_free_CheckedChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -347,7 +347,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
     }
 
-    private void klp_sharpen_rect_CheckedChanged (object who, EventArgs e)
+    private void sharpen_rect_CheckedChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -372,7 +372,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
     }
 
-    private void klp_sharpen_btn_Click (object who, EventArgs e)
+    private void sharpen_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;
@@ -392,8 +392,8 @@ partial class simple_edit : Form
                 Image image1 = (Image) this.rct_selection.selected_image();
                 this.previewForm = new PreviewForm();
                 this.previewForm.ShowInTaskbar = false;
-                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.klp_sepia_rect_CheckedChanged);
-                this.previewForm.button1.Click += new EventHandler(this.klp_sepia_btn_Click);
+                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.sepia_rect_CheckedChanged);
+                this.previewForm.button1.Click += new EventHandler(this.sepia_btn_Click);
                 Image image2 = image1;
                 Bitmap image3 = this.reform_24bppRgb(image2);
                 Sepia sepia = new Sepia();
@@ -411,8 +411,8 @@ partial class simple_edit : Form
                 Image image1 = (Image) this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 this.previewForm = new PreviewForm();
                 this.previewForm.ShowInTaskbar = false;
-                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.klp_sepia_free_CheckedChanged);
-                this.previewForm.button1.Click += new EventHandler(this.klp_sepia_btn_Click);
+                this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.sepia_free_CheckedChanged);
+                this.previewForm.button1.Click += new EventHandler(this.sepia_btn_Click);
                 Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(tab.Picture.Image, Color.Transparent, this.free_selection.points);
                 this.reform_24bppRgb(tab.Picture.Image);
                 Sepia sepia = new Sepia();
@@ -436,7 +436,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_sepia_free_CheckedChanged (object who, EventArgs e)
+    private void sepia_free_CheckedChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -462,7 +462,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap2);
     }
 
-    private void klp_sepia_rect_CheckedChanged (object who, EventArgs e)
+    private void sepia_rect_CheckedChanged (object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -487,7 +487,7 @@ partial class simple_edit : Form
         this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
     }
 
-    private void klp_sepia_btn_Click (object who, EventArgs e)
+    private void sepia_btn_Click (object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         tab.Picture.Image = (Image)this.previewForm.picture1.Image.Tag;

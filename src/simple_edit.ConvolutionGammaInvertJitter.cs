@@ -23,9 +23,9 @@ try{
 	
 	previewForm = new PreviewForm(100,1);
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_convolution_rect_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_convolution_btn_Click);
-	previewForm.trackbar1.ValueChanged+=new EventHandler(klp_convolution_rect_ValueChanged);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(convolution_rect_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(convolution_btn_Click);
+	previewForm.trackbar1.ValueChanged+=new EventHandler(convolution_rect_ValueChanged);
 	
 	Image i_img = selected_image;
 	Bitmap bmap = reform_24bppRgb(i_img);
@@ -59,9 +59,9 @@ try{
 	
 	previewForm = new PreviewForm(100,1);
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_convolution_free_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_convolution_btn_Click);
-	previewForm.trackbar1.ValueChanged+=new EventHandler(klp_convolution_free_ValueChanged);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(convolution_free_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(convolution_btn_Click);
+	previewForm.trackbar1.ValueChanged+=new EventHandler(convolution_free_ValueChanged);
 	
 	Bitmap bmap = reform_24bppRgb(t1.Picture.Image);
 	
@@ -109,7 +109,7 @@ catch(Exception exc)
 }
 }
 
-void klp_convolution_free_ValueChanged(object who,EventArgs e){
+void convolution_free_ValueChanged(object who,EventArgs e){
 	if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 	{
 	
@@ -168,7 +168,7 @@ void klp_convolution_free_ValueChanged(object who,EventArgs e){
 	}
 
 }
-void klp_convolution_free_CheckedChanged(object who,EventArgs e){
+void convolution_free_CheckedChanged(object who,EventArgs e){
 	if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 	{
 	
@@ -221,7 +221,7 @@ void klp_convolution_free_CheckedChanged(object who,EventArgs e){
 
 }
 
-void klp_convolution_rect_ValueChanged(object who,EventArgs e){
+void convolution_rect_ValueChanged(object who,EventArgs e){
 	
 	
 	if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -277,7 +277,7 @@ void klp_convolution_rect_ValueChanged(object who,EventArgs e){
 	
 	}
 
-void klp_convolution_rect_CheckedChanged(object who,EventArgs e){
+void convolution_rect_CheckedChanged(object who,EventArgs e){
 	
 	
 	
@@ -335,7 +335,7 @@ void klp_convolution_rect_CheckedChanged(object who,EventArgs e){
 	
 }
 
-void klp_convolution_btn_Click(object who,EventArgs e){
+void convolution_btn_Click(object who,EventArgs e){
 	ImageTabPage t1 = (ImageTabPage)tab_control.SelectedTab;
 	
 	t1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -359,9 +359,9 @@ void gama_correction_Click(object who,EventArgs e){
 	
 	previewForm = new PreviewForm(100,-10);
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_gama_correction_rect_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_gama_correction_btn_Click);
-	previewForm.trackbar1.ValueChanged+=new EventHandler(klp_gama_correction_rect_ValueChanged);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(gama_correction_rect_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(gama_correction_btn_Click);
+	previewForm.trackbar1.ValueChanged+=new EventHandler(gama_correction_rect_ValueChanged);
 	
 	Image i_img = selected_image;
 	Bitmap bmap = reform_24bppRgb(i_img);
@@ -391,9 +391,9 @@ void gama_correction_Click(object who,EventArgs e){
 	
 	previewForm = new PreviewForm(100,1);
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_gama_correction_free_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_gama_correction_btn_Click);
-	previewForm.trackbar1.ValueChanged+=new EventHandler(klp_gama_correction_free_ValueChanged);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(gama_correction_free_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(gama_correction_btn_Click);
+	previewForm.trackbar1.ValueChanged+=new EventHandler(gama_correction_free_ValueChanged);
 	
 	Bitmap bmap = reform_24bppRgb(t1.Picture.Image);
 	
@@ -430,7 +430,7 @@ void gama_correction_Click(object who,EventArgs e){
 	
 }
 
-void klp_gama_correction_free_ValueChanged(object who,EventArgs e){
+void gama_correction_free_ValueChanged(object who,EventArgs e){
 	if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 	{
 	
@@ -479,7 +479,7 @@ void klp_gama_correction_free_ValueChanged(object who,EventArgs e){
 	}
 
 }
-void klp_gama_correction_free_CheckedChanged(object who,EventArgs e){
+void gama_correction_free_CheckedChanged(object who,EventArgs e){
 	if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 	{
 	
@@ -522,7 +522,7 @@ void klp_gama_correction_free_CheckedChanged(object who,EventArgs e){
 
 }
 
-void klp_gama_correction_rect_ValueChanged(object who,EventArgs e){
+void gama_correction_rect_ValueChanged(object who,EventArgs e){
 	
 	
 	if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -568,7 +568,7 @@ void klp_gama_correction_rect_ValueChanged(object who,EventArgs e){
 	
 	}
 
-void klp_gama_correction_rect_CheckedChanged(object who,EventArgs e){
+void gama_correction_rect_CheckedChanged(object who,EventArgs e){
 	
 	
 	
@@ -616,7 +616,7 @@ void klp_gama_correction_rect_CheckedChanged(object who,EventArgs e){
 	
 }
 
-void klp_gama_correction_btn_Click(object who,EventArgs e){
+void gama_correction_btn_Click(object who,EventArgs e){
 	ImageTabPage t1 = (ImageTabPage)tab_control.SelectedTab;
 	
 	t1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -641,8 +641,8 @@ void invert_Click(object who,EventArgs e){
 	
 	previewForm = new PreviewForm();
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_invert_rect_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_invert_btn_Click);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(invert_rect_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(invert_btn_Click);
 	
 	Image i_img = selected_image;
 	Bitmap bmap = reform_24bppRgb(i_img);
@@ -671,8 +671,8 @@ void invert_Click(object who,EventArgs e){
 	
 	previewForm = new PreviewForm();
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_invert_free_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_invert_btn_Click);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(invert_free_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(invert_btn_Click);
 	
 	Bitmap bmap = reform_24bppRgb(t1.Picture.Image);
 	
@@ -711,7 +711,7 @@ void invert_Click(object who,EventArgs e){
 	
 	}
 	
-	void klp_invert_free_CheckedChanged(object who,EventArgs e){
+	void invert_free_CheckedChanged(object who,EventArgs e){
 	if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 	{
 	
@@ -752,7 +752,7 @@ void invert_Click(object who,EventArgs e){
 
 }
 
-void klp_invert_rect_CheckedChanged(object who,EventArgs e){
+void invert_rect_CheckedChanged(object who,EventArgs e){
 	
 	
 	
@@ -800,7 +800,7 @@ void klp_invert_rect_CheckedChanged(object who,EventArgs e){
 	
 	}
 
-void klp_invert_btn_Click(object who,EventArgs e){
+void invert_btn_Click(object who,EventArgs e){
 	ImageTabPage t1 = (ImageTabPage)tab_control.SelectedTab;
 	
 	t1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -824,9 +824,9 @@ void jitter_Click(object who,EventArgs e){
 	
 	previewForm = new PreviewForm(100,1);
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_jitter_rect_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_jitter_btn_Click);
-	previewForm.trackbar1.ValueChanged+=new EventHandler(klp_jitter_rect_ValueChanged);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(jitter_rect_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(jitter_btn_Click);
+	previewForm.trackbar1.ValueChanged+=new EventHandler(jitter_rect_ValueChanged);
 	
 	Image i_img = selected_image;
 	Bitmap bmap = reform_24bppRgb(i_img);
@@ -855,9 +855,9 @@ void jitter_Click(object who,EventArgs e){
 	
 	previewForm = new PreviewForm(100,1);
 	previewForm.ShowInTaskbar = false;
-	previewForm.checkbox1.CheckedChanged+=new EventHandler(klp_jitter_free_CheckedChanged);
-	previewForm.button1.Click +=new EventHandler(klp_jitter_btn_Click);
-	previewForm.trackbar1.ValueChanged+=new EventHandler(klp_jitter_free_ValueChanged);
+	previewForm.checkbox1.CheckedChanged+=new EventHandler(jitter_free_CheckedChanged);
+	previewForm.button1.Click +=new EventHandler(jitter_btn_Click);
+	previewForm.trackbar1.ValueChanged+=new EventHandler(jitter_free_ValueChanged);
 	
 	Bitmap bmap = reform_24bppRgb(t1.Picture.Image);
 	

@@ -24,8 +24,8 @@ partial class simple_edit : Form
 				Image m = rct_selection.selected_image();
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_A_rect_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_A_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_A_rect_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_A_btn_Click);
 
 				Image asds = (Image) m;
 				Bitmap bbb = (Bitmap) reform_32bppArgb((Image) asds);
@@ -47,8 +47,8 @@ partial class simple_edit : Form
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_A_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_A_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_A_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_A_btn_Click);
 
 				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
 				ExtractChannel ee = new ExtractChannel(3);
@@ -75,7 +75,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_extract_channel_A_free_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_A_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 			{
@@ -104,7 +104,7 @@ partial class simple_edit : Form
 			}
 		}
 
-	private void klp_extract_channel_A_rect_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_A_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -136,7 +136,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_extract_channel_A_btn_Click(object who, EventArgs e)
+	private void extract_channel_A_btn_Click(object who, EventArgs e)
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
@@ -161,8 +161,8 @@ partial class simple_edit : Form
 				Image m = rct_selection.selected_image();
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_B_rect_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_B_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_B_rect_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_B_btn_Click);
 
 				Image asds = (Image) m;
 				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
@@ -184,8 +184,8 @@ partial class simple_edit : Form
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_B_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_B_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_B_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_B_btn_Click);
 
 				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
 				ExtractChannel ee = new ExtractChannel(0);
@@ -212,7 +212,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_extract_channel_B_free_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_B_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 			{
@@ -244,7 +244,7 @@ partial class simple_edit : Form
 
 	
 
-	private void klp_extract_channel_B_rect_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_B_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -278,7 +278,7 @@ partial class simple_edit : Form
 
 
 
-	private void klp_extract_channel_B_btn_Click(object who, EventArgs e)
+	private void extract_channel_B_btn_Click(object who, EventArgs e)
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
@@ -303,8 +303,8 @@ partial class simple_edit : Form
 				Image m = rct_selection.selected_image();
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_G_rect_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_G_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_G_rect_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_G_btn_Click);
 
 				Image asds = (Image) m;
 				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
@@ -326,8 +326,8 @@ partial class simple_edit : Form
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_G_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_G_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_G_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_G_btn_Click);
 
 				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
 				ExtractChannel ee = new ExtractChannel(1);
@@ -354,7 +354,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_extract_channel_G_free_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_G_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 			{
@@ -386,7 +386,7 @@ partial class simple_edit : Form
 
 	
 
-	private void klp_extract_channel_G_rect_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_G_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -418,7 +418,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_extract_channel_G_btn_Click(object who, EventArgs e)
+	private void extract_channel_G_btn_Click(object who, EventArgs e)
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
@@ -443,8 +443,8 @@ partial class simple_edit : Form
 				Image m = rct_selection.selected_image();
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_R_rect_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_R_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_R_rect_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_R_btn_Click);
 
 				Image asds = (Image) m;
 				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
@@ -466,8 +466,8 @@ partial class simple_edit : Form
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_extract_channel_R_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_extract_channel_R_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_R_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(extract_channel_R_btn_Click);
 
 				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
 				ExtractChannel ee = new ExtractChannel(2);
@@ -494,7 +494,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_extract_channel_R_free_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_R_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 			{
@@ -526,7 +526,7 @@ partial class simple_edit : Form
 
 	
 
-	private void klp_extract_channel_R_rect_CheckedChanged(object who, EventArgs e)
+	private void extract_channel_R_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -558,7 +558,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_extract_channel_R_btn_Click(object who, EventArgs e)
+	private void extract_channel_R_btn_Click(object who, EventArgs e)
 	{
 		ImageTab ttabb = (ImageTab) tab_control.SelectedTab;
 		ImageTab t = (ImageTab) ttabb;
@@ -582,9 +582,9 @@ partial class simple_edit : Form
 				Image m = rct_selection.selected_image();
 				previewDialog = new SelectionOptionsForm(50, -50);
 				previewDialog.ShowInTaskbar = false;
-				previewDialog.checkbox.CheckedChanged += new EventHandler(klp_saturation_correction_rect_CheckedChanged);
-				previewDialog.button.Click += new EventHandler(klp_saturation_correction_btn_Click); //saturation correction 
-				previewDialog.trackbar.ValueChanged += new EventHandler(klp_saturation_correction_rect_ValueChanged);
+				previewDialog.checkbox.CheckedChanged += new EventHandler(saturation_correction_rect_CheckedChanged);
+				previewDialog.button.Click += new EventHandler(saturation_correction_btn_Click); //saturation correction 
+				previewDialog.trackbar.ValueChanged += new EventHandler(saturation_correction_rect_ValueChanged);
 
 				Image asds = (Image) m;
 				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
@@ -606,9 +606,9 @@ partial class simple_edit : Form
 				
 				previewDialog = new SelectionOptionsForm(100, 1);
 				previewDialog.ShowInTaskbar = false;
-				previewDialog.checkbox.CheckedChanged += new EventHandler(klp_saturation_correction_free_CheckedChanged);
-				previewDialog.button.Click += new EventHandler(klp_saturation_correction_btn_Click);
-				previewDialog.trackbar.ValueChanged += new EventHandler(klp_saturation_correction_free_ValueChanged);
+				previewDialog.checkbox.CheckedChanged += new EventHandler(saturation_correction_free_CheckedChanged);
+				previewDialog.button.Click += new EventHandler(saturation_correction_btn_Click);
+				previewDialog.trackbar.ValueChanged += new EventHandler(saturation_correction_free_ValueChanged);
 
 				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
 				SaturationCorrection ee = new SaturationCorrection(0.10);
@@ -635,7 +635,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_saturation_correction_free_ValueChanged(object who, EventArgs e)
+	private void saturation_correction_free_ValueChanged(object who, EventArgs e)
 	{
 		if(previewDialog.checkbox.CheckState == CheckState.Unchecked)
 		{

@@ -13,7 +13,7 @@ using Image = System.Drawing.Image;
 partial class simple_edit : Form
 {
 
-    void klp_burkes_dithering_rect_CheckedChanged(Object who, EventArgs e)
+    void burkes_dithering_rect_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -51,7 +51,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(img3);
         }
     }
-    void klp_burkes_dithering_btn_Click(Object who, EventArgs e)
+    void burkes_dithering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
         tab1.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -72,9 +72,9 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_floyed_steinberg_dithering_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_floyed_steinberg_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_floyed_steinberg_dithering_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(floyed_steinberg_dithering_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(floyed_steinberg_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(floyed_steinberg_dithering_rect_ValueChanged);
 
                 Bitmap img2 = reform_24bppRgb(img);
                 Grayscale filter = new Grayscale(0.1, 0.1, 0.1);
@@ -99,9 +99,9 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_floyed_steinberg_dithering_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_floyed_steinberg_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_floyed_steinberg_dithering_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(floyed_steinberg_dithering_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(floyed_steinberg_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(floyed_steinberg_dithering_free_ValueChanged);
 
                 Bitmap img2 = reform_24bppRgb(tab1.pc.Image);
                 Grayscale filter = new Grayscale(0.1, 0.1, 0.1);
@@ -134,7 +134,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_floyed_steinberg_dithering_free_ValueChanged(Object who, EventArgs e)
+    void floyed_steinberg_dithering_free_ValueChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -174,7 +174,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_floyed_steinberg_dithering_free_CheckedChanged(Object who, EventArgs e)
+    void floyed_steinberg_dithering_free_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -214,7 +214,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_floyed_steinberg_dithering_rect_ValueChanged(Object who, EventArgs e)
+    void floyed_steinberg_dithering_rect_ValueChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -253,7 +253,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_floyed_steinberg_dithering_rect_CheckedChanged(Object who, EventArgs e)
+    void floyed_steinberg_dithering_rect_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -292,7 +292,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(img3);
         }
     }
-    void klp_floyed_steinberg_dithering_btn_Click(Object who, EventArgs e)
+    void floyed_steinberg_dithering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
         tab1.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -312,9 +312,9 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_jarvis_judic_ninks_dithering_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_jarvis_judic_ninks_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_jarvis_judic_ninks_dithering_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(jarvis_judic_ninks_dithering_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(jarvis_judic_ninks_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(jarvis_judic_ninks_dithering_rect_ValueChanged);
 
                 Bitmap img2 = reform_24bppRgb(img);
                 Grayscale filter = new Grayscale(0.1, 0.1, 0.1);
@@ -339,9 +339,9 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_jarvis_judic_ninks_dithering_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_jarvis_judic_ninks_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_jarvis_judic_ninks_dithering_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(jarvis_judic_ninks_dithering_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(jarvis_judic_ninks_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(jarvis_judic_ninks_dithering_free_ValueChanged);
 
                 Bitmap img2 = reform_24bppRgb(tab1.pc.Image);
                 Grayscale filter = new Grayscale(0.1, 0.1, 0.1);
@@ -374,7 +374,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_jarvis_judic_ninks_dithering_free_ValueChanged(Object who, EventArgs e)
+    void jarvis_judic_ninks_dithering_free_ValueChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -414,7 +414,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_jarvis_judic_ninks_dithering_free_CheckedChanged(Object who, EventArgs e)
+    void jarvis_judic_ninks_dithering_free_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -454,7 +454,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_jarvis_judic_ninks_dithering_rect_ValueChanged(Object who, EventArgs e)
+    void jarvis_judic_ninks_dithering_rect_ValueChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -493,7 +493,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_jarvis_judic_ninks_dithering_rect_CheckedChanged(Object who, EventArgs e)
+    void jarvis_judic_ninks_dithering_rect_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -533,7 +533,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_jarvis_judic_ninks_dithering_btn_Click(Object who, EventArgs e)
+    void jarvis_judic_ninks_dithering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tab1 = (ImageTab)(tab_control.SelectedTab);
         tab1.pc.Image = (Image)previewForm.picture1.Image.Tag;

@@ -12,7 +12,7 @@ using AForge.Imaging;
 
 internal partial class simple_edit : System.Windows.Forms.Form {
  
-    private void klp_stucki_dithering_free_ValueChanged(object who, EventArgs e)
+    private void stucki_dithering_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -47,7 +47,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
      }
     
 
-    private void klp_stucki_dithering_free_CheckedChanged(object who, EventArgs e)
+    private void stucki_dithering_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -81,7 +81,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         }
     }
 
-    private void klp_stucki_dithering_rect_ValueChanged(object who, EventArgs e)
+    private void stucki_dithering_rect_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -119,7 +119,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
     }
 
 
-    private void klp_stucki_dithering_rect_CheckedChanged(object who, EventArgs e)
+    private void stucki_dithering_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -155,7 +155,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
     }
 
     
-    private void klp_stucki_dithering_btn_Click(object who, EventArgs e)
+    private void stucki_dithering_btn_Click(object who, EventArgs e)
     {
         ImageTab tb3 = tab_control.SelectedTab as ImageTab;
         tb3.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -174,8 +174,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Image adg1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_historigrame_equilization_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_historigrame_equilization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(historigrame_equilization_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(historigrame_equilization_btn_Click);
                 Image adg11 = (Image)adg1;
                 Bitmap bme = reform_24bppRgb(adg11);
                 HistogramEqualization hst = new HistogramEqualization();
@@ -194,8 +194,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                  Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_historigrame_equilization_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_historigrame_equilization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(historigrame_equilization_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(historigrame_equilization_btn_Click);
                 Bitmap fimg = reform_24bppRgb(tb1.pc.Image);
                 HistogramEqualization hst = new HistogramEqualization();
                 Bitmap bj = (Bitmap)hst.Apply(reform_24bppRgb(fimg));
@@ -217,7 +217,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         { MessageBox.Show("No Region Selected"); }
     }
 
-    private void klp_historigrame_equilization_free_CheckedChanged(object who, EventArgs e)
+    private void historigrame_equilization_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -244,7 +244,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         }
     }
 
-    private void klp_historigrame_equilization_rect_CheckedChanged(object who, EventArgs e)
+    private void historigrame_equilization_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -276,7 +276,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
 
     }
 
-    private void klp_historigrame_equilization_btn_Click(object who, EventArgs e)
+    private void historigrame_equilization_btn_Click(object who, EventArgs e)
     {
         ImageTab tb3 = tab_control.SelectedTab as ImageTab;
         tb3.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -295,8 +295,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Image adg1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_gray_scale_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_gray_scale_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_gray_scale_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_gray_scale_btn_Click);
                 Image adg11 = (Image)adg1;
                 Bitmap bme = reform_24bppRgb(adg11);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
@@ -316,8 +316,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                  Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_gray_scale_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_gray_scale_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_gray_scale_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(gray_scale_btn_Click);
                 Bitmap fimg = reform_24bppRgb(tb1.pc.Image);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
 
@@ -340,7 +340,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         { MessageBox.Show("No Region Selected"); }
     }
 
-    private void klp_cld_gray_scale_free_CheckedChanged(object who, EventArgs e)
+    private void cld_gray_scale_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -367,7 +367,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         }
     }
 
-    private void klp_cld_gray_scale_rect_CheckedChanged(object who, EventArgs e)
+    private void cld_gray_scale_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -397,7 +397,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         }
     }
 
-    private void klp_cld_gray_scale_btn_Click(object who, EventArgs e)
+    private void cld_gray_scale_btn_Click(object who, EventArgs e)
     {
         ImageTab tb3 = tab_control.SelectedTab as ImageTab;
         tb3.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -416,8 +416,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Image adg1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_brightness_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_brightness_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_brightness_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_brightness_btn_Click);
                 Image adg11 = (Image)adg1;
                 Bitmap bme = reform_24bppRgb(adg11);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
@@ -437,8 +437,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                  Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_cld_brightness_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_cld_brightness_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(cld_brightness_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(cld_brightness_btn_Click);
                 Bitmap fimg = reform_24bppRgb(tb1.pc.Image);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
 
@@ -461,7 +461,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         { MessageBox.Show("No Region Selected"); }
     }
 
-    private void klp_cld_brightness_free_CheckedChanged(object who, EventArgs e)
+    private void cld_brightness_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -488,7 +488,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         }
     }
 
-    private void klp_cld_brightness_rect_CheckedChanged(object who, EventArgs e)
+    private void cld_brightness_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

@@ -20,9 +20,9 @@ using AForge.Math;
                                       Image img = rct_selection.selected_image();
                                       previewForm = new PreviewForm(100,-100);
                                       previewForm.ShowInTaskbar = false;
-                                      previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_hue_rect_CheckedChanged);                    
-                                      previewForm.button1.Click += new System.EventHandler(klp_hue_btn_Click);                    
-                                      previewForm.trackbar1.ValueChanged += new System.EventHandler(klp_hue_rect_ValueChanged);   
+                                      previewForm.checkbox1.CheckedChanged += new System.EventHandler(hue_rect_CheckedChanged);                    
+                                      previewForm.button1.Click += new System.EventHandler(hue_btn_Click);                    
+                                      previewForm.trackbar1.ValueChanged += new System.EventHandler(hue_rect_ValueChanged);   
                                        
                                       Bitmap temp = reform_24bppRgb(img);
 
@@ -46,9 +46,9 @@ using AForge.Math;
                                         Bitmap img =  free_selection.GetSelectedAreaImage (free_selection.Image, Color.Transparent,  free_selection.points );
                                         previewForm = new PreviewForm(100,1);
                                         previewForm.ShowInTaskbar = false;
-                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_hue_free_CheckedChanged);                    
-                                        previewForm.button1.Click += new System.EventHandler(klp_hue_btn_Click);                    
-                                        previewForm.trackbar1.ValueChanged += new System.EventHandler(klp_hue_free_ValueChanged);   
+                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(hue_free_CheckedChanged);                    
+                                        previewForm.button1.Click += new System.EventHandler(hue_btn_Click);                    
+                                        previewForm.trackbar1.ValueChanged += new System.EventHandler(hue_free_ValueChanged);   
                                        
                                         Bitmap temp = reform_24bppRgb(b.pc.Image);
 
@@ -84,7 +84,7 @@ using AForge.Math;
                             }
                                
                 }
-                void klp_hue_free_ValueChanged(object who, System.EventArgs e)
+                void hue_free_ValueChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -125,7 +125,7 @@ using AForge.Math;
                                 previewForm.picture1.Image = pic_size_small(out_put);
                         }
                 }
-                void klp_hue_free_CheckedChanged(object who, System.EventArgs e)
+                void hue_free_CheckedChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -166,7 +166,7 @@ using AForge.Math;
                                 previewForm.picture1.Image = pic_size_small(out_put);
                         }
                 }
-                void klp_hue_rect_ValueChanged(object who, System.EventArgs e)
+                void hue_rect_ValueChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -209,7 +209,7 @@ using AForge.Math;
                                 previewForm.picture1.Image  = pic_size_small(out_img);
                         }
                 }
-                void klp_hue_rect_CheckedChanged(object who, System.EventArgs e)
+                void hue_rect_CheckedChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -254,7 +254,7 @@ using AForge.Math;
                 }
 
 
-                void klp_hue_btn_Click(object who, System.EventArgs e)
+                void hue_btn_Click(object who, System.EventArgs e)
                 {
 
                         ImageTab b = (ImageTab)tab_control.SelectedTab;
@@ -278,9 +278,9 @@ using AForge.Math;
                                         Image img = rct_selection.selected_image();
                                         previewForm = new PreviewForm(256,0);
                                         previewForm.ShowInTaskbar = false;
-                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_color_remapping_rect_CheckedChanged);
-                                        previewForm.button1.Click += new System.EventHandler(klp_color_remapping_btn_Click);
-                                        previewForm.trackbar1.ValueChanged += new System.EventHandler(klp_color_remapping_rect_ValueChanged);
+                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(color_remapping_rect_CheckedChanged);
+                                        previewForm.button1.Click += new System.EventHandler(color_remapping_btn_Click);
+                                        previewForm.trackbar1.ValueChanged += new System.EventHandler(color_remapping_rect_ValueChanged);
 
                                         Bitmap temp = reform_24bppRgb(img);
 
@@ -314,9 +314,9 @@ using AForge.Math;
                                         Bitmap img =  free_selection.GetSelectedAreaImage (free_selection.Image, Color.Transparent,  free_selection.points );
                                         previewForm = new PreviewForm(256,0);
                                         previewForm.ShowInTaskbar = false;
-                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_color_remapping_free_CheckedChanged);                    
-                                        previewForm.button1.Click += new System.EventHandler(klp_color_remapping_btn_Click);                    
-                                        previewForm.trackbar1.ValueChanged += new System.EventHandler(klp_color_remapping_free_ValueChanged);   
+                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(color_remapping_free_CheckedChanged);                    
+                                        previewForm.button1.Click += new System.EventHandler(color_remapping_btn_Click);                    
+                                        previewForm.trackbar1.ValueChanged += new System.EventHandler(color_remapping_free_ValueChanged);   
                                         
                                         Bitmap temp = reform_24bppRgb(b.pc.Image);
                                         byte[] map = new byte[256];
@@ -363,7 +363,7 @@ using AForge.Math;
                             }
 
                 }
-                void klp_color_remapping_free_ValueChanged(object who, System.EventArgs e)
+                void color_remapping_free_ValueChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -415,7 +415,7 @@ using AForge.Math;
                                 previewForm.picture1.Image = pic_size_small(out_put);
                         }
                 }
-                void klp_color_remapping_free_CheckedChanged(object who, System.EventArgs e)
+                void color_remapping_free_CheckedChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -467,7 +467,7 @@ using AForge.Math;
                                 previewForm.picture1.Image = pic_size_small(out_put);
                         }
                 }
-                void klp_color_remapping_rect_ValueChanged(object who, System.EventArgs e)
+                void color_remapping_rect_ValueChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -516,7 +516,7 @@ using AForge.Math;
                                 previewForm.picture1.Image  = pic_size_small(out_img);
                         }
                 }
-                void klp_color_remapping_rect_CheckedChanged(object who, System.EventArgs e)
+                void color_remapping_rect_CheckedChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -567,7 +567,7 @@ using AForge.Math;
                 }
 
 
-                void klp_color_remapping_btn_Click(object who, System.EventArgs e)
+                void color_remapping_btn_Click(object who, System.EventArgs e)
                 {
 
                         ImageTab b = (ImageTab)tab_control.SelectedTab;
@@ -589,8 +589,8 @@ using AForge.Math;
                                         Image img = rct_selection.selected_image();
                                         previewForm = new PreviewForm();
                                         previewForm.ShowInTaskbar = false;
-                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_contrast_stretch_rect_CheckedChanged);
-                                        previewForm.button1.Click += new System.EventHandler(klp_contrast_stretch_btn_Click);
+                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(contrast_stretch_rect_CheckedChanged);
+                                        previewForm.button1.Click += new System.EventHandler(contrast_stretch_btn_Click);
 
                                         Bitmap temp = reform_24bppRgb(img);
 
@@ -614,8 +614,8 @@ using AForge.Math;
                                         Bitmap img =  free_selection.GetSelectedAreaImage (free_selection.Image, Color.Transparent,  free_selection.points );
                                         previewForm = new PreviewForm();
                                         previewForm.ShowInTaskbar = false;
-                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_contrast_stretch_free_CheckedChanged);
-                                        previewForm.button1.Click += new System.EventHandler(klp_contrast_stretch_btn_Click);
+                                        previewForm.checkbox1.CheckedChanged += new System.EventHandler(contrast_stretch_free_CheckedChanged);
+                                        previewForm.button1.Click += new System.EventHandler(contrast_stretch_btn_Click);
                                         
                                         Bitmap temp = reform_24bppRgb(b.pc.Image);
                                         ContrastStretch images = new ContrastStretch();
@@ -650,7 +650,7 @@ using AForge.Math;
                             }
 
                 }
-                void klp_contrast_stretch_free_CheckedChanged(object who, System.EventArgs e)
+                void contrast_stretch_free_CheckedChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -690,7 +690,7 @@ using AForge.Math;
                                 previewForm.picture1.Image = pic_size_small(out_put);
                         }
                 }
-                void klp_contrast_stretch_rect_CheckedChanged(object who, System.EventArgs e)
+                void contrast_stretch_rect_CheckedChanged(object who, System.EventArgs e)
                 {
                         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
                         {
@@ -729,7 +729,7 @@ using AForge.Math;
                 }
 
 
-                void klp_contrast_stretch_btn_Click(object who, System.EventArgs e)
+                void contrast_stretch_btn_Click(object who, System.EventArgs e)
                 {
 
                         ImageTab b = (ImageTab)tab_control.SelectedTab;

@@ -6,7 +6,7 @@ using AForge.Imaging.Textures;
 
 internal partial class simple_edit : Form
 {
-    private void klp_lbr_gray_scale_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_gray_scale_rect_CheckedChanged(object who, EventArgs e)
 	{
 
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -43,7 +43,7 @@ internal partial class simple_edit : Form
         }
 	}
 
-    private void klp_lbr_gray_scale_btn_Click(object who, EventArgs e)
+    private void lbr_gray_scale_btn_Click(object who, EventArgs e)
 	{
 			var tp = (ImageTab)this.tab_control.SelectedTab;
 
@@ -66,8 +66,8 @@ internal partial class simple_edit : Form
                 Image selected_area_image = this.rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_brightness_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_brightness_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_brightness_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_brightness_btn_Click);
 
 
                 Image bmp = selected_area_image;
@@ -91,8 +91,8 @@ internal partial class simple_edit : Form
                 Image selected_area_image = this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_brightness_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_brightness_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_brightness_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_brightness_btn_Click);
 
 
                 Image bmp = tp.Picture.Image;
@@ -123,7 +123,7 @@ internal partial class simple_edit : Form
     }
 
 
-    private void klp_lbr_brightness_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_brightness_free_CheckedChanged(object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -156,7 +156,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_lbr_brightness_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_brightness_rect_CheckedChanged(object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -195,7 +195,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_lbr_brightness_btn_Click(object who, EventArgs e)
+    private void lbr_brightness_btn_Click(object who, EventArgs e)
     {
         var tp = (ImageTab)this.tab_control.SelectedTab;
 
@@ -219,8 +219,8 @@ internal partial class simple_edit : Form
                 Image selected_area_image = this.rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_contrast_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_contrast_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_contrast_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_contrast_btn_Click);
 
 
                 Image bmp = selected_area_image;
@@ -244,8 +244,8 @@ internal partial class simple_edit : Form
                 Image selected_area_image = this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_contrast_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_contrast_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_contrast_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_contrast_btn_Click);
 
 
                 Image bmp = tp.Picture.Image;
@@ -275,7 +275,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_lbr_contrast_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_contrast_free_CheckedChanged(object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -308,7 +308,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_lbr_contrast_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_contrast_rect_CheckedChanged(object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -346,7 +346,7 @@ internal partial class simple_edit : Form
             this.previewForm.picture1.Image = pic_size_small(pname2);
         }
     }
-    private void klp_lbr_contrast_btn_Click(object who, EventArgs e)
+    private void lbr_contrast_btn_Click(object who, EventArgs e)
     {
         var tp = (ImageTab)this.tab_control.SelectedTab;
 
@@ -369,8 +369,8 @@ internal partial class simple_edit : Form
                 Image selected_area_image = this.rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_sharpen_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_sharpen_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_sharpen_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_sharpen_btn_Click);
 
 
                 Image bmp = selected_area_image;
@@ -394,8 +394,8 @@ internal partial class simple_edit : Form
                 Image selected_area_image = this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_sharpen_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_sharpen_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_sharpen_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_sharpen_btn_Click);
 
 
                 Image bmp = tp.Picture.Image;
@@ -425,7 +425,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_lbr_sharpen_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_sharpen_free_CheckedChanged(object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -458,7 +458,7 @@ internal partial class simple_edit : Form
             }
     }
 
-    private void klp_lbr_sharpen_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_sharpen_rect_CheckedChanged(object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -496,7 +496,7 @@ internal partial class simple_edit : Form
             this.previewForm.picture1.Image = pic_size_small(pname2);
         }
     }
-    private void klp_lbr_sharpen_btn_Click(object who, EventArgs e)
+    private void lbr_sharpen_btn_Click(object who, EventArgs e)
     {
         var tp = (ImageTab)this.tab_control.SelectedTab;
 
@@ -520,8 +520,8 @@ internal partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_sepia_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_sepia_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_sepia_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_sepia_btn_Click);
 
                 Image bmp = selected_area_image;
                 Bitmap ab = reform_24bppRgb(bmp);
@@ -544,8 +544,8 @@ internal partial class simple_edit : Form
                 Image selected_area_image = this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_sepia_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_sepia_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_sepia_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_sepia_btn_Click);
 
 
                 Image bmp = tp.Picture.Image;
@@ -575,7 +575,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_lbr_sepia_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_sepia_free_CheckedChanged(object who, EventArgs e)
     {
         if (this.previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

@@ -22,8 +22,8 @@ partial class simple_edit
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_lbr_extract_channel_rect_CheckedChanged;
-                previewForm.button1.Click += klp_lbr_extract_channel_btn_Click;
+                previewForm.checkbox1.CheckedChanged += lbr_extract_channel_rect_CheckedChanged;
+                previewForm.button1.Click += lbr_extract_channel_btn_Click;
 
                 Image imaee = img2;
 
@@ -48,8 +48,8 @@ partial class simple_edit
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_lbr_extract_channel_free_CheckedChanged;
-                previewForm.button1.Click += klp_lbr_extract_channel_btn_Click;
+                previewForm.checkbox1.CheckedChanged += lbr_extract_channel_free_CheckedChanged;
+                previewForm.button1.Click += lbr_extract_channel_btn_Click;
 
                 Bitmap newimage = reform_24bppRgb(active_tab.pc.Image);
 

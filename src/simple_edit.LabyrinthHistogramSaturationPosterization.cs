@@ -14,7 +14,7 @@ internal partial class simple_edit : Form
 {
     #region core_logic_extract_channel
 
-    private void klp_lbr_extract_channel_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_extract_channel_free_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -38,7 +38,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(final_image);
         }
     }
-    private void klp_lbr_extract_channel_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_extract_channel_rect_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -62,7 +62,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
-    private void klp_lbr_extract_channel_btn_Click(object who, EventArgs e)
+    private void lbr_extract_channel_btn_Click(object who, EventArgs e)
     {
         ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
         cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -82,8 +82,8 @@ internal partial class simple_edit : Form
                 Image img1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_historigrame_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_historigrame_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_historigrame_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_historigrame_btn_Click);
 
                 Image img = img1;
                 Bitmap img3 = (Bitmap)reform_24bppRgb(img);
@@ -103,8 +103,8 @@ internal partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_historigrame_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_historigrame_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_historigrame_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_historigrame_btn_Click);
 
                 Bitmap img3 = (Bitmap)reform_24bppRgb(cs.Picture.Image);
 
@@ -127,7 +127,7 @@ internal partial class simple_edit : Form
         }
         catch (Exception e1) { MessageBox.Show("No Region Selected"); }
     }
-    private void klp_lbr_historigrame_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_historigrame_free_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -151,7 +151,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(final_image);
         }
     }
-    private void klp_lbr_historigrame_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_historigrame_rect_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -178,7 +178,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
-    private void klp_lbr_historigrame_btn_Click(object who, EventArgs e)
+    private void lbr_historigrame_btn_Click(object who, EventArgs e)
     {
         ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
         cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -197,8 +197,8 @@ internal partial class simple_edit : Form
                 Image img1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_saturation_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_saturation_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_saturation_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_saturation_btn_Click);
 
                 Image img = img1;
                 Bitmap img3 = (Bitmap)reform_24bppRgb(img);
@@ -221,8 +221,8 @@ internal partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_saturation_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_saturation_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_saturation_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_saturation_btn_Click);
 
                 Bitmap img3 = (Bitmap)reform_24bppRgb(cs.Picture.Image);
 
@@ -246,7 +246,7 @@ internal partial class simple_edit : Form
         }
         catch (Exception e1) { MessageBox.Show("No Region Selected"); }
     }
-    private void klp_lbr_saturation_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_saturation_free_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -270,7 +270,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(final_image);
         }
     }
-    private void klp_lbr_saturation_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_saturation_rect_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -298,7 +298,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
-    private void klp_lbr_saturation_btn_Click(object who, EventArgs e)
+    private void lbr_saturation_btn_Click(object who, EventArgs e)
     {
         ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
         cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -317,8 +317,8 @@ internal partial class simple_edit : Form
                 Image img1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_postarization_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_cld_postarization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_postarization_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.cld_postarization_btn_Click);
 
                 Image img = img1;
                 Bitmap img3 = (Bitmap)reform_24bppRgb(img);
@@ -338,8 +338,8 @@ internal partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.klp_lbr_postarization_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(this.klp_lbr_postarization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(this.lbr_postarization_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(this.lbr_postarization_btn_Click);
 
                 Bitmap img3 = (Bitmap)reform_24bppRgb(cs.Picture.Image);
 
@@ -365,7 +365,7 @@ internal partial class simple_edit : Form
         catch (Exception e1) { MessageBox.Show("No Region Selected"); }
 
     }
-    private void klp_lbr_postarization_free_CheckedChanged(object who, EventArgs e)
+    private void lbr_postarization_free_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -389,7 +389,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(final_image);
         }
     }
-    private void klp_lbr_postarization_rect_CheckedChanged(object who, EventArgs e)
+    private void lbr_postarization_rect_CheckedChanged(object who, EventArgs e)
     {
         if (Convert.ToInt32(previewForm.checkbox1.CheckState) == 0)
         {
@@ -416,7 +416,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
-    private void klp_lbr_postarization_btn_Click(object who, EventArgs e)
+    private void lbr_postarization_btn_Click(object who, EventArgs e)
     {
         ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
         Size img_size = cs.Picture.Image.Size;

@@ -10,7 +10,7 @@ using AForge.Imaging.Textures;
 
 partial class simple_edit : Form
 {
-    void klp_lbr_sepia_rect_CheckedChanged(object who, EventArgs e)
+    void lbr_sepia_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -40,7 +40,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_lbr_sepia_btn_Click(object who, EventArgs e)
+    void lbr_sepia_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
         t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -60,8 +60,8 @@ partial class simple_edit : Form
                 Image A = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_hue_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_hue_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_hue_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_hue_btn_Click);
                 Image B = A;
                 Bitmap C = reform_24bppRgb(B);
                 TexturedFilter texfil = new TexturedFilter(new LabyrinthTexture(), new HueModifier(500));
@@ -79,8 +79,8 @@ partial class simple_edit : Form
                 Bitmap B = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_hue_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_hue_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_hue_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_hue_btn_Click);
                 Bitmap D = reform_24bppRgb(t.Picture.Image);
                 TexturedFilter texfil1 = new TexturedFilter(new LabyrinthTexture(), new HueModifier(500));
                 Bitmap E = texfil1.Apply(reform_24bppRgb(D));
@@ -101,7 +101,7 @@ partial class simple_edit : Form
         catch (Exception) { MessageBox.Show("No Region Selected"); }
     }
 
-    void klp_lbr_hue_free_CheckedChanged(object who, EventArgs e)
+    void lbr_hue_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -128,7 +128,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_lbr_hue_rect_CheckedChanged(object who, EventArgs e)
+    void lbr_hue_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -159,7 +159,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_lbr_hue_btn_Click(object who, EventArgs e)
+    void lbr_hue_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
         t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -179,8 +179,8 @@ partial class simple_edit : Form
                 Image A = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_color_remapping_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_color_remapping_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_color_remapping_btn_Click);
                 Image B = A;
                 Bitmap C = reform_24bppRgb(B);
                 byte[] map = new byte[256];
@@ -201,8 +201,8 @@ partial class simple_edit : Form
                 Bitmap B = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_color_remapping_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_color_remapping_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_color_remapping_btn_Click);
                 Bitmap D = reform_24bppRgb(t.Picture.Image);
                 byte[] map = new byte[256];
                 for (int i = 0; i < 256; i++)
@@ -229,7 +229,7 @@ partial class simple_edit : Form
         catch (Exception) { MessageBox.Show("No Region Selected"); }
     }
 
-    void klp_lbr_color_remapping_free_CheckedChanged(object who, EventArgs e)
+    void lbr_color_remapping_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -263,7 +263,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_lbr_color_remapping_rect_CheckedChanged(object who, EventArgs e)
+    void lbr_color_remapping_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -299,7 +299,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_lbr_color_remapping_btn_Click(object who, EventArgs e)
+    void lbr_color_remapping_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
         t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -319,8 +319,8 @@ partial class simple_edit : Form
                 Image A = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_convolution_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_convolution_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_convolution_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_convolution_btn_Click);
                 Image B = A;
                 Bitmap C = reform_24bppRgb(B);
                 int[,] kernel = new int[,] { { -2, -1, 0 }, { -1, 1, 1 }, { 0, 1, 2 } };
@@ -340,8 +340,8 @@ partial class simple_edit : Form
                 Bitmap B = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_convolution_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_convolution_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_convolution_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_convolution_btn_Click);
                 Bitmap D = reform_24bppRgb(t.Picture.Image);
                 int[,] kernel = new int[,] { { -2, -1, 0 }, { -1, 1, 1 }, { 0, 1, 2 } };
                 TexturedFilter texfil1 = new TexturedFilter(new LabyrinthTexture(), new Convolution(kernel, 5));
@@ -364,7 +364,7 @@ partial class simple_edit : Form
         catch (Exception) { MessageBox.Show("No Region Selected"); }
     }
 
-    void klp_lbr_convolution_free_CheckedChanged(object who, EventArgs e)
+    void lbr_convolution_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -396,7 +396,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_lbr_convolution_rect_CheckedChanged(object who, EventArgs e)
+    void lbr_convolution_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -428,7 +428,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_lbr_convolution_btn_Click(object who, EventArgs e)
+    void lbr_convolution_btn_Click(object who, EventArgs e)
     {
         ImageTab t = (ImageTab)tab_control.SelectedTab;
         t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -448,8 +448,8 @@ partial class simple_edit : Form
                 Image A = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_gama_correction_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_gama_correction_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_gama_correction_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_gama_correction_btn_Click);
                 Image B = A;
                 Bitmap C = reform_24bppRgb(B);
                 TexturedFilter texfil = new TexturedFilter(new LabyrinthTexture(), new GammaCorrection(0.5));
@@ -467,8 +467,8 @@ partial class simple_edit : Form
                 Bitmap B = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_gama_correction_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_gama_correction_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_gama_correction_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_gama_correction_btn_Click);
                 Bitmap D = reform_24bppRgb(t.Picture.Image);
                 TexturedFilter texfil1 = new TexturedFilter(new LabyrinthTexture(), new GammaCorrection(.5));
                 Bitmap E = texfil1.Apply(reform_24bppRgb(D));

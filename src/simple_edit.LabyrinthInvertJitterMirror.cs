@@ -9,7 +9,7 @@ using AForge.Math;
 
 partial class simple_edit : Form {
 
-    private void klp_lbr_gama_correction_free_CheckedChanged(object who, EventArgs e) {
+    private void lbr_gama_correction_free_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             page.Picture.Invalidate();
@@ -30,7 +30,7 @@ partial class simple_edit : Form {
             previewForm.picture1.Image = pic_size_small(img3);
         }
     }	
-    private void klp_lbr_gama_correction_rect_CheckedChanged(object who, EventArgs e) {
+    private void lbr_gama_correction_rect_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             Bitmap img1 = rect_checkchange();
@@ -53,7 +53,7 @@ partial class simple_edit : Form {
             previewForm.picture1.Image = pic_size_small(img6);
         }
     }
-    private void klp_lbr_gama_correction_btn_Click(object who, EventArgs e) {
+    private void lbr_gama_correction_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
         page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
@@ -69,8 +69,8 @@ partial class simple_edit : Form {
                 Image img1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_invert_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_invert_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_invert_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_invert_btn_Click);
                 Image img2 = img1;
                 Bitmap img3 = reform_24bppRgb(img2);
                 AForge.Imaging.Filters.TexturedFilter filter_in = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(),new AForge.Imaging.Filters.Invert());					
@@ -87,8 +87,8 @@ partial class simple_edit : Form {
                 Bitmap sl_img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_invert_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_invert_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_invert_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_invert_btn_Click);
                 Bitmap img1 = reform_24bppRgb(page.Picture.Image);
                 TexturedFilter filter = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(), new AForge.Imaging.Filters.Invert());
                 Bitmap apply_img = filter.Apply(reform_24bppRgb(img1));
@@ -109,7 +109,7 @@ partial class simple_edit : Form {
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_lbr_invert_free_CheckedChanged(object who, EventArgs e) {
+    private void lbr_invert_free_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             page.Picture.Invalidate();
@@ -130,7 +130,7 @@ partial class simple_edit : Form {
             previewForm.picture1.Image = pic_size_small(img3);
         }
     }
-    private void klp_lbr_invert_rect_CheckedChanged(object who, EventArgs e) {
+    private void lbr_invert_rect_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             Bitmap img1 = rect_checkchange();
@@ -153,7 +153,7 @@ partial class simple_edit : Form {
             previewForm.picture1.Image = pic_size_small(img6);
         }
     }
-    private void klp_lbr_invert_btn_Click(object who, EventArgs e) {
+    private void lbr_invert_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
         page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
@@ -169,8 +169,8 @@ partial class simple_edit : Form {
                 Image img1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_jitter_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_jitter_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_jitter_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_jitter_btn_Click);
                 Image img2 = img1;
                 Bitmap img3 = reform_24bppRgb(img2);
                 TexturedFilter filter_in = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(),new AForge.Imaging.Filters.Jitter(10));
@@ -188,8 +188,8 @@ partial class simple_edit : Form {
             	Bitmap sl_img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             	previewForm = new PreviewForm();
             	previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_jitter_free_CheckedChanged);
-            	previewForm.button1.Click += new EventHandler(klp_lbr_jitter_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_jitter_free_CheckedChanged);
+            	previewForm.button1.Click += new EventHandler(lbr_jitter_btn_Click);
             	Bitmap img1 = reform_24bppRgb(page.Picture.Image);
                 TexturedFilter filter = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(), new AForge.Imaging.Filters.Jitter(10));
                 Bitmap apply_img = filter.Apply(reform_24bppRgb(img1));
@@ -212,7 +212,7 @@ partial class simple_edit : Form {
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_lbr_jitter_free_CheckedChanged(object who, EventArgs e) {
+    private void lbr_jitter_free_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             page.Picture.Invalidate();
@@ -233,7 +233,7 @@ partial class simple_edit : Form {
             previewForm.picture1.Image = pic_size_small(img3);
         }
     }
-     private void klp_lbr_jitter_rect_CheckedChanged(object who, EventArgs e) {
+     private void lbr_jitter_rect_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             Bitmap img1 = rect_checkchange();
@@ -257,7 +257,7 @@ partial class simple_edit : Form {
         }
     }
 
-    private void klp_lbr_jitter_btn_Click(object who, EventArgs e) {
+    private void lbr_jitter_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
         page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
@@ -273,8 +273,8 @@ partial class simple_edit : Form {
                 Image img1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_mirror_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_mirror_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_mirror_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_mirror_btn_Click);
                 Image img2 = img1;
                 Bitmap img3 = reform_24bppRgb(img2);
                 TexturedFilter filter_in = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(),new AForge.Imaging.Filters.Mirror(false, true));
@@ -292,8 +292,8 @@ partial class simple_edit : Form {
             		Bitmap sl_img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             		previewForm = new PreviewForm();
             		previewForm.ShowInTaskbar = false;
-            		previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_mirror_free_CheckedChanged);
-            		previewForm.button1.Click += new EventHandler(klp_lbr_mirror_btn_Click);
+            		previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_mirror_free_CheckedChanged);
+            		previewForm.button1.Click += new EventHandler(lbr_mirror_btn_Click);
             		Bitmap img1 = reform_24bppRgb(page.Picture.Image);
             		TexturedFilter filter = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(), new AForge.Imaging.Filters.Mirror(false, true));
             		Bitmap apply_img = filter.Apply(reform_24bppRgb(img1));
@@ -316,7 +316,7 @@ partial class simple_edit : Form {
             MessageBox.Show("No Region Selected");
         }
     }
-     private void klp_lbr_mirror_free_CheckedChanged(object who, EventArgs e) {
+     private void lbr_mirror_free_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             page.Picture.Invalidate();
@@ -337,7 +337,7 @@ partial class simple_edit : Form {
             previewForm.picture1.Image = pic_size_small(img3);
         }
     }
-     private void klp_lbr_mirror_rect_CheckedChanged(object who, EventArgs e) {
+     private void lbr_mirror_rect_CheckedChanged(object who, EventArgs e) {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
             ImageTab page = (ImageTab)tab_control.SelectedTab;
             Bitmap img1 = rect_checkchange();
@@ -360,7 +360,7 @@ partial class simple_edit : Form {
             previewForm.picture1.Image = pic_size_small(img6);
         }
     }
-    private void klp_lbr_mirror_btn_Click(object who, EventArgs e) {
+    private void lbr_mirror_btn_Click(object who, EventArgs e) {
         ImageTab page = (ImageTab)tab_control.SelectedTab;
         page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
@@ -376,8 +376,8 @@ partial class simple_edit : Form {
                 Image img1 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_oil_painting_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_oil_painting_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_oil_painting_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_oil_painting_btn_Click);
                 Image img2 = img1;
                 Bitmap img3 = reform_24bppRgb(img2);
                 TexturedFilter filter_in = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(),new OilPainting());
@@ -395,8 +395,8 @@ partial class simple_edit : Form {
             	Bitmap sl_img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             	previewForm = new PreviewForm();
             	previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_oil_painting_free_CheckedChanged);
-            	previewForm.button1.Click += new EventHandler(klp_lbr_oil_painting_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_oil_painting_free_CheckedChanged);
+            	previewForm.button1.Click += new EventHandler(lbr_oil_painting_btn_Click);
             	Bitmap img1 = reform_24bppRgb(page.Picture.Image);
                 TexturedFilter filter = new TexturedFilter(new AForge.Imaging.Textures.LabyrinthTexture(), new OilPainting());
                 Bitmap apply_img = filter.Apply(reform_24bppRgb(img1));

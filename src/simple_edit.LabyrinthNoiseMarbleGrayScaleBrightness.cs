@@ -28,8 +28,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_salt_pepper_noise_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_salt_pepper_noise_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_salt_pepper_noise_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_salt_pepper_noise_btn_Click);
 
                 Image source_to_edit = selected_img;
                 Bitmap source_resize = reform_24bppRgb(source_to_edit);
@@ -52,8 +52,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_lbr_salt_pepper_noise_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_lbr_salt_pepper_noise_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(lbr_salt_pepper_noise_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(lbr_salt_pepper_noise_btn_Click);
 
                 Bitmap source_to_edit = reform_24bppRgb(tb.Picture.Image);
                 
@@ -88,7 +88,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_lbr_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
+    void lbr_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -120,7 +120,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_lbr_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
+    void lbr_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -155,7 +155,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_lbr_salt_pepper_noise_btn_Click(object who, EventArgs e)
+    void lbr_salt_pepper_noise_btn_Click(object who, EventArgs e)
     {
         try
         {
@@ -218,8 +218,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_gray_scale_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_gray_scale_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_gray_scale_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_gray_scale_btn_Click);
 
                 Image source_to_edit = selected_img;
                 Bitmap source_resize = reform_24bppRgb(source_to_edit);
@@ -242,8 +242,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_gray_scale_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_gray_scale_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_gray_scale_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_gray_scale_btn_Click);
 
                 Bitmap source_to_edit = reform_24bppRgb(tb.Picture.Image);
 
@@ -277,7 +277,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_gray_scale_free_CheckedChanged(object who, EventArgs e)
+    void mbl_gray_scale_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -309,7 +309,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_gray_scale_rect_CheckedChanged(object who, EventArgs e)
+    void mbl_gray_scale_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -344,7 +344,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_mbl_gray_scale_btn_Click(object who, EventArgs e)
+    void mbl_gray_scale_btn_Click(object who, EventArgs e)
     {
 
         ImageTabPage tb = (ImageTabPage)tab_control.SelectedTab;
@@ -370,8 +370,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_brightness_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_brightness_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_brightness_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_brightness_btn_Click);
 
                 Image source_to_edit = selected_img;
                 Bitmap source_resize = reform_24bppRgb(source_to_edit);
@@ -394,8 +394,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_brightness_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_brightness_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_brightness_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_brightness_btn_Click);
 
                 Bitmap source_to_edit = reform_24bppRgb(tb.Picture.Image);
 
@@ -429,7 +429,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_brightness_free_CheckedChanged(object who, EventArgs e)
+    void mbl_brightness_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -461,7 +461,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_brightness_rect_CheckedChanged(object who, EventArgs e)
+    void mbl_brightness_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -496,7 +496,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_mbl_brightness_btn_Click(object who, EventArgs e)
+    void mbl_brightness_btn_Click(object who, EventArgs e)
     {
 
         ImageTabPage tb = (ImageTabPage)tab_control.SelectedTab;
@@ -522,8 +522,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_contrast_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_contrast_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_contrast_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_contrast_btn_Click);
 
                 Image source_to_edit = selected_img;
                 Bitmap source_resize = reform_24bppRgb(source_to_edit);
@@ -546,8 +546,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_contrast_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_contrast_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_contrast_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_contrast_btn_Click);
 
                 Bitmap source_to_edit = reform_24bppRgb(tb.Picture.Image);
 
@@ -581,7 +581,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_contrast_free_CheckedChanged(object who, EventArgs e)
+    void mbl_contrast_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

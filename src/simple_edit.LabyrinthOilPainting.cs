@@ -6,7 +6,7 @@ using AForge.Imaging.Textures;
 
 partial class simple_edit
 {
-	void klp_lbr_oil_painting_free_CheckedChanged(object who,EventArgs e)
+	void lbr_oil_painting_free_CheckedChanged(object who,EventArgs e)
 	{
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -35,7 +35,7 @@ partial class simple_edit
         }
 	}
 	
-	void klp_lbr_oil_painting_rect_CheckedChanged(object who,EventArgs e)
+	void lbr_oil_painting_rect_CheckedChanged(object who,EventArgs e)
 	{	
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -63,7 +63,7 @@ partial class simple_edit
         }
      }
 
-    void klp_lbr_oil_painting_btn_Click(object who, EventArgs e)
+    void lbr_oil_painting_btn_Click(object who, EventArgs e)
     {
         ImageTab active_tab = (ImageTab)tab_control.SelectedTab;
         active_tab.pc.Image = (Image)previewForm.picture1.Image.Tag;

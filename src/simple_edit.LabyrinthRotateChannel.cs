@@ -6,7 +6,7 @@ using AForge.Imaging.Textures;
 
 partial class simple_edit
 {
-	void klp_lbr_rotate_channel_free_CheckedChanged(object who,EventArgs e)
+	void lbr_rotate_channel_free_CheckedChanged(object who,EventArgs e)
 	{
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -35,7 +35,7 @@ partial class simple_edit
         }
 	}
 	
-	void klp_lbr_rotate_channel_rect_CheckedChanged(object who,EventArgs e)
+	void lbr_rotate_channel_rect_CheckedChanged(object who,EventArgs e)
 	{	
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -63,7 +63,7 @@ partial class simple_edit
         }
      }
 
-    void klp_lbr_rotate_channel_btn_Click(object who, EventArgs e)
+    void lbr_rotate_channel_btn_Click(object who, EventArgs e)
     {
         ImageTab active_tab = (ImageTab)tab_control.SelectedTab;
         active_tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -87,8 +87,8 @@ partial class simple_edit
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_lbr_rotate_channel_rect_CheckedChanged;
-                previewForm.button1.Click += klp_lbr_rotate_channel_btn_Click;
+                previewForm.checkbox1.CheckedChanged += lbr_rotate_channel_rect_CheckedChanged;
+                previewForm.button1.Click += lbr_rotate_channel_btn_Click;
 
                 Image imaee = img2;
 
@@ -113,8 +113,8 @@ partial class simple_edit
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_lbr_rotate_channel_free_CheckedChanged;
-                previewForm.button1.Click += klp_lbr_rotate_channel_btn_Click;
+                previewForm.checkbox1.CheckedChanged += lbr_rotate_channel_free_CheckedChanged;
+                previewForm.button1.Click += lbr_rotate_channel_btn_Click;
 
                 Bitmap newimage = reform_24bppRgb(active_tab.pc.Image);
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 internal partial class simple_edit : Form
 {
-    private void klp_mbl_color_remapping_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_color_remapping_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -40,7 +40,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mbl_color_remapping_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_color_remapping_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -76,7 +76,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mbl_color_remapping_btn_Click(object who, EventArgs e)
+    private void mbl_color_remapping_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;
@@ -96,8 +96,8 @@ internal partial class simple_edit : Form
                 var image2 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_mbl_convolution_rect_CheckedChanged;
-                previewForm.button1.Click += klp_mbl_convolution_btn_Click;
+                previewForm.checkbox1.CheckedChanged += mbl_convolution_rect_CheckedChanged;
+                previewForm.button1.Click += mbl_convolution_btn_Click;
                 var src = reform_24bppRgb(image2);
                 int[,] kernel = new int[3, 3]
                 {
@@ -120,8 +120,8 @@ internal partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, System.Drawing.Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_mbl_convolution_free_CheckedChanged;
-                previewForm.button1.Click += klp_mbl_convolution_btn_Click;
+                previewForm.checkbox1.CheckedChanged += mbl_convolution_free_CheckedChanged;
+                previewForm.button1.Click += mbl_convolution_btn_Click;
                 var src2 = reform_24bppRgb(tab2.pc.Image);
                 int[,] kernel2 = new int[3, 3]
                 {
@@ -157,7 +157,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mbl_convolution_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_convolution_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -195,7 +195,7 @@ internal partial class simple_edit : Form
 
     }
 
-    private void klp_mbl_convolution_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_convolution_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -233,7 +233,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mbl_convolution_btn_Click(object who, EventArgs e)
+    private void mbl_convolution_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;
@@ -252,8 +252,8 @@ internal partial class simple_edit : Form
                 var image2 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_mbl_gama_correction_rect_CheckedChanged;
-                previewForm.button1.Click += klp_mbl_gama_correction_btn_Click;
+                previewForm.checkbox1.CheckedChanged += mbl_gama_correction_rect_CheckedChanged;
+                previewForm.button1.Click += mbl_gama_correction_btn_Click;
                 var src = reform_24bppRgb(image2);
                 TexturedFilter texturedFilter = new TexturedFilter(new MarbleTexture(), new GammaCorrection(0.5));
                 var bitmap = texturedFilter.Apply(src);
@@ -274,8 +274,8 @@ internal partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(image, transparent, points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_mbl_gama_correction_free_CheckedChanged;
-                previewForm.button1.Click += klp_mbl_gama_correction_btn_Click;
+                previewForm.checkbox1.CheckedChanged += mbl_gama_correction_free_CheckedChanged;
+                previewForm.button1.Click += mbl_gama_correction_btn_Click;
                 var src = reform_24bppRgb(tab2.pc.Image);
                 TexturedFilter texturedFilter = new TexturedFilter(new MarbleTexture(), new GammaCorrection(0.5));
                 var src2 = texturedFilter.Apply(reform_24bppRgb(src));
@@ -299,7 +299,7 @@ internal partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_mbl_gama_correction_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_gama_correction_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -323,7 +323,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(bitmap4);
         }
     }
-    private void klp_mbl_gama_correction_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_gama_correction_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -350,7 +350,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mbl_gama_correction_btn_Click(object who, EventArgs e)
+    private void mbl_gama_correction_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;
@@ -369,8 +369,8 @@ internal partial class simple_edit : Form
                 var image2 = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_mbl_invert_rect_CheckedChanged;
-                previewForm.button1.Click += klp_mbl_invert_btn_Click;
+                previewForm.checkbox1.CheckedChanged += mbl_invert_rect_CheckedChanged;
+                previewForm.button1.Click += mbl_invert_btn_Click;
                 var src = reform_24bppRgb(image2);
                 TexturedFilter texturedFilter = new TexturedFilter(new MarbleTexture(), new Invert());
                 var bitmap = texturedFilter.Apply(src);
@@ -387,8 +387,8 @@ internal partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, System.Drawing.Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += klp_mbl_invert_free_CheckedChanged;
-                previewForm.button1.Click += klp_mbl_invert_btn_Click;
+                previewForm.checkbox1.CheckedChanged += mbl_invert_free_CheckedChanged;
+                previewForm.button1.Click += mbl_invert_btn_Click;
                 var src = reform_24bppRgb(tab2.pc.Image);
                 TexturedFilter texturedFilter = new TexturedFilter(new MarbleTexture(), new Invert());
                 var bitmap3 = texturedFilter.Apply(reform_24bppRgb(src));
@@ -411,7 +411,7 @@ internal partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_mbl_invert_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_invert_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -435,7 +435,7 @@ internal partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(bitmap4);
         }
     }
-    private void klp_mbl_invert_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_invert_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -461,7 +461,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mbl_invert_btn_Click(object who, EventArgs e)
+    private void mbl_invert_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (System.Drawing.Image)previewForm.picture1.Image.Tag;

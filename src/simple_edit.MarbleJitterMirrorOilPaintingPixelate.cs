@@ -34,8 +34,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_jitter_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_jitter_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_jitter_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_jitter_btn_Click);
 
 
                 Image sourceimage = (Image)rectangular_img;
@@ -67,8 +67,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_jitter_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_jitter_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_jitter_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_jitter_btn_Click);
 
 
 
@@ -112,7 +112,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_jitter_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_jitter_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -156,7 +156,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_mbl_jitter_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_jitter_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -206,7 +206,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_jitter_btn_Click(object who, EventArgs e)
+    private void mbl_jitter_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -236,8 +236,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_mirror_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_mirror_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_mirror_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_mirror_btn_Click);
 
 
                 Image sourceimage = (Image)rectangular_img;
@@ -266,8 +266,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_mirror_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_mirror_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_mirror_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_mirror_btn_Click);
 
 
 
@@ -310,7 +310,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_mirror_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_mirror_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -354,7 +354,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_mbl_mirror_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_mirror_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -412,7 +412,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_mirror_btn_Click(object who, EventArgs e)
+    private void mbl_mirror_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -445,8 +445,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_oil_painting_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_oil_painting_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_oil_painting_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_oil_painting_btn_Click);
 
 
                 Image sourceimage = (Image)rectangular_img;
@@ -478,8 +478,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_oil_painting_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_oil_painting_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_oil_painting_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_oil_painting_btn_Click);
 
 
 
@@ -522,7 +522,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_oil_painting_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_oil_painting_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -566,7 +566,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_mbl_oil_painting_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_oil_painting_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -624,7 +624,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_oil_painting_btn_Click(object who, EventArgs e)
+    private void mbl_oil_painting_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -657,8 +657,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_pixelate_rect_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_pixelate_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_pixelate_rect_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_pixelate_btn_Click);
 
 
                 Image sourceimage = (Image)rectangular_img;
@@ -690,8 +690,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_mbl_pixelate_free_CheckedChanged);
-                previewForm.button1.Click += new System.EventHandler(klp_mbl_pixelate_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new System.EventHandler(mbl_pixelate_free_CheckedChanged);
+                previewForm.button1.Click += new System.EventHandler(mbl_pixelate_btn_Click);
 
 
 
@@ -734,7 +734,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_pixelate_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_pixelate_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -778,7 +778,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_mbl_pixelate_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_pixelate_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -836,7 +836,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_mbl_pixelate_btn_Click(object who, EventArgs e)
+    private void mbl_pixelate_btn_Click(object who, EventArgs e)
     {
         ImageTab tab = (ImageTab)tab_control.SelectedTab;
         tab.pc.Image = (Image)previewForm.picture1.Image.Tag;

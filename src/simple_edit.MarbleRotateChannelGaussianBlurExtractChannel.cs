@@ -24,9 +24,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                   System.EventHandler(klp_mbl_rotate_channel_rect_CheckedChanged);
+                   System.EventHandler(mbl_rotate_channel_rect_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_rotate_channel_btn_Click);
+                  System.EventHandler(mbl_rotate_channel_btn_Click);
                 Image source = i;
                 Bitmap destination = reform_24bppRgb((Image)source);
 
@@ -54,9 +54,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                  System.EventHandler(klp_mbl_rotate_channel_free_CheckedChanged);
+                  System.EventHandler(mbl_rotate_channel_free_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_rotate_channel_btn_Click);
+                  System.EventHandler(mbl_rotate_channel_btn_Click);
 
                 Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
@@ -89,7 +89,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_rotate_channel_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_rotate_channel_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -119,7 +119,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_rotate_channel_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_rotate_channel_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -158,7 +158,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_rotate_channel_btn_Click(object who, EventArgs e)
+    private void mbl_rotate_channel_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
@@ -183,9 +183,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                   System.EventHandler(klp_mbl_gaussian_blur_rect_CheckedChanged);
+                   System.EventHandler(mbl_gaussian_blur_rect_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_gaussian_blur_btn_Click);
+                  System.EventHandler(mbl_gaussian_blur_btn_Click);
                 Image source = i;
                 Bitmap destination = reform_24bppRgb((Image)source);
 
@@ -213,9 +213,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                  System.EventHandler(klp_mbl_gaussian_blur_free_CheckedChanged);
+                  System.EventHandler(mbl_gaussian_blur_free_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_gaussian_blur_btn_Click);
+                  System.EventHandler(mbl_gaussian_blur_btn_Click);
 
                 Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
@@ -248,7 +248,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_gaussian_blur_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_gaussian_blur_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -278,7 +278,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_gaussian_blur_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_gaussian_blur_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -317,7 +317,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_gaussian_blur_btn_Click(object who, EventArgs e)
+    private void mbl_gaussian_blur_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
@@ -341,9 +341,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                   System.EventHandler(klp_mbl_extract_channel_rect_CheckedChanged);
+                   System.EventHandler(mbl_extract_channel_rect_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_extract_channel_btn_Click);
+                  System.EventHandler(mbl_extract_channel_btn_Click);
                 Image source = i;
                 Bitmap destination = reform_24bppRgb((Image)source);
 
@@ -371,9 +371,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                  System.EventHandler(klp_mbl_extract_channel_free_CheckedChanged);
+                  System.EventHandler(mbl_extract_channel_free_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_extract_channel_btn_Click);
+                  System.EventHandler(mbl_extract_channel_btn_Click);
 
                 Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
@@ -406,7 +406,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_extract_channel_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_extract_channel_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -436,7 +436,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_extract_channel_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_extract_channel_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -475,7 +475,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_extract_channel_btn_Click(object who, EventArgs e)
+    private void mbl_extract_channel_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 
@@ -499,9 +499,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                   System.EventHandler(klp_mbl_historigrame_rect_CheckedChanged);
+                   System.EventHandler(mbl_historigrame_rect_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_historigrame_btn_Click);
+                  System.EventHandler(mbl_historigrame_btn_Click);
                 Image source = i;
                 Bitmap destination = reform_24bppRgb((Image)source);
 
@@ -529,9 +529,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.ShowInTaskbar = false;
 
                 previewForm.checkbox1.CheckedChanged += new
-                  System.EventHandler(klp_mbl_historigrame_free_CheckedChanged);
+                  System.EventHandler(mbl_historigrame_free_CheckedChanged);
                 previewForm.button1.Click += new
-                  System.EventHandler(klp_mbl_historigrame_btn_Click);
+                  System.EventHandler(mbl_historigrame_btn_Click);
 
                 Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
@@ -564,7 +564,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_historigrame_free_CheckedChanged(object who, EventArgs e)
+    private void mbl_historigrame_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -594,7 +594,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_historigrame_rect_CheckedChanged(object who, EventArgs e)
+    private void mbl_historigrame_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -633,7 +633,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_mbl_historigrame_btn_Click(object who, EventArgs e)
+    private void mbl_historigrame_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 

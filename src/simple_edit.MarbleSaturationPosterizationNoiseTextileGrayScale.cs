@@ -25,8 +25,8 @@ partial class simple_edit : Form
                 Image sImg = rct_selection.selected_image();
 
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_saturation_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_saturation_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_saturation_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_saturation_btn_Click);
 
                 Bitmap sourceImage_rct = reform_24bppRgb(sImg);
 
@@ -47,8 +47,8 @@ partial class simple_edit : Form
                 Image bpy = tabt.Picture.Image;
                 Bitmap sImg = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_saturation_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_saturation_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_saturation_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_saturation_btn_Click);
 
                 Bitmap sourceImage_Free = reform_24bppRgb(tabt.Picture.Image);
 
@@ -84,7 +84,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_mbl_saturation_free_CheckedChanged(object who, EventArgs e)
+    void mbl_saturation_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -113,7 +113,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_saturation_rect_CheckedChanged(object who, EventArgs e)
+    void mbl_saturation_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -153,7 +153,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_mbl_saturation_btn_Click(object who, EventArgs e)
+    void mbl_saturation_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 
@@ -179,8 +179,8 @@ partial class simple_edit : Form
                 Image sImg = rct_selection.selected_image();
 
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_postarization_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_postarization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_postarization_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_postarization_btn_Click);
 
                 Bitmap sourceImage_rct = reform_24bppRgb(sImg);
 
@@ -201,8 +201,8 @@ partial class simple_edit : Form
                 Image bpy = tabt.Picture.Image;
                 Bitmap sImg = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_postarization_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_postarization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_postarization_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_postarization_btn_Click);
 
                 Bitmap sourceImage_Free = reform_24bppRgb(tabt.Picture.Image);
 
@@ -238,7 +238,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_mbl_postarization_free_CheckedChanged(object who, EventArgs e)
+    void mbl_postarization_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -267,7 +267,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_postarization_rect_CheckedChanged(object who, EventArgs e)
+    void mbl_postarization_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -307,7 +307,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_mbl_postarization_btn_Click(object who, EventArgs e)
+    void mbl_postarization_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 
@@ -335,8 +335,8 @@ partial class simple_edit : Form
                 Image sImg = rct_selection.selected_image();
 
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_salt_pepper_noise_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_salt_pepper_noise_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_salt_pepper_noise_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_salt_pepper_noise_btn_Click);
 
                 Bitmap sourceImage_rct = reform_24bppRgb(sImg);
 
@@ -357,8 +357,8 @@ partial class simple_edit : Form
                 Image bpy = tabt.Picture.Image;
                 Bitmap sImg = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_salt_pepper_noise_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_salt_pepper_noise_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_salt_pepper_noise_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_salt_pepper_noise_btn_Click);
 
                 Bitmap sourceImage_Free = reform_24bppRgb(tabt.Picture.Image);
 
@@ -393,7 +393,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
+    void mbl_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -422,7 +422,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_mbl_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
+    void mbl_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -462,7 +462,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_mbl_salt_pepper_noise_btn_Click(object who, EventArgs e)
+    void mbl_salt_pepper_noise_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 
@@ -486,8 +486,8 @@ partial class simple_edit : Form
                 Image sImg = rct_selection.selected_image();
 
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_gray_scale_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_gray_scale_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_gray_scale_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_gray_scale_btn_Click);
 
                 Bitmap sourceImage_rct = reform_24bppRgb(sImg);
 
@@ -507,8 +507,8 @@ partial class simple_edit : Form
                 Image bpy = tabt.Picture.Image;
                 Bitmap sImg = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(); previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_gray_scale_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_gray_scale_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_gray_scale_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_gray_scale_btn_Click);
 
                 Bitmap sourceImage_Free = reform_24bppRgb(tabt.Picture.Image);
 
@@ -544,7 +544,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_ttl_gray_scale_free_CheckedChanged(object who, EventArgs e)
+    void ttl_gray_scale_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -573,7 +573,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_ttl_gray_scale_rect_CheckedChanged(object who, EventArgs e)
+    void ttl_gray_scale_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -613,7 +613,7 @@ partial class simple_edit : Form
 
     }
 
-    void klp_ttl_gray_scale_btn_Click(object who, EventArgs e)
+    void ttl_gray_scale_btn_Click(object who, EventArgs e)
     {
         ImageTabPage tabt = (ImageTabPage)tab_control.SelectedTab;
 

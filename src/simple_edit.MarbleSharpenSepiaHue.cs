@@ -9,7 +9,7 @@ using mshtml;
 
 partial class simple_edit : Form
 {
-	private void klp_mbl_contrast_rect_CheckedChanged(object who, EventArgs e)
+	private void mbl_contrast_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -44,7 +44,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_mbl_contrast_btn_Click(object who, EventArgs e)
+	private void mbl_contrast_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
 		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
@@ -66,8 +66,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_sharpen_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_sharpen_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_sharpen_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_sharpen_btn_Click);
 
                 Image temp = img;
                 Bitmap temp1 = (Bitmap)reform_24bppRgb(temp);
@@ -91,8 +91,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_sharpen_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_sharpen_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_sharpen_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_sharpen_btn_Click);
 
                 Image temp = current_tab.Picture.Image;
 
@@ -125,7 +125,7 @@ partial class simple_edit : Form
         } 
 	}
 	
-	private void klp_mbl_sharpen_free_CheckedChanged(object who, EventArgs e)
+	private void mbl_sharpen_free_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -161,7 +161,7 @@ partial class simple_edit : Form
         }
 	}
 	
-	private void klp_mbl_sharpen_rect_CheckedChanged(object who, EventArgs e)
+	private void mbl_sharpen_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -198,7 +198,7 @@ partial class simple_edit : Form
 		}
 	}
 
-	private void klp_mbl_sharpen_btn_Click(object who, EventArgs e)
+	private void mbl_sharpen_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
 		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
@@ -219,8 +219,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_sepia_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_sepia_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_sepia_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_sepia_btn_Click);
 
                 Image temp = img;
                 Bitmap temp1 = (Bitmap)reform_24bppRgb(temp);
@@ -244,8 +244,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_sepia_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_sepia_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_sepia_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_sepia_btn_Click);
 
                 Image temp = current_tab.Picture.Image;
 
@@ -275,7 +275,7 @@ partial class simple_edit : Form
         } 
 	}
 	
-	private void klp_mbl_sepia_free_CheckedChanged(object who, EventArgs e)
+	private void mbl_sepia_free_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -309,7 +309,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_mbl_sepia_rect_CheckedChanged(object who, EventArgs e)
+	private void mbl_sepia_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -346,7 +346,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_mbl_sepia_btn_Click(object who, EventArgs e)
+	private void mbl_sepia_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
 		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
@@ -367,8 +367,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_hue_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_hue_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_hue_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_hue_btn_Click);
 
                 Image temp = img;
                 Bitmap temp1 = (Bitmap)reform_24bppRgb(temp);
@@ -392,8 +392,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_hue_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_hue_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_hue_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_hue_btn_Click);
 
                 Image temp = current_tab.Picture.Image;
 
@@ -423,7 +423,7 @@ partial class simple_edit : Form
         } 
 	}
 	
-	private void klp_mbl_hue_free_CheckedChanged(object who, EventArgs e)
+	private void mbl_hue_free_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -457,7 +457,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_mbl_hue_rect_CheckedChanged(object who, EventArgs e)
+	private void mbl_hue_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -492,7 +492,7 @@ partial class simple_edit : Form
 		}
 	}
 	
-	private void klp_mbl_hue_btn_Click(object who, EventArgs e)
+	private void mbl_hue_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage current_tab=(ImageTabPage)tab_control.SelectedTab;
 		current_tab.Picture.Image=(Image)previewForm.picture1.Image.Tag;
@@ -513,8 +513,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_color_remapping_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_color_remapping_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_color_remapping_btn_Click);
 
                 Image temp = img;
                 Bitmap temp1 = (Bitmap)reform_24bppRgb(temp);
@@ -545,8 +545,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mbl_color_remapping_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mbl_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mbl_color_remapping_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mbl_color_remapping_btn_Click);
 
                 Image temp = current_tab.Picture.Image;
 

@@ -5,7 +5,7 @@ using AForge.Imaging.Filters;
 
 internal partial class simple_edit : Form
 {
-    private void klp_jitter_free_ValueChanged(object who, EventArgs e)
+    private void jitter_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -32,7 +32,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_jitter_free_CheckedChanged(object who, EventArgs e)
+    private void jitter_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -59,7 +59,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_jitter_rect_ValueChanged(object who, EventArgs e)
+    private void jitter_rect_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -86,7 +86,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_jitter_rect_CheckedChanged(object who, EventArgs e)
+    private void jitter_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -113,7 +113,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_jitter_btn_Click(object who, EventArgs e)
+    private void jitter_btn_Click(object who, EventArgs e)
     {
         ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
         page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -132,9 +132,9 @@ internal partial class simple_edit : Form
                 Image selected = rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mean_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mean_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_mean_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mean_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mean_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(mean_rect_ValueChanged);
                 Bitmap source = reform_24bppRgb(selected);
                 int[,] kernel = new int[,] { { 1, 1, 1 }, { 1, 1, 1 }, { 1, 1, 1 } };
                 Mean filter = new Mean();
@@ -152,9 +152,9 @@ internal partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mean_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mean_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_mean_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mean_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mean_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(mean_free_ValueChanged);
                 Bitmap source = reform_24bppRgb(page.Picture.Image);
                 int[,] kernel = new int[,] { { 1, 1, 1 }, { 1, 1, 1 }, { 1, 1, 1 } };
                 Mean filter = new Mean();
@@ -182,7 +182,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mean_free_ValueChanged(object who, EventArgs e)
+    private void mean_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -211,7 +211,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mean_free_CheckedChanged(object who, EventArgs e)
+    private void mean_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -240,7 +240,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mean_rect_ValueChanged(object who, EventArgs e)
+    private void mean_rect_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -269,7 +269,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mean_rect_CheckedChanged(object who, EventArgs e)
+    private void mean_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -298,7 +298,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_mean_btn_Click(object who, EventArgs e)
+    private void mean_btn_Click(object who, EventArgs e)
     {
         ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
         page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -317,9 +317,9 @@ internal partial class simple_edit : Form
                 Image selected = rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_median_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_median_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_median_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(median_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(median_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(median_rect_ValueChanged);
                 Bitmap source = reform_24bppRgb(selected);
                 Median filter = new Median(1);
                 Bitmap filtered = filter.Apply(source);
@@ -335,9 +335,9 @@ internal partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_median_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_median_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_median_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(median_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(median_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(median_free_ValueChanged);
                 Bitmap source = reform_24bppRgb(page.Picture.Image);
                 Median filter = new Median(1);
                 Bitmap filtered = filter.Apply(reform_24bppRgb(source));
@@ -361,7 +361,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_median_free_ValueChanged(object who, EventArgs e)
+    private void median_free_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -388,7 +388,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_median_free_CheckedChanged(object who, EventArgs e)
+    private void median_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -415,7 +415,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_median_rect_ValueChanged(object who, EventArgs e)
+    private void median_rect_ValueChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -442,7 +442,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_median_rect_CheckedChanged(object who, EventArgs e)
+    private void median_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -469,7 +469,7 @@ internal partial class simple_edit : Form
         }
     }
 
-    private void klp_median_btn_Click(object who, EventArgs e)
+    private void median_btn_Click(object who, EventArgs e)
     {
         ImageTabPage page = (ImageTabPage)tab_control.SelectedTab;
         page.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -488,8 +488,8 @@ internal partial class simple_edit : Form
                 Image selected = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mirror_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mirror_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mirror_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mirror_btn_Click);
                 Bitmap source = reform_24bppRgb(selected);
                 Mirror filter = new Mirror(false, true);
                 Bitmap filtered = filter.Apply(source);
@@ -505,8 +505,8 @@ internal partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_mirror_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_mirror_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(mirror_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(mirror_btn_Click);
                 Bitmap source = reform_24bppRgb(page.Picture.Image);
                 Mirror filter = new Mirror(false, true);
                 Bitmap filtered = filter.Apply(reform_24bppRgb(source));

@@ -9,7 +9,7 @@ using AForge.Imaging.Filters;
 partial class simple_edit : Form {
 
 #region mirror
-  private void klp_mirror_free_CheckedChanged(object who, EventArgs e) {
+  private void mirror_free_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
       tab1.Picture.Invalidate();
@@ -33,7 +33,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(result1);
     }
   }
-  private void klp_mirror_rect_CheckedChanged(object who, EventArgs e) {
+  private void mirror_rect_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
       Bitmap bm = rect_checkchange();
@@ -55,7 +55,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(img_out);
     }
   }
-  private void klp_mirror_btn_Click(object who, EventArgs e) {
+  private void mirror_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
     tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();
@@ -75,9 +75,9 @@ partial class simple_edit : Form {
 
         previewForm = new PreviewForm(100, 1);
         previewForm.ShowInTaskbar = false;
-        previewForm.checkbox1.CheckedChanged += new EventHandler(klp_oil_painting_rect_CheckedChanged);
-        previewForm.button1.Click += new EventHandler(klp_oil_painting_btn_Click);
-        previewForm.trackbar1.ValueChanged += new EventHandler(klp_oil_painting_rect_ValueChanged);
+        previewForm.checkbox1.CheckedChanged += new EventHandler(oil_painting_rect_CheckedChanged);
+        previewForm.button1.Click += new EventHandler(oil_painting_btn_Click);
+        previewForm.trackbar1.ValueChanged += new EventHandler(oil_painting_rect_ValueChanged);
 
         Image selected_img2 = selected_img;
         Bitmap bm_sel = reform_24bppRgb(selected_img2);
@@ -96,9 +96,9 @@ partial class simple_edit : Form {
 
         previewForm = new PreviewForm(100, 1);
         previewForm.ShowInTaskbar = false;
-        previewForm.checkbox1.CheckedChanged += new EventHandler(klp_oil_painting_free_CheckedChanged);
-        previewForm.button1.Click += new EventHandler(klp_oil_painting_btn_Click);
-        previewForm.trackbar1.ValueChanged += new EventHandler(klp_oil_painting_free_ValueChanged);
+        previewForm.checkbox1.CheckedChanged += new EventHandler(oil_painting_free_CheckedChanged);
+        previewForm.button1.Click += new EventHandler(oil_painting_btn_Click);
+        previewForm.trackbar1.ValueChanged += new EventHandler(oil_painting_free_ValueChanged);
 
         Bitmap tab1_bm = reform_24bppRgb(tab1.Picture.Image);
 
@@ -123,7 +123,7 @@ partial class simple_edit : Form {
       MessageBox.Show("No Region Selected");
     }
   }
-  private void klp_oil_painting_free_ValueChanged(object who, EventArgs e) {
+  private void oil_painting_free_ValueChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       int threshold = previewForm.trackbar1.Value;
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -146,7 +146,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(output);
     }
   }
-  private void klp_oil_painting_free_CheckedChanged(object who, EventArgs e) {
+  private void oil_painting_free_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       int threshold = previewForm.trackbar1.Value;
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -169,7 +169,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(output);
     }
   }
-  private void klp_oil_painting_rect_ValueChanged(object who, EventArgs e) {
+  private void oil_painting_rect_ValueChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       int threshold = previewForm.trackbar1.Value;
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -193,7 +193,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(img_out);
     }
   }
-  private void klp_oil_painting_rect_CheckedChanged(object who, EventArgs e) {
+  private void oil_painting_rect_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       int threshold = previewForm.trackbar1.Value;
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -217,7 +217,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(img_out);
     }
   }
-  private void klp_oil_painting_btn_Click(object who, EventArgs e) {
+  private void oil_painting_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
     tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();
@@ -238,9 +238,9 @@ partial class simple_edit : Form {
 
         previewForm = new PreviewForm(100, 1);
         previewForm.ShowInTaskbar = false;
-        previewForm.checkbox1.CheckedChanged += new EventHandler(klp_pixelate_rect_CheckedChanged);
-        previewForm.button1.Click += new EventHandler(klp_pixelate_btn_Click);
-        previewForm.trackbar1.ValueChanged += new EventHandler(klp_pixelate_rect_ValueChanged);
+        previewForm.checkbox1.CheckedChanged += new EventHandler(pixelate_rect_CheckedChanged);
+        previewForm.button1.Click += new EventHandler(pixelate_btn_Click);
+        previewForm.trackbar1.ValueChanged += new EventHandler(pixelate_rect_ValueChanged);
 
         Image selected_img2 = selected_img;
         Bitmap bm_sel = reform_24bppRgb(selected_img2);
@@ -259,9 +259,9 @@ partial class simple_edit : Form {
 
         previewForm = new PreviewForm(100, 1);
         previewForm.ShowInTaskbar = false;
-        previewForm.checkbox1.CheckedChanged += new EventHandler(klp_pixelate_free_CheckedChanged);
-        previewForm.button1.Click += new EventHandler(klp_pixelate_btn_Click);
-        previewForm.trackbar1.ValueChanged += new EventHandler(klp_pixelate_free_ValueChanged);
+        previewForm.checkbox1.CheckedChanged += new EventHandler(pixelate_free_CheckedChanged);
+        previewForm.button1.Click += new EventHandler(pixelate_btn_Click);
+        previewForm.trackbar1.ValueChanged += new EventHandler(pixelate_free_ValueChanged);
 
         Bitmap tab1_bm = reform_24bppRgb(tab1.Picture.Image);
 
@@ -287,7 +287,7 @@ partial class simple_edit : Form {
       MessageBox.Show("No Region Selected");
     }
   }
-  private void klp_pixelate_free_ValueChanged(object who, EventArgs e) {
+  private void pixelate_free_ValueChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       double threshold = Convert.ToDouble(previewForm.trackbar1.Value);
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -311,7 +311,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(output);
     }
   }
-  private void klp_pixelate_free_CheckedChanged(object who, EventArgs e) {
+  private void pixelate_free_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       double threshold = Convert.ToDouble(previewForm.trackbar1.Value);
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -335,7 +335,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(output);
     }
   }
-  private void klp_pixelate_rect_ValueChanged(object who, EventArgs e) {
+  private void pixelate_rect_ValueChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       double threshold = Convert.ToDouble(previewForm.trackbar1.Value);
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -359,7 +359,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(img_out);
     }
   }
-  private void klp_pixelate_rect_CheckedChanged(object who, EventArgs e) {
+  private void pixelate_rect_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       double threshold = Convert.ToDouble(previewForm.trackbar1.Value);
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
@@ -384,7 +384,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(img_out);
     }
   }
-  private void klp_pixelate_btn_Click(object who, EventArgs e) {
+  private void pixelate_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
     tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();
@@ -404,8 +404,8 @@ partial class simple_edit : Form {
 
         previewForm = new PreviewForm();
         previewForm.ShowInTaskbar = false;
-        previewForm.checkbox1.CheckedChanged += new EventHandler(klp_rotate_channel_rect_CheckedChanged);
-        previewForm.button1.Click += new EventHandler(klp_rotate_channel_btn_Click);
+        previewForm.checkbox1.CheckedChanged += new EventHandler(rotate_channel_rect_CheckedChanged);
+        previewForm.button1.Click += new EventHandler(rotate_channel_btn_Click);
 
         Image selected_img2 = selected_img;
         Bitmap bm_sel = reform_24bppRgb(selected_img2);
@@ -424,8 +424,8 @@ partial class simple_edit : Form {
 
         previewForm = new PreviewForm();
         previewForm.ShowInTaskbar = false;
-        previewForm.checkbox1.CheckedChanged += new EventHandler(klp_rotate_channel_free_CheckedChanged);
-        previewForm.button1.Click += new EventHandler(klp_rotate_channel_btn_Click);
+        previewForm.checkbox1.CheckedChanged += new EventHandler(rotate_channel_free_CheckedChanged);
+        previewForm.button1.Click += new EventHandler(rotate_channel_btn_Click);
 
         Bitmap tab1_bm = reform_24bppRgb(tab1.Picture.Image);
 
@@ -449,7 +449,7 @@ partial class simple_edit : Form {
       MessageBox.Show("No Region Selected");
     }
   }
-  private void klp_rotate_channel_free_CheckedChanged(object who, EventArgs e) {
+  private void rotate_channel_free_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
       tab1.Picture.Invalidate();
@@ -472,7 +472,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(output);
     }
   }
-  private void klp_rotate_channel_rect_CheckedChanged(object who, EventArgs e) {
+  private void rotate_channel_rect_CheckedChanged(object who, EventArgs e) {
     if (previewForm.checkbox1.CheckState == CheckState.Unchecked) {
       ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
       Bitmap bm = rect_checkchange();
@@ -494,7 +494,7 @@ partial class simple_edit : Form {
       previewForm.picture1.Image = pic_size_small(img_out);
     }
   }
-  private void klp_rotate_channel_btn_Click(object who, EventArgs e) {
+  private void rotate_channel_btn_Click(object who, EventArgs e) {
     ImageTabPage tab1 = (ImageTabPage)tab_control.SelectedTab;
     tab1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
     previewForm.button1.FindForm().Close();

@@ -24,9 +24,9 @@ partial class simple_edit : Form
                 Image img7 = (Image)rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ordered_dithering_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ordered_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_ordered_dithering_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ordered_dithering_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ordered_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(ordered_dithering_rect_ValueChanged);
 
 
                 Image img8 = (Image)img7;
@@ -48,9 +48,9 @@ partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ordered_dithering_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ordered_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_ordered_dithering_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ordered_dithering_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ordered_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(ordered_dithering_free_ValueChanged);
 
 
 
@@ -93,7 +93,7 @@ partial class simple_edit : Form
 
 
 
-    void klp_ordered_dithering_free_ValueChanged(System.Object who, EventArgs e)
+    void ordered_dithering_free_ValueChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -126,7 +126,7 @@ partial class simple_edit : Form
 
         }
     }
-    void klp_ordered_dithering_free_CheckedChanged(System.Object who, EventArgs e)
+    void ordered_dithering_free_CheckedChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -159,7 +159,7 @@ partial class simple_edit : Form
     }
 
 
-    void klp_ordered_dithering_rect_ValueChanged(System.Object who, EventArgs e)
+    void ordered_dithering_rect_ValueChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -191,7 +191,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = (Image)pic_size_small(img4);
         }
     }
-    void klp_ordered_dithering_rect_CheckedChanged(System.Object who, EventArgs e)
+    void ordered_dithering_rect_CheckedChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -224,7 +224,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_ordered_dithering_btn_Click(System.Object who, EventArgs e)
+    void ordered_dithering_btn_Click(System.Object who, EventArgs e)
     {
         ImageTab newtab = (ImageTab)tab_control.SelectedTab;
         newtab.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -249,9 +249,9 @@ partial class simple_edit : Form
                 Image img7 = (Image)rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_seirra_dithering_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_seirra_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_seirra_dithering_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(seirra_dithering_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(seirra_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(seirra_dithering_rect_ValueChanged);
 
                 Image img8 = (Image)img7;
                 Bitmap bmp = reform_24bppRgb(img8);
@@ -272,9 +272,9 @@ partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_seirra_dithering_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_seirra_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_seirra_dithering_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(seirra_dithering_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(seirra_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(seirra_dithering_free_ValueChanged);
 
                 Bitmap img13 = reform_24bppRgb(newtab2.pc.Image);
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
@@ -309,7 +309,7 @@ partial class simple_edit : Form
     }
 
 
-    void klp_seirra_dithering_free_ValueChanged(System.Object who, EventArgs e)
+    void seirra_dithering_free_ValueChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -342,7 +342,7 @@ partial class simple_edit : Form
 
         }
     }
-    void klp_seirra_dithering_free_CheckedChanged(System.Object who, EventArgs e)
+    void seirra_dithering_free_CheckedChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -374,7 +374,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_seirra_dithering_rect_ValueChanged(System.Object who, EventArgs e)
+    void seirra_dithering_rect_ValueChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -406,7 +406,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = (Image)pic_size_small(img4);
         }
     }
-    void klp_seirra_dithering_rect_CheckedChanged(System.Object who, EventArgs e)
+    void seirra_dithering_rect_CheckedChanged(System.Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -439,7 +439,7 @@ partial class simple_edit : Form
         }
     }
 
-    void klp_seirra_dithering_btn_Click(System.Object who, EventArgs e)
+    void seirra_dithering_btn_Click(System.Object who, EventArgs e)
     {
         ImageTab newtab = (ImageTab)tab_control.SelectedTab;
         newtab.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -463,9 +463,9 @@ partial class simple_edit : Form
                 Image img7 = (Image)rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_stucki_dithering_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_stucki_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_stucki_dithering_rect_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(stucki_dithering_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(stucki_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(stucki_dithering_rect_ValueChanged);
 
                 Image img8 = (Image)img7;
                 Bitmap bmp = reform_24bppRgb(img8);
@@ -486,9 +486,9 @@ partial class simple_edit : Form
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_stucki_dithering_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_stucki_dithering_btn_Click);
-                previewForm.trackbar1.ValueChanged += new EventHandler(klp_stucki_dithering_free_ValueChanged);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(stucki_dithering_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(stucki_dithering_btn_Click);
+                previewForm.trackbar1.ValueChanged += new EventHandler(stucki_dithering_free_ValueChanged);
 
                 Bitmap img13 = reform_24bppRgb(newtab2.pc.Image);
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);

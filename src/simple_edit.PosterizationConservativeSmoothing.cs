@@ -7,7 +7,7 @@ using AForge.Imaging.Filters;
 
 partial class simple_edit: Form
 {
-    void klp_saturation_correction_free_CheckedChanged(object who, EventArgs e)
+    void saturation_correction_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -37,7 +37,7 @@ partial class simple_edit: Form
         }
     }
 
-    void klp_saturation_correction_rect_ValueChanged(object who, EventArgs e)
+    void saturation_correction_rect_ValueChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -70,7 +70,7 @@ partial class simple_edit: Form
 
     }
 
-    void klp_saturation_correction_rect_CheckedChanged(object who, EventArgs e) 
+    void saturation_correction_rect_CheckedChanged(object who, EventArgs e) 
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -103,7 +103,7 @@ partial class simple_edit: Form
 
     }
 
-    void klp_saturation_correction_btn_Click(object who, EventArgs e) 
+    void saturation_correction_btn_Click(object who, EventArgs e) 
     {
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
         tabb.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -123,8 +123,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_poster_max_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_poster_max_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_max_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_poster_max_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img3);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Max);
@@ -144,8 +144,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_poster_max_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_poster_max_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_max_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_poster_max_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img2);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Max);
@@ -173,7 +173,7 @@ partial class simple_edit: Form
         }
     }
     
-    void klp_simple_poster_max_free_CheckedChanged(object who, EventArgs e)
+    void simple_poster_max_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -203,7 +203,7 @@ partial class simple_edit: Form
     }
 
 
-    void klp_simple_poster_max_rect_CheckedChanged(object who, EventArgs e)
+    void simple_poster_max_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -232,7 +232,7 @@ partial class simple_edit: Form
         }
     }
 
-    void klp_simple_poster_max_btn_Click(object who, EventArgs e) 
+    void simple_poster_max_btn_Click(object who, EventArgs e) 
     {
         
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
@@ -254,8 +254,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_poster_av_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_poster_av_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_av_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_poster_av_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img3);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Average );
@@ -275,8 +275,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_poster_av_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_poster_av_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_av_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_poster_av_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img2);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Average);
@@ -304,7 +304,7 @@ partial class simple_edit: Form
         }
     }
 
-    void klp_simple_poster_av_free_CheckedChanged(object who, EventArgs e)
+    void simple_poster_av_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -333,7 +333,7 @@ partial class simple_edit: Form
         }
     }
 
-    void klp_simple_poster_av_rect_CheckedChanged(object who, EventArgs e)
+    void simple_poster_av_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -362,7 +362,7 @@ partial class simple_edit: Form
         }
     }
 
-    void klp_simple_poster_av_btn_Click(object who, EventArgs e)
+    void simple_poster_av_btn_Click(object who, EventArgs e)
     {
 
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
@@ -384,8 +384,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_poster_min_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_poster_min_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_min_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_poster_min_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img3);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Min);
@@ -405,8 +405,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_poster_min_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_poster_min_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_min_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_poster_min_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img2);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Min );
@@ -434,7 +434,7 @@ partial class simple_edit: Form
         }
     }
 
-    void klp_simple_poster_min_free_CheckedChanged(object who, EventArgs e)
+    void simple_poster_min_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -463,7 +463,7 @@ partial class simple_edit: Form
         }
     }
     
-    void klp_simple_poster_min_rect_CheckedChanged(object who, EventArgs e)
+    void simple_poster_min_rect_CheckedChanged(object who, EventArgs e)
     {
 
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
@@ -492,7 +492,7 @@ partial class simple_edit: Form
         }
     }
 
-    void klp_simple_poster_min_btn_Click(object who, EventArgs e)
+    void simple_poster_min_btn_Click(object who, EventArgs e)
     {
 
         ImageTab tabb = (ImageTab)tab_control.SelectedTab;
@@ -514,8 +514,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_conservative_smoothing_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_conservative_smoothing_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(conservative_smoothing_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(conservative_smoothing_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img3);
                 ConservativeSmoothing filter = new ConservativeSmoothing();
@@ -535,8 +535,8 @@ partial class simple_edit: Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_conservative_smoothing_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_conservative_smoothing_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(conservative_smoothing_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(conservative_smoothing_btn_Click);
 
                 Bitmap img4 = reform_24bppRgb((Image)img2);
                 ConservativeSmoothing filter = new ConservativeSmoothing();
@@ -565,7 +565,7 @@ partial class simple_edit: Form
 
     }
 
-    void klp_conservative_smoothing_free_CheckedChanged(object who, EventArgs e)
+    void conservative_smoothing_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

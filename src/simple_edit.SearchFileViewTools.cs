@@ -918,9 +918,9 @@ partial class simple_edit:Form
 					previewForm = new PreviewForm(100,1);
 					
 					previewForm.ShowInTaskbar = false;
-					previewForm.checkbox1.CheckedChanged += new EventHandler(klp_gray_scale_rect_CheckedChanged);
-					previewForm.button1.Click +=  new EventHandler(klp_gray_scale_btn_Click);
-					previewForm.trackbar1.ValueChanged  += new EventHandler(klp_gray_scale_rect_ValueChanged);
+					previewForm.checkbox1.CheckedChanged += new EventHandler(gray_scale_rect_CheckedChanged);
+					previewForm.button1.Click +=  new EventHandler(gray_scale_btn_Click);
+					previewForm.trackbar1.ValueChanged  += new EventHandler(gray_scale_rect_ValueChanged);
 					
 					Image inputImage = (Image)Selected_image;
 					Bitmap inputImage1 = reform_24bppRgb(inputImage);
@@ -945,9 +945,9 @@ partial class simple_edit:Form
 					previewForm = new PreviewForm(100,1);
 					previewForm.ShowInTaskbar = false;
 
-					previewForm.checkbox1.CheckedChanged += new EventHandler(klp_gray_scale_free_CheckedChanged);
-					previewForm.button1.Click +=  new EventHandler(klp_gray_scale_btn_Click);
-					previewForm.trackbar1.ValueChanged  += new EventHandler(klp_gray_scale_free_ValueChanged);
+					previewForm.checkbox1.CheckedChanged += new EventHandler(gray_scale_free_CheckedChanged);
+					previewForm.button1.Click +=  new EventHandler(gray_scale_btn_Click);
+					previewForm.trackbar1.ValueChanged  += new EventHandler(gray_scale_free_ValueChanged);
 		
 					Bitmap nine = reform_24bppRgb(pic_view.pc.Image);
 					AForge.Imaging.Filters.Grayscale gray_scale_free = new AForge.Imaging.Filters.Grayscale(1 / 3.0,1 / 3.0,1 / 3.0);
@@ -975,7 +975,7 @@ partial class simple_edit:Form
 			}
 		}
 
-		private void klp_gray_scale_free_ValueChanged(object who, EventArgs e)
+		private void gray_scale_free_ValueChanged(object who, EventArgs e)
 		{
 			if(previewForm.checkbox1.CheckState == CheckState.Unchecked)
 			{

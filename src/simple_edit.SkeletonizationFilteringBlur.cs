@@ -19,8 +19,8 @@ partial class simple_edit : Form
                 image = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_skltn_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_skltn_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_skltn_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_skltn_btn_Click);
                 System.Drawing.Image bmp = (System.Drawing.Image)image;
                 Bitmap b = reform_24bppRgb(bmp);
 
@@ -40,8 +40,8 @@ partial class simple_edit : Form
                 Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_simple_skltn_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_simple_skltn_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(simple_skltn_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(simple_skltn_btn_Click);
                 Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
                 SimpleSkeletonization ss = new SimpleSkeletonization();
                 Bitmap sts = ss.Apply(reform_24bppRgb(bm));
@@ -65,7 +65,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_simple_skltn_free_CheckedChanged(Object who, EventArgs e)
+    private void simple_skltn_free_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -91,7 +91,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_simple_skltn_rect_CheckedChanged(Object who, EventArgs e)
+    private void simple_skltn_rect_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -118,7 +118,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
         }
     }
-    private void klp_simple_skltn_btn_Click(Object who, EventArgs e)
+    private void simple_skltn_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
         tabpage.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -233,8 +233,8 @@ partial class simple_edit : Form
                 image = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bottom_hat_filtering_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_bottom_hat_filtering_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(bottom_hat_filtering_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(bottom_hat_filtering_btn_Click);
 
                 System.Drawing.Image bmp = (System.Drawing.Image)image;
                 Bitmap b = reform_24bppRgb(bmp);
@@ -256,8 +256,8 @@ partial class simple_edit : Form
                 Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_bottom_hat_filtering_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_bottom_hat_filtering_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(bottom_hat_filtering_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(bottom_hat_filtering_btn_Click);
                 Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
                 BottomHat bh = new BottomHat();
                 Bitmap output = bh.Apply(reform_24bppRgb(bm));
@@ -283,7 +283,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_bottom_hat_filtering_free_CheckedChanged(Object who, EventArgs e)
+    private void bottom_hat_filtering_free_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -309,7 +309,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_bottom_hat_filtering_rect_CheckedChanged(Object who, EventArgs e)
+    private void bottom_hat_filtering_rect_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -337,7 +337,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_bottom_hat_filtering_btn_Click(Object who, EventArgs e)
+    private void bottom_hat_filtering_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
         tabpage.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -360,8 +360,8 @@ partial class simple_edit : Form
                 image = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_blur_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_blur_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(blur_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(blur_btn_Click);
 
                 System.Drawing.Image bmp = (System.Drawing.Image)image;
                 Bitmap b = reform_24bppRgb(bmp);
@@ -383,8 +383,8 @@ partial class simple_edit : Form
                 Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_blur_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_blur_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(blur_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(blur_btn_Click);
                 Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
                 Blur bh = new Blur();
                 Bitmap output = bh.Apply(reform_24bppRgb(bm));
@@ -408,7 +408,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_blur_free_CheckedChanged(Object who, EventArgs e)
+    private void blur_free_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -434,7 +434,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_blur_rect_CheckedChanged(Object who, EventArgs e)
+    private void blur_rect_CheckedChanged(Object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -462,7 +462,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_blur_btn_Click(Object who, EventArgs e)
+    private void blur_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
         tabpage.pc.Image = (Image)previewForm.picture1.Image.Tag;
@@ -487,9 +487,9 @@ partial class simple_edit : Form
                 image = rct_selection.selected_image();
                 previewDialog = new SelectionOptionsForm(100, 1);
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_gausian_blur_rect_CheckedChanged);
-                previewDialog.button.Click += new EventHandler(klp_gausian_blur_btn_Click);
-                previewDialog.trackbar.ValueChanged += new EventHandler(klp_gausian_blur_rect_ValueChanged);
+                previewDialog.checkbox.CheckedChanged += new EventHandler(gausian_blur_rect_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(gausian_blur_btn_Click);
+                previewDialog.trackbar.ValueChanged += new EventHandler(gausian_blur_rect_ValueChanged);
 
                 System.Drawing.Image bmp = (System.Drawing.Image)image;
                 Bitmap b = reform_24bppRgb(bmp);
@@ -511,9 +511,9 @@ partial class simple_edit : Form
                 Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewDialog = new SelectionOptionsForm(100, 1);
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_gausian_blur_free_CheckedChanged);
-                previewDialog.button.Click += new EventHandler(klp_gausian_blur_btn_Click);
-                previewDialog.trackbar.ValueChanged += new EventHandler(klp_gausian_blur_free_ValueChanged);
+                previewDialog.checkbox.CheckedChanged += new EventHandler(gausian_blur_free_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(gausian_blur_btn_Click);
+                previewDialog.trackbar.ValueChanged += new EventHandler(gausian_blur_free_ValueChanged);
                 Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
                 GaussianBlur gb = new GaussianBlur(0.1, 1);
                 Bitmap output = gb.Apply(reform_24bppRgb(bm));
@@ -537,7 +537,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_gausian_blur_free_ValueChanged(Object who, EventArgs e)
+    private void gausian_blur_free_ValueChanged(Object who, EventArgs e)
     {
 
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
@@ -573,7 +573,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_gausian_blur_free_CheckedChanged(Object who, EventArgs e)
+    private void gausian_blur_free_CheckedChanged(Object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -608,7 +608,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_gausian_blur_rect_ValueChanged(Object who, EventArgs e)
+    private void gausian_blur_rect_ValueChanged(Object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -642,7 +642,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_gausian_blur_rect_CheckedChanged(Object who, EventArgs e)
+    private void gausian_blur_rect_CheckedChanged(Object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -676,7 +676,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_gausian_blur_btn_Click(Object who, EventArgs e)
+    private void gausian_blur_btn_Click(Object who, EventArgs e)
     {
         ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
         tabpage.pc.Image = (Image)previewDialog.picture.Image.Tag;

@@ -23,8 +23,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 	
 			previewForm = new PreviewForm();
 			previewForm.ShowInTaskbar = false;
-			previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_brightness_rect_CheckedChanged);
-			previewForm.button1.Click += new System.EventHandler(klp_ttl_brightness_btn_Click);
+			previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_brightness_rect_CheckedChanged);
+			previewForm.button1.Click += new System.EventHandler(ttl_brightness_btn_Click);
 	
 			
 			Image p5 = p2;
@@ -47,8 +47,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_brightness_free_CheckedChanged);
-				previewForm.button1.Click += new System.EventHandler(klp_ttl_brightness_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_brightness_free_CheckedChanged);
+				previewForm.button1.Click += new System.EventHandler(ttl_brightness_btn_Click);
 			
 			Bitmap input = reform_24bppRgb(who1.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
@@ -80,7 +80,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		{System.Windows.Forms.MessageBox.Show("No Region Selected");}
 	}
 	
-	 void klp_ttl_brightness_free_CheckedChanged(object who, EventArgs e)
+	 void ttl_brightness_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -115,7 +115,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	}
 	
 	
-	void klp_ttl_brightness_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_brightness_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -148,7 +148,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		}
 	}
 
-	void klp_ttl_brightness_btn_Click(object who, EventArgs e)
+	void ttl_brightness_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
 		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -170,8 +170,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 	
 			previewForm = new PreviewForm();
 			previewForm.ShowInTaskbar = false;
-			previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_contrast_rect_CheckedChanged);
-			previewForm.button1.Click += new System.EventHandler(klp_ttl_contrast_btn_Click);
+			previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_contrast_rect_CheckedChanged);
+			previewForm.button1.Click += new System.EventHandler(ttl_contrast_btn_Click);
 	
 			
 			Image p5 = p2;
@@ -194,8 +194,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_contrast_free_CheckedChanged);
-				previewForm.button1.Click += new System.EventHandler(klp_ttl_contrast_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_contrast_free_CheckedChanged);
+				previewForm.button1.Click += new System.EventHandler(ttl_contrast_btn_Click);
 			
 			Bitmap input = reform_24bppRgb(who1.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new ContrastCorrection(0.5));
@@ -227,7 +227,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		{System.Windows.Forms.MessageBox.Show("No Region Selected");}
 	}
 	
-	 void klp_ttl_contrast_free_CheckedChanged(object who, EventArgs e)
+	 void ttl_contrast_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -262,7 +262,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	}
 	
 	
-	void klp_ttl_contrast_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_contrast_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -295,7 +295,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		}
 	}
 
-	void klp_ttl_contrast_btn_Click(object who, EventArgs e)
+	void ttl_contrast_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
 		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -315,8 +315,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 	
 			previewForm = new PreviewForm();
 			previewForm.ShowInTaskbar = false;
-			previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_sharpen_rect_CheckedChanged);
-			previewForm.button1.Click += new System.EventHandler(klp_ttl_sharpen_btn_Click);
+			previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_sharpen_rect_CheckedChanged);
+			previewForm.button1.Click += new System.EventHandler(ttl_sharpen_btn_Click);
 	
 			
 			Image p5 = p2;
@@ -339,8 +339,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_sharpen_free_CheckedChanged);
-				previewForm.button1.Click += new System.EventHandler(klp_ttl_sharpen_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_sharpen_free_CheckedChanged);
+				previewForm.button1.Click += new System.EventHandler(ttl_sharpen_btn_Click);
 			
 			Bitmap input = reform_24bppRgb(who1.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sharpen());
@@ -372,7 +372,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		{System.Windows.Forms.MessageBox.Show("No Region Selected");}
 	}
 	
-	 void klp_ttl_sharpen_free_CheckedChanged(object who, EventArgs e)
+	 void ttl_sharpen_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -407,7 +407,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	}
 	
 	
-	void klp_ttl_sharpen_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_sharpen_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -440,7 +440,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		}
 	}
 
-	void klp_ttl_sharpen_btn_Click(object who, EventArgs e)
+	void ttl_sharpen_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
 		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -460,8 +460,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 	
 			previewForm = new PreviewForm();
 			previewForm.ShowInTaskbar = false;
-			previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_sepia_rect_CheckedChanged);
-			previewForm.button1.Click += new System.EventHandler(klp_ttl_sepia_btn_Click);
+			previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_sepia_rect_CheckedChanged);
+			previewForm.button1.Click += new System.EventHandler(ttl_sepia_btn_Click);
 	
 			
 			Image p5 = p2;
@@ -484,8 +484,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 				
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new System.EventHandler(klp_ttl_sepia_free_CheckedChanged);
-				previewForm.button1.Click += new System.EventHandler(klp_ttl_sepia_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_sepia_free_CheckedChanged);
+				previewForm.button1.Click += new System.EventHandler(ttl_sepia_btn_Click);
 			
 			Bitmap input = reform_24bppRgb(who1.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sepia());
@@ -517,7 +517,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		{System.Windows.Forms.MessageBox.Show("No Region Selected");}
 	}
 	
-	 void klp_ttl_sepia_free_CheckedChanged(object who, EventArgs e)
+	 void ttl_sepia_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -552,7 +552,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 	}
 	
 	
-	void klp_ttl_sepia_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_sepia_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
@@ -585,7 +585,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 		}
 	}
 
-	void klp_ttl_sepia_btn_Click(object who, EventArgs e)
+	void ttl_sepia_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
 		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;

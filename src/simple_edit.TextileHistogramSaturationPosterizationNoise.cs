@@ -8,7 +8,7 @@ using AForge.Math;
 
 partial class simple_edit : Form
 {
-    private void klp_ttl_extract_channel_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_extract_channel_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -33,7 +33,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(image4);
         }
     }
-    private void klp_ttl_extract_channel_btn_Click(object who, EventArgs e)
+    private void ttl_extract_channel_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
         tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -53,8 +53,8 @@ partial class simple_edit : Form
                 Image image_select = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_historigrame_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_historigrame_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_historigrame_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_historigrame_btn_Click);
                 Image new_image = image_select;
                 Bitmap temp = reform_24bppRgb(new_image);
                 Bitmap sourcesss = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.HistogramEqualization()).Apply(temp);
@@ -71,8 +71,8 @@ partial class simple_edit : Form
                 Image img_select = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_historigrame_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_historigrame_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_historigrame_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_historigrame_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
                 Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.HistogramEqualization()).Apply(reform_24bppRgb(real_image));
                 Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
@@ -93,7 +93,7 @@ partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_ttl_historigrame_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_historigrame_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -116,7 +116,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(temp9);
         }
     }
-    private void klp_ttl_historigrame_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_historigrame_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -141,7 +141,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(image4);
         }
     }
-    private void klp_ttl_historigrame_btn_Click(object who, EventArgs e)
+    private void ttl_historigrame_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
         tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -161,8 +161,8 @@ partial class simple_edit : Form
                 Image image_select = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_saturation_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_saturation_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_saturation_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_saturation_btn_Click);
                 Image new_image = image_select;
                 Bitmap temp = reform_24bppRgb(new_image);
                 Bitmap sourcesss = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaturationCorrection(0.5)).Apply(temp);
@@ -179,8 +179,8 @@ partial class simple_edit : Form
                 Image img_select = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_saturation_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_saturation_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_saturation_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_saturation_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
                 Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaturationCorrection(0.5)).Apply(reform_24bppRgb(real_image));
                 Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
@@ -203,7 +203,7 @@ partial class simple_edit : Form
         }
 
     }
-    private void klp_ttl_saturation_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_saturation_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -229,7 +229,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(temp9);
         }
     }
-    private void klp_ttl_saturation_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_saturation_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -254,7 +254,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(image4);
         }
     }
-    private void klp_ttl_saturation_btn_Click(object who, EventArgs e)
+    private void ttl_saturation_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
         tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -275,8 +275,8 @@ partial class simple_edit : Form
                 Image image_select = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_postarization_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_postarization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_postarization_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_postarization_btn_Click);
                 Image new_image = image_select;
                 Bitmap temp = reform_24bppRgb(new_image);
                 Bitmap sourcesss = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SimplePosterization()).Apply(temp);
@@ -293,8 +293,8 @@ partial class simple_edit : Form
                 Image img_select = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_postarization_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_postarization_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_postarization_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_postarization_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
                 Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SimplePosterization()).Apply(reform_24bppRgb(real_image));
                 Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
@@ -317,7 +317,7 @@ partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_ttl_postarization_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_postarization_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -343,7 +343,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(temp9);
         }
     }
-    private void klp_ttl_postarization_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_postarization_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -368,7 +368,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(image4);
         }
     }
-    private void klp_ttl_postarization_btn_Click(object who, EventArgs e)
+    private void ttl_postarization_btn_Click(object who, EventArgs e)
     {
         ImageTab tab_Active = (ImageTab)(tab_control.SelectedTab);
         tab_Active.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -388,8 +388,8 @@ partial class simple_edit : Form
                 Image image_select = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_salt_pepper_noise_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_salt_pepper_noise_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_salt_pepper_noise_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_salt_pepper_noise_btn_Click);
                 Image new_image = image_select;
                 Bitmap temp = reform_24bppRgb(new_image);
                 Bitmap sourcesss = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaltAndPepperNoise()).Apply(temp);
@@ -406,8 +406,8 @@ partial class simple_edit : Form
                 Image img_select = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_salt_pepper_noise_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_salt_pepper_noise_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_salt_pepper_noise_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_salt_pepper_noise_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
                 Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaltAndPepperNoise()).Apply(reform_24bppRgb(real_image));
                 Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
@@ -430,7 +430,7 @@ partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_ttl_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_salt_pepper_noise_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

@@ -17,8 +17,8 @@ partial class simple_edit : Form
                 Image img = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_hue_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_hue_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_hue_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_hue_btn_Click);
                 Image oo1 = (Image) img;
                 Bitmap d = reform_24bppRgb(oo1);                 
                  
@@ -37,8 +37,8 @@ partial class simple_edit : Form
                 Bitmap k =  free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_hue_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_hue_btn_Click);                
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_hue_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_hue_btn_Click);                
                 Bitmap d = reform_24bppRgb(p.pc.Image);
 
                     
@@ -67,7 +67,7 @@ partial class simple_edit : Form
             }
         }
 
-    private void klp_ttl_hue_free_CheckedChanged(object who, EventArgs e){            
+    private void ttl_hue_free_CheckedChanged(object who, EventArgs e){            
         if(previewForm.checkbox1.CheckState == CheckState.Unchecked){
             ImageTab p = (ImageTab)(tab_control.SelectedTab);
             p.pc.Invalidate();
@@ -97,7 +97,7 @@ partial class simple_edit : Form
     }
 }
 
-    private void klp_ttl_hue_rect_CheckedChanged(object who, EventArgs e){            
+    private void ttl_hue_rect_CheckedChanged(object who, EventArgs e){            
         if(previewForm.checkbox1.CheckState == CheckState.Unchecked){
             ImageTab p = (ImageTab)(tab_control.SelectedTab);
             Bitmap aa = rect_checkchange();
@@ -122,7 +122,7 @@ partial class simple_edit : Form
     }
 }
 
-    private void klp_ttl_hue_btn_Click(object who, EventArgs e){
+    private void ttl_hue_btn_Click(object who, EventArgs e){
         ImageTab d = (ImageTab)(tab_control.SelectedTab);
         d.pc.Image = (Image)previewForm.picture1.Image.Tag;
         (previewForm.button1.FindForm()).Close();
@@ -138,8 +138,8 @@ partial class simple_edit : Form
                 Image img = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_color_remapping_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_color_remapping_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_color_remapping_btn_Click);
                 Image oo1 = (Image) img;
                 Bitmap d = reform_24bppRgb(oo1);                 
                 byte[] k = new byte[256];
@@ -161,8 +161,8 @@ partial class simple_edit : Form
                 Bitmap k =  free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_color_remapping_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_color_remapping_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_color_remapping_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_color_remapping_btn_Click);
                                             
                 Bitmap d = reform_24bppRgb(p.pc.Image);
                 byte[] k1 = new byte[256];
@@ -197,7 +197,7 @@ partial class simple_edit : Form
             }
         }
 
-  private void klp_ttl_color_remapping_free_CheckedChanged(object who, EventArgs e){            
+  private void ttl_color_remapping_free_CheckedChanged(object who, EventArgs e){            
         if(previewForm.checkbox1.CheckState == CheckState.Unchecked){
             ImageTab p = (ImageTab)(tab_control.SelectedTab);
             p.pc.Invalidate();
@@ -235,7 +235,7 @@ partial class simple_edit : Form
     }
 }
 
-    private void klp_ttl_color_remapping_rect_CheckedChanged(object who, EventArgs e){            
+    private void ttl_color_remapping_rect_CheckedChanged(object who, EventArgs e){            
         if(previewForm.checkbox1.CheckState == CheckState.Unchecked){
             ImageTab p = (ImageTab)(tab_control.SelectedTab);
             Bitmap aa = rect_checkchange();
@@ -268,7 +268,7 @@ partial class simple_edit : Form
     }
 }
 
-    private void klp_ttl_color_remapping_btn_Click(object who, EventArgs e){
+    private void ttl_color_remapping_btn_Click(object who, EventArgs e){
         ImageTab d = (ImageTab)(tab_control.SelectedTab);
         d.pc.Image = (Image)previewForm.picture1.Image.Tag;
         (previewForm.button1.FindForm()).Close();
@@ -284,8 +284,8 @@ partial class simple_edit : Form
                 Image img = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_convolution_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_convolution_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_convolution_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_convolution_btn_Click);
                 Image oo1 = (Image) img;
                 Bitmap d = reform_24bppRgb(oo1);                 
                 int[,] k = {{-2, -1, 0}, {-1, 1, 1}, {0, 1, 2}};
@@ -305,8 +305,8 @@ partial class simple_edit : Form
                 Bitmap k =  free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_convolution_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_convolution_btn_Click);                
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_convolution_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_convolution_btn_Click);                
                 Bitmap d = reform_24bppRgb(p.pc.Image);
                  int[,] k1 = {{-2, -1, 0}, {-1, 1, 1}, {0, 1, 2}};
                 AForge.Imaging.Filters.TexturedFilter tf = new AForge.Imaging.Filters.TexturedFilter(new TextileTexture(), 
@@ -336,7 +336,7 @@ partial class simple_edit : Form
             }
         }
 
-  private void klp_ttl_convolution_free_CheckedChanged(object who, EventArgs e){            
+  private void ttl_convolution_free_CheckedChanged(object who, EventArgs e){            
         if(previewForm.checkbox1.CheckState == CheckState.Unchecked){
             ImageTab p = (ImageTab)(tab_control.SelectedTab);
             p.pc.Invalidate();
@@ -368,7 +368,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_ttl_convolution_rect_CheckedChanged(object who, EventArgs e){            
+    private void ttl_convolution_rect_CheckedChanged(object who, EventArgs e){            
         if(previewForm.checkbox1.CheckState == CheckState.Unchecked){
             ImageTab p = (ImageTab)(tab_control.SelectedTab);
             Bitmap aa = rect_checkchange();
@@ -396,7 +396,7 @@ new Convolution(k, 5));
     }
 }
 
-    private void klp_ttl_convolution_btn_Click(object who, EventArgs e){
+    private void ttl_convolution_btn_Click(object who, EventArgs e){
         ImageTab d = (ImageTab)(tab_control.SelectedTab);
         d.pc.Image = (Image)previewForm.picture1.Image.Tag;
         (previewForm.button1.FindForm()).Close();
@@ -412,8 +412,8 @@ new Convolution(k, 5));
                 Image img = rct_selection.selected_image();
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_gama_correction_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_gama_correction_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_gama_correction_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_gama_correction_btn_Click);
                 Image oo1 = (Image) img;
                 Bitmap d = reform_24bppRgb(oo1);                 
 
@@ -432,8 +432,8 @@ new Convolution(k, 5));
                 Bitmap k =  free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_gama_correction_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_gama_correction_btn_Click);                
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_gama_correction_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_gama_correction_btn_Click);                
                 Bitmap d = reform_24bppRgb(p.pc.Image);
                     
                 AForge.Imaging.Filters.TexturedFilter tf = new AForge.Imaging.Filters.TexturedFilter(new TextileTexture(), new GammaCorrection(0.5));
@@ -462,7 +462,7 @@ new GammaCorrection(0.5));
             }
         }
 
-  private void klp_ttl_gama_correction_free_CheckedChanged(object who, EventArgs e){            
+  private void ttl_gama_correction_free_CheckedChanged(object who, EventArgs e){            
         if(previewForm.checkbox1.CheckState == CheckState.Unchecked){
             ImageTab p = (ImageTab)(tab_control.SelectedTab);
             p.pc.Invalidate();

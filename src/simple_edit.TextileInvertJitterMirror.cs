@@ -11,7 +11,7 @@ using AForge.Math;
 
 partial class simple_edit : Form
 {
-	void klp_ttl_gama_correction_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_gama_correction_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -62,7 +62,7 @@ partial class simple_edit : Form
 	}
 
 
-	void klp_ttl_gama_correction_btn_Click(object who, EventArgs e)
+	void ttl_gama_correction_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
 		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -90,8 +90,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged+= new EventHandler(klp_ttl_invert_rect_CheckedChanged);
-				previewForm.button1.Click+= new EventHandler(klp_ttl_invert_btn_Click);
+				previewForm.checkbox1.CheckedChanged+= new EventHandler(ttl_invert_rect_CheckedChanged);
+				previewForm.button1.Click+= new EventHandler(ttl_invert_btn_Click);
 
 				Image chop_pic = crop_pic;
 
@@ -132,8 +132,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_invert_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_ttl_invert_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_invert_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(ttl_invert_btn_Click);
 
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 
@@ -176,7 +176,7 @@ partial class simple_edit : Form
 
 
 
-	void klp_ttl_invert_free_CheckedChanged(object who, EventArgs e)
+	void ttl_invert_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -232,7 +232,7 @@ partial class simple_edit : Form
 
 
 
-	void klp_ttl_invert_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_invert_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -281,7 +281,7 @@ partial class simple_edit : Form
 	}
 
 
-	void klp_ttl_invert_btn_Click(object who, EventArgs e)
+	void ttl_invert_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
 		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -309,8 +309,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged+= new EventHandler(klp_ttl_jitter_rect_CheckedChanged);
-				previewForm.button1.Click+= new EventHandler(klp_ttl_jitter_btn_Click);
+				previewForm.checkbox1.CheckedChanged+= new EventHandler(ttl_jitter_rect_CheckedChanged);
+				previewForm.button1.Click+= new EventHandler(ttl_jitter_btn_Click);
 
 				Image chop_pic = crop_pic;
 
@@ -351,8 +351,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_jitter_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_ttl_jitter_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_jitter_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(ttl_jitter_btn_Click);
 
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 
@@ -395,7 +395,7 @@ partial class simple_edit : Form
 
 
 
-	void klp_ttl_jitter_free_CheckedChanged(object who, EventArgs e)
+	void ttl_jitter_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -451,7 +451,7 @@ partial class simple_edit : Form
 
 
 
-	void klp_ttl_jitter_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_jitter_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -502,7 +502,7 @@ partial class simple_edit : Form
 	}
 
 
-	void klp_ttl_jitter_btn_Click(object who, EventArgs e)
+	void ttl_jitter_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
 		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -530,8 +530,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged+= new EventHandler(klp_ttl_mirror_rect_CheckedChanged);
-				previewForm.button1.Click+= new EventHandler(klp_ttl_mirror_btn_Click);
+				previewForm.checkbox1.CheckedChanged+= new EventHandler(ttl_mirror_rect_CheckedChanged);
+				previewForm.button1.Click+= new EventHandler(ttl_mirror_btn_Click);
 
 				Image chop_pic = crop_pic;
 
@@ -572,8 +572,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_mirror_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_ttl_mirror_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_mirror_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(ttl_mirror_btn_Click);
 
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 
@@ -616,7 +616,7 @@ partial class simple_edit : Form
 
 
 
-	void klp_ttl_mirror_free_CheckedChanged(object who, EventArgs e)
+	void ttl_mirror_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -672,7 +672,7 @@ partial class simple_edit : Form
 
 
 
-	void klp_ttl_mirror_rect_CheckedChanged(object who, EventArgs e)
+	void ttl_mirror_rect_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{
@@ -722,7 +722,7 @@ partial class simple_edit : Form
 	}
 
 
-	void klp_ttl_mirror_btn_Click(object who, EventArgs e)
+	void ttl_mirror_btn_Click(object who, EventArgs e)
 	{
 		ImageTabPage t = (ImageTabPage) tab_control.SelectedTab;
 		t.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -750,8 +750,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged+= new EventHandler(klp_ttl_oil_painting_rect_CheckedChanged);
-				previewForm.button1.Click+= new EventHandler(klp_ttl_oil_painting_btn_Click);
+				previewForm.checkbox1.CheckedChanged+= new EventHandler(ttl_oil_painting_rect_CheckedChanged);
+				previewForm.button1.Click+= new EventHandler(ttl_oil_painting_btn_Click);
 
 				Image chop_pic = crop_pic;
 
@@ -792,8 +792,8 @@ partial class simple_edit : Form
 
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
-				previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_oil_painting_free_CheckedChanged);
-				previewForm.button1.Click += new EventHandler(klp_ttl_oil_painting_btn_Click);
+				previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_oil_painting_free_CheckedChanged);
+				previewForm.button1.Click += new EventHandler(ttl_oil_painting_btn_Click);
 
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 
@@ -836,7 +836,7 @@ partial class simple_edit : Form
 
 
 
-	void klp_ttl_oil_painting_free_CheckedChanged(object who, EventArgs e)
+	void ttl_oil_painting_free_CheckedChanged(object who, EventArgs e)
 	{
 		if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
 		{

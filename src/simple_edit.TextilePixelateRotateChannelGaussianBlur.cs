@@ -5,7 +5,7 @@ using AForge.Imaging.Filters;
 using AForge.Imaging.Textures;
 partial class simple_edit : Form
 {
-    private void klp_ttl_oil_painting_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_oil_painting_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -31,7 +31,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(rsz);
         }
     }
-    private void klp_ttl_oil_painting_btn_Click(object who, EventArgs e)
+    private void ttl_oil_painting_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
         tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -51,8 +51,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_pixelate_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_pixelate_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_pixelate_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_pixelate_btn_Click);
                 Image ss = image1;
                 Bitmap inpt = reform_24bppRgb(ss);
                 TexturedFilter texFilter = new TexturedFilter(new TextileTexture(), new AForge.Imaging.Filters.Pixellate());
@@ -72,8 +72,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_pixelate_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_pixelate_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_pixelate_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_pixelate_btn_Click);
                 Bitmap imgg = reform_24bppRgb(tb.Picture.Image);
                 TexturedFilter region_filter = new TexturedFilter(new TextileTexture(), new Pixellate());
                 Bitmap img1 = region_filter.Apply(reform_24bppRgb(imgg));
@@ -96,7 +96,7 @@ partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_ttl_pixelate_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_pixelate_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -122,7 +122,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(outimg);
         }
     }
-    private void klp_ttl_pixelate_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_pixelate_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -148,7 +148,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(rsz);
         }
     }
-    private void klp_ttl_pixelate_btn_Click(object who, EventArgs e)
+    private void ttl_pixelate_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
         tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -170,8 +170,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_rotate_channel_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_rotate_channel_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_rotate_channel_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_rotate_channel_btn_Click);
                 Image ss = image1;
                 Bitmap inpt = reform_24bppRgb(ss);
                 TexturedFilter texFilter = new TexturedFilter(new TextileTexture(), new RotateChannels());
@@ -191,8 +191,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_rotate_channel_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_rotate_channel_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_rotate_channel_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_rotate_channel_btn_Click);
                 Bitmap imgg = reform_24bppRgb(tb.Picture.Image);
                 TexturedFilter region_filter = new TexturedFilter(new TextileTexture(), new RotateChannels());
                 Bitmap img1 = region_filter.Apply(reform_24bppRgb(imgg));
@@ -215,7 +215,7 @@ partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_ttl_rotate_channel_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_rotate_channel_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -241,7 +241,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(outimg);
         }
     }
-    private void klp_ttl_rotate_channel_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_rotate_channel_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -267,7 +267,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(rsz);
         }
     }
-    private void klp_ttl_rotate_channel_btn_Click(object who, EventArgs e)
+    private void ttl_rotate_channel_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
         tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -288,8 +288,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_gaussian_blur_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_gaussian_blur_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_gaussian_blur_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_gaussian_blur_btn_Click);
                 Image ss = image1;
                 Bitmap inpt = reform_24bppRgb(ss);
                 TexturedFilter texFilter = new TexturedFilter(new TextileTexture(), new AForge.Imaging.Filters.GaussianBlur(0.5));
@@ -309,8 +309,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_gaussian_blur_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_gaussian_blur_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_gaussian_blur_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_gaussian_blur_btn_Click);
 
                 Bitmap imgg = reform_24bppRgb(tb.Picture.Image);
                 TexturedFilter region_filter = new TexturedFilter(new TextileTexture(), new GaussianBlur(0.5));
@@ -335,7 +335,7 @@ partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_ttl_gaussian_blur_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_gaussian_blur_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -362,7 +362,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(outimg);
         }
     }
-    private void klp_ttl_gaussian_blur_rect_CheckedChanged(object who, EventArgs e)
+    private void ttl_gaussian_blur_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -388,7 +388,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(rsz);
         }
     }
-    private void klp_ttl_gaussian_blur_btn_Click(object who, EventArgs e)
+    private void ttl_gaussian_blur_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)this.tab_control.SelectedTab;
         tb.Picture.Image = (Image)previewForm.picture1.Image.Tag;
@@ -409,8 +409,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_extract_channel_rect_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_extract_channel_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_extract_channel_rect_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_extract_channel_btn_Click);
                 Image ss = image1;
                 Bitmap inpt = reform_24bppRgb(ss);
                 TexturedFilter texFilter = new TexturedFilter(new TextileTexture(), new AForge.Imaging.Filters.ExtractChannel());
@@ -430,8 +430,8 @@ partial class simple_edit : Form
 
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
-                previewForm.checkbox1.CheckedChanged += new EventHandler(klp_ttl_extract_channel_free_CheckedChanged);
-                previewForm.button1.Click += new EventHandler(klp_ttl_extract_channel_btn_Click);
+                previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_extract_channel_free_CheckedChanged);
+                previewForm.button1.Click += new EventHandler(ttl_extract_channel_btn_Click);
 
                 Bitmap imgg = reform_24bppRgb(tb.Picture.Image);
                 TexturedFilter region_filter = new TexturedFilter(new TextileTexture(), new ExtractChannel());
@@ -456,7 +456,7 @@ partial class simple_edit : Form
             MessageBox.Show("No Region Selected");
         }
     }
-    private void klp_ttl_extract_channel_free_CheckedChanged(object who, EventArgs e)
+    private void ttl_extract_channel_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {

@@ -9,7 +9,7 @@ using MSHTML;
     partial class simple_edit : Form
     {
 	
-		private void klp_wd_gaussian_blur_free_CheckedChanged(object who, EventArgs e)
+		private void wd_gaussian_blur_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
             	ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -33,7 +33,7 @@ using MSHTML;
 			} 
 			
 		}
-		private void klp_wd_gaussian_blur_rect_CheckedChanged(object who, EventArgs e)
+		private void wd_gaussian_blur_rect_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
 				ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -61,7 +61,7 @@ using MSHTML;
 		
 		
 		
-		private void klp_wd_gaussian_blur_btn_Click(object who, EventArgs e)
+		private void wd_gaussian_blur_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
 			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -82,8 +82,8 @@ using MSHTML;
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_extract_channel_rect_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(klp_wd_extract_channel_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_extract_channel_rect_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(wd_extract_channel_btn_Click);
                     Image transform_1 = ss;
                     Bitmap intermediate = reform_24bppRgb(transform_1);
                     TexturedFilter filter = new TexturedFilter(new WoodTexture(),new ExtractChannel());
@@ -106,8 +106,8 @@ using MSHTML;
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
-                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_extract_channel_free_CheckedChanged);
-                        previewDialog.button.Click += new System.EventHandler(klp_wd_extract_channel_btn_Click);                         
+                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_extract_channel_free_CheckedChanged);
+                        previewDialog.button.Click += new System.EventHandler(wd_extract_channel_btn_Click);                         
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new ExtractChannel());
                         Bitmap tmp = filter.Apply(reform_24bppRgb(intermediate));
@@ -128,7 +128,7 @@ using MSHTML;
             }
 		}
 		
-		private void klp_wd_extract_channel_free_CheckedChanged(object who, EventArgs e)
+		private void wd_extract_channel_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
             	ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -153,7 +153,7 @@ using MSHTML;
 			} 
 			
 		}
-		private void klp_wd_extract_channel_rect_CheckedChanged(object who, EventArgs e)
+		private void wd_extract_channel_rect_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
 				ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -183,7 +183,7 @@ using MSHTML;
 		
 		
 		
-		private void klp_wd_extract_channel_btn_Click(object who, EventArgs e)
+		private void wd_extract_channel_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
 			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -201,8 +201,8 @@ using MSHTML;
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_historigrame_rect_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(klp_wd_historigrame_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_historigrame_rect_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(wd_historigrame_btn_Click);
                     Image transform_1 = ss;
                     Bitmap intermediate = reform_24bppRgb(transform_1);
                     TexturedFilter filter = new TexturedFilter(new WoodTexture(),new HistogramEqualization());
@@ -225,8 +225,8 @@ using MSHTML;
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
-                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_historigrame_free_CheckedChanged);
-                        previewDialog.button.Click += new System.EventHandler(klp_wd_historigrame_btn_Click);
+                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_historigrame_free_CheckedChanged);
+                        previewDialog.button.Click += new System.EventHandler(wd_historigrame_btn_Click);
                         
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new HistogramEqualization());
@@ -248,7 +248,7 @@ using MSHTML;
                 }
             }
         }
-        private void klp_wd_historigrame_free_CheckedChanged(object who, EventArgs e)
+        private void wd_historigrame_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
             	ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -273,7 +273,7 @@ using MSHTML;
 			} 
 			
 		}
-		private void klp_wd_historigrame_rect_CheckedChanged(object who, EventArgs e)
+		private void wd_historigrame_rect_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
 				ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -300,7 +300,7 @@ using MSHTML;
 			
 		}
 		
-		private void klp_wd_historigrame_btn_Click(object who, EventArgs e)
+		private void wd_historigrame_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
 			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -320,8 +320,8 @@ using MSHTML;
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_saturation_rect_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(klp_wd_saturation_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_saturation_rect_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(wd_saturation_btn_Click);
                     
                     Image xiaoming = ss;
                     Bitmap er_gege = reform_24bppRgb(xiaoming);                    
@@ -345,8 +345,8 @@ using MSHTML;
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
-                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_saturation_free_CheckedChanged);
-                        previewDialog.button.Click += new System.EventHandler(klp_wd_saturation_btn_Click);                         
+                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_saturation_free_CheckedChanged);
+                        previewDialog.button.Click += new System.EventHandler(wd_saturation_btn_Click);                         
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(), new SaturationCorrection(0.5f));
                         Bitmap tmp = filter.Apply(reform_24bppRgb(intermediate));
@@ -367,7 +367,7 @@ using MSHTML;
                 }
             }
         }
-        private void klp_wd_saturation_free_CheckedChanged(object who, EventArgs e)
+        private void wd_saturation_free_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
             	ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -391,7 +391,7 @@ using MSHTML;
                 previewDialog.picture.Image = pic_size_small(out_free);
 			} 	
 		}
-		private void klp_wd_saturation_rect_CheckedChanged(object who, EventArgs e)
+		private void wd_saturation_rect_CheckedChanged(object who, EventArgs e)
 		{
 			if(previewDialog.checkbox.CheckState == CheckState.Unchecked){
 				ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
@@ -417,7 +417,7 @@ using MSHTML;
 			
 		}
 		
-		private void klp_wd_saturation_btn_Click(object who, EventArgs e)
+		private void wd_saturation_btn_Click(object who, EventArgs e)
 		{
 			ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
 			win.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -435,8 +435,8 @@ using MSHTML;
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_postarization_rect_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(klp_wd_postarization_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_postarization_rect_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(wd_postarization_btn_Click);
                     Image transform_1 = ss;
                     Bitmap intermediate = reform_24bppRgb(transform_1);
                     TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new SimplePosterization());
@@ -459,8 +459,8 @@ using MSHTML;
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
-                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(klp_wd_postarization_free_CheckedChanged);
-                        previewDialog.button.Click += new System.EventHandler(klp_wd_postarization_btn_Click);                         
+                        previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_postarization_free_CheckedChanged);
+                        previewDialog.button.Click += new System.EventHandler(wd_postarization_btn_Click);                         
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new SimplePosterization());
                         Bitmap tmp = filter.Apply(reform_24bppRgb(intermediate));

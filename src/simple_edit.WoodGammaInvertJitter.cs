@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 partial class simple_edit : System.Windows.Forms.Form
 {
-    private void klp_wd_convolution_free_CheckedChanged(object who, EventArgs e)
+    private void wd_convolution_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -43,7 +43,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_convolution_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_convolution_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -79,7 +79,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_convolution_btn_Click(object who, EventArgs e)
+    private void wd_convolution_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
         pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -100,8 +100,8 @@ partial class simple_edit : System.Windows.Forms.Form
             {
                 previewDialog = new SelectionOptionsForm();//实例化子窗口0
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_gama_correction_rect_CheckedChanged);
-                previewDialog.button.Click += new System.EventHandler(this.klp_wd_gama_correction_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_gama_correction_rect_CheckedChanged);
+                previewDialog.button.Click += new System.EventHandler(this.wd_gama_correction_btn_Click);
 
                 Image image;
                 image = source;
@@ -130,8 +130,8 @@ partial class simple_edit : System.Windows.Forms.Form
                 {
                     previewDialog = new SelectionOptionsForm();//实例化子窗口0
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_gama_correction_free_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(this.klp_wd_gama_correction_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_gama_correction_free_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(this.wd_gama_correction_btn_Click);
                     Bitmap temp2 = reform_24bppRgb(pag.Picture.Image);
 
                     AForge.Imaging.Filters.TexturedFilter filter_free = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), new AForge.Imaging.Filters.GammaCorrection(0.5));
@@ -156,7 +156,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_gama_correction_free_CheckedChanged(object who, EventArgs e)
+    private void wd_gama_correction_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -196,7 +196,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_gama_correction_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_gama_correction_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -231,7 +231,7 @@ partial class simple_edit : System.Windows.Forms.Form
 
     }
 
-    private void klp_wd_gama_correction_btn_Click(object who, EventArgs e)
+    private void wd_gama_correction_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
         pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -252,8 +252,8 @@ partial class simple_edit : System.Windows.Forms.Form
             {
                 previewDialog = new SelectionOptionsForm();//实例化子窗口0
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_invert_rect_CheckedChanged);
-                previewDialog.button.Click += new System.EventHandler(this.klp_wd_invert_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_invert_rect_CheckedChanged);
+                previewDialog.button.Click += new System.EventHandler(this.wd_invert_btn_Click);
 
                 Image image;
                 image = source;
@@ -282,8 +282,8 @@ partial class simple_edit : System.Windows.Forms.Form
                 {
                     previewDialog = new SelectionOptionsForm();//实例化子窗口0
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_invert_free_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(this.klp_wd_invert_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_invert_free_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(this.wd_invert_btn_Click);
                     Bitmap temp2 = reform_24bppRgb(pag.Picture.Image);
 
                     AForge.Imaging.Filters.TexturedFilter filter_free = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), new AForge.Imaging.Filters.Invert());
@@ -308,7 +308,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_invert_free_CheckedChanged(object who, EventArgs e)
+    private void wd_invert_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -348,7 +348,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_invert_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_invert_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -382,7 +382,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_invert_btn_Click(object who, EventArgs e)
+    private void wd_invert_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
         pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -403,8 +403,8 @@ partial class simple_edit : System.Windows.Forms.Form
             {
                 previewDialog = new SelectionOptionsForm();//实例化子窗口0
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_jitter_rect_CheckedChanged);
-                previewDialog.button.Click += new System.EventHandler(this.klp_wd_jitter_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_jitter_rect_CheckedChanged);
+                previewDialog.button.Click += new System.EventHandler(this.wd_jitter_btn_Click);
 
                 Image image;
                 image = source;
@@ -433,8 +433,8 @@ partial class simple_edit : System.Windows.Forms.Form
                 {
                     previewDialog = new SelectionOptionsForm();//实例化子窗口0
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_jitter_free_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(this.klp_wd_jitter_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_jitter_free_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(this.wd_jitter_btn_Click);
                     Bitmap temp2 = reform_24bppRgb(pag.Picture.Image);
 
                     AForge.Imaging.Filters.TexturedFilter filter_free = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), new AForge.Imaging.Filters.Jitter());
@@ -459,7 +459,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_jitter_free_CheckedChanged(object who, EventArgs e)
+    private void wd_jitter_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -499,7 +499,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_jitter_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_jitter_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -533,7 +533,7 @@ partial class simple_edit : System.Windows.Forms.Form
         }
     }
 
-    private void klp_wd_jitter_btn_Click(object who, EventArgs e)
+    private void wd_jitter_btn_Click(object who, EventArgs e)
     {
         ImageTabPage pag = (ImageTabPage)tab_control.SelectedTab;
         pag.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -554,8 +554,8 @@ partial class simple_edit : System.Windows.Forms.Form
             {
                 previewDialog = new SelectionOptionsForm();//实例化子窗口0
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_mirror_rect_CheckedChanged);
-                previewDialog.button.Click += new System.EventHandler(this.klp_wd_mirror_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_mirror_rect_CheckedChanged);
+                previewDialog.button.Click += new System.EventHandler(this.wd_mirror_btn_Click);
 
                 Image image;
                 image = source;
@@ -584,8 +584,8 @@ partial class simple_edit : System.Windows.Forms.Form
                 {
                     previewDialog = new SelectionOptionsForm();//实例化子窗口0
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.klp_wd_mirror_free_CheckedChanged);
-                    previewDialog.button.Click += new System.EventHandler(this.klp_wd_mirror_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new System.EventHandler(this.wd_mirror_free_CheckedChanged);
+                    previewDialog.button.Click += new System.EventHandler(this.wd_mirror_btn_Click);
                     Bitmap temp2 = reform_24bppRgb(pag.Picture.Image);
 
                     AForge.Imaging.Filters.TexturedFilter filter_free = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), new AForge.Imaging.Filters.Mirror(false, true));

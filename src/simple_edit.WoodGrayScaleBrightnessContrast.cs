@@ -13,7 +13,7 @@ using AForge.Imaging.Formats;
 partial class simple_edit : Form
 {
 
-	private void klp_ttl_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
+	private void ttl_salt_pepper_noise_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)
         {
@@ -39,7 +39,7 @@ partial class simple_edit : Form
             previewForm.picture1.Image = pic_size_small(image11);
         }
     }
-    private void klp_ttl_salt_pepper_noise_btn_Click(object who, EventArgs e)
+    private void ttl_salt_pepper_noise_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab; 
         tb.pc.Image = (Image)previewForm.picture1.Image.Tag; 
@@ -59,8 +59,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_gray_scale_rect_CheckedChanged);
-                previewDialog.button.Click += new EventHandler(klp_wd_gray_scale_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new EventHandler(wd_gray_scale_rect_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(wd_gray_scale_btn_Click);
                 Image image3 = image2;
                 Bitmap image4 = reform_24bppRgb(image3);
                 var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
@@ -84,8 +84,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_gray_scale_free_CheckedChanged);
-                    previewDialog.button.Click += new EventHandler(klp_wd_gray_scale_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new EventHandler(wd_gray_scale_free_CheckedChanged);
+                    previewDialog.button.Click += new EventHandler(wd_gray_scale_btn_Click);
                     Bitmap image3 = reform_24bppRgb(tb.pc.Image);
                     var filter = new TexturedFilter(new WoodTexture(), new Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
                     Bitmap image4 = filter.Apply(reform_24bppRgb(image3));
@@ -106,7 +106,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_gray_scale_free_CheckedChanged(object who, EventArgs e)
+    private void wd_gray_scale_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked) {
             ImageTab tb = (ImageTab)tab_control.SelectedTab;
@@ -129,7 +129,7 @@ partial class simple_edit : Form
         } 
     }
 
-    private void klp_wd_gray_scale_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_gray_scale_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -156,7 +156,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_gray_scale_btn_Click(object who, EventArgs e)
+    private void wd_gray_scale_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab;
         tb.pc.Image = (Image)previewDialog.picture.Image.Tag;
@@ -175,8 +175,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_brightness_rect_CheckedChanged);
-                previewDialog.button.Click += new EventHandler(klp_wd_brightness_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new EventHandler(wd_brightness_rect_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(wd_brightness_btn_Click);
                 Image image3 = image2;
                 Bitmap image4 = reform_24bppRgb(image3);
                 var filter = new TexturedFilter(new WoodTexture(), new BrightnessCorrection(0.5));
@@ -200,8 +200,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_brightness_free_CheckedChanged);
-                    previewDialog.button.Click += new EventHandler(klp_wd_brightness_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new EventHandler(wd_brightness_free_CheckedChanged);
+                    previewDialog.button.Click += new EventHandler(wd_brightness_btn_Click);
                     Bitmap image3 = reform_24bppRgb(tb.pc.Image);
                     var filter = new TexturedFilter(new WoodTexture(), new BrightnessCorrection(0.5));
                     Bitmap image4 = filter.Apply(reform_24bppRgb(image3));
@@ -222,7 +222,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_brightness_free_CheckedChanged(object who, EventArgs e)
+    private void wd_brightness_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -247,7 +247,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_brightness_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_brightness_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -274,7 +274,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_brightness_btn_Click(object who, EventArgs e)
+    private void wd_brightness_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab;
         tb.pc.Image = (Image)previewDialog.picture.Image.Tag;
@@ -293,8 +293,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_contrast_rect_CheckedChanged);
-                previewDialog.button.Click += new EventHandler(klp_wd_contrast_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new EventHandler(wd_contrast_rect_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(wd_contrast_btn_Click);
                 Image image3 = image2;
                 Bitmap image4 = reform_24bppRgb(image3);
                 var filter = new TexturedFilter(new WoodTexture(), new ContrastCorrection(0.5));
@@ -318,8 +318,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_contrast_free_CheckedChanged);
-                    previewDialog.button.Click += new EventHandler(klp_wd_contrast_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new EventHandler(wd_contrast_free_CheckedChanged);
+                    previewDialog.button.Click += new EventHandler(wd_contrast_btn_Click);
                     Bitmap image3 = reform_24bppRgb(tb.pc.Image);
                     var filter = new TexturedFilter(new WoodTexture(), new ContrastCorrection(0.5));
                     Bitmap image4 = filter.Apply(reform_24bppRgb(image3));
@@ -340,7 +340,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_contrast_free_CheckedChanged(object who, EventArgs e)
+    private void wd_contrast_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -365,7 +365,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_contrast_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_contrast_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -392,7 +392,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_contrast_btn_Click(object who, EventArgs e)
+    private void wd_contrast_btn_Click(object who, EventArgs e)
     {
         ImageTab tb = (ImageTab)tab_control.SelectedTab;
         tb.pc.Image = (Image)previewDialog.picture.Image.Tag;
@@ -411,8 +411,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_sharpen_rect_CheckedChanged);
-                previewDialog.button.Click += new EventHandler(klp_wd_sharpen_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new EventHandler(wd_sharpen_rect_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(wd_sharpen_btn_Click);
                 Image image3 = image2;
                 Bitmap image4 = reform_24bppRgb(image3);
                 var filter = new TexturedFilter(new WoodTexture(), new Sharpen());
@@ -436,8 +436,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_sharpen_free_CheckedChanged);
-                    previewDialog.button.Click += new EventHandler(klp_wd_sharpen_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new EventHandler(wd_sharpen_free_CheckedChanged);
+                    previewDialog.button.Click += new EventHandler(wd_sharpen_btn_Click);
                     Bitmap image3 = reform_24bppRgb(tb.pc.Image);
                     var filter = new TexturedFilter(new WoodTexture(), new Sharpen());
                     Bitmap image4 = filter.Apply(reform_24bppRgb(image3));
@@ -458,7 +458,7 @@ partial class simple_edit : Form
         }
     }
 
-    private void klp_wd_sharpen_free_CheckedChanged(object who, EventArgs e)
+    private void wd_sharpen_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {

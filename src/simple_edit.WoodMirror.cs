@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 partial class simple_edit : Form
 {
-    private void klp_wd_mirror_free_CheckedChanged(object who, EventArgs e)
+    private void wd_mirror_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -31,7 +31,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(pc_filled_img);
         }
     }
-    private void klp_wd_mirror_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_mirror_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -60,7 +60,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(img4);
         }
     }
-    private void klp_wd_mirror_btn_Click(object who, EventArgs e)
+    private void wd_mirror_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
         tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 partial class simple_edit : Form
  {
 
-    private void klp_wd_postarization_free_CheckedChanged(
+    private void wd_postarization_free_CheckedChanged(
         object who,
         EventArgs e)
     {
@@ -52,7 +52,7 @@ partial class simple_edit : Form
 
     }
 
-    private void klp_wd_postarization_rect_CheckedChanged(
+    private void wd_postarization_rect_CheckedChanged(
        object who,
        EventArgs e)
     {
@@ -108,7 +108,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_wd_postarization_btn_Click(object who, EventArgs e)
+    private void wd_postarization_btn_Click(object who, EventArgs e)
     {
         ImageTabPage df = tab_control.SelectedTab as ImageTabPage;
         df.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -139,8 +139,8 @@ partial class simple_edit : Form
 
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_salt_pepper_noise_rect_CheckedChanged);
-                previewDialog.button.Click += new EventHandler(klp_wd_salt_pepper_noise_btn_Click);
+                previewDialog.checkbox.CheckedChanged += new EventHandler(wd_salt_pepper_noise_rect_CheckedChanged);
+                previewDialog.button.Click += new EventHandler(wd_salt_pepper_noise_btn_Click);
                 Image img = mc;
                 Bitmap mz = reform_24bppRgb(img);
 
@@ -179,8 +179,8 @@ partial class simple_edit : Form
 
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += new EventHandler(klp_wd_salt_pepper_noise_free_CheckedChanged);
-                    previewDialog.button.Click += new EventHandler(klp_wd_salt_pepper_noise_btn_Click);
+                    previewDialog.checkbox.CheckedChanged += new EventHandler(wd_salt_pepper_noise_free_CheckedChanged);
+                    previewDialog.button.Click += new EventHandler(wd_salt_pepper_noise_btn_Click);
                     Bitmap b = reform_24bppRgb(df.Picture.Image);
                     AForge.Imaging.Filters.TexturedFilter pz = new
                         AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.WoodTexture(),
@@ -219,7 +219,7 @@ partial class simple_edit : Form
 
 
 
-    private void klp_wd_salt_pepper_noise_free_CheckedChanged(
+    private void wd_salt_pepper_noise_free_CheckedChanged(
         object who,
         EventArgs e)
     {
@@ -269,7 +269,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_wd_salt_pepper_noise_rect_CheckedChanged(
+    private void wd_salt_pepper_noise_rect_CheckedChanged(
        object who,
        EventArgs e)
     {
@@ -325,7 +325,7 @@ partial class simple_edit : Form
     }
 
 
-    private void klp_wd_salt_pepper_noise_btn_Click(object who, EventArgs e)
+    private void wd_salt_pepper_noise_btn_Click(object who, EventArgs e)
     {
         ImageTabPage df = tab_control.SelectedTab as ImageTabPage;
         df.Picture.Image = (Image)previewDialog.picture.Image.Tag;

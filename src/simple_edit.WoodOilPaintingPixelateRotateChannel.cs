@@ -17,8 +17,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += klp_wd_oil_painting_rect_CheckedChanged;
-                previewDialog.button.Click += klp_wd_oil_painting_btn_Click;
+                previewDialog.checkbox.CheckedChanged += wd_oil_painting_rect_CheckedChanged;
+                previewDialog.button.Click += wd_oil_painting_btn_Click;
                 Image img2 = rect_img;
                 Image input_img = img2;
                 Bitmap image_0 = reform_24bppRgb(input_img);
@@ -43,8 +43,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += klp_wd_oil_painting_free_CheckedChanged;
-                    previewDialog.button.Click += klp_wd_oil_painting_btn_Click;
+                    previewDialog.checkbox.CheckedChanged += wd_oil_painting_free_CheckedChanged;
+                    previewDialog.button.Click += wd_oil_painting_btn_Click;
                     Bitmap reform_img_1 = reform_24bppRgb(tab.Picture.Image);
                     OilPainting filter = new OilPainting();
                     var filter1 = new TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), filter);
@@ -67,7 +67,7 @@ partial class simple_edit : Form
             }
         }
     }
-    private void klp_wd_oil_painting_free_CheckedChanged(object who, EventArgs e)
+    private void wd_oil_painting_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -93,7 +93,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(pc_filled_img);
         }
     }
-    private void klp_wd_oil_painting_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_oil_painting_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -122,7 +122,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(img4);
         }
     }
-    private void klp_wd_oil_painting_btn_Click(object who, EventArgs e)
+    private void wd_oil_painting_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
         tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -140,8 +140,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += klp_wd_pixelate_rect_CheckedChanged;
-                previewDialog.button.Click += klp_wd_pixelate_btn_Click;
+                previewDialog.checkbox.CheckedChanged += wd_pixelate_rect_CheckedChanged;
+                previewDialog.button.Click += wd_pixelate_btn_Click;
                 Image img2 = rect_img;
                 Image input_img = img2;
                 Bitmap image_0 = reform_24bppRgb(input_img);
@@ -166,8 +166,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += klp_wd_pixelate_free_CheckedChanged;
-                    previewDialog.button.Click += klp_wd_pixelate_btn_Click;
+                    previewDialog.checkbox.CheckedChanged += wd_pixelate_free_CheckedChanged;
+                    previewDialog.button.Click += wd_pixelate_btn_Click;
                     Bitmap reform_img_1 = reform_24bppRgb(tab.Picture.Image);
                     Pixellate filter = new Pixellate();
                     var filter1 = new TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), filter);
@@ -190,7 +190,7 @@ partial class simple_edit : Form
             }
         }
     }
-    private void klp_wd_pixelate_free_CheckedChanged(object who, EventArgs e)
+    private void wd_pixelate_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -216,7 +216,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(pc_filled_img);
         }
     }
-    private void klp_wd_pixelate_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_pixelate_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -245,7 +245,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(img4);
         }
     }
-    private void klp_wd_pixelate_btn_Click(object who, EventArgs e)
+    private void wd_pixelate_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
         tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -263,8 +263,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += klp_wd_rotate_channel_rect_CheckedChanged;
-                previewDialog.button.Click += klp_wd_rotate_channel_btn_Click;
+                previewDialog.checkbox.CheckedChanged += wd_rotate_channel_rect_CheckedChanged;
+                previewDialog.button.Click += wd_rotate_channel_btn_Click;
                 Image img2 = rect_img;
                 Image input_img = img2;
                 Bitmap image_0 = reform_24bppRgb(input_img);
@@ -289,8 +289,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += klp_wd_rotate_channel_free_CheckedChanged;
-                    previewDialog.button.Click += klp_wd_rotate_channel_btn_Click;
+                    previewDialog.checkbox.CheckedChanged += wd_rotate_channel_free_CheckedChanged;
+                    previewDialog.button.Click += wd_rotate_channel_btn_Click;
                     Bitmap reform_img_1 = reform_24bppRgb(tab.Picture.Image);
                     RotateChannels filter = new RotateChannels();
                     var filter1 = new TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), filter);
@@ -313,7 +313,7 @@ partial class simple_edit : Form
             }
         }
     }
-    private void klp_wd_rotate_channel_free_CheckedChanged(object who, EventArgs e)
+    private void wd_rotate_channel_free_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -339,7 +339,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(pc_filled_img);
         }
     }
-    private void klp_wd_rotate_channel_rect_CheckedChanged(object who, EventArgs e)
+    private void wd_rotate_channel_rect_CheckedChanged(object who, EventArgs e)
     {
         if (previewDialog.checkbox.CheckState == CheckState.Unchecked)
         {
@@ -368,7 +368,7 @@ partial class simple_edit : Form
             previewDialog.picture.Image = pic_size_small(img4);
         }
     }
-    private void klp_wd_rotate_channel_btn_Click(object who, EventArgs e)
+    private void wd_rotate_channel_btn_Click(object who, EventArgs e)
     {
         var tab = (ImageTabPage)tab_control.SelectedTab;
         tab.Picture.Image = (Image)previewDialog.picture.Image.Tag;
@@ -386,8 +386,8 @@ partial class simple_edit : Form
             {
                 previewDialog = new SelectionOptionsForm();
                 previewDialog.ShowInTaskbar = false;
-                previewDialog.checkbox.CheckedChanged += klp_wd_gaussian_blur_rect_CheckedChanged;
-                previewDialog.button.Click += klp_wd_gaussian_blur_btn_Click;
+                previewDialog.checkbox.CheckedChanged += wd_gaussian_blur_rect_CheckedChanged;
+                previewDialog.button.Click += wd_gaussian_blur_btn_Click;
                 Image img2 = rect_img;
                 Image input_img = img2;
                 Bitmap image_0 = reform_24bppRgb(input_img);
@@ -412,8 +412,8 @@ partial class simple_edit : Form
                 {
                     previewDialog = new SelectionOptionsForm();
                     previewDialog.ShowInTaskbar = false;
-                    previewDialog.checkbox.CheckedChanged += klp_wd_gaussian_blur_free_CheckedChanged;
-                    previewDialog.button.Click += klp_wd_gaussian_blur_btn_Click;
+                    previewDialog.checkbox.CheckedChanged += wd_gaussian_blur_free_CheckedChanged;
+                    previewDialog.button.Click += wd_gaussian_blur_btn_Click;
                     Bitmap reform_img_1 = reform_24bppRgb(tab.Picture.Image);
                     GaussianBlur filter = new GaussianBlur(0.5);
                     var filter1 = new TexturedFilter(new AForge.Imaging.Textures.WoodTexture(), filter);

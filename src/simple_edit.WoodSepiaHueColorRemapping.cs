@@ -11,7 +11,7 @@ using AForge.Math;
 
 partial class simple_edit : Form
 {
- void klp_wd_sharpen_rect_CheckedChanged(Object who, EventArgs e) {
+ void wd_sharpen_rect_CheckedChanged(Object who, EventArgs e) {
          if (previewDialog.checkbox.CheckState==CheckState.Unchecked) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
@@ -39,7 +39,7 @@ partial class simple_edit : Form
 		 	previewDialog.picture.Image = (Image)pic_size_small(MyImage);  		 	 
          }
     }
- void klp_wd_sharpen_btn_Click(Object who, EventArgs e) {
+ void wd_sharpen_btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
             page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
             previewDialog.button.FindForm().Close();
@@ -53,8 +53,8 @@ partial class simple_edit : Form
             	  if (selected != null || selected.Width > 0 || selected.Height >0  ) { 
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_sepia_rect_CheckedChanged);
-        	  	  previewDialog.button.Click += new EventHandler(klp_wd_sepia_btn_Click); //결과 반영버튼 handler 등록  	     	 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_sepia_rect_CheckedChanged);
+        	  	  previewDialog.button.Click += new EventHandler(wd_sepia_btn_Click); //결과 반영버튼 handler 등록  	     	 
         		  Image selected_image =selected ;
         		  Bitmap MyBitmap0=reform_24bppRgb(selected_image) ;
 
@@ -76,15 +76,15 @@ partial class simple_edit : Form
 	 	  if (selected != null || free_selection.GetPointListBounds(free_selection.points).Width > 0    ) { 
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_sepia_free_CheckedChanged);
-                	  previewDialog.button.Click += new EventHandler(klp_wd_sepia_btn_Click) ; 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_sepia_free_CheckedChanged);
+                	  previewDialog.button.Click += new EventHandler(wd_sepia_btn_Click) ; 
 			  Bitmap MyBitmap0 = reform_24bppRgb(page.Picture.Image);
 
 			  TexturedFilter Textured = new TexturedFilter(new WoodTexture(), new Sepia()) ; //sepia rendering 스타일 적용
         		  Bitmap MyBitmap = Textured.Apply(reform_24bppRgb(MyBitmap0)) ; 
 		 	  Bitmap selectedArea = free_selection.GetSelectedAreaImage(MyBitmap, Color.Transparent,free_selection.points) ; 
-		 	  Bitmap klp_MyBitmap2 = output_free(MyBitmap0,selectedArea);
-        		  previewDialog.picture.Image =(Image)pic_size_small(klp_MyBitmap2);  		 	 
+		 	  Bitmap combined = output_free(MyBitmap0,selectedArea);
+        		  previewDialog.picture.Image =pic_size_small(combined);  		 	 
         		  previewDialog.ShowDialog(); //포커스 고정
 	    }
          
@@ -98,7 +98,7 @@ partial class simple_edit : Form
 	}
 }
    } 
- void klp_wd_sepia_free_CheckedChanged(Object who, EventArgs e) {
+ void wd_sepia_free_CheckedChanged(Object who, EventArgs e) {
          if (previewDialog.checkbox.CheckState==CheckState.Unchecked) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
             page.Picture.Invalidate(); 
@@ -107,8 +107,8 @@ partial class simple_edit : Form
             	  TexturedFilter Textured = new TexturedFilter(new WoodTexture(), new Sepia()) ; //sepia rendering 스타일 적용
         	  Bitmap MyBitmap = Textured.Apply(reform_24bppRgb(MyBitmap2)) ; 
 		 	Bitmap selectedArea = free_selection.GetSelectedAreaImage(MyBitmap, Color.Transparent,free_selection.points) ; 
-		 	Bitmap klp_MyBitmap2 = output_free(MyBitmap2,selectedArea);
-        	  previewDialog.picture.Image =(Image)pic_size_small(klp_MyBitmap2);  		 	 
+		 	Bitmap combined = output_free(MyBitmap2,selectedArea);
+        	  previewDialog.picture.Image =pic_size_small(combined);  		 	 
          }
 
           if (previewDialog.checkbox.CheckState==CheckState.Checked) {
@@ -124,7 +124,7 @@ partial class simple_edit : Form
          }
     }
 
-    void klp_wd_sepia_rect_CheckedChanged(Object who, EventArgs e) {
+    void wd_sepia_rect_CheckedChanged(Object who, EventArgs e) {
          if (previewDialog.checkbox.CheckState==CheckState.Unchecked) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
@@ -153,7 +153,7 @@ partial class simple_edit : Form
 		 	previewDialog.picture.Image = (Image)pic_size_small(MyImage);  		 	 
          }
     }
- void klp_wd_sepia_btn_Click(Object who, EventArgs e) {
+ void wd_sepia_btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
             page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
@@ -169,8 +169,8 @@ partial class simple_edit : Form
             	  if (selected != null || selected.Width > 0 || selected.Height >0  ) { 
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_hue_rect_CheckedChanged);
-        	  	  previewDialog.button.Click += new EventHandler(klp_wd_hue_btn_Click); //결과 반영버튼 handler 등록  	     	 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_hue_rect_CheckedChanged);
+        	  	  previewDialog.button.Click += new EventHandler(wd_hue_btn_Click); //결과 반영버튼 handler 등록  	     	 
         		  Image selected_image =selected ;
         		  Bitmap MyBitmap0=reform_24bppRgb(selected_image) ;
 
@@ -192,15 +192,15 @@ partial class simple_edit : Form
 	 	  if (selected != null || free_selection.GetPointListBounds(free_selection.points).Width > 0    ) { 
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_hue_free_CheckedChanged);
-                	  previewDialog.button.Click += new EventHandler(klp_wd_hue_btn_Click) ; 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_hue_free_CheckedChanged);
+                	  previewDialog.button.Click += new EventHandler(wd_hue_btn_Click) ; 
 			  Bitmap MyBitmap0 = reform_24bppRgb(page.Picture.Image);
 
 			  TexturedFilter Textured = new TexturedFilter(new WoodTexture(), new HueModifier(500)) ;
         		  Bitmap MyBitmap = Textured.Apply(reform_24bppRgb(MyBitmap0)) ; 
 		 	  Bitmap selectedArea = free_selection.GetSelectedAreaImage(MyBitmap, Color.Transparent,free_selection.points) ; 
-		 	  Bitmap klp_MyBitmap2 = output_free(MyBitmap0,selectedArea);
-        		  previewDialog.picture.Image =(Image)pic_size_small(klp_MyBitmap2);  		 	 
+		 	  Bitmap combined = output_free(MyBitmap0,selectedArea);
+        		  previewDialog.picture.Image =pic_size_small(combined);  		 	 
         		  previewDialog.ShowDialog(); //포커스 고정
 	    }
          
@@ -214,7 +214,7 @@ partial class simple_edit : Form
 	}
 }
    } 
- void klp_wd_hue_free_CheckedChanged(Object who, EventArgs e) {
+ void wd_hue_free_CheckedChanged(Object who, EventArgs e) {
          if (previewDialog.checkbox.CheckState==CheckState.Unchecked) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
             page.Picture.Invalidate(); 
@@ -223,8 +223,8 @@ partial class simple_edit : Form
             	  TexturedFilter Textured = new TexturedFilter(new WoodTexture(), new HueModifier(500)) ;
         	  Bitmap MyBitmap = Textured.Apply(reform_24bppRgb(MyBitmap2)) ; 
 		 	Bitmap selectedArea = free_selection.GetSelectedAreaImage(MyBitmap, Color.Transparent,free_selection.points) ; 
-		 	Bitmap klp_MyBitmap2 = output_free(MyBitmap2,selectedArea);
-        	  previewDialog.picture.Image =(Image)pic_size_small(klp_MyBitmap2);  		 	 
+		 	Bitmap combined = output_free(MyBitmap2,selectedArea);
+        	  previewDialog.picture.Image =pic_size_small(combined);  		 	 
          }
 
           if (previewDialog.checkbox.CheckState==CheckState.Checked) {
@@ -240,7 +240,7 @@ partial class simple_edit : Form
          }
     }
 
-    void klp_wd_hue_rect_CheckedChanged(Object who, EventArgs e) {
+    void wd_hue_rect_CheckedChanged(Object who, EventArgs e) {
          if (previewDialog.checkbox.CheckState==CheckState.Unchecked) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
@@ -270,7 +270,7 @@ partial class simple_edit : Form
          }
     }
 
- void klp_wd_hue_btn_Click(Object who, EventArgs e) {
+ void wd_hue_btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
             page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
@@ -290,8 +290,8 @@ void wd_color_remapping_Click(Object who,EventArgs e){
 			}
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_color_remapping__rect_CheckedChanged);
-                	  previewDialog.button.Click += new EventHandler(klp_wd_color_remapping__btn_Click); //결과 반영버튼 handler 등록 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_color_remapping_rect_CheckedChanged);
+                	  previewDialog.button.Click += new EventHandler(wd_color_remapping_btn_Click); //결과 반영버튼 handler 등록 
 			  Image selected_image = selected ;
 			  Bitmap MyBitmap0 = reform_24bppRgb(selected_image) ; 
 			  
@@ -318,15 +318,15 @@ void wd_color_remapping_Click(Object who,EventArgs e){
 
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_color_remapping__free_CheckedChanged);
-                	  previewDialog.button.Click += new EventHandler(klp_wd_color_remapping__btn_Click); //결과 반영버튼 handler 등록 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_color_remapping_free_CheckedChanged);
+                	  previewDialog.button.Click += new EventHandler(wd_color_remapping_btn_Click); //결과 반영버튼 handler 등록 
 			  Bitmap MyBitmap0 = reform_24bppRgb(page.Picture.Image);
 			  
 		  	  TexturedFilter Textured = new TexturedFilter(new WoodTexture(), new ColorRemapping(pixelValues,pixelValues,pixelValues)) ;
                 	  Bitmap MyBitmap = Textured.Apply(reform_24bppRgb(MyBitmap0)) ; 
 		 	  Bitmap selectedArea = free_selection.GetSelectedAreaImage(MyBitmap, Color.Transparent,free_selection.points) ; 
-		 	  Bitmap klp_MyBitmap2 = output_free(MyBitmap0,selectedArea);
-			  previewDialog.picture.Image = (Image)pic_size_small(klp_MyBitmap2) ;
+		 	  Bitmap combined = output_free(MyBitmap0,selectedArea);
+			  previewDialog.picture.Image = pic_size_small(combined) ;
 			  previewDialog.ShowDialog() ; //모달창로 고정
 		}
          
@@ -344,7 +344,7 @@ void wd_color_remapping_Click(Object who,EventArgs e){
 	}
 }
    } 
- void klp_wd_color_remapping__free_CheckedChanged(Object who, EventArgs e) {
+ void wd_color_remapping_free_CheckedChanged(Object who, EventArgs e) {
          if (previewDialog.checkbox.CheckState==CheckState.Unchecked) {
 byte[] pixelValues = new byte[256] ; 
 			for(int i = 0 ;i<256;i++){
@@ -359,8 +359,8 @@ byte[] pixelValues = new byte[256] ;
         	Bitmap MyBitmap = Textured.Apply(reform_24bppRgb(MyBitmap2)) ; 
 
 		 	Bitmap selectedArea = free_selection.GetSelectedAreaImage(MyBitmap, Color.Transparent,free_selection.points) ; 
-		 	Bitmap klp_MyBitmap2 = output_free(MyBitmap2,selectedArea);
-        	  previewDialog.picture.Image =(Image)pic_size_small(klp_MyBitmap2);  		 	 
+		 	Bitmap combined = output_free(MyBitmap2,selectedArea);
+        	  previewDialog.picture.Image =pic_size_small(combined);  		 	 
          }
 
           if (previewDialog.checkbox.CheckState==CheckState.Checked) {
@@ -381,7 +381,7 @@ byte[] pixelValues = new byte[256] ;
          }
     }
 
- void klp_wd_color_remapping__rect_CheckedChanged(Object who, EventArgs e) {
+ void wd_color_remapping_rect_CheckedChanged(Object who, EventArgs e) {
          if (previewDialog.checkbox.CheckState==CheckState.Unchecked) {
 byte[] pixelValues = new byte[256] ; 
 			for(int i = 0 ;i<256;i++){
@@ -418,7 +418,7 @@ byte[] pixelValues = new byte[256] ;
 		 	previewDialog.picture.Image = (Image)pic_size_small(MyImage);  		 	 
          }
     }
- void klp_wd_color_remapping__btn_Click(Object who, EventArgs e) {
+ void wd_color_remapping_btn_Click(Object who, EventArgs e) {
             ImageTabPage page= (ImageTabPage)(tab_control.SelectedTab); //tab_control의 선택된 tab을 할당할 임시변수
 
             page.Picture.Image = (Image)previewDialog.picture.Image.Tag ; 
@@ -435,8 +435,8 @@ void wd_convolution_Click(Object who,EventArgs e){
 			int[,] kernel= { { -2, -1, 0 }, { -1, 1,1 }, { 0, 1, 2 } };
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_convolution_rect_CheckedChanged);
-                	  previewDialog.button.Click += new EventHandler(klp_wd_convolution_btn_Click); //결과 반영버튼 handler 등록 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_convolution_rect_CheckedChanged);
+                	  previewDialog.button.Click += new EventHandler(wd_convolution_btn_Click); //결과 반영버튼 handler 등록 
 			  Image selected_image = selected ;
 			  Bitmap MyBitmap0 = reform_24bppRgb(selected_image) ; 
 			  
@@ -460,15 +460,15 @@ void wd_convolution_Click(Object who,EventArgs e){
 
             		  previewDialog= new SelectionOptionsForm()	; 
               		  previewDialog.ShowInTaskbar=false	; 
-                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(klp_wd_convolution_free_CheckedChanged);
-                	  previewDialog.button.Click += new EventHandler(klp_wd_convolution_btn_Click); //결과 반영버튼 handler 등록 
+                	  previewDialog.checkbox.CheckedChanged +=new EventHandler(wd_convolution_free_CheckedChanged);
+                	  previewDialog.button.Click += new EventHandler(wd_convolution_btn_Click); //결과 반영버튼 handler 등록 
 			  Bitmap MyBitmap0 = reform_24bppRgb(page.Picture.Image);
 			  
 		  	  TexturedFilter Textured = new TexturedFilter(new WoodTexture(), new Convolution(kernel, 5)) ;
                 	  Bitmap MyBitmap = Textured.Apply(reform_24bppRgb(MyBitmap0)) ; 
 		 	  Bitmap selectedArea = free_selection.GetSelectedAreaImage(MyBitmap, Color.Transparent,free_selection.points) ; 
-		 	  Bitmap klp_MyBitmap2 = output_free(MyBitmap0,selectedArea);
-			  previewDialog.picture.Image = (Image)pic_size_small(klp_MyBitmap2) ;
+		 	  Bitmap combined = output_free(MyBitmap0,selectedArea);
+			  previewDialog.picture.Image = pic_size_small(combined) ;
 			  previewDialog.ShowDialog() ; //모달창로 고정
 		}
          

@@ -18,10 +18,10 @@ partial class simple_edit : Form
             tab1.Picture.Invalidate();
             Bitmap bitmap1 = this.reform_24bppRgb(tab1.Picture.Image);
             Grayscale grayscale = new Grayscale(num1 / 300.0, num1 / 300.0, num1 / 300.0);
-            Bitmap bitmap2 = grayscale.Apply(this.reform_24bppRgb((Image) bitmap1));
-            Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage((Image) bitmap2, Color.Transparent, this.free_selection.points);
+            Bitmap bitmap2 = grayscale.Apply(this.reform_24bppRgb(bitmap1));
+            Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(bitmap2, Color.Transparent, this.free_selection.points);
             Bitmap bitmap3 = this.output_free(bitmap1, selectedAreaImage);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap3);
+            this.previewForm.picture1.Image = this.pic_size_small(bitmap3);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
@@ -32,7 +32,7 @@ partial class simple_edit : Form
         Grayscale grayscale1 = new Grayscale(num / 300.0, num / 300.0, num / 300.0);
         Bitmap image = grayscale1.Apply(this.reform_24bppRgb(tab.Picture.Image));
         Bitmap bitmap = this.output_free(image, selectedAreaImage1);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(bitmap);
     }
 
     private void gray_scale_rect_ValueChanged (object who, EventArgs e)
@@ -43,23 +43,23 @@ partial class simple_edit : Form
             ImageTabPage tab1 = (ImageTabPage) this.tab_control.SelectedTab;
             Bitmap bitmap1 = this.rect_checkchange();
             Grayscale grayscale = new Grayscale(num1 / 300.0, num1 / 300.0, num1 / 300.0);
-            Image image1 = (Image) grayscale.Apply(bitmap1);
+            Image image1 = grayscale.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
-            Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small(image2);
+            Image image2 = this.reform_24bppRgb(bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(image2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
         double num = Convert.ToDouble(this.previewForm.trackbar1.Value);
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         Image image3 = tab.Picture.Image;
-        Image image4 = (Image) this.rct_selection.selected_image();
+        Image image4 = this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
         Grayscale grayscale1 = new Grayscale(num / 300.0, num / 300.0, num / 300.0);
-        Image image6 = (Image) grayscale1.Apply(image5);
+        Image image6 = grayscale1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
-        Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
+        Image image7 = this.reform_24bppRgb(bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(image7);
     }
 
     private void gray_scale_rect_CheckedChanged (object who, EventArgs e)
@@ -70,23 +70,23 @@ partial class simple_edit : Form
             ImageTabPage tab1 = (ImageTabPage) this.tab_control.SelectedTab;
             Bitmap bitmap1 = this.rect_checkchange();
             Grayscale grayscale = new Grayscale(num1 / 300.0, num1 / 300.0, num1 / 300.0);
-            Image image1 = (Image) grayscale.Apply(bitmap1);
+            Image image1 = grayscale.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
-            Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small(image2);
+            Image image2 = this.reform_24bppRgb(bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(image2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
         double num = Convert.ToDouble(this.previewForm.trackbar1.Value);
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         Image image3 = tab.Picture.Image;
-        Image image4 = (Image) this.rct_selection.selected_image();
+        Image image4 = this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
         Grayscale grayscale1 = new Grayscale(num / 300.0, num / 300.0, num / 300.0);
-        Image image6 = (Image) grayscale1.Apply(image5);
+        Image image6 = grayscale1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
-        Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
+        Image image7 = this.reform_24bppRgb(bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(image7);
     }
 
     private void gray_scale_btn_Click (object who, EventArgs e)
@@ -106,7 +106,7 @@ partial class simple_edit : Form
                 ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
                 tab.Picture.Invalidate();
                 Image image = tab.Picture.Image;
-                Image image1 = (Image) this.rct_selection.selected_image();
+                Image image1 = this.rct_selection.selected_image();
                 this.previewForm = new PreviewForm(100, 1);
                 this.previewForm.ShowInTaskbar = false;
                 this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.contrast_rect_CheckedChanged);
@@ -115,10 +115,10 @@ partial class simple_edit : Form
                 Image image2 = image1;
                 Bitmap image3 = this.reform_24bppRgb(image2);
                 ContrastCorrection contrastCorrection = new ContrastCorrection(0.1);
-                Image image4 = (Image) contrastCorrection.Apply(image3);
+                Image image4 = contrastCorrection.Apply(image3);
                 Bitmap bitmap1 = this.output(tab.Picture.Image, image4);
-                Image image5 = (Image) this.reform_24bppRgb((Image) bitmap1);
-                this.previewForm.picture1.Image = (Image) this.pic_size_small(image5);
+                Image image5 = this.reform_24bppRgb(bitmap1);
+                this.previewForm.picture1.Image = this.pic_size_small(image5);
                 this.previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -134,10 +134,10 @@ partial class simple_edit : Form
                 this.previewForm.trackbar1.ValueChanged += new EventHandler(this.contrast_free_ValueChanged);
                 Bitmap image1 = this.reform_24bppRgb(tab.Picture.Image);
                 ContrastCorrection contrastCorrection = new ContrastCorrection(0.1);
-                Image image2 = (Image) contrastCorrection.Apply(this.reform_24bppRgb((Image) image1));
+                Image image2 = contrastCorrection.Apply(this.reform_24bppRgb(image1));
                 Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(image2, Color.Transparent, this.free_selection.points);
                 Bitmap bitmap1 = this.output_free(image1, selectedAreaImage);
-                this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap1);
+                this.previewForm.picture1.Image = this.pic_size_small(bitmap1);
                 this.previewForm.Show();
             }
             if (!(this.Text == "Cursor"))
@@ -146,7 +146,7 @@ partial class simple_edit : Form
             tab1.Picture.Invalidate();
             Bitmap bitmap = this.reform_24bppRgb(tab1.Picture.Image);
             ContrastCorrection histogramEqualization = new ContrastCorrection(0.1);
-            tab1.Picture.Image = (Image) histogramEqualization.Apply(bitmap);
+            tab1.Picture.Image = histogramEqualization.Apply(bitmap);
         }
         catch (Exception)
         {
@@ -163,10 +163,10 @@ partial class simple_edit : Form
             tab1.Picture.Invalidate();
             Bitmap bitmap1 = this.reform_24bppRgb(tab1.Picture.Image);
             ContrastCorrection contrastCorrection = new ContrastCorrection(num1 / 10.0);
-            Bitmap image = contrastCorrection.Apply(this.reform_24bppRgb((Image) bitmap1));
+            Bitmap image = contrastCorrection.Apply(this.reform_24bppRgb(bitmap1));
             Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(image, Color.Transparent, this.free_selection.points);
             Bitmap bitmap2 = this.output_free(bitmap1, selectedAreaImage);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(bitmap2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
@@ -177,7 +177,7 @@ partial class simple_edit : Form
         ContrastCorrection contrastCorrection1 = new ContrastCorrection(num / 10.0);
         Bitmap image1 = contrastCorrection1.Apply(this.reform_24bppRgb(tab.Picture.Image));
         Bitmap bitmap = this.output_free(image1, selectedAreaImage1);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(bitmap);
     }
 
     private void contrast_free_CheckedChanged (object who, EventArgs e)
@@ -189,10 +189,10 @@ partial class simple_edit : Form
             tab1.Picture.Invalidate();
             Bitmap bitmap1 = this.reform_24bppRgb(tab1.Picture.Image);
             ContrastCorrection contrastCorrection = new ContrastCorrection(num1 / 10.0);
-            Bitmap image = contrastCorrection.Apply(this.reform_24bppRgb((Image) bitmap1));
+            Bitmap image = contrastCorrection.Apply(this.reform_24bppRgb(bitmap1));
             Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(image, Color.Transparent, this.free_selection.points);
             Bitmap bitmap2 = this.output_free(bitmap1, selectedAreaImage);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(bitmap2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
@@ -203,7 +203,7 @@ partial class simple_edit : Form
         ContrastCorrection contrastCorrection1 = new ContrastCorrection(num / 10.0);
         Bitmap image1 = contrastCorrection1.Apply(this.reform_24bppRgb(tab.Picture.Image));
         Bitmap bitmap = this.output_free(image1, selectedAreaImage1);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(bitmap);
     }
 
     private void contrast_rect_ValueChanged (object who, EventArgs e)
@@ -216,21 +216,21 @@ partial class simple_edit : Form
             ContrastCorrection contrastCorrection = new ContrastCorrection(num1 / 10.0);
             Image image1 = contrastCorrection.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
-            Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small(image2);
+            Image image2 = this.reform_24bppRgb(bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(image2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
         double num = Convert.ToDouble(this.previewForm.trackbar1.Value);
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         Image image3 = tab.Picture.Image;
-        Image image4 = (Image) this.rct_selection.selected_image();
+        Image image4 = this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
         ContrastCorrection contrastCorrection1 = new ContrastCorrection(num / 10.0);
         Image image6 = contrastCorrection1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
-        Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
+        Image image7 = this.reform_24bppRgb(bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(image7);
     }
 
     private void contrast_rect_CheckedChanged (object who, EventArgs e)
@@ -243,21 +243,21 @@ partial class simple_edit : Form
             ContrastCorrection contrastCorrection = new ContrastCorrection(num1 / 10.0);
             Image image1 = contrastCorrection.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
-            Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small(image2);
+            Image image2 = this.reform_24bppRgb(bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(image2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
         double num = Convert.ToDouble(this.previewForm.trackbar1.Value);
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         Image image3 = tab.Picture.Image;
-        Image image4 = (Image) this.rct_selection.selected_image();
+        Image image4 = this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
         ContrastCorrection contrastCorrection1 = new ContrastCorrection(num / 10.0);
         Image image6 = contrastCorrection1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
-        Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
+        Image image7 = this.reform_24bppRgb(bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(image7);
     }
 
     private void contrast_btn_Click (object who, EventArgs e)
@@ -277,7 +277,7 @@ partial class simple_edit : Form
                 ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
                 tab.Picture.Invalidate();
                 Image image = tab.Picture.Image;
-                Image image1 = (Image) this.rct_selection.selected_image();
+                Image image1 = this.rct_selection.selected_image();
                 this.previewForm = new PreviewForm();
                 this.previewForm.ShowInTaskbar = false;
                 this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.sharpen_rect_CheckedChanged);
@@ -287,8 +287,8 @@ partial class simple_edit : Form
                 Sharpen sharpen = new Sharpen();
                 Bitmap image4 = sharpen.Apply(image3);
                 Bitmap bitmap1 = this.output(tab.Picture.Image, image4);
-                Image image5 = (Image) this.reform_24bppRgb((Image) bitmap1);
-                this.previewForm.picture1.Image = (Image) this.pic_size_small(image5);
+                Image image5 = this.reform_24bppRgb(bitmap1);
+                this.previewForm.picture1.Image = this.pic_size_small(image5);
                 this.previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -303,10 +303,10 @@ partial class simple_edit : Form
                 this.previewForm.button1.Click += new EventHandler(this.sharpen_btn_Click);
                 Bitmap image1 = this.reform_24bppRgb(tab.Picture.Image);
                 Sharpen sharpen = new Sharpen();
-                Bitmap image2 = sharpen.Apply(this.reform_24bppRgb((Image) image1));
+                Bitmap image2 = sharpen.Apply(this.reform_24bppRgb(image1));
                 Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(image2, Color.Transparent, this.free_selection.points);
                 Bitmap bitmap1 = this.output_free(image1, selectedAreaImage);
-                this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap1);
+                this.previewForm.picture1.Image = this.pic_size_small(bitmap1);
                 this.previewForm.Show();
             }
             if (!(this.Text == "Cursor"))
@@ -315,7 +315,7 @@ partial class simple_edit : Form
             tab1.Picture.Invalidate();
             Bitmap bitmap = this.reform_24bppRgb(tab1.Picture.Image);
             Sharpen sharpen1 = new Sharpen();
-            tab1.Picture.Image = (Image) sharpen1.Apply(bitmap);
+            tab1.Picture.Image = sharpen1.Apply(bitmap);
         }
         catch (Exception)
         {
@@ -331,10 +331,10 @@ partial class simple_edit : Form
             tab1.Picture.Invalidate();
             Bitmap bitmap1 = this.reform_24bppRgb(tab1.Picture.Image);
             Sharpen sharpen = new Sharpen();
-            Bitmap image = sharpen.Apply(this.reform_24bppRgb((Image) bitmap1));
+            Bitmap image = sharpen.Apply(this.reform_24bppRgb(bitmap1));
             Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(image, Color.Transparent, this.free_selection.points);
             Bitmap bitmap2 = this.output_free(bitmap1, selectedAreaImage);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(bitmap2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
@@ -344,7 +344,7 @@ partial class simple_edit : Form
         Sharpen sharpen1 = new Sharpen();
         Bitmap image1 = sharpen1.Apply(this.reform_24bppRgb(tab.Picture.Image));
         Bitmap bitmap = this.output_free(image1, selectedAreaImage1);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(bitmap);
     }
 
     private void sharpen_rect_CheckedChanged (object who, EventArgs e)
@@ -356,20 +356,20 @@ partial class simple_edit : Form
             Sharpen sharpen = new Sharpen();
             Image image1 = sharpen.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
-            Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small(image2);
+            Image image2 = this.reform_24bppRgb(bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(image2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         Image image3 = tab.Picture.Image;
-        Image image4 = (Image) this.rct_selection.selected_image();
+        Image image4 = this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
         Sharpen sharpen1 = new Sharpen();
         Image image6 = sharpen1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
-        Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
+        Image image7 = this.reform_24bppRgb(bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(image7);
     }
 
     private void sharpen_btn_Click (object who, EventArgs e)
@@ -389,7 +389,7 @@ partial class simple_edit : Form
                 ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
                 tab.Picture.Invalidate();
                 Image image = tab.Picture.Image;
-                Image image1 = (Image) this.rct_selection.selected_image();
+                Image image1 = this.rct_selection.selected_image();
                 this.previewForm = new PreviewForm();
                 this.previewForm.ShowInTaskbar = false;
                 this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.sepia_rect_CheckedChanged);
@@ -397,10 +397,10 @@ partial class simple_edit : Form
                 Image image2 = image1;
                 Bitmap image3 = this.reform_24bppRgb(image2);
                 Sepia sepia = new Sepia();
-                Image image4 = (Image) sepia.Apply(image3);
+                Image image4 = sepia.Apply(image3);
                 Bitmap bitmap1 = this.output(tab.Picture.Image, image4);
-                Image image5 = (Image) this.reform_24bppRgb((Image) bitmap1);
-                this.previewForm.picture1.Image = (Image) this.pic_size_small(image5);
+                Image image5 = this.reform_24bppRgb(bitmap1);
+                this.previewForm.picture1.Image = this.pic_size_small(image5);
                 this.previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -408,7 +408,7 @@ partial class simple_edit : Form
                 ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
                 tab.Picture.Invalidate();
                 Image image = tab.Picture.Image;
-                Image image1 = (Image) this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
+                Image image1 = this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
                 this.previewForm = new PreviewForm();
                 this.previewForm.ShowInTaskbar = false;
                 this.previewForm.checkbox1.CheckedChanged += new EventHandler(this.sepia_free_CheckedChanged);
@@ -419,7 +419,7 @@ partial class simple_edit : Form
                 Bitmap image2 = sepia.Apply(selectedAreaImage);
                 image2.MakeTransparent(Color.Black);
                 Bitmap bitmap1 = this.output_free(tab.Picture.Image, image2);
-                this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap1);
+                this.previewForm.picture1.Image = this.pic_size_small(bitmap1);
                 this.previewForm.Show();
             }
             if (!(this.Text == "Cursor"))
@@ -428,7 +428,7 @@ partial class simple_edit : Form
             tab1.Picture.Invalidate();
             Bitmap bitmap = this.reform_24bppRgb(tab1.Picture.Image);
             Sepia sepia1 = new Sepia();
-            tab1.Picture.Image = (Image) sepia1.Apply(bitmap);
+            tab1.Picture.Image = sepia1.Apply(bitmap);
         }
         catch (Exception)
         {
@@ -448,18 +448,18 @@ partial class simple_edit : Form
             Sepia sepia = new Sepia();
             Bitmap image2 = sepia.Apply(selectedAreaImage2);
             Bitmap bitmap1 = this.output_free(tab1.Picture.Image, image2);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap1);
+            this.previewForm.picture1.Image = this.pic_size_small(bitmap1);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         tab.Picture.Invalidate();
         Bitmap selectedAreaImage = this.free_selection.GetSelectedAreaImage(this.free_selection.Image, Color.Transparent, this.free_selection.points);
-        Bitmap bitmap = new Bitmap((Image) selectedAreaImage);
+        Bitmap bitmap = new Bitmap(selectedAreaImage);
         Sepia sepia1 = new Sepia();
         Bitmap image = sepia1.Apply((Bitmap) tab.Picture.Image);
         Bitmap bitmap2 = this.output_free(image, bitmap);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small((Image) bitmap2);
+        this.previewForm.picture1.Image = this.pic_size_small(bitmap2);
     }
 
     private void sepia_rect_CheckedChanged (object who, EventArgs e)
@@ -471,20 +471,20 @@ partial class simple_edit : Form
             Sepia sepia = new Sepia();
             Image image1 = sepia.Apply(bitmap1);
             Bitmap bitmap2 = this.output(tab1.Picture.Image, image1);
-            Image image2 = (Image) this.reform_24bppRgb((Image) bitmap2);
-            this.previewForm.picture1.Image = (Image) this.pic_size_small(image2);
+            Image image2 = this.reform_24bppRgb(bitmap2);
+            this.previewForm.picture1.Image = this.pic_size_small(image2);
         }
         if (this.previewForm.checkbox1.CheckState != CheckState.Checked)
             return;
         ImageTabPage tab = (ImageTabPage) this.tab_control.SelectedTab;
         Image image3 = tab.Picture.Image;
-        Image image4 = (Image) this.rct_selection.selected_image();
+        Image image4 = this.rct_selection.selected_image();
         Bitmap image5 = this.reform_24bppRgb(image4);
         Sepia sepia1 = new Sepia();
         Image image6 = sepia1.Apply(image5);
         Bitmap bitmap = this.output(image6, tab.Picture.Image);
-        Image image7 = (Image) this.reform_24bppRgb((Image) bitmap);
-        this.previewForm.picture1.Image = (Image) this.pic_size_small(image7);
+        Image image7 = this.reform_24bppRgb(bitmap);
+        this.previewForm.picture1.Image = this.pic_size_small(image7);
     }
 
     private void sepia_btn_Click (object who, EventArgs e)

@@ -27,14 +27,14 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_A_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_A_btn_Click);
 
-				Image asds = (Image) m;
-				Bitmap bbb = (Bitmap) reform_32bppArgb((Image) asds);
+				Image asds = m;
+				Bitmap bbb = reform_32bppArgb(asds);
 				ExtractChannel ee = new ExtractChannel(3);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-				Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+				Bitmap gg = output(t.pc.Image, ff);
 
-				Image i = reform_24bppRgb((Image) gg);
-				previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+				Image i = reform_24bppRgb(gg);
+				previewForm.picture1.Image = pic_size_small(i);
 				previewForm.Show();
 			}
 			if (this.Text == "Free Form Selection")
@@ -50,11 +50,11 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_A_free_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_A_btn_Click);
 
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
+				Bitmap bbb = reform_24bppRgb(ab);
 				ExtractChannel ee = new ExtractChannel(3);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_32bppArgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_32bppArgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 				previewForm.Show();
 			}
@@ -64,7 +64,7 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap output0 = (Bitmap)reform_32bppArgb((Image)t.pc.Image);
+				Bitmap output0 = reform_32bppArgb(t.pc.Image);
 				ExtractChannel filter001 = new ExtractChannel(3);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
@@ -82,11 +82,11 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap bbb = reform_24bppRgb(t.pc.Image);
 				ExtractChannel ee = new ExtractChannel(3);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_32bppArgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_32bppArgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 			}
 			if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -96,10 +96,10 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(3);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_32bppArgb((Image)(Bitmap)t.pc.Image));
-				Bitmap gg = (Bitmap)output_free((Image)ff, bbb);
+				Bitmap ff = ee.Apply(reform_32bppArgb((Bitmap)t.pc.Image));
+				Bitmap gg = output_free(ff, bbb);
 
-				previewForm.picture1.Image = (Image)pic_size_small((Image)gg);
+				previewForm.picture1.Image = pic_size_small(gg);
 
 			}
 		}
@@ -114,10 +114,10 @@ partial class simple_edit : Form
 			Bitmap bbb = reform_32bppArgb(m);
 			ExtractChannel ee = new ExtractChannel(3);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+			Bitmap gg = output(t.pc.Image, ff);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
@@ -125,14 +125,14 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = (Image) mask;
-			Bitmap bbb = (Bitmap) reform_32bppArgb((Image) asds);
+			Image asds = mask;
+			Bitmap bbb = reform_32bppArgb(asds);
 			ExtractChannel ee = new ExtractChannel(3);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) ff, t.pc.Image);
+			Bitmap gg = output(ff, t.pc.Image);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 	}
 
@@ -164,14 +164,14 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_B_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_B_btn_Click);
 
-				Image asds = (Image) m;
-				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+				Image asds = m;
+				Bitmap bbb = reform_24bppRgb(asds);
 				ExtractChannel ee = new ExtractChannel(0);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-				Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+				Bitmap gg = output(t.pc.Image, ff);
 
-				Image i = reform_24bppRgb((Image) gg);
-				previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+				Image i = reform_24bppRgb(gg);
+				previewForm.picture1.Image = pic_size_small(i);
 				previewForm.Show();
 			}
 			if (this.Text == "Free Form Selection")
@@ -187,11 +187,11 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_B_free_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_B_btn_Click);
 
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
+				Bitmap bbb = reform_24bppRgb(ab);
 				ExtractChannel ee = new ExtractChannel(0);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_24bppRgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 				previewForm.Show();
 			}
@@ -201,7 +201,7 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap output0 = reform_24bppRgb(t.pc.Image);
 				ExtractChannel filter001 = new ExtractChannel(0);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
@@ -219,11 +219,11 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap bbb = reform_24bppRgb(t.pc.Image);
 				ExtractChannel ee = new ExtractChannel(0);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_24bppRgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 			}
 			if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -233,10 +233,10 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(0);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)(Bitmap)t.pc.Image));
-				Bitmap gg = (Bitmap)output_free((Image)ff, bbb);
+				Bitmap ff = ee.Apply(reform_24bppRgb((Bitmap)t.pc.Image));
+				Bitmap gg = output_free(ff, bbb);
 
-				previewForm.picture1.Image = (Image)pic_size_small((Image)gg);
+				previewForm.picture1.Image = pic_size_small(gg);
 
 			}
 		}
@@ -254,10 +254,10 @@ partial class simple_edit : Form
 			Bitmap bbb = (Bitmap) m;
 			ExtractChannel ee = new ExtractChannel(0);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+			Bitmap gg = output(t.pc.Image, ff);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
@@ -265,14 +265,14 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = (Image) mask;
-			Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+			Image asds = mask;
+			Bitmap bbb = reform_24bppRgb(asds);
 			ExtractChannel ee = new ExtractChannel(0);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) ff, t.pc.Image);
+			Bitmap gg = output(ff, t.pc.Image);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 	}
 
@@ -306,14 +306,14 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_G_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_G_btn_Click);
 
-				Image asds = (Image) m;
-				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+				Image asds = m;
+				Bitmap bbb = reform_24bppRgb(asds);
 				ExtractChannel ee = new ExtractChannel(1);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-				Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+				Bitmap gg = output(t.pc.Image, ff);
 
-				Image i = reform_24bppRgb((Image) gg);
-				previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+				Image i = reform_24bppRgb(gg);
+				previewForm.picture1.Image = pic_size_small(i);
 				previewForm.Show();
 			}
 			if (this.Text == "Free Form Selection")
@@ -329,11 +329,11 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_G_free_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_G_btn_Click);
 
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
+				Bitmap bbb = reform_24bppRgb(ab);
 				ExtractChannel ee = new ExtractChannel(1);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_24bppRgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 				previewForm.Show();
 			}
@@ -343,7 +343,7 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap output0 = reform_24bppRgb(t.pc.Image);
 				ExtractChannel filter001 = new ExtractChannel(1);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
@@ -361,11 +361,11 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap bbb = reform_24bppRgb(t.pc.Image);
 				ExtractChannel ee = new ExtractChannel(1);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_24bppRgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 			}
 			if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -375,10 +375,10 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(1);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)(Bitmap)t.pc.Image));
-				Bitmap gg = (Bitmap)output_free((Image)ff, bbb);
+				Bitmap ff = ee.Apply(reform_24bppRgb((Bitmap)t.pc.Image));
+				Bitmap gg = output_free(ff, bbb);
 
-				previewForm.picture1.Image = (Image)pic_size_small((Image)gg);
+				previewForm.picture1.Image = pic_size_small(gg);
 
 			}
 		}
@@ -396,10 +396,10 @@ partial class simple_edit : Form
 			Bitmap bbb = (Bitmap) m;
 			ExtractChannel ee = new ExtractChannel(1);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+			Bitmap gg = output(t.pc.Image, ff);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
@@ -407,14 +407,14 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = (Image) mask;
-			Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+			Image asds = mask;
+			Bitmap bbb = reform_24bppRgb(asds);
 			ExtractChannel ee = new ExtractChannel(1);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) ff, t.pc.Image);
+			Bitmap gg = output(ff, t.pc.Image);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 	}
 
@@ -446,14 +446,14 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_R_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_R_btn_Click);
 
-				Image asds = (Image) m;
-				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+				Image asds = m;
+				Bitmap bbb = reform_24bppRgb(asds);
 				ExtractChannel ee = new ExtractChannel(2);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-				Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+				Bitmap gg = output(t.pc.Image, ff);
 
-				Image i = reform_24bppRgb((Image) gg);
-				previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+				Image i = reform_24bppRgb(gg);
+				previewForm.picture1.Image = pic_size_small(i);
 				previewForm.Show();
 			}
 			if (this.Text == "Free Form Selection")
@@ -469,11 +469,11 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_R_free_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_R_btn_Click);
 
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
+				Bitmap bbb = reform_24bppRgb(ab);
 				ExtractChannel ee = new ExtractChannel(2);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_24bppRgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 				previewForm.Show();
 			}
@@ -483,7 +483,7 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap output0 = reform_24bppRgb(t.pc.Image);
 				ExtractChannel filter001 = new ExtractChannel(2);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
@@ -501,11 +501,11 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap bbb = reform_24bppRgb(t.pc.Image);
 				ExtractChannel ee = new ExtractChannel(2);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_24bppRgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewForm.picture1.Image = pic_size_small(hh);
 			}
 			if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -515,10 +515,10 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(2);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)(Bitmap)t.pc.Image));
-				Bitmap gg = (Bitmap)output_free((Image)ff, bbb);
+				Bitmap ff = ee.Apply(reform_24bppRgb((Bitmap)t.pc.Image));
+				Bitmap gg = output_free(ff, bbb);
 
-				previewForm.picture1.Image = (Image)pic_size_small((Image)gg);
+				previewForm.picture1.Image = pic_size_small(gg);
 
 			}
 		}
@@ -536,10 +536,10 @@ partial class simple_edit : Form
 			Bitmap bbb = (Bitmap) m;
 			ExtractChannel ee = new ExtractChannel(2);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+			Bitmap gg = output(t.pc.Image, ff);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
 		{
@@ -547,14 +547,14 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = (Image) mask;
-			Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+			Image asds = mask;
+			Bitmap bbb = reform_24bppRgb(asds);
 			ExtractChannel ee = new ExtractChannel(2);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-			Bitmap gg = (Bitmap) output((Image) ff, t.pc.Image);
+			Bitmap gg = output(ff, t.pc.Image);
 
-			Image i = reform_24bppRgb((Image) gg);
-			previewForm.picture1.Image = (Bitmap) pic_size_small((Image) i);
+			Image i = reform_24bppRgb(gg);
+			previewForm.picture1.Image = pic_size_small(i);
 		}
 	}
 
@@ -586,14 +586,14 @@ partial class simple_edit : Form
 				previewDialog.button.Click += new EventHandler(saturation_correction_btn_Click); //saturation correction 
 				previewDialog.trackbar.ValueChanged += new EventHandler(saturation_correction_rect_ValueChanged);
 
-				Image asds = (Image) m;
-				Bitmap bbb = (Bitmap) reform_24bppRgb((Image) asds);
+				Image asds = m;
+				Bitmap bbb = reform_24bppRgb(asds);
 				SaturationCorrection ee = new SaturationCorrection(0.1);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
-				Bitmap gg = (Bitmap) output((Image) t.pc.Image, ff);
+				Bitmap gg = output(t.pc.Image, ff);
 
-				Image i = reform_24bppRgb((Image) gg);
-				previewDialog.picture.Image = (Bitmap) pic_size_small((Image) i);
+				Image i = reform_24bppRgb(gg);
+				previewDialog.picture.Image = pic_size_small(i);
 				previewDialog.ShowDialog();
 			}
 			if (this.Text == "Free Form Selection")
@@ -610,11 +610,11 @@ partial class simple_edit : Form
 				previewDialog.button.Click += new EventHandler(saturation_correction_btn_Click);
 				previewDialog.trackbar.ValueChanged += new EventHandler(saturation_correction_free_ValueChanged);
 
-				Bitmap bbb = (Bitmap)reform_24bppRgb((Image)ab);
+				Bitmap bbb = reform_24bppRgb(ab);
 				SaturationCorrection ee = new SaturationCorrection(0.10);
-				Bitmap ff = (Bitmap)ee.Apply((Bitmap)reform_24bppRgb((Image)bbb));
+				Bitmap ff = ee.Apply(reform_24bppRgb(bbb));
 				Bitmap gg = (Bitmap)free_selection.GetSelectedAreaImage((Bitmap)ff, Color.Transparent, free_selection.points);
-				Bitmap hh = (Bitmap)output_free((Image)bbb, gg);
+				Bitmap hh = output_free(bbb, gg);
 				previewDialog.picture.Image = pic_size_small(hh);
 				previewDialog.ShowDialog();
 			}
@@ -624,7 +624,7 @@ partial class simple_edit : Form
 				ImageTab ttabb = (ImageTab)tab_control.SelectedTab;
 				ImageTab t = (ImageTab)ttabb;
 				t.pc.Invalidate();
-				Bitmap output0 = (Bitmap)reform_24bppRgb((Image)t.pc.Image);
+				Bitmap output0 = reform_24bppRgb(t.pc.Image);
 				SaturationCorrection filter001 = new SaturationCorrection(0.1);
 				t.pc.Image = (Bitmap)filter001.Apply(output0);
 			}
@@ -644,12 +644,12 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			t.pc.Invalidate();
 
-			Bitmap aaa = (Bitmap) reform_24bppRgb((Image) t.pc.Image);
+			Bitmap aaa = reform_24bppRgb(t.pc.Image);
 			SaturationCorrection ee = new SaturationCorrection(bbb/10);
-			Bitmap ccc = (Bitmap) ee.Apply((Bitmap) reform_24bppRgb((Image) aaa));
+			Bitmap ccc = ee.Apply(reform_24bppRgb(aaa));
 			Bitmap ddd = (Bitmap) free_selection.GetSelectedAreaImage((Bitmap) ccc, Color.Transparent, free_selection.points);
-			Bitmap eee = (Bitmap) output_free((Image) aaa, ddd);
-			previewDialog.picture.Image = (Image) pic_size_small((Image) eee);
+			Bitmap eee = output_free(aaa, ddd);
+			previewDialog.picture.Image = pic_size_small(eee);
 				
 		}
 		if(previewDialog.checkbox.CheckState == CheckState.Checked)
@@ -660,10 +660,10 @@ partial class simple_edit : Form
 			t.pc.Invalidate();
 			Bitmap aaa = (Bitmap) free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 			SaturationCorrection ee = new SaturationCorrection(bbb/10);
-			Bitmap ccc = (Bitmap) ee.Apply((Bitmap) reform_24bppRgb((Image) t.pc.Image));
-			Bitmap ddd = (Bitmap) output_free((Image) ccc, aaa);
+			Bitmap ccc = ee.Apply(reform_24bppRgb(t.pc.Image));
+			Bitmap ddd = output_free(ccc, aaa);
 
-			previewDialog.picture.Image = (Image) pic_size_small((Image) ddd);
+			previewDialog.picture.Image = pic_size_small(ddd);
 		}
 	}
 }

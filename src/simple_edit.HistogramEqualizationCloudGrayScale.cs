@@ -26,7 +26,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap ped1 = (Bitmap)deno.Apply(bmg);
             Bitmap bmw = free_selection.GetSelectedAreaImage(ped1, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(tb.pc.Image, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ped2));
+            previewForm.picture1.Image = (pic_size_small(ped2));
         }
 
          if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -42,7 +42,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
              StuckiDithering h = new StuckiDithering();
              Bitmap ad = (Bitmap)h.Apply(bmg);
              Bitmap ded = output_free(ad, bmw);
-             previewForm.picture1.Image = (Image)(pic_size_small(ded));
+             previewForm.picture1.Image = (pic_size_small(ded));
          }
      }
     
@@ -61,7 +61,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap ped1 = (Bitmap)deno.Apply(bmg);
             Bitmap bmw = free_selection.GetSelectedAreaImage(ped1, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(tb.pc.Image, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ped2));
+            previewForm.picture1.Image = (pic_size_small(ped2));
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -77,7 +77,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             StuckiDithering h = new StuckiDithering();
             Bitmap ad = (Bitmap)h.Apply(bmg);
             Bitmap ded = output_free(ad, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ded));
+            previewForm.picture1.Image = (pic_size_small(ded));
         }
     }
 
@@ -94,7 +94,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b1 = output(tb1.pc.Image, bj);
             Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (Image)(pic_size_small(fur));
+            previewForm.picture1.Image = (pic_size_small(fur));
         }
 
 
@@ -105,7 +105,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Image adg1 = tb1.pc.Image;
             adg1 = rct_selection.selected_image();
-            Image adg11 = (Image)adg1;
+            Image adg11 = adg1;
             Bitmap bme1 = reform_24bppRgb(adg11);
             Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme1);
@@ -113,7 +113,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b = output(bj, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (Image)(pic_size_small(ac));
+            previewForm.picture1.Image = (pic_size_small(ac));
         }
 
     }
@@ -132,7 +132,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b1 = output(tb1.pc.Image, bj);
             Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (Image)(pic_size_small(fur));
+            previewForm.picture1.Image = (pic_size_small(fur));
         }
 
 
@@ -142,7 +142,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Image adg1 = tb1.pc.Image;
             adg1 = rct_selection.selected_image();
-            Image adg11 = (Image)adg1;
+            Image adg11 = adg1;
             Bitmap bme1 = reform_24bppRgb(adg11);
             Grayscale gr = new Grayscale(n / 300, n / 300, n / 300);
             Bitmap bmg = gr.Apply(bme1);
@@ -150,7 +150,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b = output(bj, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (Image)(pic_size_small(ac));
+            previewForm.picture1.Image = (pic_size_small(ac));
         }
     }
 
@@ -176,13 +176,13 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(historigrame_equilization_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(historigrame_equilization_btn_Click);
-                Image adg11 = (Image)adg1;
+                Image adg11 = adg1;
                 Bitmap bme = reform_24bppRgb(adg11);
                 HistogramEqualization hst = new HistogramEqualization();
                 Bitmap bj = (Bitmap)hst.Apply(bme);
                 Bitmap fmg = output(tb1.pc.Image, bj);
                 Image ad1 = reform_24bppRgb(fmg);
-                previewForm.picture1.Image = (Image)(pic_size_small(ad1));
+                previewForm.picture1.Image = (pic_size_small(ad1));
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -201,7 +201,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Bitmap bj = (Bitmap)hst.Apply(reform_24bppRgb(fimg));
                 Bitmap he = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
                 Bitmap fmr = output_free(fimg, he);
-                previewForm.picture1.Image = (Image)(pic_size_small(fmr));
+                previewForm.picture1.Image = (pic_size_small(fmr));
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -210,7 +210,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 tb1.pc.Invalidate();
                 Bitmap bg = reform_24bppRgb(tb1.pc.Image);
                 HistogramEqualization fil = new HistogramEqualization();
-                tb1.pc.Image = (Image)fil.Apply(bg);
+                tb1.pc.Image = fil.Apply(bg);
             }
         }
         catch (Exception)
@@ -228,7 +228,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = ahs.Apply(reform_24bppRgb(bme1));
             Bitmap bmw = free_selection.GetSelectedAreaImage(bmg, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(bme1, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ped2));
+            previewForm.picture1.Image = (pic_size_small(ped2));
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -240,7 +240,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             HistogramEqualization ahs = new HistogramEqualization();
             Bitmap bmg = ahs.Apply(reform_24bppRgb(tb.pc.Image));
             Bitmap ded = output_free(bmg, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ded));
+            previewForm.picture1.Image = (pic_size_small(ded));
         }
     }
 
@@ -254,7 +254,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = ahs.Apply(bme);
             Bitmap b1 = output(tb1.pc.Image, bmg);
             Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (Image)(pic_size_small(fur));
+            previewForm.picture1.Image = (pic_size_small(fur));
         }
 
 
@@ -264,13 +264,13 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Image adg1 = tb1.pc.Image;
             adg1 = rct_selection.selected_image();
-            Image adg = (Image)adg1;
+            Image adg = adg1;
             Bitmap amg = reform_24bppRgb(adg);
             HistogramEqualization ahs = new HistogramEqualization();
             Bitmap bmg = ahs.Apply(amg);
             Bitmap b = output(bmg, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (Image)(pic_size_small(ac));
+            previewForm.picture1.Image = (pic_size_small(ac));
         }
 
 
@@ -297,14 +297,14 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(cld_gray_scale_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(cld_gray_scale_btn_Click);
-                Image adg11 = (Image)adg1;
+                Image adg11 = adg1;
                 Bitmap bme = reform_24bppRgb(adg11);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
 
                 Bitmap bj = filter.Apply(bme);
                 Bitmap fmg = output(tb1.pc.Image, bj);
                 Image ad1 = reform_24bppRgb(fmg);
-                previewForm.picture1.Image = (Image)(pic_size_small(ad1));
+                previewForm.picture1.Image = (pic_size_small(ad1));
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -324,7 +324,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Bitmap bj = filter.Apply(reform_24bppRgb(fimg));
                 Bitmap he = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
                 Bitmap fmr = output_free(fimg, he);
-                previewForm.picture1.Image = (Image)(pic_size_small(fmr));
+                previewForm.picture1.Image = (pic_size_small(fmr));
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -333,7 +333,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 tb1.pc.Invalidate();
                 Bitmap bme = reform_24bppRgb (tb1.pc.Image);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
-                tb1.pc.Image = (Image)filter.Apply(bme);
+                tb1.pc.Image = filter.Apply(bme);
             }
         }
         catch (Exception)
@@ -351,7 +351,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = ahs.Apply(reform_24bppRgb(bme1));
             Bitmap bmw = free_selection.GetSelectedAreaImage(bmg, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(bme1, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ped2));
+            previewForm.picture1.Image = (pic_size_small(ped2));
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -363,7 +363,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = filter.Apply(reform_24bppRgb(tb.pc.Image));
             Bitmap ded = output_free(bmg, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ded));
+            previewForm.picture1.Image = (pic_size_small(ded));
         }
     }
 
@@ -377,7 +377,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = filter.Apply(bme);
             Bitmap b1 = output(tb1.pc.Image, bmg);
             Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (Image)(pic_size_small(fur));
+            previewForm.picture1.Image = (pic_size_small(fur));
         }
 
 
@@ -387,13 +387,13 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Image adg1 = tb1.pc.Image;
             adg1 = rct_selection.selected_image();
-            Image adg = (Image)adg1;
+            Image adg = adg1;
             Bitmap amg = reform_24bppRgb(adg);
             TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = filter.Apply(amg);
             Bitmap b = output(bmg, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (Image)(pic_size_small(ac));
+            previewForm.picture1.Image = (pic_size_small(ac));
         }
     }
 
@@ -418,14 +418,14 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(cld_brightness_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(cld_brightness_btn_Click);
-                Image adg11 = (Image)adg1;
+                Image adg11 = adg1;
                 Bitmap bme = reform_24bppRgb(adg11);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
                  
                 Bitmap bj = filter.Apply(bme);
                 Bitmap fmg = output(tb1.pc.Image, bj);
                 Image ad1 = reform_24bppRgb(fmg);
-                previewForm.picture1.Image = (Image)(pic_size_small(ad1));
+                previewForm.picture1.Image = (pic_size_small(ad1));
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -445,7 +445,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Bitmap bj = filter.Apply(reform_24bppRgb(fimg));
                 Bitmap he = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
                 Bitmap fmr = output_free(fimg, he);
-                previewForm.picture1.Image = (Image)(pic_size_small(fmr));
+                previewForm.picture1.Image = (pic_size_small(fmr));
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -454,7 +454,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 tb1.pc.Invalidate();
                 Bitmap bg = reform_24bppRgb (tb1.pc.Image);
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
-                tb1.pc.Image = (Image)filter.Apply(bg);
+                tb1.pc.Image = filter.Apply(bg);
             }
         }
         catch (Exception)
@@ -472,7 +472,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = ahs.Apply(reform_24bppRgb(bme1));
             Bitmap bmw = free_selection.GetSelectedAreaImage(bmg, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(bme1, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ped2));
+            previewForm.picture1.Image = (pic_size_small(ped2));
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -484,7 +484,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
             Bitmap bmg = ahs.Apply(reform_24bppRgb(tb.pc.Image));
             Bitmap ded = output_free(bmg, bmw);
-            previewForm.picture1.Image = (Image)(pic_size_small(ded));
+            previewForm.picture1.Image = (pic_size_small(ded));
         }
     }
 
@@ -498,7 +498,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = ahs.Apply(bme);
             Bitmap b1 = output(tb1.pc.Image, bmg);
             Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (Image)(pic_size_small(fur));
+            previewForm.picture1.Image = (pic_size_small(fur));
         }
 
 
@@ -508,13 +508,13 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Image adg1 = tb1.pc.Image;
             adg1 = rct_selection.selected_image();
-            Image adg = (Image)adg1;
+            Image adg = adg1;
             Bitmap amg = reform_24bppRgb(adg);
             TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
             Bitmap bmg = ahs.Apply(amg);
             Bitmap b = output(bmg, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (Image)(pic_size_small(ac));
+            previewForm.picture1.Image = (pic_size_small(ac));
         }
 
 

@@ -112,7 +112,7 @@ internal partial class simple_edit : Form
 
                 Bitmap ab = reform_24bppRgb(tp.Picture.Image);
                 TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new BrightnessCorrection(0.5));
-                tp.Picture.Image = (Image)filter.Apply(ab);
+                tp.Picture.Image = filter.Apply(ab);
 
             }
         }
@@ -265,7 +265,7 @@ internal partial class simple_edit : Form
 
                 Bitmap ab = reform_24bppRgb(tp.Picture.Image);
                 TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new ContrastCorrection(0.5));
-                tp.Picture.Image = (Image)filter.Apply(ab);
+                tp.Picture.Image = filter.Apply(ab);
 
             }
         }
@@ -415,7 +415,7 @@ internal partial class simple_edit : Form
 
                 Bitmap ab = reform_24bppRgb(tp.Picture.Image);
                 TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new Sharpen());
-                tp.Picture.Image = (Image)filter.Apply(ab);
+                tp.Picture.Image = filter.Apply(ab);
 
             }
         }
@@ -565,7 +565,7 @@ internal partial class simple_edit : Form
 
                 Bitmap ab = reform_24bppRgb(tp.Picture.Image);
                 TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new Sepia());
-                tp.Picture.Image = (Image)filter.Apply(ab);
+                tp.Picture.Image = filter.Apply(ab);
 
             }
         }

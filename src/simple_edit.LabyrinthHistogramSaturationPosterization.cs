@@ -20,7 +20,7 @@ internal partial class simple_edit : Form
         {
             ImageTabPage cs = (ImageTabPage)tab_control.SelectedTab;
             cs.Picture.Invalidate();
-            Bitmap img3 = (Bitmap)((Image)reform_24bppRgb(cs.Picture.Image));
+            Bitmap img3 = (Bitmap)(reform_24bppRgb(cs.Picture.Image));
             TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new ExtractChannel());
             Bitmap tx = filter.Apply((Bitmap)reform_24bppRgb(img3));
             Bitmap bm_cut_out = free_selection.GetSelectedAreaImage(tx, Color.Transparent, free_selection.points);
@@ -47,7 +47,7 @@ internal partial class simple_edit : Form
             TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new ExtractChannel());
             Bitmap tx = filter.Apply(new_image);
             Bitmap final_image = output(cs.Picture.Image, tx);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -58,7 +58,7 @@ internal partial class simple_edit : Form
             Bitmap tx2 = filter.Apply(reform_24bppRgb(img));
 
             Bitmap final_image = output(tx2, cs.Picture.Image);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
@@ -91,7 +91,7 @@ internal partial class simple_edit : Form
                 TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new HistogramEqualization());
                 Bitmap img4 = filter.Apply(img3);
                 Bitmap final_image = output(cs.Picture.Image, img4);
-                Image im = (Image)reform_24bppRgb(final_image);
+                Image im = reform_24bppRgb(final_image);
                 previewForm.picture1.Image = pic_size_small(im);
                 previewForm.Show();
             }
@@ -160,7 +160,7 @@ internal partial class simple_edit : Form
             TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new HistogramEqualization());
             Bitmap tx = filter.Apply(new_image);
             Bitmap final_image = output(cs.Picture.Image, tx);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -174,7 +174,7 @@ internal partial class simple_edit : Form
             Bitmap tx2 = filter.Apply(img3);
 
             Bitmap final_image = output(tx2, cs.Picture.Image);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
@@ -208,7 +208,7 @@ internal partial class simple_edit : Form
                 Bitmap img4 = filter.Apply(img3);
                 Bitmap final_image = output(cs.Picture.Image, img4);
 
-                Image im = (Image)reform_24bppRgb(final_image);
+                Image im = reform_24bppRgb(final_image);
                 previewForm.picture1.Image = pic_size_small(im);
                 previewForm.Show();
             }
@@ -280,7 +280,7 @@ internal partial class simple_edit : Form
             Bitmap tx = filter.Apply(new_image);
 
             Bitmap final_image = output(cs.Picture.Image, tx);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -294,7 +294,7 @@ internal partial class simple_edit : Form
             Bitmap tx2 = filter.Apply(img3);
 
             Bitmap final_image = output(tx2, cs.Picture.Image);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
@@ -326,7 +326,7 @@ internal partial class simple_edit : Form
                 Bitmap img4 = filter.Apply(img3);
 
                 Bitmap final_image = output(cs.Picture.Image, img4);
-                Image im = (Image)reform_24bppRgb(final_image);
+                Image im = reform_24bppRgb(final_image);
                 previewForm.picture1.Image = pic_size_small(im);
                 previewForm.Show();
             }
@@ -398,7 +398,7 @@ internal partial class simple_edit : Form
             TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new SimplePosterization());
             Bitmap tx = filter.Apply(new_image);
             Bitmap final_image = output(cs.Picture.Image, tx);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -412,7 +412,7 @@ internal partial class simple_edit : Form
             Bitmap tx2 = filter.Apply(img3);
 
             Bitmap final_image = output(tx2, cs.Picture.Image);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             previewForm.picture1.Image = pic_size_small(im);
         }
     }
@@ -427,7 +427,7 @@ internal partial class simple_edit : Form
             TexturedFilter filter = new TexturedFilter(new LabyrinthTexture(), new SimplePosterization());
             Bitmap tx = filter.Apply(new_image);
             Bitmap final_image = output(cs.Picture.Image, tx);
-            Image im = (Image)reform_24bppRgb(final_image);
+            Image im = reform_24bppRgb(final_image);
             cs.Picture.Image = (Image)previewForm.picture1.Image.Tag;
         }
         catch (System.Exception eX)

@@ -38,16 +38,16 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new System.EventHandler(mbl_jitter_btn_Click);
 
 
-                Image sourceimage = (Image)rectangular_img;
+                Image sourceimage = rectangular_img;
                 Bitmap sourceImage = reform_24bppRgb(sourceimage);
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Jitter(10));
                 Bitmap finalimage = filter.Apply(sourceImage);
 
 
                 Bitmap bitmap = output(tab.pc.Image, finalimage);
-                Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+                Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-                previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+                previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
 
                 previewForm.Show();
@@ -97,7 +97,7 @@ partial class simple_edit : Form
                 Bitmap sourceImage = reform_24bppRgb(tab.pc.Image);
 
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Jitter(10));
-                tab.pc.Image = (Image)filter.Apply(sourceImage);
+                tab.pc.Image = filter.Apply(sourceImage);
 
 
 
@@ -170,9 +170,9 @@ partial class simple_edit : Form
             Bitmap finalimage = filter.Apply(sourceimage);
          
             Bitmap bitmap = output(tab.pc.Image, finalimage);
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-            previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+            previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -186,7 +186,7 @@ partial class simple_edit : Form
             Image rectangular_img = rct_selection.selected_image();
 
            
-            Image sourceimage = (Image)rectangular_img;
+            Image sourceimage = rectangular_img;
             Bitmap sourceImage = reform_24bppRgb(sourceimage);
             AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Jitter(10));
             Bitmap finalimage = filter.Apply(sourceImage);
@@ -194,7 +194,7 @@ partial class simple_edit : Form
 
 
             Bitmap bitmap = output(finalimage, tab.pc.Image);
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
 
 
@@ -240,16 +240,16 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new System.EventHandler(mbl_mirror_btn_Click);
 
 
-                Image sourceimage = (Image)rectangular_img;
+                Image sourceimage = rectangular_img;
                 Bitmap sourceImage = reform_24bppRgb(sourceimage);
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Mirror(false, true));
                 Bitmap finalimage = filter.Apply(sourceImage);
 
 
                 Bitmap bitmap = output(tab.pc.Image, finalimage);
-                Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+                Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-                previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+                previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
 
                 previewForm.Show();
@@ -296,7 +296,7 @@ partial class simple_edit : Form
                 Bitmap sourceImage = reform_24bppRgb(tab.pc.Image);
 
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Mirror(false, true));
-                tab.pc.Image = (Image)filter.Apply(sourceImage);
+                tab.pc.Image = filter.Apply(sourceImage);
 
 
 
@@ -374,9 +374,9 @@ partial class simple_edit : Form
 
 
 
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-            previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+            previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -390,7 +390,7 @@ partial class simple_edit : Form
             Image rectangular_img = rct_selection.selected_image();
 
 
-            Image sourceimage = (Image)rectangular_img;
+            Image sourceimage = rectangular_img;
             Bitmap sourceImage = reform_24bppRgb(sourceimage);
             AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Mirror(false, true));
             Bitmap finalimage = filter.Apply(sourceImage);
@@ -400,7 +400,7 @@ partial class simple_edit : Form
 
 
             Bitmap bitmap = output(finalimage, tab.pc.Image);
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
 
 
@@ -449,16 +449,16 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new System.EventHandler(mbl_oil_painting_btn_Click);
 
 
-                Image sourceimage = (Image)rectangular_img;
+                Image sourceimage = rectangular_img;
                 Bitmap sourceImage = reform_24bppRgb(sourceimage);
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new OilPainting());
                 Bitmap finalimage = filter.Apply(sourceImage);
 
 
                 Bitmap bitmap = output(tab.pc.Image, finalimage);
-                Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+                Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-                previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+                previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
 
                 previewForm.Show();
@@ -508,7 +508,7 @@ partial class simple_edit : Form
                 Bitmap sourceImage = reform_24bppRgb(tab.pc.Image);
 
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new OilPainting());
-                tab.pc.Image = (Image)filter.Apply(sourceImage);
+                tab.pc.Image = filter.Apply(sourceImage);
 
 
 
@@ -586,9 +586,9 @@ partial class simple_edit : Form
 
 
 
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-            previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+            previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -602,7 +602,7 @@ partial class simple_edit : Form
             Image rectangular_img = rct_selection.selected_image();
 
 
-            Image sourceimage = (Image)rectangular_img;
+            Image sourceimage = rectangular_img;
             Bitmap sourceImage = reform_24bppRgb(sourceimage);
             AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new OilPainting());
             Bitmap finalimage = filter.Apply(sourceImage);
@@ -612,7 +612,7 @@ partial class simple_edit : Form
 
 
             Bitmap bitmap = output(finalimage, tab.pc.Image);
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
 
 
@@ -661,16 +661,16 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new System.EventHandler(mbl_pixelate_btn_Click);
 
 
-                Image sourceimage = (Image)rectangular_img;
+                Image sourceimage = rectangular_img;
                 Bitmap sourceImage = reform_24bppRgb(sourceimage);
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Pixellate());
                 Bitmap finalimage = filter.Apply(sourceImage);
 
 
                 Bitmap bitmap = output(tab.pc.Image, finalimage);
-                Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+                Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-                previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+                previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
 
                 previewForm.Show();
@@ -720,7 +720,7 @@ partial class simple_edit : Form
                 Bitmap sourceImage = reform_24bppRgb(tab.pc.Image);
 
                 AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Pixellate());
-                tab.pc.Image = (Image)filter.Apply(sourceImage);
+                tab.pc.Image = filter.Apply(sourceImage);
 
 
 
@@ -798,9 +798,9 @@ partial class simple_edit : Form
 
 
 
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
-            previewForm.picture1.Image = (Image)pic_size_small(rectangular_img2);
+            previewForm.picture1.Image = pic_size_small(rectangular_img2);
 
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -814,7 +814,7 @@ partial class simple_edit : Form
             Image rectangular_img = rct_selection.selected_image();
 
 
-            Image sourceimage = (Image)rectangular_img;
+            Image sourceimage = rectangular_img;
             Bitmap sourceImage = reform_24bppRgb(sourceimage);
             AForge.Imaging.Filters.TexturedFilter filter = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.MarbleTexture(), new Pixellate());
             Bitmap finalimage = filter.Apply(sourceImage);
@@ -824,7 +824,7 @@ partial class simple_edit : Form
 
 
             Bitmap bitmap = output(finalimage, tab.pc.Image);
-            Image rectangular_img2 = (Image)reform_24bppRgb(bitmap);
+            Image rectangular_img2 = reform_24bppRgb(bitmap);
 
 
 

@@ -28,7 +28,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_rotate_channel_btn_Click);
                 Image source = i;
-                Bitmap destination = reform_24bppRgb((Image)source);
+                Bitmap destination = reform_24bppRgb(source);
 
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new RotateChannels());
@@ -37,9 +37,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
                 Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-                Image p = reform_24bppRgb((Image)mg);
+                Image p = reform_24bppRgb(mg);
 
-                previewForm.picture1.Image = pic_size_small((Image)p);
+                previewForm.picture1.Image = pic_size_small(p);
 
 
                 previewForm.Show();
@@ -58,7 +58,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_rotate_channel_btn_Click);
 
-                Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap original = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new RotateChannels());
                 Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
@@ -66,7 +66,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
                 Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-                previewForm.picture1.Image = pic_size_small((Image)destination3);
+                previewForm.picture1.Image = pic_size_small(destination3);
 
                 previewForm.Show();
             }
@@ -76,7 +76,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
                 tab.Picture.Invalidate();
 
-                Bitmap bitmap2 = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap bitmap2 = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new RotateChannels());
 
@@ -95,14 +95,14 @@ internal partial class simple_edit : System.Windows.Forms.Form
         {
             ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
             tab.Picture.Invalidate();
-            Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+            Bitmap original = reform_24bppRgb(tab.Picture.Image);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new RotateChannels());
-            Bitmap destination = texturebrightness.Apply(reform_24bppRgb((Image)original));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
             Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
             Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -111,10 +111,10 @@ internal partial class simple_edit : System.Windows.Forms.Form
             Image X = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new RotateChannels());
-            Bitmap destination = texturebrightness.Apply((Bitmap)reform_24bppRgb((Image)tab.Picture.Image));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(tab.Picture.Image));
             Bitmap destination3 = output_free(destination, (Bitmap)X);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
 
         }
     }
@@ -133,9 +133,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
             Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-            Image p = reform_24bppRgb((Image)mg);
+            Image p = reform_24bppRgb(mg);
 
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            previewForm.picture1.Image = pic_size_small(p);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -146,15 +146,15 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
 
             Image source = i;
-            Bitmap destination = reform_24bppRgb((Image)source);
+            Bitmap destination = reform_24bppRgb(source);
 
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new RotateChannels());
             var mb = texturebrightness.Apply(destination);
 
             Bitmap mg = output((Bitmap)mb, tab.Picture.Image);
-            Image p = reform_24bppRgb((Image)mg);
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            Image p = reform_24bppRgb(mg);
+            previewForm.picture1.Image = pic_size_small(p);
         }
     }
 
@@ -187,7 +187,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_gaussian_blur_btn_Click);
                 Image source = i;
-                Bitmap destination = reform_24bppRgb((Image)source);
+                Bitmap destination = reform_24bppRgb(source);
 
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new GaussianBlur(0.5));
@@ -196,9 +196,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
                 Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-                Image p = reform_24bppRgb((Image)mg);
+                Image p = reform_24bppRgb(mg);
 
-                previewForm.picture1.Image = pic_size_small((Image)p);
+                previewForm.picture1.Image = pic_size_small(p);
 
 
                 previewForm.Show();
@@ -217,7 +217,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_gaussian_blur_btn_Click);
 
-                Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap original = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new GaussianBlur(0.5));
                 Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
@@ -225,7 +225,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
                 Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-                previewForm.picture1.Image = pic_size_small((Image)destination3);
+                previewForm.picture1.Image = pic_size_small(destination3);
 
                 previewForm.Show();
             }
@@ -235,7 +235,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
                 tab.Picture.Invalidate();
 
-                Bitmap bitmap2 = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap bitmap2 = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new GaussianBlur(0.5));
 
@@ -254,14 +254,14 @@ internal partial class simple_edit : System.Windows.Forms.Form
         {
             ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
             tab.Picture.Invalidate();
-            Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+            Bitmap original = reform_24bppRgb(tab.Picture.Image);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new GaussianBlur(0.5));
-            Bitmap destination = texturebrightness.Apply(reform_24bppRgb((Image)original));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
             Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
             Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -270,10 +270,10 @@ internal partial class simple_edit : System.Windows.Forms.Form
             Image X = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new GaussianBlur(0.5));
-            Bitmap destination = texturebrightness.Apply((Bitmap)reform_24bppRgb((Image)tab.Picture.Image));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(tab.Picture.Image));
             Bitmap destination3 = output_free(destination, (Bitmap)X);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
 
         }
     }
@@ -292,9 +292,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
             Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-            Image p = reform_24bppRgb((Image)mg);
+            Image p = reform_24bppRgb(mg);
 
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            previewForm.picture1.Image = pic_size_small(p);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -305,15 +305,15 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
 
             Image source = i;
-            Bitmap destination = reform_24bppRgb((Image)source);
+            Bitmap destination = reform_24bppRgb(source);
 
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new GaussianBlur(0.5));
             var mb = texturebrightness.Apply(destination);
 
             Bitmap mg = output((Bitmap)mb, tab.Picture.Image);
-            Image p = reform_24bppRgb((Image)mg);
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            Image p = reform_24bppRgb(mg);
+            previewForm.picture1.Image = pic_size_small(p);
         }
     }
 
@@ -345,7 +345,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_extract_channel_btn_Click);
                 Image source = i;
-                Bitmap destination = reform_24bppRgb((Image)source);
+                Bitmap destination = reform_24bppRgb(source);
 
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new ExtractChannel());
@@ -354,9 +354,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
                 Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-                Image p = reform_24bppRgb((Image)mg);
+                Image p = reform_24bppRgb(mg);
 
-                previewForm.picture1.Image = pic_size_small((Image)p);
+                previewForm.picture1.Image = pic_size_small(p);
 
 
                 previewForm.Show();
@@ -375,7 +375,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_extract_channel_btn_Click);
 
-                Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap original = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new ExtractChannel());
                 Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
@@ -383,7 +383,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
                 Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-                previewForm.picture1.Image = pic_size_small((Image)destination3);
+                previewForm.picture1.Image = pic_size_small(destination3);
 
                 previewForm.Show();
             }
@@ -393,7 +393,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
                 tab.Picture.Invalidate();
 
-                Bitmap bitmap2 = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap bitmap2 = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new ExtractChannel());
 
@@ -412,14 +412,14 @@ internal partial class simple_edit : System.Windows.Forms.Form
         {
             ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
             tab.Picture.Invalidate();
-            Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+            Bitmap original = reform_24bppRgb(tab.Picture.Image);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new ExtractChannel());
-            Bitmap destination = texturebrightness.Apply(reform_24bppRgb((Image)original));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
             Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
             Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -428,10 +428,10 @@ internal partial class simple_edit : System.Windows.Forms.Form
             Image X = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new ExtractChannel());
-            Bitmap destination = texturebrightness.Apply((Bitmap)reform_24bppRgb((Image)tab.Picture.Image));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(tab.Picture.Image));
             Bitmap destination3 = output_free(destination, (Bitmap)X);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
 
         }
     }
@@ -450,9 +450,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
             Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-            Image p = reform_24bppRgb((Image)mg);
+            Image p = reform_24bppRgb(mg);
 
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            previewForm.picture1.Image = pic_size_small(p);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -463,15 +463,15 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
 
             Image source = i;
-            Bitmap destination = reform_24bppRgb((Image)source);
+            Bitmap destination = reform_24bppRgb(source);
 
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new ExtractChannel());
             var mb = texturebrightness.Apply(destination);
 
             Bitmap mg = output((Bitmap)mb, tab.Picture.Image);
-            Image p = reform_24bppRgb((Image)mg);
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            Image p = reform_24bppRgb(mg);
+            previewForm.picture1.Image = pic_size_small(p);
         }
     }
 
@@ -503,7 +503,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_historigrame_btn_Click);
                 Image source = i;
-                Bitmap destination = reform_24bppRgb((Image)source);
+                Bitmap destination = reform_24bppRgb(source);
 
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new HistogramEqualization());
@@ -512,9 +512,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
                 Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-                Image p = reform_24bppRgb((Image)mg);
+                Image p = reform_24bppRgb(mg);
 
-                previewForm.picture1.Image = pic_size_small((Image)p);
+                previewForm.picture1.Image = pic_size_small(p);
 
 
                 previewForm.Show();
@@ -533,7 +533,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 previewForm.button1.Click += new
                   System.EventHandler(mbl_historigrame_btn_Click);
 
-                Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap original = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new HistogramEqualization());
                 Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
@@ -541,7 +541,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
                 Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-                previewForm.picture1.Image = pic_size_small((Image)destination3);
+                previewForm.picture1.Image = pic_size_small(destination3);
 
                 previewForm.Show();
             }
@@ -551,7 +551,7 @@ internal partial class simple_edit : System.Windows.Forms.Form
                 ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
                 tab.Picture.Invalidate();
 
-                Bitmap bitmap2 = reform_24bppRgb((Image)tab.Picture.Image);
+                Bitmap bitmap2 = reform_24bppRgb(tab.Picture.Image);
                 var texturebrightness = new TexturedFilter(new MarbleTexture(),
                   new HistogramEqualization());
 
@@ -570,14 +570,14 @@ internal partial class simple_edit : System.Windows.Forms.Form
         {
             ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
             tab.Picture.Invalidate();
-            Bitmap original = reform_24bppRgb((Image)tab.Picture.Image);
+            Bitmap original = reform_24bppRgb(tab.Picture.Image);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new HistogramEqualization());
-            Bitmap destination = texturebrightness.Apply(reform_24bppRgb((Image)original));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(original));
             Bitmap destination2 = free_selection.GetSelectedAreaImage(destination, Color.Transparent, free_selection.points);
             Bitmap destination3 = output_free((Bitmap)original, (Bitmap)destination2);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -586,10 +586,10 @@ internal partial class simple_edit : System.Windows.Forms.Form
             Image X = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new HistogramEqualization());
-            Bitmap destination = texturebrightness.Apply((Bitmap)reform_24bppRgb((Image)tab.Picture.Image));
+            Bitmap destination = texturebrightness.Apply(reform_24bppRgb(tab.Picture.Image));
             Bitmap destination3 = output_free(destination, (Bitmap)X);
 
-            previewForm.picture1.Image = pic_size_small((Image)destination3);
+            previewForm.picture1.Image = pic_size_small(destination3);
 
         }
     }
@@ -608,9 +608,9 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
             Bitmap mg = output(tab.Picture.Image, (Bitmap)mb);
 
-            Image p = reform_24bppRgb((Image)mg);
+            Image p = reform_24bppRgb(mg);
 
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            previewForm.picture1.Image = pic_size_small(p);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -621,15 +621,15 @@ internal partial class simple_edit : System.Windows.Forms.Form
 
 
             Image source = i;
-            Bitmap destination = reform_24bppRgb((Image)source);
+            Bitmap destination = reform_24bppRgb(source);
 
             var texturebrightness = new TexturedFilter(new MarbleTexture(),
               new HistogramEqualization());
             var mb = texturebrightness.Apply(destination);
 
             Bitmap mg = output((Bitmap)mb, tab.Picture.Image);
-            Image p = reform_24bppRgb((Image)mg);
-            previewForm.picture1.Image = pic_size_small((Image)p);
+            Image p = reform_24bppRgb(mg);
+            previewForm.picture1.Image = pic_size_small(p);
         }
     }
 

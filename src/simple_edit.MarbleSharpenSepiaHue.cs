@@ -22,7 +22,7 @@ partial class simple_edit : Form
 			Bitmap img=(Bitmap)output(current_tab.Picture.Image, tmp);
             
             img=(Bitmap)reform_24bppRgb(img);
-          	previewForm.picture1.Image = (Image)pic_size_small(img);
+          	previewForm.picture1.Image = pic_size_small(img);
 		}
 		
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -40,7 +40,7 @@ partial class simple_edit : Form
 			Bitmap img2=(Bitmap)output(tmp,current_tab.Picture.Image);
             
             img2=(Bitmap)reform_24bppRgb(img2);
-          	previewForm.picture1.Image = (Image)pic_size_small(img2);
+          	previewForm.picture1.Image = pic_size_small(img2);
 		}
 	}
 	
@@ -74,8 +74,8 @@ partial class simple_edit : Form
                 TexturedFilter filter = new TexturedFilter(new MarbleTexture(), new Sharpen());
                 Bitmap temp2 = filter.Apply(temp1);
                 Bitmap temp3 = (Bitmap)output(current_tab.Picture.Image, temp2);
-                Image temp4 = (Image)reform_24bppRgb(temp3);
-                previewForm.picture1.Image = (Image)pic_size_small(temp4);
+                Image temp4 = reform_24bppRgb(temp3);
+                previewForm.picture1.Image = pic_size_small(temp4);
                 previewForm.Show();
 
             }
@@ -104,7 +104,7 @@ partial class simple_edit : Form
 
                 Bitmap temp5 = (Bitmap)output_free(temp2, temp4);
 
-                previewForm.picture1.Image = (Image)pic_size_small(temp5);
+                previewForm.picture1.Image = pic_size_small(temp5);
                 previewForm.Show();
 
             }
@@ -141,7 +141,7 @@ partial class simple_edit : Form
 
             Bitmap temp3 = (Bitmap)output_free(temp, temp2);
 
-            previewForm.picture1.Image = (Image)pic_size_small(temp3);
+            previewForm.picture1.Image = pic_size_small(temp3);
 		}
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked) 
@@ -156,7 +156,7 @@ partial class simple_edit : Form
 
             Bitmap temp2 = (Bitmap)output_free(temp1, temp);
 
-            previewForm.picture1.Image = (Image)pic_size_small(temp2);
+            previewForm.picture1.Image = pic_size_small(temp2);
  
         }
 	}
@@ -174,7 +174,7 @@ partial class simple_edit : Form
 			Bitmap img=(Bitmap)output(current_tab.Picture.Image,tmp);
             
             img=(Bitmap)reform_24bppRgb(img);
-          	previewForm.picture1.Image = (Image)pic_size_small(img);
+          	previewForm.picture1.Image = pic_size_small(img);
 		}
 		
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -193,8 +193,8 @@ partial class simple_edit : Form
 
 			Bitmap temp3=(Bitmap)output(temp2,current_tab.Picture.Image);
             
-            Image temp4=(Image)reform_24bppRgb(temp3);
-          	previewForm.picture1.Image = (Image)pic_size_small(temp4);
+            Image temp4=reform_24bppRgb(temp3);
+          	previewForm.picture1.Image = pic_size_small(temp4);
 		}
 	}
 
@@ -227,8 +227,8 @@ partial class simple_edit : Form
                 TexturedFilter filter = new TexturedFilter(new MarbleTexture(), new Sepia());
                 Bitmap temp2 = filter.Apply(temp1);
                 Bitmap temp3 = (Bitmap)output(current_tab.Picture.Image, temp2);
-                Image temp4 = (Image)reform_24bppRgb(temp3);
-                previewForm.picture1.Image = (Image)pic_size_small(temp4);
+                Image temp4 = reform_24bppRgb(temp3);
+                previewForm.picture1.Image = pic_size_small(temp4);
                 previewForm.Show();
 
             }
@@ -255,7 +255,7 @@ partial class simple_edit : Form
                 Bitmap temp4 = free_selection.GetSelectedAreaImage(temp3, System.Drawing.Color.Transparent, free_selection.points);
                 Bitmap temp5 = (Bitmap)output_free(temp2, temp4);
 
-                previewForm.picture1.Image = (Image)pic_size_small(temp5);
+                previewForm.picture1.Image = pic_size_small(temp5);
                 previewForm.Show();
 
             }
@@ -290,7 +290,7 @@ partial class simple_edit : Form
 
             Bitmap temp3 = (Bitmap)output_free(temp, temp2);
 
-            previewForm.picture1.Image = (Image)pic_size_small(temp3);
+            previewForm.picture1.Image = pic_size_small(temp3);
 		}
 		
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -305,7 +305,7 @@ partial class simple_edit : Form
 
             Bitmap temp2 = (Bitmap)output_free(temp1, temp);
 
-            previewForm.picture1.Image = (Image)pic_size_small(temp2);
+            previewForm.picture1.Image = pic_size_small(temp2);
 		}
 	}
 	
@@ -322,7 +322,7 @@ partial class simple_edit : Form
 			Bitmap img=(Bitmap)output(current_tab.Picture.Image, tmp);
             
             img=(Bitmap)reform_24bppRgb(img);
-          	previewForm.picture1.Image = (Image)pic_size_small(img);
+          	previewForm.picture1.Image = pic_size_small(img);
 		}
 				
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -341,8 +341,8 @@ partial class simple_edit : Form
 
 			Bitmap temp3=(Bitmap)output(temp2,current_tab.Picture.Image);
             
-            Image temp4=(Image)reform_24bppRgb(temp3);
-          	previewForm.picture1.Image = (Image)pic_size_small(temp4);
+            Image temp4=reform_24bppRgb(temp3);
+          	previewForm.picture1.Image = pic_size_small(temp4);
 		}
 	}
 	
@@ -375,8 +375,8 @@ partial class simple_edit : Form
                 TexturedFilter filter = new TexturedFilter(new MarbleTexture(), new HueModifier(500));
                 Bitmap temp2 = filter.Apply(temp1);
                 Bitmap temp3 = (Bitmap)output(current_tab.Picture.Image, temp2);
-                Image temp4 = (Image)reform_24bppRgb(temp3);
-                previewForm.picture1.Image = (Image)pic_size_small(temp4);
+                Image temp4 = reform_24bppRgb(temp3);
+                previewForm.picture1.Image = pic_size_small(temp4);
                 previewForm.Show();
 
             }
@@ -403,7 +403,7 @@ partial class simple_edit : Form
                 Bitmap temp4 = free_selection.GetSelectedAreaImage(temp3, System.Drawing.Color.Transparent, free_selection.points);
                 Bitmap temp5 = (Bitmap)output_free(temp2, temp4);
 
-                previewForm.picture1.Image = (Image)pic_size_small(temp5);
+                previewForm.picture1.Image = pic_size_small(temp5);
                 previewForm.Show();
 
             }
@@ -438,7 +438,7 @@ partial class simple_edit : Form
 
             Bitmap temp3 = (Bitmap)output_free(temp, temp2);
 
-            previewForm.picture1.Image = (Image)pic_size_small(temp3);
+            previewForm.picture1.Image = pic_size_small(temp3);
 		}
 		
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -453,7 +453,7 @@ partial class simple_edit : Form
 
             Bitmap temp2 = (Bitmap)output_free(temp1, temp);
 
-            previewForm.picture1.Image = (Image)pic_size_small(temp2);
+            previewForm.picture1.Image = pic_size_small(temp2);
 		}
 	}
 	
@@ -470,7 +470,7 @@ partial class simple_edit : Form
 			Bitmap img=(Bitmap)output(current_tab.Picture.Image, tmp);
             
             img=(Bitmap)reform_24bppRgb(img);
-          	previewForm.picture1.Image = (Image)pic_size_small(img);
+          	previewForm.picture1.Image = pic_size_small(img);
 		}
 				
 		if(previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -487,8 +487,8 @@ partial class simple_edit : Form
 
 			Bitmap temp3=(Bitmap)output(temp2,current_tab.Picture.Image);
             
-            Image temp4=(Image)reform_24bppRgb(temp3);
-          	previewForm.picture1.Image = (Image)pic_size_small(temp4);
+            Image temp4=reform_24bppRgb(temp3);
+          	previewForm.picture1.Image = pic_size_small(temp4);
 		}
 	}
 	
@@ -528,8 +528,8 @@ partial class simple_edit : Form
                 TexturedFilter filter = new TexturedFilter(new MarbleTexture(), new ColorRemapping(t, t, t));
                 Bitmap temp2 = filter.Apply(temp1);
                 Bitmap temp3 = (Bitmap)output(current_tab.Picture.Image, temp2);
-                Image temp4 = (Image)reform_24bppRgb(temp3);
-                previewForm.picture1.Image = (Image)pic_size_small(temp4);
+                Image temp4 = reform_24bppRgb(temp3);
+                previewForm.picture1.Image = pic_size_small(temp4);
                 previewForm.Show();
 
             }
@@ -562,7 +562,7 @@ partial class simple_edit : Form
                 Bitmap temp4 = free_selection.GetSelectedAreaImage(temp3, System.Drawing.Color.Transparent, free_selection.points);
                 Bitmap temp5 = (Bitmap)output_free(temp2, temp4);
 
-                previewForm.picture1.Image = (Image)pic_size_small(temp5);
+                previewForm.picture1.Image = pic_size_small(temp5);
                 previewForm.Show();
 
             }

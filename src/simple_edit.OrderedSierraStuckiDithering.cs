@@ -20,8 +20,8 @@ partial class simple_edit : Form
             {
                 ImageTab newtab1 = (ImageTab)tab_control.SelectedTab;
                 newtab1.pc.Invalidate();
-                Image img11 = (Image)newtab1.pc.Image;
-                Image img7 = (Image)rct_selection.selected_image();
+                Image img11 = newtab1.pc.Image;
+                Image img7 = rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ordered_dithering_rect_CheckedChanged);
@@ -29,22 +29,22 @@ partial class simple_edit : Form
                 previewForm.trackbar1.ValueChanged += new EventHandler(ordered_dithering_rect_ValueChanged);
 
 
-                Image img8 = (Image)img7;
+                Image img8 = img7;
                 Bitmap bmp = reform_24bppRgb(img8);
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
                 Bitmap img9 = filter_gs.Apply(bmp);
                 OrderedDithering filter_Effect = new OrderedDithering();
                 Bitmap img10 = filter_Effect.Apply(img9);
                 Bitmap bmp8 = this.output(newtab1.pc.Image, img10);
-                Image img4 = (Image)reform_24bppRgb(bmp8);
-                previewForm.picture1.Image = (Image)pic_size_small(img4);
+                Image img4 = reform_24bppRgb(bmp8);
+                previewForm.picture1.Image = pic_size_small(img4);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
             {
                 ImageTab newtab2 = (ImageTab)tab_control.SelectedTab;
                 newtab2.pc.Invalidate();
-                Image img12 = (Image)((ImageTab)tab_control.SelectedTab).pc.Image;
+                Image img12 = ((ImageTab)tab_control.SelectedTab).pc.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
@@ -62,14 +62,14 @@ partial class simple_edit : Form
                 Bitmap img15 = filter_Effect.Apply(img14);
                 Bitmap img16 = (Bitmap)this.free_selection.GetSelectedAreaImage(img15, Color.Transparent, free_selection.points);
                 Bitmap bmp10 = output_free(newtab2.pc.Image, img16);
-                previewForm.picture1.Image = (Image)pic_size_small(bmp10);
+                previewForm.picture1.Image = pic_size_small(bmp10);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
             {
                 ImageTab newtab3 = (ImageTab)tab_control.SelectedTab;
                 newtab3.pc.Invalidate();
-                Image img = (Image)newtab3.pc.Image;
+                Image img = newtab3.pc.Image;
                 Bitmap img2 = reform_24bppRgb(img);
 
 
@@ -77,7 +77,7 @@ partial class simple_edit : Form
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
                 Bitmap img9 = filter_gs.Apply(img2);
                 OrderedDithering filter1 = new OrderedDithering();
-                newtab3.pc.Image = (Image)filter1.Apply(img9);
+                newtab3.pc.Image = filter1.Apply(img9);
                
 
              
@@ -100,7 +100,7 @@ partial class simple_edit : Form
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             newtab.pc.Invalidate();
-            Image img3 = (Image)newtab.pc.Image;
+            Image img3 = newtab.pc.Image;
             Bitmap bmp = reform_24bppRgb(img3);
             Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp);
@@ -108,7 +108,7 @@ partial class simple_edit : Form
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap img4 = (Bitmap)free_selection.GetSelectedAreaImage(img2, Color.Transparent, free_selection.points);
             Bitmap bmp2 = output_free(newtab.pc.Image, img4);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp2);
+            previewForm.picture1.Image = pic_size_small(bmp2);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -122,7 +122,7 @@ partial class simple_edit : Form
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp4 = output_free(img2, img5);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp4);
+            previewForm.picture1.Image = pic_size_small(bmp4);
 
         }
     }
@@ -140,7 +140,7 @@ partial class simple_edit : Form
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap img4 = (Bitmap)free_selection.GetSelectedAreaImage(img2, Color.Transparent, free_selection.points);
             Bitmap bmp2 = output_free(newtab.pc.Image, img4);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp2);
+            previewForm.picture1.Image = pic_size_small(bmp2);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -154,7 +154,7 @@ partial class simple_edit : Form
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp4 = output_free(img2, img5);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp4);
+            previewForm.picture1.Image = pic_size_small(bmp4);
         }
     }
 
@@ -171,24 +171,24 @@ partial class simple_edit : Form
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(newtab.pc.Image, img2);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
-            Image img6 = (Image)newtab.pc.Image;
-            Image imgx = (Image)rct_selection.selected_image();
-            Image img3 = (Image)imgx;
+            Image img6 = newtab.pc.Image;
+            Image imgx = rct_selection.selected_image();
+            Image img3 = imgx;
             Bitmap sb = reform_24bppRgb(img3);
             Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(img2, newtab.pc.Image);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
     }
     void ordered_dithering_rect_CheckedChanged(System.Object who, EventArgs e)
@@ -203,24 +203,24 @@ partial class simple_edit : Form
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(newtab.pc.Image, img2);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
-            Image img6 = (Image)newtab.pc.Image;
-            Image imgx = (Image)rct_selection.selected_image();
-            Image img3 = (Image)imgx;
+            Image img6 = newtab.pc.Image;
+            Image imgx = rct_selection.selected_image();
+            Image img3 = imgx;
             Bitmap sb = reform_24bppRgb(img3);
             Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             OrderedDithering filter_Effect = new OrderedDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(img2, newtab.pc.Image);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
     }
 
@@ -245,30 +245,30 @@ partial class simple_edit : Form
             {
                 ImageTab newtab1 = (ImageTab)tab_control.SelectedTab;
                 newtab1.pc.Invalidate();
-                Image img11 = (Image)newtab1.pc.Image;
-                Image img7 = (Image)rct_selection.selected_image();
+                Image img11 = newtab1.pc.Image;
+                Image img7 = rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(seirra_dithering_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(seirra_dithering_btn_Click);
                 previewForm.trackbar1.ValueChanged += new EventHandler(seirra_dithering_rect_ValueChanged);
 
-                Image img8 = (Image)img7;
+                Image img8 = img7;
                 Bitmap bmp = reform_24bppRgb(img8);
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
                 Bitmap img9 = filter_gs.Apply(bmp);
                 SierraDithering filter_Effect = new SierraDithering();
                 Bitmap img10 = filter_Effect.Apply(img9);
                 Bitmap bmp8 = this.output(newtab1.pc.Image, img10);
-                Image img4 = (Image)reform_24bppRgb(bmp8);
-                previewForm.picture1.Image = (Image)pic_size_small(img4);
+                Image img4 = reform_24bppRgb(bmp8);
+                previewForm.picture1.Image = pic_size_small(img4);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
             {
                 ImageTab newtab2 = (ImageTab)tab_control.SelectedTab;
                 newtab2.pc.Invalidate();
-                Image img12 = (Image)((ImageTab)tab_control.SelectedTab).pc.Image;
+                Image img12 = ((ImageTab)tab_control.SelectedTab).pc.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
@@ -283,14 +283,14 @@ partial class simple_edit : Form
                 Bitmap img15 = filter_Effect.Apply(img14);
                 Bitmap img16 = (Bitmap)this.free_selection.GetSelectedAreaImage(img15, Color.Transparent, free_selection.points);
                 Bitmap bmp10 = output_free(newtab2.pc.Image, img16);
-                previewForm.picture1.Image = (Image)pic_size_small(bmp10);
+                previewForm.picture1.Image = pic_size_small(bmp10);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
             {
                 ImageTab newtab3 = (ImageTab)tab_control.SelectedTab;
                 newtab3.pc.Invalidate();
-                Image img = (Image)newtab3.pc.Image;
+                Image img = newtab3.pc.Image;
                 Bitmap img2 = reform_24bppRgb(img);
 
 
@@ -298,7 +298,7 @@ partial class simple_edit : Form
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
                 Bitmap img9 = filter_gs.Apply(img2);
                 SierraDithering filter1 = new SierraDithering();
-                newtab3.pc.Image = (Image)filter1.Apply(img9);
+                newtab3.pc.Image = filter1.Apply(img9);
 
             }
         }
@@ -316,7 +316,7 @@ partial class simple_edit : Form
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
             newtab.pc.Invalidate();
-            Image img3 = (Image)newtab.pc.Image;
+            Image img3 = newtab.pc.Image;
             Bitmap bmp = reform_24bppRgb(img3);
             Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(bmp);
@@ -324,7 +324,7 @@ partial class simple_edit : Form
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap img4 = (Bitmap)free_selection.GetSelectedAreaImage(img2, Color.Transparent, free_selection.points);
             Bitmap bmp2 = output_free(newtab.pc.Image, img4);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp2);
+            previewForm.picture1.Image = pic_size_small(bmp2);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -338,7 +338,7 @@ partial class simple_edit : Form
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp4 = output_free(img2, img5);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp4);
+            previewForm.picture1.Image = pic_size_small(bmp4);
 
         }
     }
@@ -356,7 +356,7 @@ partial class simple_edit : Form
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap img4 = (Bitmap)free_selection.GetSelectedAreaImage(img2, Color.Transparent, free_selection.points);
             Bitmap bmp2 = output_free(newtab.pc.Image, img4);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp2);
+            previewForm.picture1.Image = pic_size_small(bmp2);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -370,7 +370,7 @@ partial class simple_edit : Form
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp4 = output_free(img2, img5);
-            previewForm.picture1.Image = (Image)pic_size_small(bmp4);
+            previewForm.picture1.Image = pic_size_small(bmp4);
         }
     }
 
@@ -386,24 +386,24 @@ partial class simple_edit : Form
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(newtab.pc.Image, img2);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
-            Image img6 = (Image)newtab.pc.Image;
-            Image imgx = (Image)rct_selection.selected_image();
-            Image img3 = (Image)imgx;
+            Image img6 = newtab.pc.Image;
+            Image imgx = rct_selection.selected_image();
+            Image img3 = imgx;
             Bitmap sb = reform_24bppRgb(img3);
             Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(img2, newtab.pc.Image);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
     }
     void seirra_dithering_rect_CheckedChanged(System.Object who, EventArgs e)
@@ -418,24 +418,24 @@ partial class simple_edit : Form
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(newtab.pc.Image, img2);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
             double i = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTab newtab = (ImageTab)tab_control.SelectedTab;
-            Image img6 = (Image)newtab.pc.Image;
-            Image imgx = (Image)rct_selection.selected_image();
-            Image img3 = (Image)imgx;
+            Image img6 = newtab.pc.Image;
+            Image imgx = rct_selection.selected_image();
+            Image img3 = imgx;
             Bitmap sb = reform_24bppRgb(img3);
             Grayscale filter_gs = new Grayscale(i / 300, i / 300, i / 300);
             Bitmap img = filter_gs.Apply(sb);
             SierraDithering filter_Effect = new SierraDithering();
             Bitmap img2 = filter_Effect.Apply(img);
             Bitmap bmp2 = output(img2, newtab.pc.Image);
-            Image img4 = (Image)reform_24bppRgb(bmp2);
-            previewForm.picture1.Image = (Image)pic_size_small(img4);
+            Image img4 = reform_24bppRgb(bmp2);
+            previewForm.picture1.Image = pic_size_small(img4);
         }
     }
 
@@ -459,30 +459,30 @@ partial class simple_edit : Form
             {
                 ImageTab newtab1 = (ImageTab)tab_control.SelectedTab;
                 newtab1.pc.Invalidate();
-                Image img11 = (Image)newtab1.pc.Image;
-                Image img7 = (Image)rct_selection.selected_image();
+                Image img11 = newtab1.pc.Image;
+                Image img7 = rct_selection.selected_image();
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(stucki_dithering_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(stucki_dithering_btn_Click);
                 previewForm.trackbar1.ValueChanged += new EventHandler(stucki_dithering_rect_ValueChanged);
 
-                Image img8 = (Image)img7;
+                Image img8 = img7;
                 Bitmap bmp = reform_24bppRgb(img8);
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
                 Bitmap img9 = filter_gs.Apply(bmp);
                 StuckiDithering filter_Effect = new StuckiDithering();
                 Bitmap img10 = filter_Effect.Apply(img9);
                 Bitmap bmp8 = this.output(newtab1.pc.Image, img10);
-                Image img4 = (Image)reform_24bppRgb(bmp8);
-                previewForm.picture1.Image = (Image)pic_size_small(img4);
+                Image img4 = reform_24bppRgb(bmp8);
+                previewForm.picture1.Image = pic_size_small(img4);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
             {
                 ImageTab newtab2 = (ImageTab)tab_control.SelectedTab;
                 newtab2.pc.Invalidate();
-                Image img12 = (Image)((ImageTab)tab_control.SelectedTab).pc.Image;
+                Image img12 = ((ImageTab)tab_control.SelectedTab).pc.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(100, 1);
                 previewForm.ShowInTaskbar = false;
@@ -497,14 +497,14 @@ partial class simple_edit : Form
                 Bitmap img15 = filter_Effect.Apply(img14);
                 Bitmap img16 = (Bitmap)this.free_selection.GetSelectedAreaImage(img15, Color.Transparent, free_selection.points);
                 Bitmap bmp10 = output_free(newtab2.pc.Image, img16);
-                previewForm.picture1.Image = (Image)pic_size_small(bmp10);
+                previewForm.picture1.Image = pic_size_small(bmp10);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
             {
                 ImageTab newtab3 = (ImageTab)tab_control.SelectedTab;
                 newtab3.pc.Invalidate();
-                Image img = (Image)newtab3.pc.Image;
+                Image img = newtab3.pc.Image;
                 Bitmap img2 = reform_24bppRgb(img);
 
 
@@ -512,7 +512,7 @@ partial class simple_edit : Form
                 Grayscale filter_gs = new Grayscale(0.1, 0.1, 0.1);
                 Bitmap img9 = filter_gs.Apply(img2);
                 StuckiDithering filter1 = new StuckiDithering();
-                newtab3.pc.Image = (Image)filter1.Apply(img9);
+                newtab3.pc.Image = filter1.Apply(img9);
 
             }
         }

@@ -48,7 +48,7 @@ partial class simple_edit: Form
             SaturationCorrection filter = new SaturationCorrection(sat / 10);
             Bitmap new_image = filter.Apply(img3);
             Bitmap new_image1 = output(tabb.Picture.Image, (new_image));
-            Image new_image2 = (Image)reform_24bppRgb(new_image1);
+            Image new_image2 = reform_24bppRgb(new_image1);
 
             previewDialog.picture.Image = pic_size_small(new_image2);
         }
@@ -59,11 +59,11 @@ partial class simple_edit: Form
             Bitmap img2 = (Bitmap)tabb.Picture.Image;
             Image img3 = rct_selection.selected_image();
 
-            Bitmap img4 = reform_24bppRgb((Image)img3);
+            Bitmap img4 = reform_24bppRgb(img3);
             SaturationCorrection filter = new SaturationCorrection(sat / 10);
             Bitmap new_image = filter.Apply(img4);
             Bitmap new_image1 = output((new_image), tabb.Picture.Image);
-            Image new_image2 = (Image)reform_24bppRgb(new_image1);
+            Image new_image2 = reform_24bppRgb(new_image1);
             previewDialog.picture.Image = pic_size_small(new_image2);
 
         }
@@ -81,7 +81,7 @@ partial class simple_edit: Form
             SaturationCorrection filter = new SaturationCorrection(sat / 10);
             Bitmap new_image = filter.Apply(img3);
             Bitmap new_image1 = output(tabb.Picture.Image, (new_image));
-            Image new_image2 = (Image)reform_24bppRgb(new_image1);
+            Image new_image2 = reform_24bppRgb(new_image1);
 
             previewDialog.picture.Image = pic_size_small(new_image2);
         }
@@ -92,11 +92,11 @@ partial class simple_edit: Form
             Bitmap img2 = (Bitmap)tabb.Picture.Image;
             Image img3 = rct_selection.selected_image();
 
-            Bitmap img4 = reform_24bppRgb((Image)img3);
+            Bitmap img4 = reform_24bppRgb(img3);
             SaturationCorrection filter = new SaturationCorrection(sat / 10);
             Bitmap new_image = filter.Apply(img4);
             Bitmap new_image1 = output((new_image), tabb.Picture.Image);
-            Image new_image2 = (Image)reform_24bppRgb(new_image1);
+            Image new_image2 = reform_24bppRgb(new_image1);
             previewDialog.picture.Image = pic_size_small(new_image2);
 
         }
@@ -126,11 +126,11 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_max_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(simple_poster_max_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img3);
+                Bitmap img4 = reform_24bppRgb(img3);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Max);
                 Bitmap new_image = filter.Apply(img4);
                 Bitmap new_image1 = output((tabb.Picture.Image), new_image);
-                Image new_image2 = (Image)reform_24bppRgb(new_image1);
+                Image new_image2 = reform_24bppRgb(new_image1);
                 previewForm.picture1.Image = pic_size_small(new_image2);
                 previewForm.Show();
             }
@@ -147,7 +147,7 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_max_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(simple_poster_max_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img2);
+                Bitmap img4 = reform_24bppRgb(img2);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Max);
                 Bitmap img5 = filter.Apply(reform_24bppRgb(img4));
                 Bitmap new_image = free_selection.GetSelectedAreaImage(img5, Color.Transparent, free_selection.points);
@@ -214,7 +214,7 @@ partial class simple_edit: Form
             SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Max);
             Bitmap img4 = filter.Apply(img3);
             Bitmap new_image = output((tabb.Picture.Image), (img4));
-            Image new_image1 = (Image)reform_24bppRgb(new_image);
+            Image new_image1 = reform_24bppRgb(new_image);
             previewForm.picture1.Image = pic_size_small(new_image1);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -223,11 +223,11 @@ partial class simple_edit: Form
             Bitmap img2 = (Bitmap)tabb.Picture.Image;
             Image img3 = rct_selection.selected_image();
 
-            Bitmap img4 = reform_24bppRgb((Image)img3);
+            Bitmap img4 = reform_24bppRgb(img3);
             SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Max);
             Bitmap new_image = filter.Apply(img4);
             Bitmap new_image1 = output((new_image), tabb.Picture.Image);
-            Image new_image2 = (Image)reform_24bppRgb(new_image1);
+            Image new_image2 = reform_24bppRgb(new_image1);
             previewForm.picture1.Image = pic_size_small(new_image2);
         }
     }
@@ -257,11 +257,11 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_av_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(simple_poster_av_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img3);
+                Bitmap img4 = reform_24bppRgb(img3);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Average );
                 Bitmap new_image = filter.Apply(img4);
                 Bitmap new_image1 = output((tabb.Picture.Image), new_image);
-                Image new_image2 = (Image)reform_24bppRgb(new_image1);
+                Image new_image2 = reform_24bppRgb(new_image1);
                 previewForm.picture1.Image = pic_size_small(new_image2);
                 previewForm.Show();
             }
@@ -278,7 +278,7 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_av_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(simple_poster_av_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img2);
+                Bitmap img4 = reform_24bppRgb(img2);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Average);
                 Bitmap img5 = filter.Apply(reform_24bppRgb(img4));
                 Bitmap new_image = free_selection.GetSelectedAreaImage(img5, Color.Transparent, free_selection.points);
@@ -344,7 +344,7 @@ partial class simple_edit: Form
             SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Average);
             Bitmap img4 = filter.Apply(img3);
             Bitmap new_image = output((tabb.Picture.Image), (img4));
-            Image new_image1 = (Image)reform_24bppRgb(new_image);
+            Image new_image1 = reform_24bppRgb(new_image);
             previewForm.picture1.Image = pic_size_small(new_image1);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -353,11 +353,11 @@ partial class simple_edit: Form
             Bitmap img2 = (Bitmap)tabb.Picture.Image;
             Image img3 = rct_selection.selected_image();
 
-            Bitmap img4 = reform_24bppRgb((Image)img3);
+            Bitmap img4 = reform_24bppRgb(img3);
             SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Average);
             Bitmap new_image = filter.Apply(img4);
             Bitmap new_image1 = output((new_image), tabb.Picture.Image);
-            Image new_image2 = (Image)reform_24bppRgb(new_image1);
+            Image new_image2 = reform_24bppRgb(new_image1);
             previewForm.picture1.Image = pic_size_small(new_image2);
         }
     }
@@ -387,11 +387,11 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_min_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(simple_poster_min_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img3);
+                Bitmap img4 = reform_24bppRgb(img3);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Min);
                 Bitmap new_image = filter.Apply(img4);
                 Bitmap new_image1 = output((tabb.Picture.Image), new_image);
-                Image new_image2 = (Image)reform_24bppRgb(new_image1);
+                Image new_image2 = reform_24bppRgb(new_image1);
                 previewForm.picture1.Image = pic_size_small(new_image2);
                 previewForm.Show();
             }
@@ -408,7 +408,7 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(simple_poster_min_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(simple_poster_min_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img2);
+                Bitmap img4 = reform_24bppRgb(img2);
                 SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Min );
                 Bitmap img5 = filter.Apply(reform_24bppRgb(img4));
                 Bitmap new_image = free_selection.GetSelectedAreaImage(img5, Color.Transparent, free_selection.points);
@@ -474,7 +474,7 @@ partial class simple_edit: Form
             SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Min);
             Bitmap img4 = filter.Apply(img3);
             Bitmap new_image = output((tabb.Picture.Image), (img4));
-            Image new_image1 = (Image)reform_24bppRgb(new_image);
+            Image new_image1 = reform_24bppRgb(new_image);
             previewForm.picture1.Image = pic_size_small(new_image1);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -483,11 +483,11 @@ partial class simple_edit: Form
             Bitmap img2 = (Bitmap)tabb.Picture.Image;
             Image img3 = rct_selection.selected_image();
 
-            Bitmap img4 = reform_24bppRgb((Image)img3);
+            Bitmap img4 = reform_24bppRgb(img3);
             SimplePosterization filter = new SimplePosterization(SimplePosterization.PosterizationFillingType.Min);
             Bitmap new_image = filter.Apply(img4);
             Bitmap new_image1 = output((new_image), tabb.Picture.Image);
-            Image new_image2 = (Image)reform_24bppRgb(new_image1);
+            Image new_image2 = reform_24bppRgb(new_image1);
             previewForm.picture1.Image = pic_size_small(new_image2);
         }
     }
@@ -517,11 +517,11 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(conservative_smoothing_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(conservative_smoothing_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img3);
+                Bitmap img4 = reform_24bppRgb(img3);
                 ConservativeSmoothing filter = new ConservativeSmoothing();
                 Bitmap new_image = filter.Apply(img4);
                 Bitmap new_image1 = output((tabb.Picture.Image), new_image);
-                Image new_image2 = (Image)reform_24bppRgb(new_image1);
+                Image new_image2 = reform_24bppRgb(new_image1);
                 previewForm.picture1.Image = pic_size_small(new_image2);
                 previewForm.Show();
             }
@@ -538,7 +538,7 @@ partial class simple_edit: Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(conservative_smoothing_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(conservative_smoothing_btn_Click);
 
-                Bitmap img4 = reform_24bppRgb((Image)img2);
+                Bitmap img4 = reform_24bppRgb(img2);
                 ConservativeSmoothing filter = new ConservativeSmoothing();
                 Bitmap img5 = filter.Apply(reform_24bppRgb(img4));
                 Bitmap new_image = free_selection.GetSelectedAreaImage(img5, Color.Transparent, free_selection.points);

@@ -922,7 +922,7 @@ partial class simple_edit:Form
 					previewForm.button1.Click +=  new EventHandler(gray_scale_btn_Click);
 					previewForm.trackbar1.ValueChanged  += new EventHandler(gray_scale_rect_ValueChanged);
 					
-					Image inputImage = (Image)Selected_image;
+					Image inputImage = Selected_image;
 					Bitmap inputImage1 = reform_24bppRgb(inputImage);
 					AForge.Imaging.Filters.Grayscale ggg = new AForge.Imaging.Filters.Grayscale(1 / 3.0,1 / 3.0,1 / 3.0);
 					Bitmap gray_filter_image = ggg.Apply(inputImage1);

@@ -21,14 +21,14 @@ partial class simple_edit : Form
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(simple_skltn_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(simple_skltn_btn_Click);
-                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                System.Drawing.Image bmp = image;
                 Bitmap b = reform_24bppRgb(bmp);
 
                 SimpleSkeletonization ss = new SimpleSkeletonization();
                 Bitmap sts = ss.Apply(b);
                 Bitmap output_img = output(tabpage.pc.Image, sts);
                 System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewForm.picture1.Image = pic_size_small(imgoutput);
                 previewForm.Show();
 
             }
@@ -47,7 +47,7 @@ partial class simple_edit : Form
                 Bitmap sts = ss.Apply(reform_24bppRgb(bm));
                 Bitmap sr = free_selection.GetSelectedAreaImage(sts, Color.Transparent, free_selection.points);
                 Bitmap op = output_free(bm, sr);
-                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+                previewForm.picture1.Image = pic_size_small(op);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -76,7 +76,7 @@ partial class simple_edit : Form
             Bitmap sts = ss.Apply(reform_24bppRgb(bmpo));
             Bitmap sr = free_selection.GetSelectedAreaImage(sts, Color.Transparent, free_selection.points);
             Bitmap op = output_free(bmpo, sr);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+            previewForm.picture1.Image = pic_size_small(op);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -87,7 +87,7 @@ partial class simple_edit : Form
             Bitmap sts = ss.Apply(reform_24bppRgb(tabpage.pc.Image));
 
             Bitmap op = output_free(sts, img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+            previewForm.picture1.Image = pic_size_small(op);
         }
     }
 
@@ -101,7 +101,7 @@ partial class simple_edit : Form
             Bitmap tb = ss.Apply(sb);
             Bitmap output_img = output(tabpage.pc.Image, tb);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewForm.picture1.Image = pic_size_small(imgoutput);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -115,7 +115,7 @@ partial class simple_edit : Form
             Bitmap sts = ss.Apply(b);
             Bitmap output_img = output(sts, tabpage.pc.Image);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewForm.picture1.Image = pic_size_small(imgoutput);
         }
     }
     private void simple_skltn_btn_Click(Object who, EventArgs e)
@@ -236,7 +236,7 @@ partial class simple_edit : Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(bottom_hat_filtering_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(bottom_hat_filtering_btn_Click);
 
-                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                System.Drawing.Image bmp = image;
                 Bitmap b = reform_24bppRgb(bmp);
 
                 BottomHat bh = new BottomHat();
@@ -244,7 +244,7 @@ partial class simple_edit : Form
 
                 Bitmap output_img = output(tabpage.pc.Image, filtered);
                 System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewForm.picture1.Image = pic_size_small(imgoutput);
                 previewForm.Show();
 
             }
@@ -263,7 +263,7 @@ partial class simple_edit : Form
                 Bitmap output = bh.Apply(reform_24bppRgb(bm));
                 Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
                 Bitmap op = output_free(bm, sr);
-                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+                previewForm.picture1.Image = pic_size_small(op);
                 previewForm.Show();
             }
 
@@ -294,7 +294,7 @@ partial class simple_edit : Form
             Bitmap output = bh.Apply(reform_24bppRgb(bmpo));
             Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
             Bitmap op = output_free(bmpo, sr);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+            previewForm.picture1.Image = pic_size_small(op);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -305,7 +305,7 @@ partial class simple_edit : Form
             Bitmap output = bh.Apply(reform_24bppRgb(tabpage.pc.Image));
 
             Bitmap op = output_free(output, img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+            previewForm.picture1.Image = pic_size_small(op);
         }
     }
 
@@ -319,7 +319,7 @@ partial class simple_edit : Form
             Bitmap filtered = bh.Apply(sb);
             Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewForm.picture1.Image = pic_size_small(imgoutput);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -333,7 +333,7 @@ partial class simple_edit : Form
             Bitmap filtered = bh.Apply(b);
             Bitmap output_img = output(filtered, tabpage.pc.Image);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewForm.picture1.Image = pic_size_small(imgoutput);
         }
     }
 
@@ -363,7 +363,7 @@ partial class simple_edit : Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(blur_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(blur_btn_Click);
 
-                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                System.Drawing.Image bmp = image;
                 Bitmap b = reform_24bppRgb(bmp);
 
                 Blur bh = new Blur();
@@ -371,7 +371,7 @@ partial class simple_edit : Form
 
                 Bitmap output_img = output(tabpage.pc.Image, filtered);
                 System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewForm.picture1.Image = pic_size_small(imgoutput);
                 previewForm.Show();
 
             }
@@ -390,7 +390,7 @@ partial class simple_edit : Form
                 Bitmap output = bh.Apply(reform_24bppRgb(bm));
                 Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
                 Bitmap op = output_free(bm, sr);
-                previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+                previewForm.picture1.Image = pic_size_small(op);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -419,7 +419,7 @@ partial class simple_edit : Form
             Bitmap output = bh.Apply(reform_24bppRgb(bmpo));
             Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
             Bitmap op = output_free(bmpo, sr);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+            previewForm.picture1.Image = pic_size_small(op);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -430,7 +430,7 @@ partial class simple_edit : Form
             Bitmap output = bh.Apply(reform_24bppRgb(tabpage.pc.Image));
 
             Bitmap op = output_free(output, img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(op);
+            previewForm.picture1.Image = pic_size_small(op);
         }
     }
 
@@ -444,7 +444,7 @@ partial class simple_edit : Form
             Bitmap filtered = bh.Apply(sb);
             Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewForm.picture1.Image = pic_size_small(imgoutput);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
@@ -458,7 +458,7 @@ partial class simple_edit : Form
             Bitmap filtered = bh.Apply(b);
             Bitmap output_img = output(filtered, tabpage.pc.Image);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewForm.picture1.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewForm.picture1.Image = pic_size_small(imgoutput);
         }
     }
 
@@ -491,7 +491,7 @@ partial class simple_edit : Form
                 previewDialog.button.Click += new EventHandler(gausian_blur_btn_Click);
                 previewDialog.trackbar.ValueChanged += new EventHandler(gausian_blur_rect_ValueChanged);
 
-                System.Drawing.Image bmp = (System.Drawing.Image)image;
+                System.Drawing.Image bmp = image;
                 Bitmap b = reform_24bppRgb(bmp);
 
                 GaussianBlur gb = new GaussianBlur(0.1, 1);
@@ -499,7 +499,7 @@ partial class simple_edit : Form
 
                 Bitmap output_img = output(tabpage.pc.Image, filtered);
                 System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-                previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+                previewDialog.picture.Image = pic_size_small(imgoutput);
                 previewDialog.ShowDialog();
 
             }
@@ -519,7 +519,7 @@ partial class simple_edit : Form
                 Bitmap output = gb.Apply(reform_24bppRgb(bm));
                 Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
                 Bitmap op = output_free(bm, sr);
-                previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+                previewDialog.picture.Image = pic_size_small(op);
                 previewDialog.ShowDialog();
             }
             if (this.Text == "Cursor")
@@ -554,7 +554,7 @@ partial class simple_edit : Form
             Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
             Bitmap op = output_free(bmpo, sr);
 
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+            previewDialog.picture.Image = pic_size_small(op);
         }
         if (previewDialog.checkbox.CheckState == CheckState.Checked)
         {
@@ -568,7 +568,7 @@ partial class simple_edit : Form
             Bitmap output = gb.Apply(reform_24bppRgb(tabpage.pc.Image));
             Bitmap op = output_free(output, img);
 
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+            previewDialog.picture.Image = pic_size_small(op);
         }
 
     }
@@ -589,7 +589,7 @@ partial class simple_edit : Form
             Bitmap sr = free_selection.GetSelectedAreaImage(output, Color.Transparent, free_selection.points);
             Bitmap op = output_free(bmpo, sr);
 
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+            previewDialog.picture.Image = pic_size_small(op);
         }
         if (previewDialog.checkbox.CheckState == CheckState.Checked)
         {
@@ -603,7 +603,7 @@ partial class simple_edit : Form
             Bitmap output = gb.Apply(reform_24bppRgb(tabpage.pc.Image));
             Bitmap op = output_free(output, img);
 
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(op);
+            previewDialog.picture.Image = pic_size_small(op);
         }
 
     }
@@ -622,7 +622,7 @@ partial class simple_edit : Form
             Bitmap filtered = gb.Apply(sb);
             Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewDialog.picture.Image = pic_size_small(imgoutput);
         }
         if (previewDialog.checkbox.CheckState == CheckState.Checked)
         {
@@ -638,7 +638,7 @@ partial class simple_edit : Form
             Bitmap filtered = gb.Apply(b);
             Bitmap output_img = output(filtered, tabpage.pc.Image);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewDialog.picture.Image = pic_size_small(imgoutput);
         }
     }
 
@@ -656,7 +656,7 @@ partial class simple_edit : Form
             Bitmap filtered = gb.Apply(sb);
             Bitmap output_img = output_img = output(tabpage.pc.Image, filtered);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewDialog.picture.Image = pic_size_small(imgoutput);
         }
         if (previewDialog.checkbox.CheckState == CheckState.Checked)
         {
@@ -672,7 +672,7 @@ partial class simple_edit : Form
             Bitmap filtered = gb.Apply(b);
             Bitmap output_img = output(filtered, tabpage.pc.Image);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
-            previewDialog.picture.Image = (System.Drawing.Image)pic_size_small(imgoutput);
+            previewDialog.picture.Image = pic_size_small(imgoutput);
         }
     }
 

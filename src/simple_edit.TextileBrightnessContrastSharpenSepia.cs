@@ -34,7 +34,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap new1 = filter.Apply(b1);
 			Bitmap bm4 = this.output(who1.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);
+			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
 			}			
 			
@@ -58,7 +58,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm5 = this.output_free(input,s);
 
 			Image field2 =  pic_size_small(bm5);
-				this.previewForm.picture1.Image = (Image) field2;
+				this.previewForm.picture1.Image = field2;
 				this.previewForm.Show();
 			}
 			
@@ -95,7 +95,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			Bitmap bm5 = this.output_free(input,s);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -109,7 +109,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 	}
@@ -129,7 +129,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm2 = this.output(klpe.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -144,7 +144,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm3 = filter.Apply(bm1);
 			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);			 
+			previewForm.picture1.Image = pic_size_small(image);			 
 		}
 	}
 
@@ -181,7 +181,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap new1 = filter.Apply(b1);
 			Bitmap bm4 = this.output(who1.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);
+			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
 			}			
 			
@@ -205,7 +205,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm5 = this.output_free(input,s);
 
 			Image field2 =  pic_size_small(bm5);
-				this.previewForm.picture1.Image = (Image) field2;
+				this.previewForm.picture1.Image = field2;
 				this.previewForm.Show();
 			}
 			
@@ -242,7 +242,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			Bitmap bm5 = this.output_free(input,s);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -256,7 +256,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 	}
@@ -276,7 +276,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm2 = this.output(klpe.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -291,7 +291,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm3 = filter.Apply(bm1);
 			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);			 
+			previewForm.picture1.Image = pic_size_small(image);			 
 		}
 	}
 
@@ -326,7 +326,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap new1 = filter.Apply(b1);
 			Bitmap bm4 = this.output(who1.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);
+			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
 			}			
 			
@@ -350,7 +350,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm5 = this.output_free(input,s);
 
 			Image field2 =  pic_size_small(bm5);
-				this.previewForm.picture1.Image = (Image) field2;
+				this.previewForm.picture1.Image = field2;
 				this.previewForm.Show();
 			}
 			
@@ -387,7 +387,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			Bitmap bm5 = this.output_free(input,s);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -401,7 +401,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 	}
@@ -421,7 +421,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm2 = this.output(klpe.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -436,7 +436,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm3 = filter.Apply(bm1);
 			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);			 
+			previewForm.picture1.Image = pic_size_small(image);			 
 		}
 	}
 
@@ -471,7 +471,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap new1 = filter.Apply(b1);
 			Bitmap bm4 = this.output(who1.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);
+			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
 			}			
 			
@@ -495,7 +495,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm5 = this.output_free(input,s);
 
 			Image field2 =  pic_size_small(bm5);
-				this.previewForm.picture1.Image = (Image) field2;
+				this.previewForm.picture1.Image = field2;
 				this.previewForm.Show();
 			}
 			
@@ -532,7 +532,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			Bitmap bm5 = this.output_free(input,s);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -546,7 +546,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 	}
@@ -566,7 +566,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm2 = this.output(klpe.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
-			this.previewForm.picture1.Image = (Image) field2;
+			this.previewForm.picture1.Image = field2;
 		}
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
@@ -581,7 +581,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			Bitmap bm3 = filter.Apply(bm1);
 			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
-			previewForm.picture1.Image = (Image) pic_size_small(image);			 
+			previewForm.picture1.Image = pic_size_small(image);			 
 		}
 	}
 

@@ -19,7 +19,7 @@ partial class simple_edit : Form
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_hue_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_hue_btn_Click);
-                Image oo1 = (Image) img;
+                Image oo1 = img;
                 Bitmap d = reform_24bppRgb(oo1);                 
                  
                 AForge.Imaging.Filters.TexturedFilter tf = new AForge.Imaging.Filters.TexturedFilter(new TextileTexture(), new HueModifier(500));
@@ -140,7 +140,7 @@ partial class simple_edit : Form
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_color_remapping_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_color_remapping_btn_Click);
-                Image oo1 = (Image) img;
+                Image oo1 = img;
                 Bitmap d = reform_24bppRgb(oo1);                 
                 byte[] k = new byte[256];
 
@@ -286,7 +286,7 @@ partial class simple_edit : Form
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_convolution_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_convolution_btn_Click);
-                Image oo1 = (Image) img;
+                Image oo1 = img;
                 Bitmap d = reform_24bppRgb(oo1);                 
                 int[,] k = {{-2, -1, 0}, {-1, 1, 1}, {0, 1, 2}};
                 AForge.Imaging.Filters.TexturedFilter tf = new AForge.Imaging.Filters.TexturedFilter(new TextileTexture(), 
@@ -414,7 +414,7 @@ new Convolution(k, 5));
                 previewForm.ShowInTaskbar = false;
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_gama_correction_rect_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_gama_correction_btn_Click);
-                Image oo1 = (Image) img;
+                Image oo1 = img;
                 Bitmap d = reform_24bppRgb(oo1);                 
 
                 AForge.Imaging.Filters.TexturedFilter tf = new AForge.Imaging.Filters.TexturedFilter(new TextileTexture(), new GammaCorrection(0.5));

@@ -163,7 +163,7 @@ partial class simple_edit : Form
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 				TexturedFilter filter = new TexturedFilter(
 							new TextileTexture(), new Invert());
-				t.Picture.Image =  (Image) filter.Apply(chop_pic);
+				t.Picture.Image =  filter.Apply(chop_pic);
 
 
 			}
@@ -382,7 +382,7 @@ partial class simple_edit : Form
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 				TexturedFilter filter = new TexturedFilter(
 							new TextileTexture(), new Jitter(10));
-				t.Picture.Image =  (Image) filter.Apply(chop_pic);
+				t.Picture.Image =  filter.Apply(chop_pic);
 
 
 			}
@@ -603,7 +603,7 @@ partial class simple_edit : Form
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 				TexturedFilter filter = new TexturedFilter(
 							new TextileTexture(), new Mirror(false, true));
-				t.Picture.Image =  (Image) filter.Apply(chop_pic);
+				t.Picture.Image =  filter.Apply(chop_pic);
 
 
 			}
@@ -823,7 +823,7 @@ partial class simple_edit : Form
 				Bitmap chop_pic = reform_24bppRgb(t.Picture.Image);
 				TexturedFilter filter = new TexturedFilter(
 							new TextileTexture(), new OilPainting());
-				t.Picture.Image =  (Image) filter.Apply(chop_pic);
+				t.Picture.Image =  filter.Apply(chop_pic);
 
 
 			}

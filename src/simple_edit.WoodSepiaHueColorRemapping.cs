@@ -20,7 +20,7 @@ partial class simple_edit : Form
                 	Bitmap MyBitmap = Textured.Apply(selected_image) ; 
 		 	Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap2) ;
-		 	previewDialog.picture.Image =(Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image =pic_size_small(MyImage);  		 	 
          }
 
           if (previewDialog.checkbox.CheckState==CheckState.Checked) {
@@ -36,7 +36,7 @@ partial class simple_edit : Form
                 	Bitmap MyBitmap = Textured.Apply(MyBitmap2) ; 
 		 	Bitmap MyBitmap3 = output(MyBitmap,page.Picture.Image)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap3) ;
-		 	previewDialog.picture.Image = (Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image = pic_size_small(MyImage);  		 	 
          }
     }
  void wd_sharpen_btn_Click(Object who, EventArgs e) {
@@ -63,7 +63,7 @@ partial class simple_edit : Form
 
         		  Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
         		  Image MyImage=reform_24bppRgb(MyBitmap2) ;
-        		  previewDialog.picture.Image =(Image)pic_size_small(MyImage);  		 	 
+        		  previewDialog.picture.Image =pic_size_small(MyImage);  		 	 
         		  previewDialog.ShowDialog(); //포커스 고정
  	    	}
 	}	 
@@ -118,7 +118,7 @@ partial class simple_edit : Form
 		Bitmap selectedArea = free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent, free_selection.points) ;
 	   	  	TexturedFilter Textured2 = new TexturedFilter(new WoodTexture(), new Sepia()) ; //sepia rendering 스타일 적용
         	 	 Bitmap MyBitmap7 = Textured2.Apply(reform_24bppRgb(page.Picture.Image)) ; 
-			 previewDialog.picture.Image = (Image)pic_size_small(output_free(MyBitmap7,selectedArea)) ;
+			 previewDialog.picture.Image = pic_size_small(output_free(MyBitmap7,selectedArea)) ;
            
 
          }
@@ -134,7 +134,7 @@ partial class simple_edit : Form
                 	Bitmap MyBitmap = Textured.Apply(selected_image) ; 
 		 	Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap2) ;
-		 	previewDialog.picture.Image =(Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image =pic_size_small(MyImage);  		 	 
          }
 
           if (previewDialog.checkbox.CheckState==CheckState.Checked) {
@@ -150,7 +150,7 @@ partial class simple_edit : Form
                 	Bitmap MyBitmap = Textured.Apply(MyBitmap2) ; 
 		 	Bitmap MyBitmap3 = output(MyBitmap,page.Picture.Image)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap3) ;
-		 	previewDialog.picture.Image = (Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image = pic_size_small(MyImage);  		 	 
          }
     }
  void wd_sepia_btn_Click(Object who, EventArgs e) {
@@ -179,7 +179,7 @@ partial class simple_edit : Form
 
         		  Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
         		  Image MyImage=reform_24bppRgb(MyBitmap2) ;
-        		  previewDialog.picture.Image =(Image)pic_size_small(MyImage);  		 	 
+        		  previewDialog.picture.Image =pic_size_small(MyImage);  		 	 
         		  previewDialog.ShowDialog(); //포커스 고정
  	    	}
 	}	 
@@ -234,7 +234,7 @@ partial class simple_edit : Form
 		Bitmap selectedArea = free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent, free_selection.points) ;
 	   	  	TexturedFilter Textured2 = new TexturedFilter(new WoodTexture(), new HueModifier(500)) ;
         	 	 Bitmap MyBitmap7 = Textured2.Apply(reform_24bppRgb(page.Picture.Image)) ; 
-			 previewDialog.picture.Image = (Image)pic_size_small(output_free(MyBitmap7,selectedArea)) ;
+			 previewDialog.picture.Image = pic_size_small(output_free(MyBitmap7,selectedArea)) ;
            
 
          }
@@ -250,7 +250,7 @@ partial class simple_edit : Form
                 	Bitmap MyBitmap = Textured.Apply(selected_image) ; 
 		 	Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap2) ;
-		 	previewDialog.picture.Image =(Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image =pic_size_small(MyImage);  		 	 
          }
 
           if (previewDialog.checkbox.CheckState==CheckState.Checked) {
@@ -266,7 +266,7 @@ partial class simple_edit : Form
                 	Bitmap MyBitmap = Textured.Apply(MyBitmap2) ; 
 		 	Bitmap MyBitmap3 = output(MyBitmap,page.Picture.Image)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap3) ;
-		 	previewDialog.picture.Image = (Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image = pic_size_small(MyImage);  		 	 
          }
     }
 
@@ -299,7 +299,7 @@ void wd_color_remapping_Click(Object who,EventArgs e){
                 	  Bitmap MyBitmap = Textured.Apply(MyBitmap0) ; 
 		 	  Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
 			  Image MyImage = reform_24bppRgb(MyBitmap2) ;
-			  previewDialog.picture.Image = (Image)pic_size_small(MyImage) ;
+			  previewDialog.picture.Image = pic_size_small(MyImage) ;
 			  previewDialog.ShowDialog() ; //모달창로 고정
 		}
 
@@ -375,7 +375,7 @@ byte[] pixelValues = new byte[256] ;
 		Bitmap selectedArea = free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent, free_selection.points) ;
 	   	  	TexturedFilter Textured2 = new TexturedFilter(new WoodTexture(), new ColorRemapping(pixelValues,pixelValues,pixelValues)) ;
         	 	 Bitmap MyBitmap7 = Textured2.Apply(reform_24bppRgb(page.Picture.Image)) ; 
-			 previewDialog.picture.Image = (Image)pic_size_small(output_free(MyBitmap7,selectedArea)) ;
+			 previewDialog.picture.Image = pic_size_small(output_free(MyBitmap7,selectedArea)) ;
            
 
          }
@@ -395,7 +395,7 @@ byte[] pixelValues = new byte[256] ;
                 	Bitmap MyBitmap = Textured.Apply(selected_image) ; 
 		 	Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap2) ;
-		 	previewDialog.picture.Image =(Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image =pic_size_small(MyImage);  		 	 
          }
 
           if (previewDialog.checkbox.CheckState==CheckState.Checked) {
@@ -415,7 +415,7 @@ byte[] pixelValues = new byte[256] ;
                 	Bitmap MyBitmap = Textured.Apply(MyBitmap2) ; 
 		 	Bitmap MyBitmap3 = output(MyBitmap,page.Picture.Image)	;
 		 	Image MyImage=reform_24bppRgb(MyBitmap3) ;
-		 	previewDialog.picture.Image = (Image)pic_size_small(MyImage);  		 	 
+		 	previewDialog.picture.Image = pic_size_small(MyImage);  		 	 
          }
     }
  void wd_color_remapping_btn_Click(Object who, EventArgs e) {
@@ -444,7 +444,7 @@ void wd_convolution_Click(Object who,EventArgs e){
                 	  Bitmap MyBitmap = Textured.Apply(MyBitmap0) ; 
 		 	  Bitmap MyBitmap2 = output(page.Picture.Image,MyBitmap)	;
 			  Image MyImage = reform_24bppRgb(MyBitmap2) ;
-			  previewDialog.picture.Image = (Image)pic_size_small(MyImage) ;
+			  previewDialog.picture.Image = pic_size_small(MyImage) ;
 			  previewDialog.ShowDialog() ; //모달창로 고정
 		}
 

@@ -13,7 +13,7 @@ class free_select : PictureBox
     Point start;//Starting Point Of Selection
     Pen p;//"Marching Ants" Pen
     string path;//Address OF The Selected Pics
-    Image gh;//Image Which Is To Be Selected
+    Image selected_area;//Image Which Is To Be Selected
     PictureBox pc;//Object OF The Picture Box
              
     //Constructor With No Paramters

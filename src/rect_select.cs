@@ -11,7 +11,7 @@ class rect_select : PictureBox
     Point start;//Starting Point Of Selection
     Pen p;//"Marching Ants" Pen
     string path;//Address OF The Selected Pics
-    Image gh;//Image Which Is To Be Selected
+    Image selected_area;//Image Which Is To Be Selected
     PictureBox pc;//Object OF The Picture Box
              
     //Constructor With No Paramters
@@ -99,7 +99,7 @@ class rect_select : PictureBox
     public Image selected_image()     
     {                 
         Bitmap temp=(Bitmap)Image;         
-        gh= temp.Clone(rct, System.Drawing.Imaging.PixelFormat.Format32bppArgb);         
+        selected_area= temp.Clone(rct, System.Drawing.Imaging.PixelFormat.Format32bppArgb);         
         return temp;     
     } 
 }

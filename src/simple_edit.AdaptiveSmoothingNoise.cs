@@ -30,7 +30,7 @@ partial class simple_edit : Form
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-            Image imqw = t.Picture.Image;
+            Image current = t.Picture.Image;
             Image x = rct_selection.selected_image();
             Image imm = (x as Image);
             Bitmap gr = reform_24bppRgb(imm);
@@ -61,7 +61,7 @@ partial class simple_edit : Form
             {
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
-                Image im2qw = t.Picture.Image;
+                Image current = t.Picture.Image;
                 Image x = rct_selection.selected_image();
                 previewForm = new PreviewForm(50, -50);
                 previewForm.ShowInTaskbar = false;
@@ -82,7 +82,7 @@ partial class simple_edit : Form
             {
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
-                Image imasd = t.Picture.Image;
+                Image current = t.Picture.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(50, -50);
                 previewForm.ShowInTaskbar = false;
@@ -119,11 +119,11 @@ partial class simple_edit : Form
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
-            Bitmap imada = reform_24bppRgb(t.Picture.Image);
+            Bitmap source = reform_24bppRgb(t.Picture.Image);
             AdaptiveSmoothing s = new AdaptiveSmoothing(x / 10);
-            Bitmap k = s.Apply(reform_24bppRgb(imada));
+            Bitmap k = s.Apply(reform_24bppRgb(source));
             Bitmap u = free_selection.GetSelectedAreaImage(k, Color.Transparent, free_selection.points);
-            Bitmap out1 = output_free(imada, u);
+            Bitmap out1 = output_free(source, u);
             previewForm.picture1.Image = pic_size_small(out1);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -145,11 +145,11 @@ partial class simple_edit : Form
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
-            Bitmap imada = reform_24bppRgb(t.Picture.Image);
+            Bitmap source = reform_24bppRgb(t.Picture.Image);
             AdaptiveSmoothing s = new AdaptiveSmoothing(x / 10);
-            Bitmap k = s.Apply(reform_24bppRgb(imada));
+            Bitmap k = s.Apply(reform_24bppRgb(source));
             Bitmap u = free_selection.GetSelectedAreaImage(k, Color.Transparent, free_selection.points);
-            Bitmap out1 = output_free(imada, u);
+            Bitmap out1 = output_free(source, u);
             previewForm.picture1.Image = pic_size_small(out1);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -181,7 +181,7 @@ partial class simple_edit : Form
         {
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-            Image imqw = t.Picture.Image;
+            Image current = t.Picture.Image;
             Image xx = rct_selection.selected_image();
             Image imm = (xx as Image);
             Bitmap gr = reform_24bppRgb(imm);
@@ -210,7 +210,7 @@ partial class simple_edit : Form
         {
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-            Image imqw = t.Picture.Image;
+            Image current = t.Picture.Image;
             Image xx = rct_selection.selected_image();
             Image imm = (xx as Image);
             Bitmap gr = reform_24bppRgb(imm);
@@ -240,7 +240,7 @@ partial class simple_edit : Form
             {
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
-                Image im2qw = t.Picture.Image;
+                Image current = t.Picture.Image;
                 Image x = rct_selection.selected_image();
                 previewForm = new PreviewForm(500, -500);
                 previewForm.ShowInTaskbar = false;
@@ -263,7 +263,7 @@ partial class simple_edit : Form
             {
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
-                Image imasd = t.Picture.Image;
+                Image current = t.Picture.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(500, -500);
                 previewForm.ShowInTaskbar = false;
@@ -304,13 +304,13 @@ partial class simple_edit : Form
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
-            Bitmap imada = reform_24bppRgb(t.Picture.Image);
+            Bitmap source = reform_24bppRgb(t.Picture.Image);
             noiseIntensityRange = new DoubleRange(x /10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
-            Bitmap k = s.Apply(reform_24bppRgb(imada));
+            Bitmap k = s.Apply(reform_24bppRgb(source));
               Bitmap u = free_selection.GetSelectedAreaImage(k, Color.Transparent, free_selection.points);
-            Bitmap out1 = output_free(imada, u);
+            Bitmap out1 = output_free(source, u);
             previewForm.picture1.Image = pic_size_small(out1);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -334,13 +334,13 @@ partial class simple_edit : Form
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
-            Bitmap imada = reform_24bppRgb(t.Picture.Image);
+            Bitmap source = reform_24bppRgb(t.Picture.Image);
             noiseIntensityRange = new DoubleRange(x / 10, 2 * x / 10);
             AForge.Math.Random.IRandomNumberGenerator g = new AForge.Math.Random.UniformGenerator(noiseIntensityRange);
             AdditiveNoise s = new AdditiveNoise(g);
-            Bitmap k = s.Apply(reform_24bppRgb(imada));
+            Bitmap k = s.Apply(reform_24bppRgb(source));
             Bitmap u = free_selection.GetSelectedAreaImage(k, Color.Transparent, free_selection.points);
-            Bitmap out1 = output_free(imada, u);
+            Bitmap out1 = output_free(source, u);
             previewForm.picture1.Image = pic_size_small(out1);
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -378,7 +378,7 @@ partial class simple_edit : Form
         {
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-            Image imqw = t.Picture.Image;
+            Image current = t.Picture.Image;
             Image xx = rct_selection.selected_image();
             Image imm = (xx as Image);
             Bitmap gr = reform_24bppRgb(imm);
@@ -415,7 +415,7 @@ partial class simple_edit : Form
         {
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
-            Image imqw = t.Picture.Image;
+            Image current = t.Picture.Image;
             Image xx = rct_selection.selected_image();
             Image imm = (xx as Image);
             Bitmap gr = reform_24bppRgb(imm);
@@ -449,7 +449,7 @@ partial class simple_edit : Form
             {
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
-                Image im2qw = t.Picture.Image;
+                Image current = t.Picture.Image;
                 Image x = rct_selection.selected_image();
                 previewForm = new PreviewForm(500, 1);
                 previewForm.ShowInTaskbar = false;
@@ -470,7 +470,7 @@ partial class simple_edit : Form
             {
                 ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
                 t.Picture.Invalidate();
-                Image imasd = t.Picture.Image;
+                Image current = t.Picture.Image;
                 free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm(500,1);
                 previewForm.ShowInTaskbar = false;
@@ -507,11 +507,11 @@ partial class simple_edit : Form
             double x = Convert.ToDouble(previewForm.trackbar1.Value);
             ImageTabPage t = (ImageTabPage)tab_control.SelectedTab;
             t.Picture.Invalidate();
-            Bitmap imada = reform_24bppRgb(t.Picture.Image);
+            Bitmap source = reform_24bppRgb(t.Picture.Image);
             SaltAndPepperNoise s = new SaltAndPepperNoise(x/10);
-            Bitmap k = s.Apply(reform_24bppRgb(imada));
+            Bitmap k = s.Apply(reform_24bppRgb(source));
             Bitmap u = free_selection.GetSelectedAreaImage(k, Color.Transparent, free_selection.points);
-            Bitmap out1 = output_free(imada, u);
+            Bitmap out1 = output_free(source, u);
 
             previewForm.picture1.Image = pic_size_small(out1);
         }

@@ -25,10 +25,10 @@ partial class simple_edit : Form
             if (this.Text == "Rectangular Selection")
             {
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                 Image img = rct_selection.selected_image();
 
@@ -55,7 +55,7 @@ partial class simple_edit : Form
                
                 Bitmap imageFiltered = filterSequence.Apply((Bitmap)bmpin);
               
-                Bitmap tmp6 = output(foo.pc.Image, imageFiltered);
+                Bitmap tmp6 = output(tab.pc.Image, imageFiltered);
                 Image new_img = reform_24bppRgb(tmp6);
 
 
@@ -68,10 +68,10 @@ partial class simple_edit : Form
             {
 
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent, free_selection.points);
 
@@ -80,7 +80,7 @@ partial class simple_edit : Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(cld_color_remapping_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(cld_color_remapping_btn_Click);
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
                
                
 
@@ -105,10 +105,10 @@ partial class simple_edit : Form
 
             if (this.Text == "Cursor")
             {
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();//this is to remove the remaining lines from curson tool
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();//this is to remove the remaining lines from curson tool
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
 
                 byte[] redMap = new byte[256];
                 for (int i = 0; i < 256; i++)
@@ -119,7 +119,7 @@ partial class simple_edit : Form
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new ColorRemapping(
                     redMap, redMap, redMap));
                
-                foo.pc.Image = filterSequence.Apply(local_free);
+                tab.pc.Image = filterSequence.Apply(local_free);
             }
         }
         catch (Exception) { MessageBox.Show("No Region Selected"); }
@@ -129,10 +129,10 @@ partial class simple_edit : Form
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
-            Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+            Bitmap local_free = reform_24bppRgb(tab.pc.Image);
             byte[] redMap = new byte[256];
             for (int i = 0; i < 256; i++)
             {
@@ -152,8 +152,8 @@ partial class simple_edit : Form
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
             Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
@@ -166,7 +166,7 @@ partial class simple_edit : Form
                 redMap, redMap, redMap));
                
                 //create filter
-                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(foo.pc.Image));
+                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(tab.pc.Image));
                 // apply the filter
               
                 Bitmap tmp9 = output_free(imageFiltered2, img );
@@ -183,7 +183,7 @@ partial class simple_edit : Form
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
 
             Bitmap imgin = rect_checkchange();
 
@@ -199,7 +199,7 @@ partial class simple_edit : Form
                 //create filter
             Bitmap imageFiltered = filterSequence.Apply(imgin);
 
-                Bitmap tmp6 = output(foo.pc.Image, imageFiltered);
+                Bitmap tmp6 = output(tab.pc.Image, imageFiltered);
             Image new_img = reform_24bppRgb(tmp6);
 
 
@@ -208,9 +208,9 @@ partial class simple_edit : Form
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
 
-            Image img_3 = foo.pc.Image;
+            Image img_3 = tab.pc.Image;
             Image img2 = rct_selection.selected_image();
             Image img = img2;
 
@@ -229,7 +229,7 @@ partial class simple_edit : Form
                 Bitmap imageFiltered2 = filterSequence2.Apply(inputImage4);
 
              
-                Bitmap tmp7 = output(imageFiltered2, foo.pc.Image);
+                Bitmap tmp7 = output(imageFiltered2, tab.pc.Image);
             Image new_img2 = reform_24bppRgb(tmp7);
 
 
@@ -241,8 +241,8 @@ partial class simple_edit : Form
     }
     private void cld_color_remapping_btn_Click(object who, EventArgs e)
     {
-        ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-        foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
+        ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+        tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -261,10 +261,10 @@ partial class simple_edit : Form
             if (this.Text == "Rectangular Selection")
             {
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                 Image img = rct_selection.selected_image();
 
@@ -284,7 +284,7 @@ partial class simple_edit : Form
                     k, 5));
                 // apply the filter
                 Bitmap imageFiltered = filterSequence.Apply(bmpin);
-                Bitmap tmp6 = output(foo.pc.Image, imageFiltered);
+                Bitmap tmp6 = output(tab.pc.Image, imageFiltered);
                 Image new_img = reform_24bppRgb(tmp6);
 
 
@@ -297,10 +297,10 @@ partial class simple_edit : Form
             {
 
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent, free_selection.points);
 
@@ -310,7 +310,7 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new EventHandler(cld_convolution_btn_Click);
 
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
                 int[,] k = new int[,] { { -2, -1, 0 }, { -1, 1, 1 }, { 0, 1, 2 } };
 
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Convolution(
@@ -328,15 +328,15 @@ partial class simple_edit : Form
 
             if (this.Text == "Cursor")
             {
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();//this is to remove the remaining lines from curson tool
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();//this is to remove the remaining lines from curson tool
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
                 int[,] k = new int[,] { { -2, -1, 0 }, { -1, 1, 1 }, { 0, 1, 2 } };
 
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Convolution(
                     k, 5));
-                foo.pc.Image = filterSequence.Apply(local_free);
+                tab.pc.Image = filterSequence.Apply(local_free);
             }
         }
         catch (Exception) { MessageBox.Show("No Region Selected"); }
@@ -347,10 +347,10 @@ partial class simple_edit : Form
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
-            Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+            Bitmap local_free = reform_24bppRgb(tab.pc.Image);
             int[,] k = new int[,] { { -2, -1, 0 }, { -1, 1, 1 }, { 0, 1, 2 } };
 
             AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Convolution(
@@ -366,8 +366,8 @@ partial class simple_edit : Form
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
             Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
@@ -376,7 +376,7 @@ partial class simple_edit : Form
             AForge.Imaging.Filters.TexturedFilter filterSequence2 = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Convolution(
                 k, 5));
                 //create filter
-                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(foo.pc.Image));
+                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(tab.pc.Image));
                 // apply the filter
               
                 Bitmap tmp9 = output_free(imageFiltered2, img );
@@ -393,7 +393,7 @@ partial class simple_edit : Form
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
 
             Bitmap imgin = rect_checkchange();
             int[,] k = new int[,] { { -2, -1, 0 }, { -1, 1, 1 }, { 0, 1, 2 } };
@@ -404,7 +404,7 @@ partial class simple_edit : Form
                 //create filter
             Bitmap imageFiltered = filterSequence.Apply(imgin);
 
-                Bitmap tmp6 = output(foo.pc.Image, imageFiltered);
+                Bitmap tmp6 = output(tab.pc.Image, imageFiltered);
             Image new_img = reform_24bppRgb(tmp6);
 
 
@@ -413,9 +413,9 @@ partial class simple_edit : Form
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
 
-            Image img_3 = foo.pc.Image;
+            Image img_3 = tab.pc.Image;
             Image img2 = rct_selection.selected_image();
             Image img = img2;
 
@@ -430,7 +430,7 @@ partial class simple_edit : Form
                 Bitmap imageFiltered2 = filterSequence2.Apply(inputImage4);
 
                
-                Bitmap tmp7 = output(imageFiltered2, foo.pc.Image);
+                Bitmap tmp7 = output(imageFiltered2, tab.pc.Image);
             Image new_img2 = reform_24bppRgb(tmp7);
 
 
@@ -443,8 +443,8 @@ partial class simple_edit : Form
 
     private void cld_convolution_btn_Click(object who, EventArgs e)
     {
-        ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-        foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
+        ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+        tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -458,10 +458,10 @@ partial class simple_edit : Form
             if (this.Text == "Rectangular Selection")
             {
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                 Image img = rct_selection.selected_image();
 
@@ -479,7 +479,7 @@ partial class simple_edit : Form
 
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new GammaCorrection(0.5));
                 Bitmap imageFiltered = filterSequence.Apply(bmpin);
-                Bitmap tmp6 = output(foo.pc.Image, imageFiltered);
+                Bitmap tmp6 = output(tab.pc.Image, imageFiltered);
                 Image new_img = reform_24bppRgb(tmp6);
 
 
@@ -492,10 +492,10 @@ partial class simple_edit : Form
             {
 
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent, free_selection.points);
 
@@ -505,7 +505,7 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new EventHandler(cld_gama_correction_btn_Click);
 
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
 
 
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new GammaCorrection(0.5));
@@ -522,12 +522,12 @@ partial class simple_edit : Form
 
             if (this.Text == "Cursor")
             {
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();//this is to remove the remaining lines from curson tool
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();//this is to remove the remaining lines from curson tool
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new GammaCorrection(0.5));
-                foo.pc.Image = filterSequence.Apply(local_free);
+                tab.pc.Image = filterSequence.Apply(local_free);
             }
         }
         catch (Exception) { MessageBox.Show("No Region Selected"); }
@@ -538,10 +538,10 @@ partial class simple_edit : Form
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
-            Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+            Bitmap local_free = reform_24bppRgb(tab.pc.Image);
             AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new GammaCorrection(0.5));
             // create filter
             Bitmap local_free2 = filterSequence.Apply(reform_24bppRgb(local_free));
@@ -554,15 +554,15 @@ partial class simple_edit : Form
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
             Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
             AForge.Imaging.Filters.TexturedFilter filterSequence2 = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new GammaCorrection(0.5));
                
                 //create filter
-                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(foo.pc.Image));
+                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(tab.pc.Image));
                 // apply the filter
               
                 Bitmap tmp9 = output_free(imageFiltered2, img );
@@ -579,7 +579,7 @@ partial class simple_edit : Form
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
 
             Bitmap imgin = rect_checkchange();
            AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new GammaCorrection(0.5));
@@ -587,7 +587,7 @@ partial class simple_edit : Form
                 //create filter
             Bitmap imageFiltered = filterSequence.Apply(imgin);
 
-                Bitmap tmp6 = output(foo.pc.Image, imageFiltered);
+                Bitmap tmp6 = output(tab.pc.Image, imageFiltered);
             Image new_img = reform_24bppRgb(tmp6);
 
 
@@ -596,9 +596,9 @@ partial class simple_edit : Form
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
 
-            Image img_3 = foo.pc.Image;
+            Image img_3 = tab.pc.Image;
             Image img2 = rct_selection.selected_image();
             Image img = img2;
 
@@ -612,7 +612,7 @@ partial class simple_edit : Form
                 Bitmap imageFiltered2 = filterSequence2.Apply(inputImage4);
 
                
-                Bitmap tmp7 = output(imageFiltered2, foo.pc.Image);
+                Bitmap tmp7 = output(imageFiltered2, tab.pc.Image);
             Image new_img2 = reform_24bppRgb(tmp7);
 
 
@@ -624,8 +624,8 @@ partial class simple_edit : Form
     }
     private void cld_gama_correction_btn_Click(object who, EventArgs e)
     {
-        ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-        foo.pc.Image = (Image)previewForm.picture1.Image.Tag;
+        ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+        tab.pc.Image = (Image)previewForm.picture1.Image.Tag;
         previewForm.button1.FindForm().Close();
         previewForm.FindForm().Close();
     }
@@ -640,10 +640,10 @@ partial class simple_edit : Form
             if (this.Text == "Rectangular Selection")
             {
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                 Image img = rct_selection.selected_image();
 
@@ -662,7 +662,7 @@ partial class simple_edit : Form
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Invert());
                 // apply the filter
                 Bitmap imageFiltered = filterSequence.Apply(bmpin);
-                Bitmap tmp6 = output(foo.pc.Image, imageFiltered);
+                Bitmap tmp6 = output(tab.pc.Image, imageFiltered);
                 Image new_img = reform_24bppRgb(tmp6);
 
 
@@ -675,10 +675,10 @@ partial class simple_edit : Form
             {
 
 
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();
 
-                Image img1 = foo.pc.Image;
+                Image img1 = tab.pc.Image;
 
                free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent, free_selection.points);
 
@@ -688,7 +688,7 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new EventHandler(cld_invert_btn_Click);
 
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
 
 
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Invert());
@@ -705,12 +705,12 @@ partial class simple_edit : Form
 
             if (this.Text == "Cursor")
             {
-                ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-                foo.pc.Invalidate();//this is to remove the remaining lines from curson tool
+                ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+                tab.pc.Invalidate();//this is to remove the remaining lines from curson tool
 
-                Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+                Bitmap local_free = reform_24bppRgb(tab.pc.Image);
                 AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Invert());
-                foo.pc.Image = filterSequence.Apply(local_free);
+                tab.pc.Image = filterSequence.Apply(local_free);
             }
         }
         catch (Exception) { MessageBox.Show("No Region Selected"); }
@@ -722,10 +722,10 @@ partial class simple_edit : Form
     {
         if (previewForm.checkbox1.CheckState == CheckState.Unchecked)//previeww
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
-            Bitmap local_free = reform_24bppRgb(foo.pc.Image);
+            Bitmap local_free = reform_24bppRgb(tab.pc.Image);
             AForge.Imaging.Filters.TexturedFilter filterSequence = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Invert());
             // create filter
             Bitmap local_free2 = filterSequence.Apply(reform_24bppRgb(local_free));
@@ -738,15 +738,15 @@ partial class simple_edit : Form
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
         {
-            ImageTab foo = ((ImageTab)tab_control.SelectedTab);
-            foo.pc.Invalidate();
+            ImageTab tab = ((ImageTab)tab_control.SelectedTab);
+            tab.pc.Invalidate();
 
             Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 
             AForge.Imaging.Filters.TexturedFilter filterSequence2 = new AForge.Imaging.Filters.TexturedFilter(new CloudsTexture(), new Invert());
                
                 //create filter
-                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(foo.pc.Image));
+                Bitmap imageFiltered2 = filterSequence2.Apply(reform_24bppRgb(tab.pc.Image));
                 // apply the filter
               
                 Bitmap tmp9 = output_free(imageFiltered2, img );

@@ -80,7 +80,7 @@ partial class simple_edit : Form
 			
 				Image seslected = imf.pc.Image;
 				
-				Image jk = rct_selection.selected_image();
+				Image selected = rct_selection.selected_image();
 				
 				previewForm = new PreviewForm();
 				
@@ -88,7 +88,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += cld_saturation_rect_CheckedChanged;
 				previewForm.button1.Click += cld_saturation_btn_Click;
 				
-				Image convert = jk;
+				Image convert = selected;
 				
 				Bitmap result = reform_24bppRgb(convert);
 				
@@ -129,9 +129,9 @@ partial class simple_edit : Form
 				TexturedFilter texturedfilter = new TexturedFilter(new CloudsTexture(),filter);
 				Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(result));
 				
-				Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+				Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 				
-				Bitmap final = output_free(result,jk);
+				Bitmap final = output_free(result,selected);
 				
 				previewForm.picture1.Image = pic_size_small(final);
 				previewForm.Show();
@@ -170,9 +170,9 @@ partial class simple_edit : Form
 			TexturedFilter texturedfilter = new TexturedFilter(new CloudsTexture(),filter);
 			Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(regon));
 			
-			Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+			Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 			
-			Bitmap final = output_free(regon,jk);
+			Bitmap final = output_free(regon,selected);
 			
 			previewForm.picture1.Image = pic_size_small(final); 
 		}
@@ -264,7 +264,7 @@ partial class simple_edit : Form
 			
 				Image seslected = imf.pc.Image;
 				
-				Image jk = rct_selection.selected_image();
+				Image selected = rct_selection.selected_image();
 				
 				previewForm = new PreviewForm();
 				
@@ -272,7 +272,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += cld_postarization_rect_CheckedChanged;
 				previewForm.button1.Click += cld_postarization_btn_Click;
 				
-				Image convert = jk;
+				Image convert = selected;
 				
 				Bitmap result = reform_24bppRgb(convert);
 				
@@ -313,9 +313,9 @@ partial class simple_edit : Form
 				TexturedFilter texturedfilter = new TexturedFilter(new CloudsTexture(),filter);
 				Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(result));
 				
-				Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+				Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 				
-				Bitmap final = output_free(result,jk);
+				Bitmap final = output_free(result,selected);
 				
 				previewForm.picture1.Image = pic_size_small(final);
 				previewForm.Show();
@@ -354,9 +354,9 @@ partial class simple_edit : Form
 			TexturedFilter texturedfilter = new TexturedFilter(new CloudsTexture(),filter);
 			Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(regon));
 			
-			Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+			Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 			
-			Bitmap final = output_free(regon,jk);
+			Bitmap final = output_free(regon,selected);
 			
 			previewForm.picture1.Image = pic_size_small(final); 
 		}
@@ -448,7 +448,7 @@ partial class simple_edit : Form
 			
 				Image seslected = imf.pc.Image;
 				
-				Image jk = rct_selection.selected_image();
+				Image selected = rct_selection.selected_image();
 				
 				previewForm = new PreviewForm();
 				
@@ -456,7 +456,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += cld_salt_pepper_noise_rect_CheckedChanged;
 				previewForm.button1.Click += cld_salt_pepper_noise_btn_Click;
 				
-				Image convert = jk;
+				Image convert = selected;
 				
 				Bitmap result = reform_24bppRgb(convert);
 				
@@ -497,9 +497,9 @@ partial class simple_edit : Form
 				TexturedFilter texturedfilter = new TexturedFilter(new CloudsTexture(),filter);
 				Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(result));
 				
-				Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+				Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 				
-				Bitmap final = output_free(result,jk);
+				Bitmap final = output_free(result,selected);
 				
 				previewForm.picture1.Image = pic_size_small(final);
 				previewForm.Show();
@@ -538,9 +538,9 @@ partial class simple_edit : Form
 			TexturedFilter texturedfilter = new TexturedFilter(new CloudsTexture(),filter);
 			Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(regon));
 			
-			Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+			Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 			
-			Bitmap final = output_free(regon,jk);
+			Bitmap final = output_free(regon,selected);
 			
 			previewForm.picture1.Image = pic_size_small(final); 
 		}
@@ -632,7 +632,7 @@ partial class simple_edit : Form
 			
 				Image seslected = imf.pc.Image;
 				
-				Image jk = rct_selection.selected_image();
+				Image selected = rct_selection.selected_image();
 				
 				previewForm = new PreviewForm();
 				
@@ -640,7 +640,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += lbr_gray_scale_rect_CheckedChanged;
 				previewForm.button1.Click += lbr_gray_scale_btn_Click;
 				
-				Image convert = jk;
+				Image convert = selected;
 				
 				Bitmap result = reform_24bppRgb(convert);
 				
@@ -681,9 +681,9 @@ partial class simple_edit : Form
 				TexturedFilter texturedfilter = new TexturedFilter(new LabyrinthTexture(),filter);
 				Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(result));
 				
-				Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+				Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 				
-				Bitmap final = output_free(result,jk);
+				Bitmap final = output_free(result,selected);
 				
 				previewForm.picture1.Image = pic_size_small(final);
 				previewForm.Show();
@@ -722,9 +722,9 @@ partial class simple_edit : Form
 			TexturedFilter texturedfilter = new TexturedFilter(new LabyrinthTexture(),filter);
 			Bitmap filtered = texturedfilter.Apply(reform_24bppRgb(regon));
 			
-			Bitmap jk = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
+			Bitmap selected = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
 			
-			Bitmap final = output_free(regon,jk);
+			Bitmap final = output_free(regon,selected);
 			
 			previewForm.picture1.Image = pic_size_small(final); 
 		}

@@ -27,8 +27,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_A_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_A_btn_Click);
 
-				Image asds = m;
-				Bitmap bbb = reform_32bppArgb(asds);
+				Bitmap bbb = reform_32bppArgb(m);
 				ExtractChannel ee = new ExtractChannel(3);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 				Bitmap gg = output(t.pc.Image, ff);
@@ -125,8 +124,7 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = mask;
-			Bitmap bbb = reform_32bppArgb(asds);
+			Bitmap bbb = reform_32bppArgb(mask);
 			ExtractChannel ee = new ExtractChannel(3);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 			Bitmap gg = output(ff, t.pc.Image);
@@ -164,8 +162,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_B_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_B_btn_Click);
 
-				Image asds = m;
-				Bitmap bbb = reform_24bppRgb(asds);
+				Bitmap bbb = reform_24bppRgb(m);
 				ExtractChannel ee = new ExtractChannel(0);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 				Bitmap gg = output(t.pc.Image, ff);
@@ -265,8 +262,7 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = mask;
-			Bitmap bbb = reform_24bppRgb(asds);
+			Bitmap bbb = reform_24bppRgb(mask);
 			ExtractChannel ee = new ExtractChannel(0);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 			Bitmap gg = output(ff, t.pc.Image);
@@ -306,8 +302,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_G_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_G_btn_Click);
 
-				Image asds = m;
-				Bitmap bbb = reform_24bppRgb(asds);
+				Bitmap bbb = reform_24bppRgb(m);
 				ExtractChannel ee = new ExtractChannel(1);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 				Bitmap gg = output(t.pc.Image, ff);
@@ -407,8 +402,7 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = mask;
-			Bitmap bbb = reform_24bppRgb(asds);
+			Bitmap bbb = reform_24bppRgb(mask);
 			ExtractChannel ee = new ExtractChannel(1);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 			Bitmap gg = output(ff, t.pc.Image);
@@ -446,8 +440,7 @@ partial class simple_edit : Form
 				previewForm.checkbox1.CheckedChanged += new EventHandler(extract_channel_R_rect_CheckedChanged);
 				previewForm.button1.Click += new EventHandler(extract_channel_R_btn_Click);
 
-				Image asds = m;
-				Bitmap bbb = reform_24bppRgb(asds);
+				Bitmap bbb = reform_24bppRgb(m);
 				ExtractChannel ee = new ExtractChannel(2);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 				Bitmap gg = output(t.pc.Image, ff);
@@ -547,8 +540,7 @@ partial class simple_edit : Form
 			ImageTab t = (ImageTab) ttabb;
 			Image mask = rct_selection.selected_image();
 
-			Image asds = mask;
-			Bitmap bbb = reform_24bppRgb(asds);
+			Bitmap bbb = reform_24bppRgb(mask);
 			ExtractChannel ee = new ExtractChannel(2);
 			Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 			Bitmap gg = output(ff, t.pc.Image);
@@ -586,8 +578,7 @@ partial class simple_edit : Form
 				previewDialog.button.Click += new EventHandler(saturation_correction_btn_Click); //saturation correction 
 				previewDialog.trackbar.ValueChanged += new EventHandler(saturation_correction_rect_ValueChanged);
 
-				Image asds = m;
-				Bitmap bbb = reform_24bppRgb(asds);
+				Bitmap bbb = reform_24bppRgb(m);
 				SaturationCorrection ee = new SaturationCorrection(0.1);
 				Bitmap ff = (Bitmap) ee.Apply((Bitmap) bbb);
 				Bitmap gg = output(t.pc.Image, ff);

@@ -26,7 +26,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap ped1 = (Bitmap)deno.Apply(bmg);
             Bitmap bmw = free_selection.GetSelectedAreaImage(ped1, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(tb.pc.Image, bmw);
-            previewForm.picture1.Image = (pic_size_small(ped2));
+            previewForm.picture1.Image = pic_size_small(ped2);
         }
 
          if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -41,8 +41,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
              Bitmap bmg = gr.Apply(bme1);
              StuckiDithering h = new StuckiDithering();
              Bitmap ad = (Bitmap)h.Apply(bmg);
-             Bitmap ded = output_free(ad, bmw);
-             previewForm.picture1.Image = (pic_size_small(ded));
+             Bitmap combined = output_free(ad, bmw);
+             previewForm.picture1.Image = pic_size_small(combined);
          }
      }
     
@@ -61,7 +61,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap ped1 = (Bitmap)deno.Apply(bmg);
             Bitmap bmw = free_selection.GetSelectedAreaImage(ped1, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(tb.pc.Image, bmw);
-            previewForm.picture1.Image = (pic_size_small(ped2));
+            previewForm.picture1.Image = pic_size_small(ped2);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -76,8 +76,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = gr.Apply(bme1);
             StuckiDithering h = new StuckiDithering();
             Bitmap ad = (Bitmap)h.Apply(bmg);
-            Bitmap ded = output_free(ad, bmw);
-            previewForm.picture1.Image = (pic_size_small(ded));
+            Bitmap combined = output_free(ad, bmw);
+            previewForm.picture1.Image = pic_size_small(combined);
         }
     }
 
@@ -93,8 +93,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             StuckiDithering rf = new StuckiDithering();
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b1 = output(tb1.pc.Image, bj);
-            Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (pic_size_small(fur));
+            Image result = reform_24bppRgb(b1);
+            previewForm.picture1.Image = pic_size_small(result);
         }
 
 
@@ -113,7 +113,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b = output(bj, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (pic_size_small(ac));
+            previewForm.picture1.Image = pic_size_small(ac);
         }
 
     }
@@ -131,8 +131,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             StuckiDithering rf = new StuckiDithering();
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b1 = output(tb1.pc.Image, bj);
-            Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (pic_size_small(fur));
+            Image result = reform_24bppRgb(b1);
+            previewForm.picture1.Image = pic_size_small(result);
         }
 
 
@@ -150,7 +150,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bj = (Bitmap)rf.Apply(bmg);
             Bitmap b = output(bj, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (pic_size_small(ac));
+            previewForm.picture1.Image = pic_size_small(ac);
         }
     }
 
@@ -182,7 +182,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Bitmap bj = (Bitmap)hst.Apply(bme);
                 Bitmap fmg = output(tb1.pc.Image, bj);
                 Image ad1 = reform_24bppRgb(fmg);
-                previewForm.picture1.Image = (pic_size_small(ad1));
+                previewForm.picture1.Image = pic_size_small(ad1);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -190,7 +190,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 ImageTab tb1 = tab_control.SelectedTab as ImageTab;
                 tb1.pc.Invalidate();
                 Bitmap bmap = tb1.pc.Image as Bitmap;
-                Bitmap fhg = free_selection.GetSelectedAreaImage(free_selection.Image,
+                Bitmap selected = free_selection.GetSelectedAreaImage(free_selection.Image,
                  Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
@@ -199,9 +199,9 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Bitmap fimg = reform_24bppRgb(tb1.pc.Image);
                 HistogramEqualization hst = new HistogramEqualization();
                 Bitmap bj = (Bitmap)hst.Apply(reform_24bppRgb(fimg));
-                Bitmap he = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
-                Bitmap fmr = output_free(fimg, he);
-                previewForm.picture1.Image = (pic_size_small(fmr));
+                Bitmap selected_filtered = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
+                Bitmap fmr = output_free(fimg, selected_filtered);
+                previewForm.picture1.Image = pic_size_small(fmr);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -224,11 +224,11 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb = tab_control.SelectedTab as ImageTab;
             tb.pc.Invalidate();
             Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-            HistogramEqualization ahs = new HistogramEqualization();
-            Bitmap bmg = ahs.Apply(reform_24bppRgb(bme1));
+            HistogramEqualization filter = new HistogramEqualization();
+            Bitmap bmg = filter.Apply(reform_24bppRgb(bme1));
             Bitmap bmw = free_selection.GetSelectedAreaImage(bmg, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(bme1, bmw);
-            previewForm.picture1.Image = (pic_size_small(ped2));
+            previewForm.picture1.Image = pic_size_small(ped2);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -237,10 +237,10 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             tb.pc.Invalidate();
             Bitmap bmw = free_selection.GetSelectedAreaImage(free_selection.Image,
             Color.Transparent, free_selection.points);
-            HistogramEqualization ahs = new HistogramEqualization();
-            Bitmap bmg = ahs.Apply(reform_24bppRgb(tb.pc.Image));
-            Bitmap ded = output_free(bmg, bmw);
-            previewForm.picture1.Image = (pic_size_small(ded));
+            HistogramEqualization filter = new HistogramEqualization();
+            Bitmap bmg = filter.Apply(reform_24bppRgb(tb.pc.Image));
+            Bitmap combined = output_free(bmg, bmw);
+            previewForm.picture1.Image = pic_size_small(combined);
         }
     }
 
@@ -250,11 +250,11 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Bitmap bme = rect_checkchange();
-            HistogramEqualization ahs = new HistogramEqualization();
-            Bitmap bmg = ahs.Apply(bme);
+            HistogramEqualization filter = new HistogramEqualization();
+            Bitmap bmg = filter.Apply(bme);
             Bitmap b1 = output(tb1.pc.Image, bmg);
-            Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (pic_size_small(fur));
+            Image result = reform_24bppRgb(b1);
+            previewForm.picture1.Image = pic_size_small(result);
         }
 
 
@@ -266,11 +266,11 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             adg1 = rct_selection.selected_image();
             Image adg = adg1;
             Bitmap amg = reform_24bppRgb(adg);
-            HistogramEqualization ahs = new HistogramEqualization();
-            Bitmap bmg = ahs.Apply(amg);
+            HistogramEqualization filter = new HistogramEqualization();
+            Bitmap bmg = filter.Apply(amg);
             Bitmap b = output(bmg, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (pic_size_small(ac));
+            previewForm.picture1.Image = pic_size_small(ac);
         }
 
 
@@ -304,7 +304,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Bitmap bj = filter.Apply(bme);
                 Bitmap fmg = output(tb1.pc.Image, bj);
                 Image ad1 = reform_24bppRgb(fmg);
-                previewForm.picture1.Image = (pic_size_small(ad1));
+                previewForm.picture1.Image = pic_size_small(ad1);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -312,7 +312,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 ImageTab tb1 = tab_control.SelectedTab as ImageTab;
                 tb1.pc.Invalidate();
                 Bitmap bmap = tb1.pc.Image as Bitmap;
-                Bitmap fhg = free_selection.GetSelectedAreaImage(free_selection.Image,
+                Bitmap selected = free_selection.GetSelectedAreaImage(free_selection.Image,
                  Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
@@ -322,9 +322,9 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
 
                 Bitmap bj = filter.Apply(reform_24bppRgb(fimg));
-                Bitmap he = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
-                Bitmap fmr = output_free(fimg, he);
-                previewForm.picture1.Image = (pic_size_small(fmr));
+                Bitmap selected_filtered = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
+                Bitmap fmr = output_free(fimg, selected_filtered);
+                previewForm.picture1.Image = pic_size_small(fmr);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -347,11 +347,11 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb = tab_control.SelectedTab as ImageTab;
             tb.pc.Invalidate();
             Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-            TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
-            Bitmap bmg = ahs.Apply(reform_24bppRgb(bme1));
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
+            Bitmap bmg = filter.Apply(reform_24bppRgb(bme1));
             Bitmap bmw = free_selection.GetSelectedAreaImage(bmg, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(bme1, bmw);
-            previewForm.picture1.Image = (pic_size_small(ped2));
+            previewForm.picture1.Image = pic_size_small(ped2);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -362,8 +362,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Color.Transparent, free_selection.points); 
             TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = filter.Apply(reform_24bppRgb(tb.pc.Image));
-            Bitmap ded = output_free(bmg, bmw);
-            previewForm.picture1.Image = (pic_size_small(ded));
+            Bitmap combined = output_free(bmg, bmw);
+            previewForm.picture1.Image = pic_size_small(combined);
         }
     }
 
@@ -376,8 +376,8 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new AForge.Imaging.Filters.Grayscale(0.2 / 1.2, 0.4 / 1.2, 0.6 / 1.2));
             Bitmap bmg = filter.Apply(bme);
             Bitmap b1 = output(tb1.pc.Image, bmg);
-            Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (pic_size_small(fur));
+            Image result = reform_24bppRgb(b1);
+            previewForm.picture1.Image = pic_size_small(result);
         }
 
 
@@ -393,7 +393,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             Bitmap bmg = filter.Apply(amg);
             Bitmap b = output(bmg, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (pic_size_small(ac));
+            previewForm.picture1.Image = pic_size_small(ac);
         }
     }
 
@@ -425,7 +425,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 Bitmap bj = filter.Apply(bme);
                 Bitmap fmg = output(tb1.pc.Image, bj);
                 Image ad1 = reform_24bppRgb(fmg);
-                previewForm.picture1.Image = (pic_size_small(ad1));
+                previewForm.picture1.Image = pic_size_small(ad1);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -433,7 +433,7 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 ImageTab tb1 = tab_control.SelectedTab as ImageTab;
                 tb1.pc.Invalidate();
                 Bitmap bmap = tb1.pc.Image as Bitmap;
-                Bitmap fhg = free_selection.GetSelectedAreaImage(free_selection.Image,
+                Bitmap selected = free_selection.GetSelectedAreaImage(free_selection.Image,
                  Color.Transparent, free_selection.points);
                 previewForm = new PreviewForm();
                 previewForm.ShowInTaskbar = false;
@@ -443,9 +443,9 @@ internal partial class simple_edit : System.Windows.Forms.Form {
                 TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
 
                 Bitmap bj = filter.Apply(reform_24bppRgb(fimg));
-                Bitmap he = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
-                Bitmap fmr = output_free(fimg, he);
-                previewForm.picture1.Image = (pic_size_small(fmr));
+                Bitmap selected_filtered = free_selection.GetSelectedAreaImage(bj, Color.Transparent, free_selection.points);
+                Bitmap fmr = output_free(fimg, selected_filtered);
+                previewForm.picture1.Image = pic_size_small(fmr);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -468,11 +468,11 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             ImageTab tb = tab_control.SelectedTab as ImageTab;
             tb.pc.Invalidate();
             Bitmap bme1 = reform_24bppRgb(tb.pc.Image);
-            TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
-            Bitmap bmg = ahs.Apply(reform_24bppRgb(bme1));
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
+            Bitmap bmg = filter.Apply(reform_24bppRgb(bme1));
             Bitmap bmw = free_selection.GetSelectedAreaImage(bmg, Color.Transparent, free_selection.points);
             Bitmap ped2 = output_free(bme1, bmw);
-            previewForm.picture1.Image = (pic_size_small(ped2));
+            previewForm.picture1.Image = pic_size_small(ped2);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -481,10 +481,10 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             tb.pc.Invalidate();
             Bitmap bmw = free_selection.GetSelectedAreaImage(free_selection.Image,
             Color.Transparent, free_selection.points);
-            TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
-            Bitmap bmg = ahs.Apply(reform_24bppRgb(tb.pc.Image));
-            Bitmap ded = output_free(bmg, bmw);
-            previewForm.picture1.Image = (pic_size_small(ded));
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
+            Bitmap bmg = filter.Apply(reform_24bppRgb(tb.pc.Image));
+            Bitmap combined = output_free(bmg, bmw);
+            previewForm.picture1.Image = pic_size_small(combined);
         }
     }
 
@@ -494,11 +494,11 @@ internal partial class simple_edit : System.Windows.Forms.Form {
         {
             ImageTab tb1 = tab_control.SelectedTab as ImageTab;
             Bitmap bme = rect_checkchange();
-            TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
-            Bitmap bmg = ahs.Apply(bme);
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
+            Bitmap bmg = filter.Apply(bme);
             Bitmap b1 = output(tb1.pc.Image, bmg);
-            Image fur = reform_24bppRgb(b1);
-            previewForm.picture1.Image = (pic_size_small(fur));
+            Image result = reform_24bppRgb(b1);
+            previewForm.picture1.Image = pic_size_small(result);
         }
 
 
@@ -510,11 +510,11 @@ internal partial class simple_edit : System.Windows.Forms.Form {
             adg1 = rct_selection.selected_image();
             Image adg = adg1;
             Bitmap amg = reform_24bppRgb(adg);
-            TexturedFilter ahs = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
-            Bitmap bmg = ahs.Apply(amg);
+            TexturedFilter filter = new TexturedFilter(new CloudsTexture(), new BrightnessCorrection(0.5));
+            Bitmap bmg = filter.Apply(amg);
             Bitmap b = output(bmg, tb1.pc.Image);
             Image ac = reform_24bppRgb(b);
-            previewForm.picture1.Image = (pic_size_small(ac));
+            previewForm.picture1.Image = pic_size_small(ac);
         }
 
 

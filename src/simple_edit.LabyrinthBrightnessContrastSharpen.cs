@@ -269,7 +269,7 @@ internal partial class simple_edit : Form
 
             }
         }
-        catch (Exception e123)
+        catch (Exception exception)
         {
             MessageBox.Show("No Region Selected");
         }
@@ -419,7 +419,7 @@ internal partial class simple_edit : Form
 
             }
         }
-        catch (Exception e123)
+        catch (Exception exception)
         {
             MessageBox.Show("No Region Selected");
         }
@@ -569,7 +569,7 @@ internal partial class simple_edit : Form
 
             }
         }
-        catch (Exception e123)
+        catch (Exception exception)
         {
             MessageBox.Show("No Region Selected");
         }

@@ -21,7 +21,7 @@ partial class simple_edit : Form
             Bitmap selected_pic = texfil.Apply(rect_selected);
             Bitmap out_pic = output(t.Picture.Image, selected_pic);
             Image out_img = reform_24bppRgb(out_pic);
-            previewForm.picture1.Image = (pic_size_small(out_img));
+            previewForm.picture1.Image = pic_size_small(out_img);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -36,7 +36,7 @@ partial class simple_edit : Form
             Bitmap selected_pic = texfil.Apply(C);
             Bitmap out_pic = output(selected_pic, t.Picture.Image);
             Image out_img = reform_24bppRgb(out_pic);
-            previewForm.picture1.Image = (pic_size_small(out_img));
+            previewForm.picture1.Image = pic_size_small(out_img);
         }
     }
 
@@ -68,7 +68,7 @@ partial class simple_edit : Form
                 Bitmap selected_pic = texfil.Apply(C);
                 Bitmap out_pic = output(t.Picture.Image, selected_pic);
                 Image out_img = reform_24bppRgb(out_pic);
-                previewForm.picture1.Image = (pic_size_small(out_img));
+                previewForm.picture1.Image = pic_size_small(out_img);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -86,7 +86,7 @@ partial class simple_edit : Form
                 Bitmap E = texfil1.Apply(reform_24bppRgb(D));
                 Bitmap selected_pic = free_selection.GetSelectedAreaImage(E, Color.Transparent, free_selection.points);
                 Bitmap out_pic = output_free(D, selected_pic);
-                previewForm.picture1.Image = (pic_size_small(out_pic));
+                previewForm.picture1.Image = pic_size_small(out_pic);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -113,7 +113,7 @@ partial class simple_edit : Form
             Bitmap B = texfil.Apply(reform_24bppRgb(A));
             Bitmap C = free_selection.GetSelectedAreaImage(B, Color.Transparent, free_selection.points);
             Bitmap D = output_free(A, C);
-            previewForm.picture1.Image = (pic_size_small(D));
+            previewForm.picture1.Image = pic_size_small(D);
 
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -124,7 +124,7 @@ partial class simple_edit : Form
             TexturedFilter texfil = new TexturedFilter(new LabyrinthTexture(), new HueModifier(500));
             Bitmap B = texfil.Apply(reform_24bppRgb(t.Picture.Image));
             Bitmap C = output_free(B, A);
-            previewForm.picture1.Image = (pic_size_small(C));
+            previewForm.picture1.Image = pic_size_small(C);
         }
     }
 
@@ -139,7 +139,7 @@ partial class simple_edit : Form
             Bitmap B = texfil.Apply(A);
             Bitmap C = output(t.Picture.Image, B);
             Image D = reform_24bppRgb(C);
-            previewForm.picture1.Image = (pic_size_small(D));
+            previewForm.picture1.Image = pic_size_small(D);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -153,7 +153,7 @@ partial class simple_edit : Form
             Bitmap D = texfil.Apply(C);
             Bitmap E = output(D, t.Picture.Image);
             Image F = reform_24bppRgb(E);
-            previewForm.picture1.Image = (pic_size_small(F));
+            previewForm.picture1.Image = pic_size_small(F);
         }
 
 
@@ -190,7 +190,7 @@ partial class simple_edit : Form
                 Bitmap selected_pic = texfil.Apply(C);
                 Bitmap out_pic = output(t.Picture.Image, selected_pic);
                 Image out_img = reform_24bppRgb(out_pic);
-                previewForm.picture1.Image = (pic_size_small(out_img));
+                previewForm.picture1.Image = pic_size_small(out_img);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -245,7 +245,7 @@ partial class simple_edit : Form
             Bitmap B = texfil.Apply(reform_24bppRgb(A));
             Bitmap C = free_selection.GetSelectedAreaImage(B, Color.Transparent, free_selection.points);
             Bitmap D = output_free(A, C);
-            previewForm.picture1.Image = (pic_size_small(D));
+            previewForm.picture1.Image = pic_size_small(D);
 
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -259,7 +259,7 @@ partial class simple_edit : Form
             TexturedFilter texfil = new TexturedFilter(new LabyrinthTexture(), new ColorRemapping(map, map, map));
             Bitmap B = texfil.Apply(reform_24bppRgb(t.Picture.Image));
             Bitmap C = output_free(B, A);
-            previewForm.picture1.Image = (pic_size_small(C));
+            previewForm.picture1.Image = pic_size_small(C);
         }
     }
 
@@ -277,7 +277,7 @@ partial class simple_edit : Form
             Bitmap B = texfil.Apply(A);
             Bitmap C = output(t.Picture.Image, B);
             Image D = reform_24bppRgb(C);
-            previewForm.picture1.Image = (pic_size_small(D));
+            previewForm.picture1.Image = pic_size_small(D);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -295,7 +295,7 @@ partial class simple_edit : Form
             Bitmap D = texfil.Apply(C);
             Bitmap E = output(D, t.Picture.Image);
             Image F = reform_24bppRgb(E);
-            previewForm.picture1.Image = (pic_size_small(F));
+            previewForm.picture1.Image = pic_size_small(F);
         }
     }
 
@@ -329,7 +329,7 @@ partial class simple_edit : Form
                 Bitmap selected_pic = texfil.Apply(C);
                 Bitmap out_pic = output(t.Picture.Image, selected_pic);
                 Image out_img = reform_24bppRgb(out_pic);
-                previewForm.picture1.Image = (pic_size_small(out_img));
+                previewForm.picture1.Image = pic_size_small(out_img);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -348,7 +348,7 @@ partial class simple_edit : Form
                 Bitmap E = texfil1.Apply(reform_24bppRgb(D));
                 Bitmap selected_pic = free_selection.GetSelectedAreaImage(E, Color.Transparent, free_selection.points);
                 Bitmap out_pic = output_free(D, selected_pic);
-                previewForm.picture1.Image = (pic_size_small(out_pic));
+                previewForm.picture1.Image = pic_size_small(out_pic);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")
@@ -377,7 +377,7 @@ partial class simple_edit : Form
             Bitmap B = texfil.Apply(reform_24bppRgb(A));
             Bitmap C = free_selection.GetSelectedAreaImage(B, Color.Transparent, free_selection.points);
             Bitmap D = output_free(A, C);
-            previewForm.picture1.Image = (pic_size_small(D));
+            previewForm.picture1.Image = pic_size_small(D);
 
         }
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -391,7 +391,7 @@ partial class simple_edit : Form
             TexturedFilter texfil = new TexturedFilter(new LabyrinthTexture(), new Convolution(kernel, 5));
             Bitmap B = texfil.Apply(reform_24bppRgb(t.Picture.Image));
             Bitmap C = output_free(B, A);
-            previewForm.picture1.Image = (pic_size_small(C));
+            previewForm.picture1.Image = pic_size_small(C);
         }
 
     }
@@ -408,7 +408,7 @@ partial class simple_edit : Form
             Bitmap B = texfil.Apply(A);
             Bitmap C = output(t.Picture.Image, B);
             Image D = reform_24bppRgb(C);
-            previewForm.picture1.Image = (pic_size_small(D));
+            previewForm.picture1.Image = pic_size_small(D);
         }
 
         if (previewForm.checkbox1.CheckState == CheckState.Checked)
@@ -424,7 +424,7 @@ partial class simple_edit : Form
             Bitmap D = texfil.Apply(C);
             Bitmap E = output(D, t.Picture.Image);
             Image F = reform_24bppRgb(E);
-            previewForm.picture1.Image = (pic_size_small(F));
+            previewForm.picture1.Image = pic_size_small(F);
         }
     }
 
@@ -456,7 +456,7 @@ partial class simple_edit : Form
                 Bitmap selected_pic = texfil.Apply(C);
                 Bitmap out_pic = output(t.Picture.Image, selected_pic);
                 Image out_img = reform_24bppRgb(out_pic);
-                previewForm.picture1.Image = (pic_size_small(out_img));
+                previewForm.picture1.Image = pic_size_small(out_img);
                 previewForm.Show();
             }
             if (this.Text == "Free Form Selection")
@@ -474,7 +474,7 @@ partial class simple_edit : Form
                 Bitmap E = texfil1.Apply(reform_24bppRgb(D));
                 Bitmap selected_pic = free_selection.GetSelectedAreaImage(E, Color.Transparent, free_selection.points);
                 Bitmap out_pic = output_free(D, selected_pic);
-                previewForm.picture1.Image = (pic_size_small(out_pic));
+                previewForm.picture1.Image = pic_size_small(out_pic);
                 previewForm.Show();
             }
             if (this.Text == "Cursor")

@@ -25,8 +25,8 @@ partial class simple_edit : Form
                 Bitmap b = reform_24bppRgb(bmp);
 
                 SimpleSkeletonization ss = new SimpleSkeletonization();
-                Bitmap sts = ss.Apply(b);
-                Bitmap output_img = output(tabpage.pc.Image, sts);
+                Bitmap skeleton = ss.Apply(b);
+                Bitmap output_img = output(tabpage.pc.Image, skeleton);
                 System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
                 previewForm.picture1.Image = pic_size_small(imgoutput);
                 previewForm.Show();
@@ -44,8 +44,8 @@ partial class simple_edit : Form
                 previewForm.button1.Click += new EventHandler(simple_skltn_btn_Click);
                 Bitmap bm = reform_24bppRgb(tabpage.pc.Image);
                 SimpleSkeletonization ss = new SimpleSkeletonization();
-                Bitmap sts = ss.Apply(reform_24bppRgb(bm));
-                Bitmap sr = free_selection.GetSelectedAreaImage(sts, Color.Transparent, free_selection.points);
+                Bitmap skeleton = ss.Apply(reform_24bppRgb(bm));
+                Bitmap sr = free_selection.GetSelectedAreaImage(skeleton, Color.Transparent, free_selection.points);
                 Bitmap op = output_free(bm, sr);
                 previewForm.picture1.Image = pic_size_small(op);
                 previewForm.Show();
@@ -73,8 +73,8 @@ partial class simple_edit : Form
             tabpage.pc.Invalidate();
             Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
             SimpleSkeletonization ss = new SimpleSkeletonization();
-            Bitmap sts = ss.Apply(reform_24bppRgb(bmpo));
-            Bitmap sr = free_selection.GetSelectedAreaImage(sts, Color.Transparent, free_selection.points);
+            Bitmap skeleton = ss.Apply(reform_24bppRgb(bmpo));
+            Bitmap sr = free_selection.GetSelectedAreaImage(skeleton, Color.Transparent, free_selection.points);
             Bitmap op = output_free(bmpo, sr);
             previewForm.picture1.Image = pic_size_small(op);
         }
@@ -84,9 +84,9 @@ partial class simple_edit : Form
             tabpage.pc.Invalidate();
             Bitmap img = free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
             SimpleSkeletonization ss = new SimpleSkeletonization();
-            Bitmap sts = ss.Apply(reform_24bppRgb(tabpage.pc.Image));
+            Bitmap skeleton = ss.Apply(reform_24bppRgb(tabpage.pc.Image));
 
-            Bitmap op = output_free(sts, img);
+            Bitmap op = output_free(skeleton, img);
             previewForm.picture1.Image = pic_size_small(op);
         }
     }
@@ -112,8 +112,8 @@ partial class simple_edit : Form
             System.Drawing.Image bmpo = image;
             Bitmap b = reform_24bppRgb(bmpo);
             SimpleSkeletonization ss = new SimpleSkeletonization();
-            Bitmap sts = ss.Apply(b);
-            Bitmap output_img = output(sts, tabpage.pc.Image);
+            Bitmap skeleton = ss.Apply(b);
+            Bitmap output_img = output(skeleton, tabpage.pc.Image);
             System.Drawing.Image imgoutput = reform_24bppRgb(output_img);
             previewForm.picture1.Image = pic_size_small(imgoutput);
         }
@@ -527,8 +527,8 @@ partial class simple_edit : Form
                 ImageTab tabpage = (ImageTab)tab_control.SelectedTab;
                 tabpage.pc.Invalidate();
                 Bitmap bmpo = reform_24bppRgb(tabpage.pc.Image);
-                GaussianBlur he = new GaussianBlur(0.1, 1);
-                tabpage.pc.Image = he.Apply(bmpo);
+                GaussianBlur gaussian = new GaussianBlur(0.1, 1);
+                tabpage.pc.Image = gaussian.Apply(bmpo);
             }
         }
         catch (Exception )

@@ -16,9 +16,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 		try{
 			if (this.Text =="Rectangular Selection")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			who1.Picture.Invalidate();
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 	
 			previewForm = new PreviewForm();
@@ -32,7 +32,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
 			
 			Bitmap new1 = filter.Apply(b1);
-			Bitmap bm4 = this.output(who1.Picture.Image, new1);
+			Bitmap bm4 = this.output(tab.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
@@ -40,9 +40,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Free Form Selection")
 			{
-				ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-				who1.Picture.Invalidate();
-				Image p1 = who1.Picture.Image;
+				ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+				tab.Picture.Invalidate();
+				Image p1 = tab.Picture.Image;
 				free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 				
 				previewForm = new PreviewForm();
@@ -50,7 +50,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_brightness_free_CheckedChanged);
 				previewForm.button1.Click += new System.EventHandler(ttl_brightness_btn_Click);
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
 			Bitmap input_brightness = filter.Apply(reform_24bppRgb(input));
 			
@@ -64,16 +64,16 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Cursor")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
-			who1.Picture.Invalidate();
+			tab.Picture.Invalidate();
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
 			
 			Bitmap output = filter.Apply(input);
-			who1.Picture.Image = output;
+			tab.Picture.Image = output;
 			}	
 		}
 		catch(Exception)
@@ -84,9 +84,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
-			Bitmap input = reform_24bppRgb(klpe.Picture.Image);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
 			Bitmap output = filter.Apply(reform_24bppRgb(input));
@@ -100,13 +100,13 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 			Bitmap c = free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
 			
-			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
+			Bitmap output = filter.Apply(reform_24bppRgb(tab.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
 			this.previewForm.picture1.Image = field2;
@@ -119,14 +119,14 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
 			Bitmap input = this.rect_checkchange();
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
 			
 			Bitmap output = filter.Apply(input);
-			Bitmap bm2 = this.output(klpe.Picture.Image, output);
+			Bitmap bm2 = this.output(tab.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
 			this.previewForm.picture1.Image = field2;
@@ -134,15 +134,15 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 			Image p5 = p2;
 			Bitmap bm1 = this.reform_24bppRgb(p5);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new BrightnessCorrection(0.5));
 			
 			Bitmap bm3 = filter.Apply(bm1);
-			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
+			Bitmap bm4 = this.output(bm3, tab.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);			 
 		}
@@ -150,8 +150,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 
 	void ttl_brightness_btn_Click(object who, EventArgs e)
 	{
-		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
+		ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+		tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -163,9 +163,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 		try{
 			if (this.Text =="Rectangular Selection")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			who1.Picture.Invalidate();
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 	
 			previewForm = new PreviewForm();
@@ -179,7 +179,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new ContrastCorrection(0.5));
 			
 			Bitmap new1 = filter.Apply(b1);
-			Bitmap bm4 = this.output(who1.Picture.Image, new1);
+			Bitmap bm4 = this.output(tab.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
@@ -187,9 +187,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Free Form Selection")
 			{
-				ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-				who1.Picture.Invalidate();
-				Image p1 = who1.Picture.Image;
+				ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+				tab.Picture.Invalidate();
+				Image p1 = tab.Picture.Image;
 				free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 				
 				previewForm = new PreviewForm();
@@ -197,7 +197,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_contrast_free_CheckedChanged);
 				previewForm.button1.Click += new System.EventHandler(ttl_contrast_btn_Click);
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new ContrastCorrection(0.5));
 			Bitmap input_brightness = filter.Apply(reform_24bppRgb(input));
 			
@@ -211,16 +211,16 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Cursor")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
-			who1.Picture.Invalidate();
+			tab.Picture.Invalidate();
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new ContrastCorrection(0.5));
 			
 			Bitmap output = filter.Apply(input);
-			who1.Picture.Image = output;
+			tab.Picture.Image = output;
 			}	
 		}
 		catch(Exception)
@@ -231,9 +231,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
-			Bitmap input = reform_24bppRgb(klpe.Picture.Image);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new ContrastCorrection(0.5));
 			Bitmap output = filter.Apply(reform_24bppRgb(input));
@@ -247,13 +247,13 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 			Bitmap c = free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(),new ContrastCorrection(0.5));
 			
-			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
+			Bitmap output = filter.Apply(reform_24bppRgb(tab.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
 			this.previewForm.picture1.Image = field2;
@@ -266,14 +266,14 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
 			Bitmap input = this.rect_checkchange();
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new ContrastCorrection(0.5));
 			
 			Bitmap output = filter.Apply(input);
-			Bitmap bm2 = this.output(klpe.Picture.Image, output);
+			Bitmap bm2 = this.output(tab.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
 			this.previewForm.picture1.Image = field2;
@@ -281,15 +281,15 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 			Image p5 = p2;
 			Bitmap bm1 = this.reform_24bppRgb(p5);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new ContrastCorrection(0.5));
 			
 			Bitmap bm3 = filter.Apply(bm1);
-			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
+			Bitmap bm4 = this.output(bm3, tab.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);			 
 		}
@@ -297,8 +297,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 
 	void ttl_contrast_btn_Click(object who, EventArgs e)
 	{
-		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
+		ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+		tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -308,9 +308,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 		try{
 			if (this.Text =="Rectangular Selection")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			who1.Picture.Invalidate();
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 	
 			previewForm = new PreviewForm();
@@ -324,7 +324,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sharpen());
 			
 			Bitmap new1 = filter.Apply(b1);
-			Bitmap bm4 = this.output(who1.Picture.Image, new1);
+			Bitmap bm4 = this.output(tab.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
@@ -332,9 +332,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Free Form Selection")
 			{
-				ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-				who1.Picture.Invalidate();
-				Image p1 = who1.Picture.Image;
+				ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+				tab.Picture.Invalidate();
+				Image p1 = tab.Picture.Image;
 				free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 				
 				previewForm = new PreviewForm();
@@ -342,7 +342,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_sharpen_free_CheckedChanged);
 				previewForm.button1.Click += new System.EventHandler(ttl_sharpen_btn_Click);
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sharpen());
 			Bitmap input_brightness = filter.Apply(reform_24bppRgb(input));
 			
@@ -356,16 +356,16 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Cursor")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
-			who1.Picture.Invalidate();
+			tab.Picture.Invalidate();
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sharpen());
 			
 			Bitmap output = filter.Apply(input);
-			who1.Picture.Image = output;
+			tab.Picture.Image = output;
 			}	
 		}
 		catch(Exception)
@@ -376,9 +376,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
-			Bitmap input = reform_24bppRgb(klpe.Picture.Image);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sharpen());
 			Bitmap output = filter.Apply(reform_24bppRgb(input));
@@ -392,13 +392,13 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 			Bitmap c = free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(),new Sharpen());
 			
-			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
+			Bitmap output = filter.Apply(reform_24bppRgb(tab.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
 			this.previewForm.picture1.Image = field2;
@@ -411,14 +411,14 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
 			Bitmap input = this.rect_checkchange();
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sharpen());
 			
 			Bitmap output = filter.Apply(input);
-			Bitmap bm2 = this.output(klpe.Picture.Image, output);
+			Bitmap bm2 = this.output(tab.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
 			this.previewForm.picture1.Image = field2;
@@ -426,15 +426,15 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 			Image p5 = p2;
 			Bitmap bm1 = this.reform_24bppRgb(p5);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sharpen());
 			
 			Bitmap bm3 = filter.Apply(bm1);
-			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
+			Bitmap bm4 = this.output(bm3, tab.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);			 
 		}
@@ -442,8 +442,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 
 	void ttl_sharpen_btn_Click(object who, EventArgs e)
 	{
-		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
+		ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+		tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();
@@ -453,9 +453,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 		try{
 			if (this.Text =="Rectangular Selection")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			who1.Picture.Invalidate();
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 	
 			previewForm = new PreviewForm();
@@ -469,7 +469,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sepia());
 			
 			Bitmap new1 = filter.Apply(b1);
-			Bitmap bm4 = this.output(who1.Picture.Image, new1);
+			Bitmap bm4 = this.output(tab.Picture.Image, new1);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);
 			previewForm.Show();
@@ -477,9 +477,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Free Form Selection")
 			{
-				ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-				who1.Picture.Invalidate();
-				Image p1 = who1.Picture.Image;
+				ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+				tab.Picture.Invalidate();
+				Image p1 = tab.Picture.Image;
 				free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 				
 				previewForm = new PreviewForm();
@@ -487,7 +487,7 @@ partial class simple_edit : System.Windows.Forms.Form {
 				previewForm.checkbox1.CheckedChanged += new System.EventHandler(ttl_sepia_free_CheckedChanged);
 				previewForm.button1.Click += new System.EventHandler(ttl_sepia_btn_Click);
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sepia());
 			Bitmap input_brightness = filter.Apply(reform_24bppRgb(input));
 			
@@ -501,16 +501,16 @@ partial class simple_edit : System.Windows.Forms.Form {
 			
 			if (this.Text =="Cursor")
 			{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
-			who1.Picture.Invalidate();
+			tab.Picture.Invalidate();
 			
-			Bitmap input = reform_24bppRgb(who1.Picture.Image);
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sepia());
 			
 			Bitmap output = filter.Apply(input);
-			who1.Picture.Image = output;
+			tab.Picture.Image = output;
 			}	
 		}
 		catch(Exception)
@@ -521,9 +521,9 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
-			Bitmap input = reform_24bppRgb(klpe.Picture.Image);
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
+			Bitmap input = reform_24bppRgb(tab.Picture.Image);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sepia());
 			Bitmap output = filter.Apply(reform_24bppRgb(input));
@@ -537,13 +537,13 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
-			klpe.Picture.Invalidate();
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			tab.Picture.Invalidate();
 			Bitmap c = free_selection.GetSelectedAreaImage(free_selection.Image,Color.Transparent,free_selection.points);
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(),new Sepia());
 			
-			Bitmap output = filter.Apply(reform_24bppRgb(klpe.Picture.Image));
+			Bitmap output = filter.Apply(reform_24bppRgb(tab.Picture.Image));
 			Bitmap bm5 = this.output_free(output,c);
 			Image field2 =  pic_size_small(bm5);
 			this.previewForm.picture1.Image = field2;
@@ -556,14 +556,14 @@ partial class simple_edit : System.Windows.Forms.Form {
 	{
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Unchecked)
 		{
-			ImageTabPage klpe = (ImageTabPage)tab_control.SelectedTab;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
 			
 			Bitmap input = this.rect_checkchange();
 			
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sepia());
 			
 			Bitmap output = filter.Apply(input);
-			Bitmap bm2 = this.output(klpe.Picture.Image, output);
+			Bitmap bm2 = this.output(tab.Picture.Image, output);
 			Image field = this.reform_24bppRgb(bm2);
 			Image field2 =  pic_size_small(field);
 			this.previewForm.picture1.Image = field2;
@@ -571,15 +571,15 @@ partial class simple_edit : System.Windows.Forms.Form {
 		
 		if (this.previewForm.checkbox1.CheckState == System.Windows.Forms.CheckState.Checked)
 		{
-			ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-			Image p1 = who1.Picture.Image;
+			ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+			Image p1 = tab.Picture.Image;
 			Image p2 = rct_selection.selected_image();
 			Image p5 = p2;
 			Bitmap bm1 = this.reform_24bppRgb(p5);
 			TexturedFilter filter = new TexturedFilter(new TextileTexture(), new Sepia());
 			
 			Bitmap bm3 = filter.Apply(bm1);
-			Bitmap bm4 = this.output(bm3, who1.Picture.Image);
+			Bitmap bm4 = this.output(bm3, tab.Picture.Image);
 			Image image = reform_24bppRgb(bm4);
 			previewForm.picture1.Image = pic_size_small(image);			 
 		}
@@ -587,8 +587,8 @@ partial class simple_edit : System.Windows.Forms.Form {
 
 	void ttl_sepia_btn_Click(object who, EventArgs e)
 	{
-		ImageTabPage who1 = (ImageTabPage)tab_control.SelectedTab;
-		who1.Picture.Image = (Image)previewForm.picture1.Image.Tag;
+		ImageTabPage tab = (ImageTabPage)tab_control.SelectedTab;
+		tab.Picture.Image = (Image)previewForm.picture1.Image.Tag;
 		
 		previewForm.button1.FindForm().Close();
 		previewForm.FindForm().Close();

@@ -74,8 +74,8 @@ partial class simple_edit : Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_historigrame_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_historigrame_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
-                Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.HistogramEqualization()).Apply(reform_24bppRgb(real_image));
-                Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
+                Bitmap filtered = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.HistogramEqualization()).Apply(reform_24bppRgb(real_image));
+                Bitmap sourcesss = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
                 Bitmap temp9 = output_free(real_image, sourcesss);
                 previewForm.picture1.Image = pic_size_small(temp9);
                 previewForm.Show();
@@ -182,8 +182,8 @@ partial class simple_edit : Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_saturation_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_saturation_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
-                Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaturationCorrection(0.5)).Apply(reform_24bppRgb(real_image));
-                Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
+                Bitmap filtered = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaturationCorrection(0.5)).Apply(reform_24bppRgb(real_image));
+                Bitmap sourcesss = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
                 Bitmap temp9 = output_free(real_image, sourcesss);
                 previewForm.picture1.Image = pic_size_small(temp9);
                 previewForm.Show();
@@ -296,8 +296,8 @@ partial class simple_edit : Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_postarization_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_postarization_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
-                Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SimplePosterization()).Apply(reform_24bppRgb(real_image));
-                Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
+                Bitmap filtered = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SimplePosterization()).Apply(reform_24bppRgb(real_image));
+                Bitmap sourcesss = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
                 Bitmap temp9 = output_free(real_image, sourcesss);
                 previewForm.picture1.Image = pic_size_small(temp9);
                 previewForm.Show();
@@ -409,8 +409,8 @@ partial class simple_edit : Form
                 previewForm.checkbox1.CheckedChanged += new EventHandler(ttl_salt_pepper_noise_free_CheckedChanged);
                 previewForm.button1.Click += new EventHandler(ttl_salt_pepper_noise_btn_Click);
                 Bitmap real_image = reform_24bppRgb(tab_Active.Picture.Image);
-                Bitmap show_butao = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaltAndPepperNoise()).Apply(reform_24bppRgb(real_image));
-                Bitmap sourcesss = free_selection.GetSelectedAreaImage(show_butao, Color.Transparent, free_selection.points);
+                Bitmap filtered = new AForge.Imaging.Filters.TexturedFilter(new AForge.Imaging.Textures.TextileTexture(), new AForge.Imaging.Filters.SaltAndPepperNoise()).Apply(reform_24bppRgb(real_image));
+                Bitmap sourcesss = free_selection.GetSelectedAreaImage(filtered, Color.Transparent, free_selection.points);
                 Bitmap temp9 = output_free(real_image, sourcesss);
                 previewForm.picture1.Image = pic_size_small(temp9);
                 previewForm.Show();

@@ -100,9 +100,9 @@ using MSHTML;
                 {
                     ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
                     win.Picture.Invalidate();
-                    Image xiaoming = win.Picture.Image;
-                    Bitmap er_gege = free_selection.GetSelectedAreaImage(xiaoming, System.Drawing.Color.Transparent, free_selection.points);
-                    if (er_gege != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
+                    Image source = win.Picture.Image;
+                    Bitmap selected = free_selection.GetSelectedAreaImage(source, System.Drawing.Color.Transparent, free_selection.points);
+                    if (selected != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
@@ -111,8 +111,8 @@ using MSHTML;
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new ExtractChannel());
                         Bitmap tmp = filter.Apply(reform_24bppRgb(intermediate));
-                        Bitmap gege = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
-                        Bitmap out_image =output_free(intermediate, gege);
+                        Bitmap selected_filtered = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
+                        Bitmap out_image =output_free(intermediate, selected_filtered);
                         previewDialog.picture.Image = pic_size_small(out_image);                       
                         previewDialog.ShowDialog();
                     }
@@ -219,9 +219,9 @@ using MSHTML;
                 {
                     ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
                     win.Picture.Invalidate();
-                    Image xiaoming = win.Picture.Image;
-                    Bitmap er_gege = free_selection.GetSelectedAreaImage(xiaoming, System.Drawing.Color.Transparent, free_selection.points);
-                    if (er_gege != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
+                    Image source = win.Picture.Image;
+                    Bitmap selected = free_selection.GetSelectedAreaImage(source, System.Drawing.Color.Transparent, free_selection.points);
+                    if (selected != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
@@ -231,8 +231,8 @@ using MSHTML;
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new HistogramEqualization());
                         Bitmap tmp = filter.Apply(reform_24bppRgb(intermediate));
-                        Bitmap gege = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
-                        Bitmap out_image =output_free(intermediate, gege);
+                        Bitmap selected_filtered = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
+                        Bitmap out_image =output_free(intermediate, selected_filtered);
                         previewDialog.picture.Image = pic_size_small(out_image); 
                         previewDialog.ShowDialog();
                     }
@@ -323,10 +323,10 @@ using MSHTML;
                     previewDialog.checkbox.CheckedChanged += new System.EventHandler(wd_saturation_rect_CheckedChanged);
                     previewDialog.button.Click += new System.EventHandler(wd_saturation_btn_Click);
                     
-                    Image xiaoming = ss;
-                    Bitmap er_gege = reform_24bppRgb(xiaoming);                    
+                    Image source = ss;
+                    Bitmap selected = reform_24bppRgb(source);                    
                     TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new SaturationCorrection(0.5f));
-                    Bitmap tmp = filter.Apply(er_gege);
+                    Bitmap tmp = filter.Apply(selected);
                     Bitmap out_image = output(win.Picture.Image, tmp);
                     Image cc = reform_24bppRgb(out_image);
                     previewDialog.picture.Image = pic_size_small(cc);
@@ -339,9 +339,9 @@ using MSHTML;
                 {
                     ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
                     win.Picture.Invalidate();
-                    Image xiaoming = win.Picture.Image;
-                    Bitmap er_gege = free_selection.GetSelectedAreaImage(xiaoming, System.Drawing.Color.Transparent, free_selection.points);
-                    if (er_gege != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
+                    Image source = win.Picture.Image;
+                    Bitmap selected = free_selection.GetSelectedAreaImage(source, System.Drawing.Color.Transparent, free_selection.points);
+                    if (selected != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
@@ -350,8 +350,8 @@ using MSHTML;
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(), new SaturationCorrection(0.5f));
                         Bitmap tmp = filter.Apply(reform_24bppRgb(intermediate));
-                        Bitmap gege = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
-                        Bitmap out_image =output_free(intermediate, gege);
+                        Bitmap selected_filtered = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
+                        Bitmap out_image =output_free(intermediate, selected_filtered);
                         previewDialog.picture.Image = pic_size_small(out_image);
                         previewDialog.ShowDialog();
                     }
@@ -453,9 +453,9 @@ using MSHTML;
                 {
                     ImageTabPage win = (ImageTabPage)tab_control.SelectedTab;
                     win.Picture.Invalidate();
-                    Image xiaoming = win.Picture.Image;
-                    Bitmap er_gege = free_selection.GetSelectedAreaImage(xiaoming, System.Drawing.Color.Transparent, free_selection.points);
-                    if (er_gege != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
+                    Image source = win.Picture.Image;
+                    Bitmap selected = free_selection.GetSelectedAreaImage(source, System.Drawing.Color.Transparent, free_selection.points);
+                    if (selected != null || free_selection.GetPointListBounds(free_selection.points).Width > 0)
                     {
                         previewDialog = new SelectionOptionsForm();
                         previewDialog.ShowInTaskbar = false;
@@ -464,8 +464,8 @@ using MSHTML;
                         Bitmap intermediate = reform_24bppRgb(win.Picture.Image);
                         TexturedFilter filter = new TexturedFilter(new WoodTexture(),  new SimplePosterization());
                         Bitmap tmp = filter.Apply(reform_24bppRgb(intermediate));
-                        Bitmap gege = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
-                        Bitmap out_image =output_free(intermediate, gege);
+                        Bitmap selected_filtered = free_selection.GetSelectedAreaImage(tmp, System.Drawing.Color.Transparent, free_selection.points);
+                        Bitmap out_image =output_free(intermediate, selected_filtered);
                         previewDialog.picture.Image = pic_size_small(out_image);                     
                         previewDialog.ShowDialog();
                     }

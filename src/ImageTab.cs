@@ -3,7 +3,7 @@ using System.Windows.Forms;
 //The Tab Every Image Opens In: pc And pnl Are The Names The Handlers Use For The Picture And The ContentPanel Of ImageTabPage
 class ImageTab : ImageTabPage
 {
-    public ImageTab(PictureBox boss) : base(boss)
+    public ImageTab(PictureBox picture) : base(picture)
     {
     }
 

@@ -8,7 +8,7 @@ class ImageTabPage : TabPage
     PictureBox normal;//The Main Picture Box Image For Which The Function Was Envoked     
     string k, pth;//pth contains the complete adress of the image     
     //string k contains the image name     
-    public ImageTabPage(PictureBox boss)     
+    public ImageTabPage(PictureBox picture)     
     {         
         pth = @"C:\LorroFen\Temp\pencil_temp_image\temp.bmp";         
         this.AutoScroll = true;         
@@ -18,7 +18,7 @@ class ImageTabPage : TabPage
         p.Size = new Size(1010,600);         
         p.BackColor = System.Drawing.Color.Gray;
         Controls.Add(p);         
-        normal = boss;         
+        normal = picture;         
         p.Controls.Add(normal);//adding the image to the panel     
     }       
              

@@ -9,12 +9,12 @@ class brush :PictureBox
     List<Point> points;
     bool drawing;
     Bitmap bm;
-    Color j;//Color Of The Brush
+    Color color;//Color Of The Brush
          
     //Contructor With One Param Of Color Type
     public brush (Color cl)
     {
-        j = cl;//Assigning Color Of Brush
+        color = cl;//Assigning Color Of Brush
         SizeMode = PictureBoxSizeMode.AutoSize;//Setting Size Mode To Auto Size
               
         this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);//Speeding Up Drawing On Surface With Optimized Drawing And Double Buffering
@@ -53,9 +53,9 @@ class brush :PictureBox
             using (Graphics g = this.CreateGraphics())
             using (Pen pen = new Pen(Color.Black))
             {
-                Pen gh = new Pen(j,14);
+                Pen brush_pen = new Pen(color,14);
                 pen.DashPattern = new float[] { 5.0F, 5.0F };
-                g.DrawLines(gh, points.ToArray());
+                g.DrawLines(brush_pen, points.ToArray());
            }
         }
     }
@@ -70,9 +70,9 @@ class brush :PictureBox
             {
                 using (Pen pen = new Pen(Color.Black))
                 {
-                    Pen gh = new Pen(j,14);
+                    Pen brush_pen = new Pen(color,14);
                     pen.DashPattern = new float[] { 5.0F, 5.0F };
-                    g.DrawLines(gh, points.ToArray());
+                    g.DrawLines(brush_pen, points.ToArray());
                     this.Update();
                     this.UpdateStyles();
                 }
@@ -95,9 +95,9 @@ class brush :PictureBox
         {
             using (Pen pen = new Pen(Color.Black))
             {
-                Pen gh = new Pen(j,14);
+                Pen brush_pen = new Pen(color,14);
                 pen.DashPattern = new float[] { 5.0F, 5.0F };
-                e.Graphics.DrawLines(gh, points.ToArray());
+                e.Graphics.DrawLines(brush_pen, points.ToArray());
             }
         }
     }

@@ -9,11 +9,11 @@ class pencil : PictureBox
     List<Point> points;//A List Of Points
     bool drawing;
     Bitmap bm;//Main Image On Which The Drawing Is To Be Performed
-    Color j;//Color Of The Pencil
+    Color color;//Color Of The Pencil
          
     public pencil(Color cl)
     {
-        j = cl;//Assigning Color Of Pencil
+        color = cl;//Assigning Color Of Pencil
         this.BackColor = System.Drawing.Color.Gray;//Setting The Back Color Of The Picture Box
         SizeMode = PictureBoxSizeMode.AutoSize;//Making The Size Mode As Auto Size
     }
@@ -48,9 +48,9 @@ class pencil : PictureBox
             Graphics g = this.CreateGraphics();//Creating Graphics For Picture Box
             using (Pen pen = new Pen(Color.Black))//Creating The Dash Effect Pen(Assigning Pen Type)
             {
-                Pen gh = new Pen(j);//Assigning Pencil Color
+                Pen pencil_pen = new Pen(color);//Assigning Pencil Color
                 pen.DashPattern = new float[] { 5.0F, 5.0F };//Assigning Dash Style
-                g.DrawLines(gh, points.ToArray());//Drawing Lines Ine Connecting Dots
+                g.DrawLines(pencil_pen, points.ToArray());//Drawing Lines Ine Connecting Dots
             }
         }
     }
@@ -65,9 +65,9 @@ class pencil : PictureBox
             {                 
                 using (Pen pen = new Pen(Color.Black))                 
                 {                     
-                    Pen gh = new Pen(j);                     
+                    Pen pencil_pen = new Pen(color);                     
                     pen.DashPattern = new float[] { 5.0F, 5.0F };//Pencil Styling                     
-                    g.DrawLines(gh, points.ToArray());//Pencil Marks To Image                     
+                    g.DrawLines(pencil_pen, points.ToArray());//Pencil Marks To Image                     
                     this.Refresh();//Refreshing Picture Box                 
                 }             
             }             
@@ -89,9 +89,9 @@ class pencil : PictureBox
         {             
             using (Pen pen = new Pen(Color.Black))             
             {                 
-                Pen gh = new Pen(j);                 
+                Pen pencil_pen = new Pen(color);                 
                 pen.DashPattern = new float[] { 5.0F, 5.0F };                 
-                e.Graphics.DrawLines(gh, points.ToArray());                 
+                e.Graphics.DrawLines(pencil_pen, points.ToArray());                 
             }         
         }     
     }

@@ -5,7 +5,7 @@ using MSHTML;
  
 class search_form : Form
 {
-    TextInputForm name1;
+    TextInputForm name_form;
     Button btn;
     WebBrowser wb;
     HtmlElement mg;
@@ -51,9 +51,9 @@ class search_form : Form
     {         
         IHTMLDocument2 ihtmlDoc2 = (IHTMLDocument2)wb.Document.DomDocument;         
         IHTMLSelectionObject sel = ihtmlDoc2.selection;         
-        HTMLBody dukeDocBody = (HTMLBody)ihtmlDoc2.body;         
+        HTMLBody docBody = (HTMLBody)ihtmlDoc2.body;         
         sel.empty();         
-        IHTMLControlRange ctrl =         (IHTMLControlRange)((DispHTMLBody)dukeDocBody).createControlRange();         
+        IHTMLControlRange ctrl =         (IHTMLControlRange)((DispHTMLBody)docBody).createControlRange();         
         try        
         {             
             IHTMLControlElement objElement =     (IHTMLControlElement)wb.Document.GetElementFromPoint(wb.PointToClient(Control.MousePosition)).DomElement;                          

@@ -13,7 +13,6 @@ using AForge.Imaging.Textures;
 using System.Drawing.Imaging;
 
 
-//this code is mainly part of simple_edit.cs lest of cloud
 
 partial class simple_edit : Form
 {
@@ -253,7 +252,6 @@ partial class simple_edit : Form
     
 
 
-    //10
     private void cld_convolution_Click(object who, EventArgs e)
     {
         try
@@ -450,7 +448,6 @@ partial class simple_edit : Form
     }
 
 
-    //7
     private void cld_gama_correction_Click(object who, EventArgs e)
     {
         try
@@ -632,7 +629,6 @@ partial class simple_edit : Form
 	
 	
 	
-	//6
     private void cld_invert_Click(object who, EventArgs e)
     {
         try

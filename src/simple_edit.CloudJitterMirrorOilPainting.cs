@@ -68,7 +68,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_jitter_rect_CheckedChanged);
 				previewForm.button1.Click +=
@@ -98,7 +97,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_jitter_free_CheckedChanged);
 				previewForm.button1.Click +=
@@ -225,7 +223,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_mirror_rect_CheckedChanged);
 				previewForm.button1.Click +=
@@ -254,7 +251,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_mirror_free_CheckedChanged);
 				previewForm.button1.Click +=
@@ -384,7 +380,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_oil_painting_rect_CheckedChanged);
 				previewForm.button1.Click +=
@@ -414,7 +409,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_oil_painting_free_CheckedChanged);
 				previewForm.button1.Click +=
@@ -540,7 +534,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_pixelate_rect_CheckedChanged);
 				previewForm.button1.Click +=
@@ -569,7 +562,6 @@ partial class simple_edit : Form
 				previewForm = new PreviewForm();
 				previewForm.ShowInTaskbar = false;
 
-				//2. jak zmienia sie checkbox//1 button
 				previewForm.checkbox1.CheckedChanged +=
 					new EventHandler(cld_pixelate_free_CheckedChanged);
 				previewForm.button1.Click +=

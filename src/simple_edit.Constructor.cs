@@ -11,9 +11,6 @@ using AForge.Math.Geometry;
 using AForge.Imaging.ComplexFilters;
 using Microsoft.Win32;
 
-/// <summary>
-/// The Namespace IMG.
-/// </summary>
     /// <summary>
     /// The simple edit class.
     /// </summary>

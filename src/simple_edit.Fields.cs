@@ -13,8 +13,8 @@ partial class simple_edit : Form
     SelectionOptionsForm previewDialog;
     PreviewForm previewForm;
 
-    SearchWindow colorLookup;
-    TextInputForm name1;
+    SearchWindow search_window;
+    TextInputForm name_form;
 
     //  preview class for sepia
     preview frm_pr_sepia;
@@ -100,7 +100,7 @@ partial class simple_edit : Form
     //Image object
     Image img1;   //original image object
     string currentFile;  //store image path received from open images class
-    string paas;   //store image path received from save images class
+    string image_path;   //store image path received from save images class
 
 
     //objects for save images class

@@ -10,7 +10,6 @@ partial class simple_edit : Form
 {
     #region Rectan_Color_Tools
 
-    #region 2012.06.12
 
     void mbl_saturation_Click(object who, EventArgs e)
     {
@@ -163,9 +162,7 @@ partial class simple_edit : Form
 
     }
 
-    #endregion
 
-    #region 2012.06.12 과제 후 삽입
 
     void mbl_postarization_Click(object who, EventArgs e)
     {
@@ -317,11 +314,9 @@ partial class simple_edit : Form
 
     }
 
-    #endregion
 
 
 
-    #region 2012.06.22 일차
 
     void mbl_salt_pepper_noise_Click(object who, EventArgs e)
     {
@@ -471,9 +466,7 @@ partial class simple_edit : Form
         previewForm.FindForm().Close();
 
     }
-    #endregion
 
-    #region 6/26 수정
     void ttl_gray_scale_Click(object who, EventArgs e)
     {
         try
@@ -622,6 +615,5 @@ partial class simple_edit : Form
         previewForm.FindForm().Close();
 
     }
-    #endregion
     #endregion
 }

@@ -56,18 +56,18 @@ partial class simple_edit:Form
 		
 		private void ob_Closed(object who, EventArgs e)
 		{
-			name1 = new TextInputForm();			
-			name1.ActionButton.Click += new EventHandler( btn_Click );
-			name1.ShowDialog();
+			name_form = new TextInputForm();			
+			name_form.ActionButton.Click += new EventHandler( btn_Click );
+			name_form.ShowDialog();
 		}
 		
 		private void btn_Click( object who, EventArgs e )
 		{
 			try
 			{
-				File.Copy("C:\\hello.bmp", "C:\\" + name1.InputText.Text + ".bmp");
-				name1.FormClosed += new FormClosedEventHandler(name1_FormClosed);
-				name1.Close();
+				File.Copy("C:\\hello.bmp", "C:\\" + name_form.InputText.Text + ".bmp");
+				name_form.FormClosed += new FormClosedEventHandler(name_form_FormClosed);
+				name_form.Close();
 			}
 			catch ( System.Exception ex  )
 			{
@@ -75,11 +75,11 @@ partial class simple_edit:Form
 			}
 		}
 		
-		private void name1_FormClosed(object who, FormClosedEventArgs e)
+		private void name_form_FormClosed(object who, FormClosedEventArgs e)
 		{
 			try{
-				paas = "C:\\" + name1.InputText.Text + ".bmp";
-				original = Image.FromFile("C:\\" + name1.InputText.Text + ".bmp"); 
+				image_path = "C:\\" + name_form.InputText.Text + ".bmp";
+				original = Image.FromFile("C:\\" + name_form.InputText.Text + ".bmp"); 
 				b_original = new  Bitmap(original);	
 				if(b_original.Width > 1000 || b_original.Height > 600)
 				{
@@ -88,7 +88,7 @@ partial class simple_edit:Form
 					b_resize = new Bitmap(original, largeSize);
 					normal = new AutoSizePictureBox();
 					ImageTab tb = new ImageTab(normal);
-					tb.Text = paas;
+					tb.Text = image_path;
 					tab_control.TabPages.Add(tb);
 					tb.pc.Image = b_resize;
 					tab_control.SelectedTab = tb;
@@ -101,7 +101,7 @@ partial class simple_edit:Form
 					this.Text = "Cursor";				
 					normal = new AutoSizePictureBox();
 					ImageTab tb1 = new ImageTab(normal);
-					tb1.Text = paas;
+					tb1.Text = image_path;
 					tab_control.TabPages.Add(tb1);
 					tb1.pc.Image = b_resize;
 					tab_control.SelectedTab = tb1;
@@ -214,7 +214,7 @@ partial class simple_edit:Form
 				if(!string.IsNullOrEmpty(openDialog.FileName))
 				{
 					int i = 1;
-					paas = openDialog.FileName;
+					image_path = openDialog.FileName;
 					original = Image.FromFile(openDialog.FileName); 
 				    b_original = new  Bitmap(original);	
 				
@@ -225,7 +225,7 @@ partial class simple_edit:Form
 						b_resize = new Bitmap(original, largeSize);
 						normal = new AutoSizePictureBox();
 						ImageTab tb = new ImageTab(normal);
-						tb.Text = paas;
+						tb.Text = image_path;
 						tab_control.TabPages.Add(tb);
 						tb.pc.Image = b_resize;
 						tab_control.SelectedTab = tb;
@@ -238,7 +238,7 @@ partial class simple_edit:Form
 						this.Text = "Cursor";				
 						normal = new AutoSizePictureBox();
 						ImageTab tb1 = new ImageTab(normal);
-						tb1.Text = paas;
+						tb1.Text = image_path;
 						tab_control.TabPages.Add(tb1);
 						tb1.pc.Image = b_resize;
 						tab_control.SelectedTab = tb1;
@@ -276,7 +276,7 @@ partial class simple_edit:Form
 		
 		private void cursor2()
 		{
-			paas = tab_control.SelectedTab.Text;
+			image_path = tab_control.SelectedTab.Text;
 			try
 			{
 				try
@@ -302,7 +302,7 @@ partial class simple_edit:Form
 		                ImageTab tb = new ImageTab(normal);
 		                tb.pnl.Size = tb.pc.Image.Size;
 						tb.pc.Size = tb.pc.Image.Size;		
-						tb.Text = paas;
+						tb.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb);
 						
@@ -318,7 +318,7 @@ partial class simple_edit:Form
 						ImageTab tb1 = new ImageTab(normal);
 						tb1.pnl.Size = tb1.pc.Image.Size;
 						tb1.pc.Size = tb1.pc.Image.Size;
-						tb1.Text = paas;
+						tb1.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb1);
 						
@@ -365,7 +365,7 @@ partial class simple_edit:Form
 		
 		private void ActivatePenTool()
 		{
-			paas = tab_control.SelectedTab.Text;
+			image_path = tab_control.SelectedTab.Text;
 			try
 			{
 				try
@@ -388,7 +388,7 @@ partial class simple_edit:Form
 						ImageTab tb = new ImageTab(penTool);
 		                tb.pnl.Size = tb.pc.Image.Size;
 						tb.pc.Size = tb.pc.Image.Size;		
-						tb.Text = paas;
+						tb.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb);
 
@@ -404,7 +404,7 @@ partial class simple_edit:Form
 						ImageTab tb1 = new ImageTab(penTool);
 						tb1.pnl.Size = tb1.pc.Image.Size;
 						tb1.pc.Size = tb1.pc.Image.Size;
-						tb1.Text = paas;
+						tb1.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb1);
 
@@ -427,7 +427,7 @@ partial class simple_edit:Form
 		
 		private void brush2()
 		{		
-			paas = tab_control.SelectedTab.Text;
+			image_path = tab_control.SelectedTab.Text;
 			try
 			{
 				try
@@ -451,7 +451,7 @@ partial class simple_edit:Form
 						ImageTab tb = new ImageTab(brushTool);
 		                tb.pnl.Size = tb.pc.Image.Size;
 						tb.pc.Size = tb.pc.Image.Size;		
-						tb.Text = paas;
+						tb.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb);
 
@@ -467,7 +467,7 @@ partial class simple_edit:Form
 						ImageTab tb1 = new ImageTab(brushTool);
 						tb1.pnl.Size = tb1.pc.Image.Size;
 						tb1.pc.Size = tb1.pc.Image.Size;
-						tb1.Text = paas;
+						tb1.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb1);
 
@@ -490,7 +490,7 @@ partial class simple_edit:Form
 		
 		private void rct_selection2()
 		{
-			paas = tab_control.SelectedTab.Text;
+			image_path = tab_control.SelectedTab.Text;
 			try
 			{
 				try
@@ -512,7 +512,7 @@ partial class simple_edit:Form
 						ImageTab tb = new ImageTab(rct_selection);
 		                tb.pnl.Size = tb.pc.Image.Size;
 						tb.pc.Size = tb.pc.Image.Size;		
-						tb.Text = paas;
+						tb.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb);
 
@@ -528,7 +528,7 @@ partial class simple_edit:Form
 						ImageTab tb1 = new ImageTab(rct_selection);
 						tb1.pnl.Size = tb1.pc.Image.Size;
 						tb1.pc.Size = tb1.pc.Image.Size;
-						tb1.Text = paas;
+						tb1.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb1);
 
@@ -550,7 +550,7 @@ partial class simple_edit:Form
 		
 		private void free_selection2()
 		{
-			paas = tab_control.SelectedTab.Text;
+			image_path = tab_control.SelectedTab.Text;
 			try
 			{
 				try
@@ -574,7 +574,7 @@ partial class simple_edit:Form
 						ImageTab tb = new ImageTab(free_selection);
 		                tb.pnl.Size = tb.pc.Image.Size;
 						tb.pc.Size = tb.pc.Image.Size;		
-						tb.Text = paas;
+						tb.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb);
 
@@ -590,7 +590,7 @@ partial class simple_edit:Form
 						ImageTab tb1 = new ImageTab(free_selection);
 						tb1.pnl.Size = tb1.pc.Image.Size;
 						tb1.pc.Size = tb1.pc.Image.Size;
-						tb1.Text = paas;
+						tb1.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb1);
 
@@ -612,7 +612,7 @@ partial class simple_edit:Form
 		
 		private void eraser2()
 		{
-			paas = tab_control.SelectedTab.Text;
+			image_path = tab_control.SelectedTab.Text;
 			try
 			{
 				try
@@ -638,7 +638,7 @@ partial class simple_edit:Form
 						
 		                tb.pnl.Size = tb.pc.Image.Size;
 						tb.pc.Size = tb.pc.Image.Size;		
-						tb.Text = paas;
+						tb.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb);
 
@@ -654,7 +654,7 @@ partial class simple_edit:Form
 						ImageTab tb1 = new ImageTab(brushTool);
 						tb1.pnl.Size = tb1.pc.Image.Size;
 						tb1.pc.Size = tb1.pc.Image.Size;
-						tb1.Text = paas;
+						tb1.Text = image_path;
 						tab_control.TabPages.RemoveAt(val);
 						tab_control.TabPages.Insert(val, tb1);
 
@@ -694,15 +694,15 @@ partial class simple_edit:Form
 		{
 				
 				ImageTab save = (ImageTab) tab_control.SelectedTab;
-				paas = tab_control.SelectedTab.Text;
+				image_path = tab_control.SelectedTab.Text;
 				try
 				{
-					if(File.Exists(paas))
+					if(File.Exists(image_path))
 					{
 						Image save_img = save.pc.Image;
 						ImageFormat format;
-						using (Image file = Image.FromFile(paas)) format = file.RawFormat;//keeping the file's own format
-						save_img.Save(paas, format);
+						using (Image file = Image.FromFile(image_path)) format = file.RawFormat;//keeping the file's own format
+						save_img.Save(image_path, format);
 					}
 				}
 				catch( System.Exception ex )
@@ -727,8 +727,8 @@ partial class simple_edit:Form
 			full_mode ob = new full_mode();
 			ImageTab pic_view = (ImageTab) tab_control.SelectedTab;
 			Image test_image = Image.FromFile(pic_view.Text);
-			Image paas = pic_view.pc.Image;
-			Bitmap bb = new Bitmap(paas, test_image.Size);   
+			Image image = pic_view.pc.Image;
+			Bitmap bb = new Bitmap(image, test_image.Size);   
 			test_image.Dispose();//letting go of the file
 			ob.ImageBox.Image = bb;
 			ob.ImageBox.Size = ob.ImageBox.Image.Size;
@@ -739,10 +739,10 @@ partial class simple_edit:Form
 		{
 			ImageTab pic_view = (ImageTab) tab_control.SelectedTab;
 			Image test_image = Image.FromFile(pic_view.Text);
-			Image paas = pic_view.pc.Image;
+			Image image = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width / 2, test_image.Height / 2 );
 			test_image.Dispose();//letting go of the file
-			Bitmap bb = new Bitmap(paas, ss);   
+			Bitmap bb = new Bitmap(image, ss);   
 			pic_view.pc.Size = bb.Size;
 			pic_view.pnl.Size = bb.Size;
 			
@@ -753,10 +753,10 @@ partial class simple_edit:Form
 		{
 			ImageTab pic_view = (ImageTab) tab_control.SelectedTab; 
 			Image test_image = Image.FromFile(pic_view.Text);
-			Image paas = pic_view.pc.Image;
+			Image image = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width , test_image.Height );
 			test_image.Dispose();//letting go of the file
-			Bitmap bb = new Bitmap(paas, ss);   
+			Bitmap bb = new Bitmap(image, ss);   
 			pic_view.pc.Size = bb.Size;
 			pic_view.pnl.Size = bb.Size;
 			
@@ -767,10 +767,10 @@ partial class simple_edit:Form
 		{
 			ImageTab pic_view = (ImageTab) tab_control.SelectedTab;
 			Image test_image = Image.FromFile(pic_view.Text);
-			Image paas = pic_view.pc.Image;
+			Image image = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width + test_image.Width / 2, test_image.Height + test_image.Height / 2 );
 			test_image.Dispose();//letting go of the file
-			Bitmap bb = new Bitmap(paas, ss);   
+			Bitmap bb = new Bitmap(image, ss);   
 			
 			pic_view.pc.Size = bb.Size;
 			pic_view.pnl.Size = bb.Size;
@@ -782,10 +782,10 @@ partial class simple_edit:Form
 		{
 			ImageTab pic_view = (ImageTab) tab_control.SelectedTab;
 			Image test_image = Image.FromFile(pic_view.Text);
-			Image paas = pic_view.pc.Image;
+			Image image = pic_view.pc.Image;
 			Size ss = new Size( test_image.Width * 2 , test_image.Height * 2 );
 			test_image.Dispose();//letting go of the file
-			Bitmap bb = new Bitmap(paas, ss);  
+			Bitmap bb = new Bitmap(image, ss);  
 			
 			pic_view.pc.Size = bb.Size;
 			pic_view.pnl.Size = bb.Size;
@@ -797,13 +797,13 @@ partial class simple_edit:Form
 		{
 			ImageTab pic_view = (ImageTab) tab_control.SelectedTab;
 			Image test_image = Image.FromFile(pic_view.Text);
-			Image paas = pic_view.pc.Image;
+			Image image = pic_view.pc.Image;
 			Size ss;
 			Bitmap bb;
-			if(paas.Width > 1000 || paas.Height > 600)
+			if(image.Width > 1000 || image.Height > 600)
 			{
 				ss = new Size( 1000 , 600 );
-				bb = new Bitmap(paas, ss);   
+				bb = new Bitmap(image, ss);   
 			    pic_view.pc.Size = bb.Size;
 			    pic_view.pnl.Size = bb.Size;
 			    pic_view.pc.Image = bb;
@@ -811,7 +811,7 @@ partial class simple_edit:Form
 			else
 			{
 				Size ss1 = new Size( test_image.Width , test_image.Height  );
-				Bitmap bb1 = new Bitmap(paas, ss1);   
+				Bitmap bb1 = new Bitmap(image, ss1);   
 				pic_view.pc.Size = bb1.Size;
 				pic_view.pnl.Size = bb1.Size;
 				pic_view.pc.Image = bb1;
@@ -963,9 +963,9 @@ partial class simple_edit:Form
 				if(this.Text == "Cursor")
 				{
 					ImageTab pic_view = (ImageTab)tab_control.SelectedTab;
-					Bitmap equalize_input = reform_24bppRgb(pic_view.pc.Image);
-					AForge.Imaging.Filters.Grayscale equalizer = new AForge.Imaging.Filters.Grayscale(1 / 3.0,1 / 3.0,1 / 3.0);
-					pic_view.pc.Image = equalizer.Apply(equalize_input);
+					Bitmap input = reform_24bppRgb(pic_view.pc.Image);
+					AForge.Imaging.Filters.Grayscale grayscale = new AForge.Imaging.Filters.Grayscale(1 / 3.0,1 / 3.0,1 / 3.0);
+					pic_view.pc.Image = grayscale.Apply(input);
 					pic_view.pc.Invalidate();
 				}
 			}

@@ -1239,7 +1239,7 @@ using Microsoft.Win32;
             //COLOR BOX
             paletteMenuItem = new MenuItem("Color Box");
             tools.MenuItems.Add(paletteMenuItem);
-            paletteMenuItem.Click += new EventHandler(cld1_Click);
+            paletteMenuItem.Click += new EventHandler(color_box_Click);
 
 
             //ERASOR

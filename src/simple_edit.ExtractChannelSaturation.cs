@@ -95,7 +95,7 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(3);
-				Bitmap ff = ee.Apply(reform_32bppArgb((Bitmap)t.pc.Image));
+				Bitmap ff = ee.Apply(reform_32bppArgb(t.pc.Image));
 				Bitmap gg = output_free(ff, bbb);
 
 				previewForm.picture1.Image = pic_size_small(gg);
@@ -230,7 +230,7 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(0);
-				Bitmap ff = ee.Apply(reform_24bppRgb((Bitmap)t.pc.Image));
+				Bitmap ff = ee.Apply(reform_24bppRgb(t.pc.Image));
 				Bitmap gg = output_free(ff, bbb);
 
 				previewForm.picture1.Image = pic_size_small(gg);
@@ -370,7 +370,7 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(1);
-				Bitmap ff = ee.Apply(reform_24bppRgb((Bitmap)t.pc.Image));
+				Bitmap ff = ee.Apply(reform_24bppRgb(t.pc.Image));
 				Bitmap gg = output_free(ff, bbb);
 
 				previewForm.picture1.Image = pic_size_small(gg);
@@ -508,7 +508,7 @@ partial class simple_edit : Form
 				t.pc.Invalidate();
 				Bitmap bbb = (Bitmap)free_selection.GetSelectedAreaImage(free_selection.Image, Color.Transparent, free_selection.points);
 				ExtractChannel ee = new ExtractChannel(2);
-				Bitmap ff = ee.Apply(reform_24bppRgb((Bitmap)t.pc.Image));
+				Bitmap ff = ee.Apply(reform_24bppRgb(t.pc.Image));
 				Bitmap gg = output_free(ff, bbb);
 
 				previewForm.picture1.Image = pic_size_small(gg);

@@ -341,7 +341,7 @@ partial class simple_edit:Form
 			return colorDialog.Color ;
 		}
 		
-		private void cld1_Click(object who, EventArgs e)
+		private void color_box_Click(object who, EventArgs e)
 		{
 			ReapplyActiveTool();
 		}
